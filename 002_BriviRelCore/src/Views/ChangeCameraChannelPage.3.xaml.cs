@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace BriviRel.Core.Views
+{
+    public partial class ChangeCameraChannelPage : ContentPage
+    {
+    }
+}

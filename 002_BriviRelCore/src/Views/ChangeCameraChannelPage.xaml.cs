@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ChangeCameraChannelPage : ContentPage
+    {
+        public ChangeCameraChannelPage ()
+        {
+            // Builds the XAML-defined UI; named elements stay null until this runs.
+            InitializeComponent ();
+        }
+    }
+}

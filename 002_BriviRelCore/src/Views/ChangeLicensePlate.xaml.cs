@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class ChangeLicensePlate : Xamarin.Forms.ContentPage
+	{
+		public ChangeLicensePlate()
+		{
+			// Builds the markup-defined layout; named fields stay null until this runs.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DirectionDetailForRoutePage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using BriviRel.Entities;
+using BriviRel.Utilities;
+using Syncfusion.SfCalendar.XForms;
+using Syncfusion.SfDataGrid.XForms;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MaintenanceHistoryPage : ContentPage
+    {
+        public MaintenanceHistoryPage()
+        {
+            // Loads the compiled XAML layout; named elements stay null until this runs.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using BriviRel.Core.ViewModels;
+using BriviRel.Entities;
+
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MaintenanceSelectPage : ContentPage
+    {
+        public MaintenanceSelectPage()
+        {
+            // Builds the layout from compiled XAML; named controls are null before this.
+            InitializeComponent();
+        }
+    }
+}

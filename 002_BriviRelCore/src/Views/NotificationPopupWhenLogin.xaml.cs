@@ -1,0 +1,20 @@
+using FFImageLoading.Forms;
+using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Enums;
+using Rg.Plugins.Popup.Pages;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views
+{
+    [XamlFilePath("Views\\Notification\\NotificationPopupWhenLogin.xaml")]
+    public partial class NotificationPopupWhenLogin : PopupPage
+    {
+        public NotificationPopupWhenLogin()
+        {
+            // Builds the XAML layout; Prism's autowired view model supplies every binding.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace BriviRel.Core.Views
+{
+    public partial class PackageCameraPage : ContentPage
+    {
+        public PackageCameraPage()
+        {
+            // Builds the page from its XAML; named elements are null before this.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ReplaceOrderPage:ContentPage
+    {
+        public ReplaceOrderPage()
+        {
+        }
+    }
+}

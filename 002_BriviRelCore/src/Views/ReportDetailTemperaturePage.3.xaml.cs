@@ -1,0 +1,13 @@
+using BriviRel.Core.ViewModels;
+using Syncfusion.XlsIO;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views;
+
+/// <seealso cref="ContentPage" />
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class ReportDetailTemperaturePage : ContentPage
+{
+}

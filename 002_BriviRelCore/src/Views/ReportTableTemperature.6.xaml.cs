@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using BriviRel.Core.Helpers;
+using BriviRel.Core.ViewModels;
+using Microsoft.AppCenter.Analytics;
+using Prism.Navigation;
+using Syncfusion.SfChart.XForms;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ReportTableTemperature : ContentPage
+    {
+        public ReportTableTemperature()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Builds the XAML first through this(), so vm and TxtDataTemplate exist before the view
+        /// model is set up below.
+        /// </summary>
+        public ReportTableTemperature(INavigationService navigation, List<ReportUnknown> data) : this()
+        {
+            try
+            {
+                // If vm is not a ReportTableViewModel the cast yields null, the next line throws,
+                // and the catch below only records the failure, leaving the page without data.
+                var viewModel = vm as ReportTableViewModel;
+                viewModel.Title = AppResources.ReportTemperature_Title_Table;
+                viewModel.DataTemplate = TxtDataTemplate;
+                viewModel.IsTemperature = true;
+                viewModel.Navigation = navigation;
+                // ListReports is assigned last, after Title, DataTemplate, IsTemperature and
+                // Navigation are already set.
+                viewModel.ListReports = data;
+            }
+            catch (Exception ex)
+            {
+                // Failures are sent to App Center as a single event name carrying the message and
+                // stack trace instead of being rethrown.
+                Analytics.TrackEvent("Load ReportTableTemperature_ : " + ex.Message + "StackTrace :" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Each get returns a new DataTemplate, so every use builds separate labels.
+        /// </summary>
+        private DataTemplate EndAddressHeaderTemplate => new DataTemplate(() => CreateHeaderLabel("ReportTemperature_Label_Grid_EndAddress"));
+
+        private DataTemplate EndAddressCellTemplate => new DataTemplate(() =>
+        {
+            var label = new Label
+            {
+                FontSize = (double)FindResource("FontSize10"),
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            // Binds to each row's EndAddress property.
+            label.SetBinding(Label.TextProperty, "EndAddress");
+            var layout = new StackLayout();
+            layout.Children.Add(label);
+            return layout;
+        });
+
+        private DataTemplate TemperatureHeaderTemplate => new DataTemplate(() => CreateHeaderLabel("ReportTemperature_Label_Chart_Temperature"));
+
+        private static Label CreateHeaderLabel(string textKey)
+        {
+            var label = new Label
+            {
+                FontAttributes = FontAttributes.Bold,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Text = (string)((IMarkupExtension)new TranslateResourceExtension { Text = textKey }).ProvideValue(null),
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
+            return label;
+        }
+
+        private object FindResource(string key)
+        {
+            // Page resources take precedence; a key missing there is looked up in the application
+            // resources.
+            return Resources != null && Resources.TryGetValue(key, out var value) ? value : Application.Current.Resources[key];
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Syncfusion.SfDataGrid.XForms;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class SpeedOversDetailReportPage : ContentPage
+	{
+	}
+}

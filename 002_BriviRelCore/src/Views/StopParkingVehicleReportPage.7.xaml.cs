@@ -1,0 +1,83 @@
+using BriviRel.Core.Helpers;
+using BriviRel.Core.Models;
+using BriviRel.Core.ViewModels;
+using BriviRel.Entities;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation (XamlCompilationOptions.Compile)]
+    public partial class StopParkingVehicleReportPage : ContentPage
+    {
+        /// <summary>
+        /// Looks up a StaticResource-style key in code: the page's own dictionary first, then the
+        /// application's. The fallback indexer throws when the key is in neither.
+        /// </summary>
+        private object FindStaticResource(string key)
+        {
+            // Resources can be null on a page with no dictionary, so it is checked before lookup.
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+            {
+                return value;
+            }
+            return Application.Current.Resources[key];
+        }
+
+        private DataTemplate CreateTemperatureCellTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                // The cast to double throws if "FontSize10" resolves to a non-double value.
+                var label = new Label
+                {
+                    FontSize = (double)FindStaticResource("FontSize10"),
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    HorizontalTextAlignment = TextAlignment.Center,
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                // Binds by path name against each row's BindingContext; a row without
+                // "Temperature" just shows empty text.
+                label.SetBinding(Label.TextProperty, "Temperature");
+                return label;
+            });
+        }
+
+        private DataTemplate CreateDriverNameHeaderTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var label = new Label
+                {
+                    FontAttributes = FontAttributes.Bold,
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    Text = (string)new TranslateResourceExtension { Text = "StopParkingReport_Table_DriverName" }.ProvideValue(null),
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    HorizontalTextAlignment = TextAlignment.Center,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                // A dynamic resource, unlike the font size lookup, lets the colour follow later
+                // changes to "WhiteColor".
+                label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
+                return label;
+            });
+        }
+
+        private DataTemplate CreateDriverNameCellTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var label = new Label
+                {
+                    FontSize = (double)FindStaticResource("FontSize10"),
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    HorizontalTextAlignment = TextAlignment.Center,
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                label.SetBinding(Label.TextProperty, "DriverName");
+                return label;
+            });
+        }
+    }
+}

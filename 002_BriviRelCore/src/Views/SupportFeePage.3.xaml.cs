@@ -1,0 +1,11 @@
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms;
+
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SupportFeePage : ContentPage
+    {
+
+    }
+}

@@ -1,0 +1,19 @@
+using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.SfDataGrid.XForms.Internals;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BriviRel.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class VehicleHideListPage : ContentPage
+    {
+        /// <summary>
+        /// Named XAML elements stay null until InitializeComponent has built the page's controls.
+        /// </summary>
+        public VehicleHideListPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
