@@ -11,7 +11,7 @@ using Microsoft.AppCenter.Crashes;
 
 using System.Web;
 using System.Collections.Specialized;
-using BriviRel.Views;
+using BriviRel.Core.Views;
 using BriviRel.Core;
 using BriviRel.Entities;
 using BriviRel.Utilities.Constant;

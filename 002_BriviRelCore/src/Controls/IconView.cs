@@ -4,6 +4,15 @@ namespace BriviRel.Core.Controls
 {
     public partial class IconView : ContentView
     {
+        private readonly Label _label;
+
+        /// <summary>The glyph's colour: another name for Foreground.</summary>
+        public Color IconColor
+        {
+            get => Foreground;
+            set => Foreground = value;
+        }
+
         public IconView()
         {
             // Created first because the change callbacks write to _label, so it must exist before

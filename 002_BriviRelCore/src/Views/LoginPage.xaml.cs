@@ -14,6 +14,20 @@ namespace BriviRel.Core.Views
 {
     public partial class LoginPage : ContentPage
     {
+        private CachedImage logo;
+        private Entry account;
+        private Entry pass;
+        private SfTextInputLayout textPass;
+        private Label checkautologin;
+        private Label forgotpassword;
+        private Button btnLogin;
+        private Shadows TabHost;
+
+        public LoginPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the whole login view in code. AutowireViewModel is set first so Prism assigns the
         /// BindingContext that every string binding path below resolves against.
@@ -124,7 +138,7 @@ namespace BriviRel.Core.Views
             {
                 BorderWidth = 1,
                 CornerRadius = 0,
-                FontFamily = (string)Application.Current.Resources["myFontFamily"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["myFontFamily"],
                 IsChecked = false,
                 ScaleX = 0.8,
                 ScaleY = 0.8

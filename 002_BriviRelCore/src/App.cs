@@ -1,0 +1,38 @@
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using BriviRel.Entities;
+using Prism;
+using Prism.DryIoc;
+using Prism.Ioc;
+using Xamarin.Forms;
+
+namespace BriviRel.Core
+{
+    /// <summary>
+    /// The shared application: registers the services and the pages for navigation. Each app
+    /// (SyviNex) derives from it, sets AppType and navigates to the first page.
+    /// </summary>
+    public class App : PrismApplication
+    {
+        public App(IPlatformInitializer initializer) : base(initializer) { }
+
+        public static AppType AppType { get; set; }
+
+        public static bool IsZoom { get; set; }
+
+        public static string CurrentUnitName { get; set; }
+
+        /// <summary>Converters and Fonts come first: the palette and Styles that the app adds use them.</summary>
+        protected override void OnInitialized()
+        {
+            Resources.MergedDictionaries.Add(new Styles.Fonts());
+        }
+
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<NavigationPage>();
+            containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Xamarin.Essentials;
+
+namespace BriviRel.Core
+{
+    /// <summary>The user's settings, kept on the device between runs.</summary>
+    public static class Settings
+    {
+        /// <summary>True once the local data has been set up on this device.</summary>
+        public static bool IsFistInstallApp
+        {
+            get => Preferences.Get(nameof(IsFistInstallApp), false);
+            set => Preferences.Set(nameof(IsFistInstallApp), value);
+        }
+
+        /// <summary>True when the local data must be set up again.</summary>
+        public static bool IsChangeDataLocalDB
+        {
+            get => Preferences.Get(nameof(IsChangeDataLocalDB), false);
+            set => Preferences.Set(nameof(IsChangeDataLocalDB), value);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Syncfusion.SfPicker.XForms (not served by any registry here): only the PickerMode
+// enum is used, as the value of the app's own DateTimePickerView.PickerModeProperty.
+namespace Syncfusion.SfPicker.XForms
+{
+    public enum PickerMode
+    {
+        Default,
+        Popup
+    }
+}

@@ -1,0 +1,154 @@
+// Stand-in for the phone's Xamarin.Forms platform (Xamarin.Forms.Platform.Android, which needs
+// Mono.Android and a device): what Forms asks of a platform, with no screen. Alerts and action
+// sheets that pages show are printed and answered.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms.Internals;
+
+namespace Xamarin.Forms.Platform.Headless
+{
+    public static class HeadlessPlatform
+    {
+        private static bool initialized;
+
+        /// <summary>What the user answers next, in order: a bool for an alert, a button text for an action sheet.</summary>
+        public static Queue<object> Answers { get; } = new Queue<object>();
+
+        /// <summary>Every alert and action sheet shown, as "title: message".</summary>
+        public static List<string> Shown { get; } = new List<string>();
+
+        /// <summary>Does for this process what Forms.Init does on the phone.</summary>
+        public static void Init()
+        {
+            if (initialized)
+            {
+                return;
+            }
+            initialized = true;
+            Device.PlatformServices = new HeadlessPlatformServices();
+            Device.SetIdiom(TargetIdiom.Phone);
+            Device.Info = new HeadlessDeviceInfo();
+            DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResourcesProvider>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, (page, args) =>
+            {
+                var answer = Answers.Count > 0 ? (bool)Answers.Dequeue() : args.Accept != null;
+                Show($"{args.Title}: {args.Message}", answer ? args.Accept : args.Cancel);
+                args.SetResult(answer);
+            });
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, (page, args) =>
+            {
+                var answer = Answers.Count > 0 ? (string)Answers.Dequeue() : args.Cancel;
+                Show($"{args.Title}: {string.Join(" | ", args.Buttons ?? new string[0])}", answer);
+                args.SetResult(answer);
+            });
+        }
+
+        private static void Show(string text, string answer)
+        {
+            lock (Shown)
+            {
+                Shown.Add(text);
+            }
+            Console.WriteLine($"[dialog] {text} -> {answer}");
+        }
+    }
+
+    internal class HeadlessSystemResourcesProvider : ISystemResourcesProvider
+    {
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+    }
+
+    internal class HeadlessDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 1920);
+
+        public override Size ScaledScreenSize => new Size(360, 640);
+
+        public override double ScalingFactor => 3;
+    }
+
+    internal class HeadlessTicker : Ticker
+    {
+        private Timer timer;
+
+        protected override void EnableTimer() => timer = new Timer(_ => SendSignals(), null, 16, 16);
+
+        protected override void DisableTimer()
+        {
+            timer?.Dispose();
+            timer = null;
+        }
+    }
+
+    internal class HeadlessPlatformServices : IPlatformServices
+    {
+        private static readonly HttpClient http = new HttpClient();
+
+        public bool IsInvokeRequired => false;
+
+        public string RuntimePlatform => Device.Android;
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+        public void BeginInvokeOnMainThread(Action action) => action();
+
+        public Ticker CreateTicker() => new HeadlessTicker();
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input)
+        {
+            var bytes = MD5.HashData(Encoding.UTF8.GetBytes(input));
+            return BitConverter.ToString(bytes).Replace("-", "").ToLowerInvariant();
+        }
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        {
+            switch (size)
+            {
+                case NamedSize.Micro: return 10;
+                case NamedSize.Small: return 14;
+                case NamedSize.Medium: return 17;
+                case NamedSize.Large: return 22;
+                case NamedSize.Title: return 24;
+                case NamedSize.Subtitle: return 16;
+                case NamedSize.Caption: return 12;
+                case NamedSize.Header: return 96;
+                default: return 14;
+            }
+        }
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => null;
+
+        public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                if (!callback())
+                {
+                    timer.Dispose();
+                }
+            }, null, interval, interval);
+        }
+
+        public void QuitApplication() { }
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
+    }
+}
