@@ -57,6 +57,46 @@ namespace BriviRel.Core.Resources
             }
         }
 
+        public static string Login_Button_Login
+        {
+            get
+            {
+                return Get("Login_Button_Login");
+            }
+        }
+
+        public static string Login_Label_ForgotPassword
+        {
+            get
+            {
+                return Get("Login_Label_ForgotPassword");
+            }
+        }
+
+        public static string Login_Label_Remember
+        {
+            get
+            {
+                return Get("Login_Label_Remember");
+            }
+        }
+
+        public static string Login_Validate_Password
+        {
+            get
+            {
+                return Get("Login_Validate_Password");
+            }
+        }
+
+        public static string Login_Validate_UserName
+        {
+            get
+            {
+                return Get("Login_Validate_UserName");
+            }
+        }
+
         public static string AlertConfig_Content_ConfirmDelete
         {
             get

@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using Prism.Commands;
 using Prism.Navigation;
@@ -10,8 +11,8 @@ namespace BriviRel.Core.ViewModels
     {
         public LoginPageViewModel(INavigationService navigationService) : base(navigationService)
         {
-            UserName.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "User name is required" });
-            Password.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "Password is required" });
+            UserName.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = MobileResource.Login_Validate_UserName });
+            Password.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = MobileResource.Login_Validate_Password });
             LoginCommand = new DelegateCommand(Login);
         }
 

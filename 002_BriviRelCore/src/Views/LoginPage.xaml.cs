@@ -1,6 +1,7 @@
 using BriviRel.Core.Behaviors;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Effects;
+using BriviRel.Core.Resources;
 using FFImageLoading.Forms;
 using Prism.Mvvm;
 using Sharpnado.MaterialFrame;
@@ -26,6 +27,9 @@ namespace BriviRel.Core.Views
         public LoginPage()
         {
             InitializeComponent();
+            checkautologin.Text = MobileResource.Login_Label_Remember;
+            forgotpassword.Text = MobileResource.Login_Label_ForgotPassword;
+            btnLogin.Text = MobileResource.Login_Button_Login;
         }
 
         /// <summary>
