@@ -1,8 +1,13 @@
+using BriviRel.Entities;
+
 namespace BriviRel.Core
 {
     /// <summary>The state of the running session, kept in memory only.</summary>
     public static class StaticSettings
     {
         public static string SystemName { get; set; }
+
+        /// <summary>The signed-in user.</summary>
+        public static LoginResponse User { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
+using BriviRel.Entities;
 using Prism;
 using Prism.Events;
 using Prism.Ioc;
@@ -30,6 +31,9 @@ namespace BriviRel.Core.ViewModels
         public IPageDialogService PageDialog { get; }
 
         public IEventAggregator EventAggregator { get; }
+
+        /// <summary>The signed-in user.</summary>
+        public LoginResponse UserInfo => StaticSettings.User;
 
         private bool isBusy;
         public bool IsBusy

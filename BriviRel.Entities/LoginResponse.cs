@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+
+namespace BriviRel.Entities
+{
+    /// <summary>The signed-in user, as the server answers a sign-in; the app keeps it as the current user.</summary>
+    public class LoginResponse
+    {
+        public Guid UserId { get; set; }
+
+        public string UserName { get; set; }
+
+        public string FullName { get; set; }
+
+        public string PhoneNumber { get; set; }
+
+        public string AvatarUrl { get; set; }
+
+        public int CompanyId { get; set; }
+
+        public int XNCode { get; set; }
+
+        public int CompanyType { get; set; }
+
+        public UserType UserType { get; set; }
+
+        public PasswordResultTypes PasswordResult { get; set; }
+
+        public ValidateStrength ValidateStrength { get; set; }
+
+        public List<int> Permissions { get; set; } = new List<int>();
+    }
+
+    public enum UserType
+    {
+        User = 0,
+        Driver = 1
+    }
+
+    /// <summary>What the server found of the password at sign-in.</summary>
+    public enum PasswordResultTypes
+    {
+        Valid = 0,
+        WeakPassword = 1,
+        ExpiredPassword = 2
+    }
+
+    /// <summary>How strong a new password must be.</summary>
+    public enum ValidateStrength
+    {
+        Normal = 0,
+        Strength = 1
+    }
+}
