@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -31,6 +32,7 @@ namespace BriviRel.Core
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterPopupNavigationService();
+            containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();

@@ -1,3 +1,5 @@
+using BriviRel.Entities;
+using Newtonsoft.Json;
 using Xamarin.Essentials;
 
 namespace BriviRel.Core
@@ -17,6 +19,18 @@ namespace BriviRel.Core
         {
             get => Preferences.Get(nameof(IsChangeDataLocalDB), false);
             set => Preferences.Set(nameof(IsChangeDataLocalDB), value);
+        }
+    
+
+        /// <summary>The company the user works in, when it is not the user's own.</summary>
+        public static Company CurrentCompany
+        {
+            get
+            {
+                var json = Preferences.Get(nameof(CurrentCompany), null);
+                return json == null ? null : JsonConvert.DeserializeObject<Company>(json);
+            }
+            set => Preferences.Set(nameof(CurrentCompany), value == null ? null : JsonConvert.SerializeObject(value));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Xamarin.Forms.Platform.Headless
         /// <summary>What the user answers next, in order: a bool for an alert, a button text for an action sheet.</summary>
         public static Queue<object> Answers { get; } = new Queue<object>();
 
-        /// <summary>Every alert and action sheet shown, as "title: message".</summary>
+        /// <summary>Every alert, action sheet and toast shown, as "title: message".</summary>
         public static List<string> Shown { get; } = new List<string>();
 
         /// <summary>Does for this process what Forms.Init does on the phone.</summary>
@@ -48,6 +48,8 @@ namespace Xamarin.Forms.Platform.Headless
                 Show($"{args.Title}: {string.Join(" | ", args.Buttons ?? new string[0])}", answer);
                 args.SetResult(answer);
             });
+            // The app sends its toasts as "Toast" messages; the phone shows them over the page.
+            MessagingCenter.Subscribe<object, string>(typeof(HeadlessPlatform), "Toast", (sender, text) => Show(text, "shown"));
         }
 
         private static void Show(string text, string answer)

@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
+using BriviRel.Core.Helpers;
+using Prism.Commands;
 using BriviRel.Entities;
 using Prism;
 using Prism.Events;
@@ -24,6 +28,8 @@ namespace BriviRel.Core.ViewModels
             NavigationService = navigationService;
             PageDialog = pageDialog ?? PrismApplicationBase.Current.Container.Resolve<IPageDialogService>();
             EventAggregator = PrismApplicationBase.Current.Container.Resolve<IEventAggregator>();
+            DisplayMessage = PrismApplicationBase.Current.Container.Resolve<IDisplayMessage>();
+            ClosePageCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.GoBackAsync()));
         }
 
         public INavigationService NavigationService { get; }
@@ -32,8 +38,17 @@ namespace BriviRel.Core.ViewModels
 
         public IEventAggregator EventAggregator { get; }
 
+        public IDisplayMessage DisplayMessage { get; }
+
+        public ICommand ClosePageCommand { get; }
+
         /// <summary>The signed-in user.</summary>
         public LoginResponse UserInfo => StaticSettings.User;
+
+        /// <summary>The company the user works in: the one chosen, else the user's own.</summary>
+        public int CurrentComanyID => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.FK_CompanyID : UserInfo?.CompanyId ?? 0;
+
+        public int CurrentXNCode => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.XNCode : UserInfo?.XNCode ?? 0;
 
         private bool isBusy;
         public bool IsBusy
@@ -51,6 +66,62 @@ namespace BriviRel.Core.ViewModels
         public void Destroy() => OnDestroy();
 
         public virtual void OnDestroy() { }
+
+        /// <summary>Whether the user holds the permission with this id.</summary>
+        public bool CheckPermision(int permission) => UserInfo?.Permissions?.Contains(permission) == true;
+
+        /// <summary>Runs the action while IsBusy is set; an error is written to the debug log.</summary>
+        public async void TryExecute(Func<Task> action)
+        {
+            if (IsBusy)
+            {
+                return;
+            }
+            IsBusy = true;
+            await SafeExecute(action);
+            IsBusy = false;
+        }
+
+        public void RunOnBackground(Func<Task> action) => SafeExecute(action);
+
+        /// <summary>
+        /// Runs the call, then hands its result to onSuccess; a failure goes to onError, else to the
+        /// debug log. A cancelled token drops the result.
+        /// </summary>
+        public async void RunOnBackground<T>(Func<Task<T>> action, Action<T> onSuccess, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false)
+        {
+            if (showLoading)
+            {
+                IsBusy = true;
+            }
+            try
+            {
+                var result = await action();
+                if (cancellation?.IsCancellationRequested != true)
+                {
+                    onSuccess?.Invoke(result);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (onError != null)
+                {
+                    onError(ex);
+                }
+                else
+                {
+                    Debug.WriteLine(ex);
+                }
+            }
+            finally
+            {
+                if (showLoading)
+                {
+                    IsBusy = false;
+                }
+                onFinally?.Invoke();
+            }
+        }
 
         /// <summary>Runs the action; an error is written to the debug log instead of ending the app.</summary>
         public async Task SafeExecute(Func<Task> action)

@@ -1,0 +1,20 @@
+using System;
+
+namespace BriviRel.Entities
+{
+    /// <summary>A company the user can work in; the chosen one is kept as Settings.CurrentCompany.</summary>
+    public class Company
+    {
+        public int FK_CompanyID { get; set; }
+
+        public string CompanyName { get; set; }
+
+        public Guid UserId { get; set; }
+
+        public int XNCode { get; set; }
+
+        public UserType UserType { get; set; }
+
+        public int CompanyType { get; set; }
+    }
+}
