@@ -34,7 +34,20 @@ namespace BriviRel.Entities
     public enum UserType
     {
         User = 0,
-        Driver = 1
+        Driver = 1,
+
+        /// <summary>A user who works across companies: like a partner, picks the company to see.</summary>
+        SpecialUser = 2
+    }
+
+    /// <summary>The kind of the user's company.</summary>
+    public enum CompanyType
+    {
+        /// <summary>A company that follows its own vehicles.</summary>
+        EndUser = 1,
+
+        /// <summary>A partner that serves client companies and switches between them.</summary>
+        Partner = 2
     }
 
     /// <summary>What the server found of the password at sign-in.</summary>

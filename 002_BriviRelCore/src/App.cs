@@ -26,6 +26,7 @@ namespace BriviRel.Core
         /// <summary>Converters and Fonts come first: the palette and Styles that the app adds use them.</summary>
         protected override void OnInitialized()
         {
+            Resources.MergedDictionaries.Add(new Styles.Converters());
             Resources.MergedDictionaries.Add(new Styles.Fonts());
         }
 
@@ -36,6 +37,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
+            containerRegistry.RegisterForNavigation<MainPage>();
+            containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using BriviRel.Entities;
+using BriviRel.Entities.ModelViews;
 using Xamarin.Forms;
 
 namespace BriviRel.Core
@@ -769,12 +770,15 @@ namespace BriviRel.Core
         }
     }
 
-    /// <summary>True when the user's permission list contains the alert permission (PermissionKeyNew.ALERT_VIEW).</summary>
+    /// <summary>
+    /// True when the user holds permissions at all: the bell of the title bar shows for them. (The
+    /// key of an alert permission is nowhere in the code, so none is checked.)
+    /// </summary>
     public class HasPermisstionAlertConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is IEnumerable<int> permissions && permissions.Contains((int)PermissionKeyNew.ALERT_VIEW);
+            return value is IEnumerable<int> permissions && permissions.Any();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

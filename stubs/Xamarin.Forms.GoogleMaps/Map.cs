@@ -8,6 +8,9 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Threading.Tasks;
 
+// The map is written in XAML without a prefix, in the Forms namespace.
+[assembly: Xamarin.Forms.XmlnsDefinition("http://xamarin.com/schemas/2014/forms", "Xamarin.Forms.GoogleMaps")]
+
 namespace Xamarin.Forms.GoogleMaps
 {
     public enum MapType

@@ -30,6 +30,14 @@ namespace BriviRel.Core.ViewModels
             EventAggregator = PrismApplicationBase.Current.Container.Resolve<IEventAggregator>();
             DisplayMessage = PrismApplicationBase.Current.Container.Resolve<IDisplayMessage>();
             ClosePageCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.GoBackAsync()));
+            PushMenuItemLookUpPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/MenuItemLookUpPage"));
+            SelectCompanyCommand = new DelegateCommand(() => OpenPage("BaseNavigationPage/CompanyLookUpKeyword"));
+            PushToNoticePageCommand = new DelegateCommand(() => OpenPage("NavigationPage/NotificationPage"));
+            PushToAleartPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/AlertOnlinePage"));
+            PushToSOSPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/SOSPage"));
+            PushSupportPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/SupportClientPage"));
+            SelectVehicleGroupCommand = new DelegateCommand(() => OpenPage("BaseNavigationPage/VehicleGroupLookUp",
+                new NavigationParameters { { "VehicleGroupsSelected", VehicleGroups ?? new int[0] } }));
         }
 
         public INavigationService NavigationService { get; }
@@ -41,6 +49,31 @@ namespace BriviRel.Core.ViewModels
         public IDisplayMessage DisplayMessage { get; }
 
         public ICommand ClosePageCommand { get; }
+
+        /// <summary>Title bar: the search of the menu.</summary>
+        public ICommand PushMenuItemLookUpPageCommand { get; }
+
+        /// <summary>Title bar: the choice of the company to work in.</summary>
+        public ICommand SelectCompanyCommand { get; }
+
+        public ICommand PushToNoticePageCommand { get; }
+
+        public ICommand PushToAleartPageCommand { get; }
+
+        public ICommand PushToSOSPageCommand { get; }
+
+        public ICommand PushSupportPageCommand { get; }
+
+        /// <summary>Opens the choice of vehicle groups; the groups chosen come back as "VehicleGroups".</summary>
+        public ICommand SelectVehicleGroupCommand { get; }
+
+        private int[] vehicleGroups;
+        /// <summary>The vehicle groups chosen to filter the vehicles by; none means all.</summary>
+        public int[] VehicleGroups
+        {
+            get => vehicleGroups;
+            set => SetProperty(ref vehicleGroups, value);
+        }
 
         /// <summary>The signed-in user.</summary>
         public LoginResponse UserInfo => StaticSettings.User;
@@ -55,6 +88,12 @@ namespace BriviRel.Core.ViewModels
         {
             get => isBusy;
             set => SetProperty(ref isBusy, value);
+        }
+
+        /// <summary>Opens the page modally, over the page shown.</summary>
+        private void OpenPage(string name, INavigationParameters parameters = null)
+        {
+            SafeExecute(async () => await NavigationService.NavigateAsync(name, parameters, true));
         }
 
         public virtual void Initialize(INavigationParameters parameters) { }

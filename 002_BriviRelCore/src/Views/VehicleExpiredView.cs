@@ -7,11 +7,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Prism;
 using Prism.Ioc;
-using Plugin.FirebasePushNotification;
-using Rg.Plugins.Popup.Extensions;
 
 
-using FFImageLoading.Transformations;
 
 namespace BriviRel.Core.Views
 {
