@@ -6,6 +6,12 @@ namespace BriviRel.Entities
     /// <summary>The signed-in user, as the server answers a sign-in; the app keeps it as the current user.</summary>
     public class LoginResponse
     {
+        /// <summary>Whether the sign-in succeeded; the user's fields are filled only on success.</summary>
+        public LoginStatus Status { get; set; }
+
+        /// <summary>The string-table key of the message to show when the sign-in failed.</summary>
+        public string MessageKey { get; set; }
+
         public Guid UserId { get; set; }
 
         public string UserName { get; set; }
@@ -29,6 +35,14 @@ namespace BriviRel.Entities
         public ValidateStrength ValidateStrength { get; set; }
 
         public List<int> Permissions { get; set; } = new List<int>();
+    }
+
+    /// <summary>How the server answered a sign-in.</summary>
+    public enum LoginStatus
+    {
+        Success = 0,
+        WrongUserNameOrPassword = 1,
+        RefusedByIp = 2
     }
 
     public enum UserType

@@ -1,6 +1,7 @@
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
+using BriviRel.Service;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -31,6 +32,8 @@ namespace BriviRel.Core
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterPopupNavigationService();
+            containerRegistry.Register<IAuthenticationService, AuthenticationService>();
+            containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();

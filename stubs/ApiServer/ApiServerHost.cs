@@ -1,0 +1,40 @@
+// Stand-in of the fleet server: an ASP.NET Core app on 127.0.0.1 that answers the routes the
+// app's services call, from an in-memory store seeded from seed.json.
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Logging;
+
+namespace ApiServer
+{
+    /// <summary>Builds and starts the server; tests start it in-process on a free port.</summary>
+    public static class ApiServerHost
+    {
+        /// <summary>Starts a server with a fresh store on the port (0: a free one) and gives its base address.</summary>
+        public static async Task<string> StartAsync(int port = 0)
+        {
+            return BaseAddress(await StartAppAsync(port));
+        }
+
+        internal static async Task<WebApplication> StartAppAsync(int port)
+        {
+            var builder = WebApplication.CreateSlimBuilder();
+            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
+            var app = builder.Build();
+
+            var store = FleetStore.Load();
+            AuthenticationRoutes.Map(app, store);
+            HomeRoutes.Map(app, store);
+
+            await app.StartAsync();
+            return app;
+        }
+
+        internal static string BaseAddress(WebApplication app)
+        {
+            return app.Urls.First().TrimEnd('/') + "/";
+        }
+    }
+}
