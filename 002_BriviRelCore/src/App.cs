@@ -3,6 +3,7 @@ using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -37,12 +38,14 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
+            containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
         }
     }
 }

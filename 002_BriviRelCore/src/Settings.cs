@@ -1,4 +1,5 @@
 using BriviRel.Entities;
+using BriviRel.Utilities;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 
@@ -20,7 +21,13 @@ namespace BriviRel.Core
             get => Preferences.Get(nameof(IsChangeDataLocalDB), false);
             set => Preferences.Set(nameof(IsChangeDataLocalDB), value);
         }
-    
+
+        /// <summary>The language of the texts (a CultureCountry value).</summary>
+        public static string CurrentLanguage
+        {
+            get => Preferences.Get(nameof(CurrentLanguage), CultureCountry.English);
+            set => Preferences.Set(nameof(CurrentLanguage), value);
+        }
 
         /// <summary>The company the user works in, when it is not the user's own.</summary>
         public static Company CurrentCompany

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BriviRel.Entities;
 
 namespace BriviRel.Core
@@ -9,5 +10,15 @@ namespace BriviRel.Core
 
         /// <summary>The signed-in user.</summary>
         public static LoginResponse User { get; set; }
+
+        /// <summary>The home menu of the user, asked of the server once per session.</summary>
+        public static List<HomeMenuItemViewModel> ListMenu { get; set; } = new List<HomeMenuItemViewModel>();
+
+        /// <summary>Forgets the session, at sign-out.</summary>
+        public static void ClearStaticSettings()
+        {
+            User = null;
+            ListMenu = new List<HomeMenuItemViewModel>();
+        }
     }
 }
