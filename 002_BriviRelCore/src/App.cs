@@ -39,6 +39,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -46,6 +47,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
+            containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
         }
     }
 }

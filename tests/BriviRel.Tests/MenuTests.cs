@@ -3,7 +3,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using ApiServer;
 using BriviRel.Core;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Permissions;
+using BriviRel.Core.Views.Permissions;
+using BriviRel.Utilities;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -52,6 +56,22 @@ namespace BriviRel.Tests
             return (app, (TitleBarHostViewModel)AppHost.Shown(app).BindingContext);
         }
 
+        /// <summary>Starts the app, signs the user in at a fresh stand-in server and goes to "/MainPage" as the app does.</summary>
+        private static async Task<(SyviNex App, AccountViewModel Account)> SignInToMainPageAsync(string userName, string password)
+        {
+            var (app, _) = await SignInAsync(userName, password);
+            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("/MainPage");
+            var account = ((MainPage)AppHost.Shown(app)).Children.OfType<AccountPage>().Single();
+            return (app, (AccountViewModel)account.BindingContext);
+        }
+
+        /// <summary>Taps the row of the item in the list, as the user's finger does.</summary>
+        private static void Tap(Syncfusion.ListView.XForms.SfListView list, object item)
+        {
+            var row = list.Descendants().OfType<ContentView>().First(x => x.Content?.BindingContext == item && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
+        }
+
         private static async Task<T> Until<T>(Func<T> value) where T : class
         {
             for (var i = 0; i < 100 && value() == null; i++)
@@ -80,6 +100,60 @@ namespace BriviRel.Tests
             var returned = await Until(() => host.Returned?.ContainsKey("MenuItem") == true ? host.Returned : null);
             Assert.Same(settings, returned.GetValue<HomeMenuItemViewModel>("MenuItem"));
             Assert.IsType<TitleBarHostPage>(AppHost.Shown(app));
+        }
+
+        [Fact]
+        public async Task HelpFromTheAccountMenuListsTheServersTopicsAndATopicShowsItsTutorial()
+        {
+            var (app, account) = await SignInToMainPageAsync("demo", "Fleet@2024");
+
+            account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/HelperPage"))));
+            var page = Assert.IsType<HelperPage>(await Until(() => AppHost.Shown(app) as HelperPage));
+            var help = (HelperPageViewModel)page.BindingContext;
+            await Until(() => help.ListHelper.Any() ? help.ListHelper : null);
+
+            Assert.Equal(new[] { "Online monitoring", "Route playback", "Cameras" }, help.ListHelper.Select(x => x.Title));
+            Tap(page.Descendants().OfType<Syncfusion.ListView.XForms.SfListView>().Single(), help.ListHelper[1]);
+            var tutorial = Assert.IsType<TutorialPage>(await Until(() => AppHost.Shown(app) as TutorialPage));
+
+            var carousel = (TutorialPageViewModel)tutorial.BindingContext;
+            Assert.Equal(new[] { "Images/Help/route_1.png", "Images/Help/route_2.png" }, carousel.PageCarouselData);
+            Assert.Equal(0, carousel.Position);
+        }
+
+        [Fact]
+        public async Task TheVehicleListsHelpOpensAsAPopupAndCloses()
+        {
+            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+
+            await host.NavigationService.NavigateAsync("GroupListVehicleHelpPage", null, true);
+            var popup = Assert.IsType<GroupListVehicleHelpPage>(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last());
+            ((ViewModelBase)popup.BindingContext).ClosePageCommand.Execute(null);
+            await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any() ? null : app);
+
+            Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
+            Assert.IsType<TitleBarHostPage>(AppHost.Shown(app));
+        }
+
+        [Fact]
+        public async Task APermissionNotYetGivenIsExplainedFirstAndGrantedOrSkipped()
+        {
+            AppHost.ClearSettings();
+            AppHost.Start();
+            var popups = Rg.Plugins.Popup.Services.PopupNavigation.Instance;
+
+            var photo = PermissionHelper.CheckPhotoPermissions();
+            var explained = Assert.IsType<PhotoPermission>(popups.PopupStack.Last());
+            ((PermissionDialogViewModel)explained.BindingContext).GrantCommand.Execute(PermissionOfApp.Photo);
+            Assert.True(await photo);
+            Assert.Empty(popups.PopupStack);
+            Assert.True(await PermissionHelper.CheckPhotoPermissions());
+
+            var camera = PermissionHelper.CheckCameraPermissions();
+            var skipped = Assert.IsType<CameraPermission>(popups.PopupStack.Last());
+            ((PermissionDialogViewModel)skipped.BindingContext).SkipCommand.Execute(null);
+            Assert.False(await camera);
+            Assert.Empty(popups.PopupStack);
         }
     }
 }

@@ -22,7 +22,6 @@ namespace BriviRel.Tests
     {
         // Pages of later areas, stood in for under their names until they are in the build; the
         // app's own registration, which comes after, takes the name over.
-        private class MenuItemLookUpAsked : ContentPage { }
         private class CompanyLookUpKeywordAsked : ContentPage { }
         private class NotificationAsked : ContentPage { }
         private class AlertOnlineAsked : ContentPage { }
@@ -35,7 +34,6 @@ namespace BriviRel.Tests
         {
             public void RegisterTypes(IContainerRegistry containerRegistry)
             {
-                containerRegistry.RegisterForNavigation<MenuItemLookUpAsked>("MenuItemLookUpPage");
                 containerRegistry.RegisterForNavigation<CompanyLookUpKeywordAsked>("CompanyLookUpKeyword");
                 containerRegistry.RegisterForNavigation<NotificationAsked>("NotificationPage");
                 containerRegistry.RegisterForNavigation<AlertOnlineAsked>("AlertOnlinePage");
@@ -82,7 +80,6 @@ namespace BriviRel.Tests
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
             var buttons = new (System.Windows.Input.ICommand Command, string Page)[]
             {
-                (account.PushMenuItemLookUpPageCommand, "MenuItemLookUpPage"),
                 (account.SelectCompanyCommand, "CompanyLookUpKeyword"),
                 (account.PushToNoticePageCommand, "NotificationPage"),
                 (account.PushToAleartPageCommand, "AlertOnlinePage"),
