@@ -48,6 +48,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
         }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ApiServer;
 using BriviRel.Core;
 using BriviRel.Core.Helpers;
+using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Permissions;
 using BriviRel.Core.Views.Permissions;
@@ -154,6 +155,56 @@ namespace BriviRel.Tests
             ((PermissionDialogViewModel)skipped.BindingContext).SkipCommand.Execute(null);
             Assert.False(await camera);
             Assert.Empty(popups.PopupStack);
+        }
+
+        /// <summary>Opens the favourites as the menu's key does, and waits for the user's menu.</summary>
+        private static async Task<(FavoritesConfigurationsPage Page, FavoritesConfigurationsPageViewModel Favorites)> OpenFavoritesAsync(SyviNex app, TitleBarHostViewModel host)
+        {
+            await host.NavigationService.NavigateAsync("BaseNavigationPage/FavoritesConfigurationsPage", new NavigationParameters { { "IsFromVehicleDetail", false } }, true);
+            var page = Assert.IsType<FavoritesConfigurationsPage>(AppHost.Shown(app));
+            var favorites = (FavoritesConfigurationsPageViewModel)page.BindingContext;
+            await Until(() => favorites.MenuItems.Any() ? favorites.MenuItems : null);
+            return (page, favorites);
+        }
+
+        [Fact]
+        public async Task FavouritesTickedAndSavedAreKeptByTheServer()
+        {
+            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+            var (page, favorites) = await OpenFavoritesAsync(app, host);
+            var list = page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView");
+
+            Assert.Equal(new[] { "Alerts", "Online monitoring", "Route playback", "Vehicle list" }, favorites.MenuItems.TakeWhile(x => x.IsFavorited).Select(x => x.NameByCulture));
+            Tap(list, favorites.MenuItems.Single(x => x.MenuKey == "SettingsPage"));
+            Tap(list, favorites.MenuItems.Single(x => x.MenuKey == "AlertOnlinePage"));
+            favorites.SaveCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) as TitleBarHostPage);
+
+            var kept = await PrismApplicationBase.Current.Container.Resolve<IHomeService>().GetMenuFavoriteAsync(StaticSettings.User.UserId, (int)App.AppType, "en-US");
+            Assert.Equal(new[] { "ListVehiclePage", "OnlinePage", "RoutePage", "SettingsPage" }, kept.Where(x => x.IsFavorited).Select(x => x.MenuKey).OrderBy(x => x));
+        }
+
+        [Fact]
+        public async Task FavouritesStopAtTheLimitAndTheTabsStayFavourites()
+        {
+            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+            var (page, favorites) = await OpenFavoritesAsync(app, host);
+            var list = page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView");
+            string toast = null;
+            MessagingCenter.Subscribe<object, string>(this, DisplayMessage.ToastMessage, (sender, message) => toast = message);
+
+            Tap(list, favorites.MenuItems.Single(x => x.MenuKey == "OnlinePage"));
+            var others = favorites.MenuItems.Where(x => !x.IsFavorited).ToList();
+            foreach (var item in others.Take(favorites.MaxCount - favorites.FavoriteMenuItems.Count + 1))
+            {
+                Tap(list, item);
+            }
+            MessagingCenter.Unsubscribe<object, string>(this, DisplayMessage.ToastMessage);
+
+            Assert.True(favorites.MenuItems.Single(x => x.MenuKey == "OnlinePage").IsFavorited);
+            Assert.Equal(favorites.MaxCount, favorites.FavoriteMenuItems.Count);
+            Assert.Equal(favorites.MaxCount, favorites.MenuItems.Count(x => x.IsFavorited));
+            Assert.Equal("Error: " + MobileResource.Favorites_Message_Limit, toast);
         }
     }
 }
