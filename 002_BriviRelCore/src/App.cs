@@ -37,12 +37,28 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
+            containerRegistry.Register<IAlertService, AlertService>();
+            containerRegistry.Register<IGeocodeService, GeocodeService>();
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
+            containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertMaskDetailPage, AlertMaskDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertHandlingPage, AlertHandlingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertSettingListingPage, AlertSettingListingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
         }
     }
 }

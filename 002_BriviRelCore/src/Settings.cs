@@ -32,5 +32,18 @@ namespace BriviRel.Core
             }
             set => Preferences.Set(nameof(CurrentCompany), value == null ? null : JsonConvert.SerializeObject(value));
         }
+
+        /// <summary>Where maps open before they know a position: the last centre kept, else Hanoi.</summary>
+        public static double Latitude
+        {
+            get => Preferences.Get(nameof(Latitude), 21.0278);
+            set => Preferences.Set(nameof(Latitude), value);
+        }
+
+        public static double Longitude
+        {
+            get => Preferences.Get(nameof(Longitude), 105.8342);
+            set => Preferences.Set(nameof(Longitude), value);
+        }
     }
 }

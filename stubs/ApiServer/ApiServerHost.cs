@@ -27,6 +27,8 @@ namespace ApiServer
             var store = FleetStore.Load();
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
+            AlertRoutes.Map(app, store);
+            GeocodeRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;

@@ -15,6 +15,15 @@ namespace ApiServer
 
         public List<MenuItem> MenuItems { get; set; } = new List<MenuItem>();
 
+        public List<AlertType> AlertTypes { get; set; } = new List<AlertType>();
+
+        public List<Alert> Alerts { get; set; } = new List<Alert>();
+
+        public List<AlertUserConfig> AlertUserConfigs { get; set; } = new List<AlertUserConfig>();
+
+        /// <summary>Named places, for the address of a point.</summary>
+        public List<Place> Places { get; set; } = new List<Place>();
+
         /// <summary>A store holding the seed data.</summary>
         public static FleetStore Load()
         {
@@ -24,7 +33,20 @@ namespace ApiServer
             {
                 user.PasswordDate = DateTime.Now.AddDays(-user.PasswordAgeDays);
             }
+            foreach (var alert in store.Alerts)
+            {
+                alert.StartTime = DateTime.Now.AddMinutes(-alert.MinutesAgo);
+            }
             return store;
+        }
+
+        /// <summary>The address of the nearest named place within 5 km, else the point's coordinates.</summary>
+        public string AddressAt(double lat, double lng)
+        {
+            // Degrees to km: about 111 km a degree of latitude; a degree of longitude shrinks with cos(lat).
+            double Distance(Place x) => Math.Sqrt(Math.Pow((x.Lat - lat) * 111, 2) + Math.Pow((x.Lng - lng) * 111 * Math.Cos(lat * Math.PI / 180), 2));
+            var nearest = Places.OrderBy(Distance).FirstOrDefault();
+            return nearest != null && Distance(nearest) <= 5 ? nearest.Address : FormattableString.Invariant($"{lat:0.#####}, {lng:0.#####}");
         }
 
         public User FindUser(string userName)

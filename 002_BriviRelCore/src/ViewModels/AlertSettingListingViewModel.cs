@@ -1,9 +1,7 @@
-using BriviRel.Core.Common;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using BriviRel.Entities.RequestEntity.Alert;
 using BriviRel.Service;
-using BriviRel.Utilities.Helpers;
 using Prism.Commands;
 using Prism.Navigation;
 using Syncfusion.Data.Extensions;

@@ -83,6 +83,13 @@ namespace BriviRel.Core.ViewModels
 
         public int CurrentXNCode => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.XNCode : UserInfo?.XNCode ?? 0;
 
+        private string title;
+        public string Title
+        {
+            get => title;
+            set => SetProperty(ref title, value);
+        }
+
         private bool isBusy;
         public bool IsBusy
         {
@@ -100,7 +107,19 @@ namespace BriviRel.Core.ViewModels
 
         public virtual void OnNavigatedFrom(INavigationParameters parameters) { }
 
-        public virtual void OnNavigatedTo(INavigationParameters parameters) { }
+        public virtual void OnNavigatedTo(INavigationParameters parameters)
+        {
+            if (!appeared)
+            {
+                appeared = true;
+                OnPageAppearingFirstTime();
+            }
+        }
+
+        private bool appeared;
+
+        /// <summary>Called once, the first time the page is navigated to.</summary>
+        public virtual void OnPageAppearingFirstTime() { }
 
         public void Destroy() => OnDestroy();
 

@@ -1,6 +1,7 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
 using Xamarin.Forms;
+using Xamarin.Forms.GoogleMaps;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views

@@ -1,10 +1,8 @@
 using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
 using BriviRel.Entities;
-using BriviRel.Entities.Webservice;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Extensions;
 using Sharpnado.MaterialFrame;
 using Xamarin.Forms;
 

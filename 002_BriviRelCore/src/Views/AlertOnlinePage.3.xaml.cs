@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AlertOnlinePage : ContentPage
     {
-		public AlertOnlinePage ()
-		{
-			
-		}
-
         /// <summary>
         /// Two equal-width columns, handle on the left and read on the right; with no spacing, the
         /// two frames touch.

@@ -13,20 +13,10 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AlertSettingListingPage : ContentPage
     {
         private AlertSettingListingPage AlertSettingListing;
         private SfListView listView;
-
-        /// <summary>
-        /// The visual tree is built in code. Prism's AutowireViewModel supplies the binding
-        /// context, and all bindings below resolve against that view model.
-        /// </summary>
-        public AlertSettingListingPage()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

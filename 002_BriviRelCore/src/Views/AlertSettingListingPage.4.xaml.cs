@@ -196,7 +196,7 @@ namespace BriviRel.Core.Views
                 // skipped.
                 foreach (var parent in parentValues)
                 {
-                    if (parent is IResourcesProvider provider && provider.IsResourcesCreated
+                    if (parent is VisualElement provider
                         && provider.Resources.TryGetValue(key, out var value))
                     {
                         return value;

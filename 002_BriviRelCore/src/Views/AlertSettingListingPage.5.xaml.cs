@@ -5,14 +5,8 @@ using Xamarin.Forms.PancakeView;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AlertSettingListingPage : ContentPage
     {
-        public AlertSettingListingPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds a new badge each call, so no label or binding is shared between items.
         /// </summary>

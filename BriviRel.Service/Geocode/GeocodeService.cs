@@ -1,0 +1,15 @@
+using System;
+using System.Threading.Tasks;
+
+namespace BriviRel.Service
+{
+    /// <summary>Addresses through the API.</summary>
+    public class GeocodeService : ServiceBase, IGeocodeService
+    {
+        public Task<string> GetAddressByLatLng(int companyId, string lat, string lng)
+        {
+            var uri = $"api/geocode/address?companyId={companyId}&lat={Uri.EscapeDataString(lat ?? string.Empty)}&lng={Uri.EscapeDataString(lng ?? string.Empty)}";
+            return TryCallAsync(() => RequestProvider.GetAsync<string>(uri));
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in of the fleet server: the address of a point, from the named places of its store.
+using System;
+using System.Globalization;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+
+namespace ApiServer
+{
+    /// <summary>api/geocode/*.</summary>
+    public static class GeocodeRoutes
+    {
+        public static void Map(WebApplication app, FleetStore store)
+        {
+            // The app sends the numbers as its culture writes them: "21.03" or "21,03".
+            app.MapGet("/api/geocode/address", (string lat, string lng) =>
+            {
+                if (!TryParse(lat, out var latitude) || !TryParse(lng, out var longitude))
+                {
+                    return Results.BadRequest();
+                }
+                lock (store)
+                {
+                    return Results.Json(store.AddressAt(latitude, longitude));
+                }
+            });
+        }
+
+        private static bool TryParse(string text, out double value)
+        {
+            return double.TryParse((text ?? string.Empty).Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using ApiServer;
+using BriviRel.Core;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using BriviRel.Entities;
+using BriviRel.Service;
+using Prism;
+using Prism.Ioc;
+using Prism.Navigation;
+using Xamarin.Forms;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>The alerts: the list opened from the title bar, an alert's detail and handling, the rules for receiving them.</summary>
+    public class AlertTests
+    {
+        /// <summary>Signs the user in at a fresh stand-in server and goes to "/MainPage" as the app does.</summary>
+        private static async Task<(SyviNex App, AccountViewModel Account)> SignInAsync(string userName, string password)
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
+            AppHost.ClearSettings();
+            var app = AppHost.Start();
+            var container = PrismApplicationBase.Current.Container;
+            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
+            await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
+            var main = Assert.IsType<MainPage>(AppHost.Shown(app));
+            return (app, (AccountViewModel)main.Children.OfType<AccountPage>().Single().BindingContext);
+        }
+
+        /// <summary>Waits for the page shown to be a T and gives its view model.</summary>
+        private static async Task<TViewModel> ShownAsync<TPage, TViewModel>(Application app) where TPage : Page
+        {
+            for (var i = 0; i < 100 && !(AppHost.Shown(app) is TPage); i++)
+            {
+                await Task.Delay(20);
+            }
+            return (TViewModel)Assert.IsType<TPage>(AppHost.Shown(app)).BindingContext;
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 150 && !condition(); i++)
+            {
+                await Task.Delay(20);
+            }
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public async Task TheTitleBarOpensTheAlertsWhichFilterByTypeLoadMoreAndAreReadAll()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            GlobalResources.Current.TotalAlert = 5;
+
+            account.PushToAleartPageCommand.Execute(null);
+            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            alerts.FromDate = DateTime.Now.AddHours(-5);
+            alerts.ToDate = DateTime.Now;
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert.Count == 20);
+            Assert.Equal(alerts.ListAlert.OrderByDescending(x => x.StartTime), alerts.ListAlert);
+            alerts.LoadMoreItemsCommand.Execute(null);
+            await Until(() => alerts.ListAlert.Count == 25);
+
+            alerts.PushAlerTypeComboboxCommand.Execute(null);
+            var types = await ShownAsync<SelectAlertTypePage, SelectAlertTypePageViewModel>(app);
+            await Until(() => types.ListAlerts.Count == 7);
+            types.SelectAlertTypeCommand.Execute(new ItemTappedEventArgs(types.ListAlerts.Single(x => x.Name == "Quá tốc độ")));
+            await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert.Count == 5);
+            Assert.All(alerts.ListAlert, x => Assert.Equal("Quá tốc độ", x.AlertName));
+
+            alerts.ReadAllCommand.Execute(null);
+            await Until(() => alerts.ListAlert.All(x => x.IsRead));
+            Assert.Equal(0, GlobalResources.Current.TotalAlert);
+        }
+    }
+}
