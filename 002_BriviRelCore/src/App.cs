@@ -39,6 +39,12 @@ namespace BriviRel.Core
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IAlertService, AlertService>();
+            containerRegistry.Register<IGeocodeService, GeocodeService>();
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -46,6 +52,16 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
+            containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertMaskDetailPage, AlertMaskDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertHandlingPage, AlertHandlingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertSettingListingPage, AlertSettingListingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
         }
     }
 }
