@@ -40,6 +40,12 @@ namespace BriviRel.Core
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.Register<IHelperService, HelperService>();
+            containerRegistry.Register<IAlertService, AlertService>();
+            containerRegistry.Register<IGeocodeService, GeocodeService>();
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -51,6 +57,16 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
+            containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
+            containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertMaskDetailPage, AlertMaskDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertHandlingPage, AlertHandlingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertSettingListingPage, AlertSettingListingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
         }
     }
 }

@@ -20,5 +20,7 @@ namespace BriviRel.Core
             User = null;
             ListMenu = new List<HomeMenuItemViewModel>();
         }
+        /// <summary>The vehicles the user sees online in the current company.</summary>
+        public static List<VehicleOnline> ListVehicleOnline { get; set; }
     }
 }

@@ -28,6 +28,8 @@ namespace ApiServer
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
             MenuRoutes.Map(app, store, MenuStore.Load());
+            AlertRoutes.Map(app, store);
+            GeocodeRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;

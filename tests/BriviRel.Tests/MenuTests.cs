@@ -111,7 +111,7 @@ namespace BriviRel.Tests
             account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/HelperPage"))));
             var page = Assert.IsType<HelperPage>(await Until(() => AppHost.Shown(app) as HelperPage));
             var help = (HelperPageViewModel)page.BindingContext;
-            await Until(() => help.ListHelper.Any() ? help.ListHelper : null);
+            await Until(() => help.IsBusy ? null : help.ListHelper);
 
             Assert.Equal(new[] { "Online monitoring", "Route playback", "Cameras" }, help.ListHelper.Select(x => x.Title));
             Tap(page.Descendants().OfType<Syncfusion.ListView.XForms.SfListView>().Single(), help.ListHelper[1]);
@@ -163,7 +163,7 @@ namespace BriviRel.Tests
             await host.NavigationService.NavigateAsync("BaseNavigationPage/FavoritesConfigurationsPage", new NavigationParameters { { "IsFromVehicleDetail", false } }, true);
             var page = Assert.IsType<FavoritesConfigurationsPage>(AppHost.Shown(app));
             var favorites = (FavoritesConfigurationsPageViewModel)page.BindingContext;
-            await Until(() => favorites.MenuItems.Any() ? favorites.MenuItems : null);
+            await Until(() => favorites.IsBusy ? null : favorites.MenuItems);
             return (page, favorites);
         }
 
