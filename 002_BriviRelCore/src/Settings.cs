@@ -1,4 +1,7 @@
+using System.Globalization;
 using BriviRel.Entities;
+using BriviRel.Service.Resource;
+using BriviRel.Utilities;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 
@@ -20,7 +23,74 @@ namespace BriviRel.Core
             get => Preferences.Get(nameof(IsChangeDataLocalDB), false);
             set => Preferences.Set(nameof(IsChangeDataLocalDB), value);
         }
-    
+
+        /// <summary>The user name kept by "remember me", or empty.</summary>
+        public static string UserName
+        {
+            get => Preferences.Get(nameof(UserName), string.Empty);
+            set => Preferences.Set(nameof(UserName), value);
+        }
+
+        /// <summary>The password kept by "remember me", or empty.</summary>
+        public static string Password
+        {
+            get => Preferences.Get(nameof(Password), string.Empty);
+            set => Preferences.Set(nameof(Password), value);
+        }
+
+        /// <summary>Whether the user asked to be remembered.</summary>
+        public static bool Rememberme
+        {
+            get => Preferences.Get(nameof(Rememberme), false);
+            set => Preferences.Set(nameof(Rememberme), value);
+        }
+
+        /// <summary>The language of the texts (a CultureCountry value); the string table follows it.</summary>
+        public static string CurrentLanguage
+        {
+            get => Preferences.Get(nameof(CurrentLanguage), CultureCountry.English);
+            set
+            {
+                Preferences.Set(nameof(CurrentLanguage), value);
+                ApplyLanguage();
+            }
+        }
+
+        /// <summary>Sets the string table's culture to CurrentLanguage.</summary>
+        public static void ApplyLanguage() => AppResources.Culture = new CultureInfo(CurrentLanguage);
+
+        /// <summary>The device's push token, sent with the sign-in.</summary>
+        public static string CurrentFirebaseToken
+        {
+            get => Preferences.Get(nameof(CurrentFirebaseToken), string.Empty);
+            set => Preferences.Set(nameof(CurrentFirebaseToken), value);
+        }
+
+        /// <summary>Set by a push message that asks for the app to be updated.</summary>
+        public static bool IsUpdateApp
+        {
+            get => Preferences.Get(nameof(IsUpdateApp), false);
+            set => Preferences.Set(nameof(IsUpdateApp), value);
+        }
+
+        /// <summary>The last push message received: its type, value and title.</summary>
+        public static string ReceivedNotificationType
+        {
+            get => Preferences.Get(nameof(ReceivedNotificationType), string.Empty);
+            set => Preferences.Set(nameof(ReceivedNotificationType), value);
+        }
+
+        public static string ReceivedNotificationValue
+        {
+            get => Preferences.Get(nameof(ReceivedNotificationValue), string.Empty);
+            set => Preferences.Set(nameof(ReceivedNotificationValue), value);
+        }
+
+        public static string ReceivedNotificationTitle
+        {
+            get => Preferences.Get(nameof(ReceivedNotificationTitle), string.Empty);
+            set => Preferences.Set(nameof(ReceivedNotificationTitle), value);
+        }
 
         /// <summary>The company the user works in, when it is not the user's own.</summary>
         public static Company CurrentCompany

@@ -9,5 +9,11 @@ namespace BriviRel.Core
 
         /// <summary>The signed-in user.</summary>
         public static LoginResponse User { get; set; }
+
+        /// <summary>Forgets the session, at sign-out.</summary>
+        public static void ClearStaticSettings()
+        {
+            User = null;
+        }
     }
 }

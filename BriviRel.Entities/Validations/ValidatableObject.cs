@@ -39,12 +39,24 @@ namespace BriviRel.Entities
             private set
             {
                 errors = value;
+                errorFirst = null;
                 OnPropertyChanged();
                 OnPropertyChanged(nameof(ErrorFirst));
             }
         }
 
-        public string ErrorFirst => errors.FirstOrDefault();
+        private string errorFirst;
+
+        /// <summary>The first broken rule's message; a view model may set its own message.</summary>
+        public string ErrorFirst
+        {
+            get => errorFirst ?? errors.FirstOrDefault();
+            set
+            {
+                errorFirst = value;
+                OnPropertyChanged();
+            }
+        }
 
         public bool IsValid
         {
@@ -57,7 +69,11 @@ namespace BriviRel.Entities
             }
         }
 
-        public bool IsNotValid => !isValid;
+        public bool IsNotValid
+        {
+            get => !isValid;
+            set => IsValid = !value;
+        }
 
         public bool Validate()
         {

@@ -5,7 +5,8 @@ namespace BriviRel.Core.Behaviors
     public enum AnimationType
     {
         None,
-        Scale
+        Scale,
+        Rotate
     }
 
     /// <summary>Animates a view when it is tapped, so a tap on an icon or label is seen.</summary>
@@ -42,6 +43,11 @@ namespace BriviRel.Core.Behaviors
             {
                 await view.ScaleTo(0.9, 50);
                 await view.ScaleTo(1, 50);
+            }
+            else if (AnimationType == AnimationType.Rotate && sender is View rotated)
+            {
+                await rotated.RotateTo(360, 200);
+                rotated.Rotation = 0;
             }
         }
     }

@@ -61,7 +61,19 @@ namespace BriviRel.Core.ViewModels
 
         public virtual void OnNavigatedFrom(INavigationParameters parameters) { }
 
-        public virtual void OnNavigatedTo(INavigationParameters parameters) { }
+        public virtual void OnNavigatedTo(INavigationParameters parameters)
+        {
+            if (!pushed)
+            {
+                pushed = true;
+                OnPushed();
+            }
+        }
+
+        private bool pushed;
+
+        /// <summary>Called once, when the page is first shown.</summary>
+        public virtual void OnPushed() { }
 
         public void Destroy() => OnDestroy();
 

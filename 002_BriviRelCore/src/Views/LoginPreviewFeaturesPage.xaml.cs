@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Rg.Plugins.Popup.Pages;
 using Syncfusion.ListView.XForms;
-using Syncfusion.ListView.XForms.Control.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlFilePath("Views\\Notification\\NotificationPopupWhenLogin.xaml")]
     public partial class NotificationPopupWhenLogin : PopupPage
     {
         public NotificationPopupWhenLogin()
