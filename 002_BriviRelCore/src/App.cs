@@ -2,6 +2,7 @@ using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
+using BriviRel.Service;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -33,6 +34,8 @@ namespace BriviRel.Core
         {
             containerRegistry.RegisterPopupNavigationService();
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
+            containerRegistry.Register<IAuthenticationService, AuthenticationService>();
+            containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
