@@ -1,5 +1,7 @@
 using BriviRel.Core.Helpers;
+using BriviRel.Core.Interfaces;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Authentication;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -28,6 +30,8 @@ namespace BriviRel.Core
         protected override void OnInitialized()
         {
             Resources.MergedDictionaries.Add(new Styles.Fonts());
+            Resources.MergedDictionaries.Add(new Styles.SignInConverters());
+            Settings.ApplyLanguage();
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
@@ -36,9 +40,46 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
+            containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
+            containerRegistry.Register<ILanguageService, LanguageService>();
+            containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
+            containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
+            RegisterDeviceServices();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
+            containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginFailedByIpPopup, LoginFailedByIpPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordPage, ChangePasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePassSuccessPopup, ChangePassSuccessPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ForgotPasswordPage, ForgotPasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyCodeSMSPage, VerifyCodeSMSPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordForgotPage, ChangePasswordForgotPageViewModel>();
+            containerRegistry.RegisterForNavigation<NumberPhoneLoginPage, NumberPhoneLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyOTPSmsPage, VerifyOTPSmsPageViewModel>();
+            containerRegistry.RegisterForNavigation<LanguagePage, LanguagePageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeLanguage, ChangeLanguageViewModel>();
+            containerRegistry.RegisterForNavigation<RegisterConsultPage, RegisterConsultPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupWhenLogin, NotificationPopupWhenLoginViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupAfterLogin, NotificationPopupAfterLoginViewModel>();
+        }
+
+        /// <summary>
+        /// The device services the code finds through DependencyService, where the phone's head has
+        /// registered none of its own: the progress overlay and the push-message topics.
+        /// </summary>
+        private static void RegisterDeviceServices()
+        {
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            if (DependencyService.Get<IFireBaseHelperService>() == null)
+            {
+                DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
         }
     }
 }

@@ -27,6 +27,7 @@ namespace ApiServer
             var store = FleetStore.Load();
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
+            SignInRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;

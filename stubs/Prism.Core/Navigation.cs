@@ -21,6 +21,9 @@ namespace Prism.Navigation
         T GetValue<T>(string key);
 
         bool TryGetValue<T>(string key, out T value);
+
+        /// <summary>The value under the key; null when there is none.</summary>
+        object this[string key] { get; }
     }
 
     public class NavigationParameters : INavigationParameters

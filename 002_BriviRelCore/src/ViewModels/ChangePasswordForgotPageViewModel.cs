@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BriviRel.Core.Constant;
 using BriviRel.Core.Models;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
@@ -92,7 +91,7 @@ namespace BriviRel.Core.ViewModels
             if (Device.RuntimePlatform == Device.Android)
             {
                 var app = DependencyService.Get<IApplication>();
-                app.SetWindowSoftInputMode(PlatformConfiguration.AndroidSpecific.WindowSoftInputModeAdjust.Pan);
+                app.SetWindowSoftInputMode(Xamarin.Forms.PlatformConfiguration.AndroidSpecific.WindowSoftInputModeAdjust.Pan);
             }
         }
 
@@ -102,7 +101,7 @@ namespace BriviRel.Core.ViewModels
             {
                 var app = DependencyService.Get<IApplication>();
                 // Resize is restored when the page is destroyed, for the pages that follow.
-                app.SetWindowSoftInputMode(PlatformConfiguration.AndroidSpecific.WindowSoftInputModeAdjust.Resize);
+                app.SetWindowSoftInputMode(Xamarin.Forms.PlatformConfiguration.AndroidSpecific.WindowSoftInputModeAdjust.Resize);
             }
         }
 

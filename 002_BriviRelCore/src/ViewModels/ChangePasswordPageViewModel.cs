@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BriviRel.Core.Constant;
 using BriviRel.Core.Models;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;

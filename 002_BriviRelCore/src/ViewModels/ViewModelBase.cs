@@ -29,7 +29,7 @@ namespace BriviRel.Core.ViewModels
             PageDialog = pageDialog ?? PrismApplicationBase.Current.Container.Resolve<IPageDialogService>();
             EventAggregator = PrismApplicationBase.Current.Container.Resolve<IEventAggregator>();
             DisplayMessage = PrismApplicationBase.Current.Container.Resolve<IDisplayMessage>();
-            ClosePageCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.GoBackAsync()));
+            ClosePageCommand = new DelegateCommand(() => SafeExecute(ClosePage));
         }
 
         public INavigationService NavigationService { get; }
@@ -41,6 +41,9 @@ namespace BriviRel.Core.ViewModels
         public IDisplayMessage DisplayMessage { get; }
 
         public ICommand ClosePageCommand { get; }
+
+        /// <summary>What ClosePageCommand does: goes back.</summary>
+        protected virtual async Task ClosePage() => await NavigationService.GoBackAsync();
 
         /// <summary>The signed-in user.</summary>
         public LoginResponse UserInfo => StaticSettings.User;
