@@ -68,13 +68,17 @@ namespace BriviRel.Core
 
         /// <summary>
         /// The device services the code finds through DependencyService, where the phone's head has
-        /// registered none of its own: the progress overlay and the push-message topics.
+        /// registered none of its own: the progress overlay, the window and the push-message topics.
         /// </summary>
         private static void RegisterDeviceServices()
         {
             if (DependencyService.Get<IHUDProvider>() == null)
             {
                 DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            if (DependencyService.Get<IApplication>() == null)
+            {
+                DependencyService.Register<IApplication, ApplicationWindow>();
             }
             if (DependencyService.Get<IFireBaseHelperService>() == null)
             {

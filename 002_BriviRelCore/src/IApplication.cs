@@ -7,4 +7,12 @@ namespace BriviRel.Core
     {
         void SetWindowSoftInputMode(WindowSoftInputModeAdjust mode);
     }
+
+    /// <summary>The window where the device has no activity of its own: it keeps the mode set.</summary>
+    public class ApplicationWindow : IApplication
+    {
+        public WindowSoftInputModeAdjust Mode { get; private set; }
+
+        public void SetWindowSoftInputMode(WindowSoftInputModeAdjust mode) => Mode = mode;
+    }
 }

@@ -27,7 +27,7 @@ namespace Prism.Navigation
 
         public Task<INavigationResult> NavigateAsync(string name, INavigationParameters parameters) => NavigateAsync(name, parameters, null, true);
 
-        public async Task<INavigationResult> NavigateAsync(string name, INavigationParameters parameters, bool? useModalNavigation, bool animated = true)
+        public virtual async Task<INavigationResult> NavigateAsync(string name, INavigationParameters parameters, bool? useModalNavigation, bool animated = true)
         {
             try
             {
@@ -62,12 +62,18 @@ namespace Prism.Navigation
                 if (absolute || previous == null)
                 {
                     var oldMainPage = Application.Current.MainPage;
+                    // The platform drops the modal pages with the main page they covered.
+                    var oldModals = oldMainPage?.Navigation.ModalStack.ToList();
+                    while (oldMainPage != null && oldMainPage.Navigation.ModalStack.Count > 0)
+                    {
+                        await oldMainPage.Navigation.PopModalAsync(false);
+                    }
                     Application.Current.MainPage = root;
                     PageUtilities.OnNavigatedFrom(previousDisplayed, parameters);
                     NavigatedTo(root, parameters);
                     if (oldMainPage != null)
                     {
-                        foreach (var modal in oldMainPage.Navigation.ModalStack.ToList())
+                        foreach (var modal in oldModals)
                         {
                             PageUtilities.DestroyPage(modal);
                         }

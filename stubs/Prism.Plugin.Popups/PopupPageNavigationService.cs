@@ -14,6 +14,16 @@ namespace Prism.Plugin.Popups
     {
         public PopupPageNavigationService(IContainerProvider container) : base(container) { }
 
+        /// <summary>An absolute navigation replaces everything shown, the open popups too.</summary>
+        public override async Task<INavigationResult> NavigateAsync(string name, INavigationParameters parameters, bool? useModalNavigation, bool animated = true)
+        {
+            if (name.StartsWith("/"))
+            {
+                await PopupNavigation.Instance.PopAllAsync(animated);
+            }
+            return await base.NavigateAsync(name, parameters, useModalNavigation, animated);
+        }
+
         protected override Page CurrentPage() => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? base.CurrentPage();
 
         protected override Task PushAsync(Page current, Page page, bool? useModalNavigation, bool animated)

@@ -17,7 +17,14 @@ namespace BriviRel.Tests
     {
         private class PlatformInitializer : IPlatformInitializer
         {
-            public void RegisterTypes(IContainerRegistry containerRegistry) { }
+            private readonly Action<IContainerRegistry> register;
+
+            public PlatformInitializer(Action<IContainerRegistry> register = null)
+            {
+                this.register = register;
+            }
+
+            public void RegisterTypes(IContainerRegistry containerRegistry) => register?.Invoke(containerRegistry);
         }
 
         static AppHost()
@@ -29,6 +36,9 @@ namespace BriviRel.Tests
         public static void ClearSettings() => Preferences.Clear();
 
         public static SyviNex Start() => new SyviNex(new PlatformInitializer());
+
+        /// <summary>Starts the app with the head's own registrations, which the app's registrations override.</summary>
+        public static SyviNex Start(Action<IContainerRegistry> register) => new SyviNex(new PlatformInitializer(register));
 
         /// <summary>The page the user sees: the top of the modal stack, inside any navigation page.</summary>
         public static Page Shown(Application app)

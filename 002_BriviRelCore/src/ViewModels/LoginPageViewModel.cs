@@ -87,10 +87,25 @@ namespace BriviRel.Core.ViewModels
             {
                 Settings.Password = string.Empty;
             }
+            // A remembered user is signed in again at start, behind ReLoginPage; not after a
+            // sign-out or a failed attempt, which come back here with a parameter.
+            reLogin = Rememberme && !string.IsNullOrEmpty(Settings.Password) && !parameters.ContainsKey("Logout") && !parameters.ContainsKey("ReLoginFailed");
             RunOnBackground(async () => await languageService.GetAllLanguageType(), languages =>
             {
                 Language = languages?.FirstOrDefault(x => x.CodeName == Settings.CurrentLanguage);
             });
+        }
+
+        private bool reLogin;
+
+        public override void OnNavigatedTo(INavigationParameters parameters)
+        {
+            base.OnNavigatedTo(parameters);
+            if (reLogin)
+            {
+                reLogin = false;
+                SafeExecute(async () => await NavigationService.NavigateAsync("/ReLoginPage"));
+            }
         }
 
         private void Login()
