@@ -5,6 +5,7 @@ using BriviRel.Core.ViewModels.Authentication;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -29,8 +30,8 @@ namespace BriviRel.Core
         /// <summary>Converters and Fonts come first: the palette and Styles that the app adds use them.</summary>
         protected override void OnInitialized()
         {
+            Resources.MergedDictionaries.Add(new Styles.Converters());
             Resources.MergedDictionaries.Add(new Styles.Fonts());
-            Resources.MergedDictionaries.Add(new Styles.SignInConverters());
             Settings.ApplyLanguage();
         }
 
@@ -45,9 +46,14 @@ namespace BriviRel.Core
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
             containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
             RegisterDeviceServices();
+            containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
+            containerRegistry.RegisterForNavigation<MainPage>();
+            containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
             containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();
