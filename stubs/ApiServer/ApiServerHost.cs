@@ -29,6 +29,7 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
+            SignInRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;
