@@ -18,6 +18,7 @@ internal static class Program
     {
         HeadlessPlatform.Init();
         var app = new SyviNex(new PlatformInitializer());
+        HeadlessPlatform.LoadApplication(app);
         var page = app.MainPage;
         while (page is NavigationPage navigationPage)
         {

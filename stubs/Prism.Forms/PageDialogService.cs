@@ -17,17 +17,11 @@ namespace Prism.Services
 
     public class PageDialogService : IPageDialogService
     {
-        /// <summary>
-        /// The page the dialog shows over. Forms holds a page's dialogs until the platform has
-        /// drawn the page (IsPlatformEnabled); with no screen, the page counts as drawn once shown.
-        /// </summary>
+        /// <summary>The page the dialog shows over: the top modal page, else the main page.</summary>
         private static Page TopPage()
         {
             var mainPage = Application.Current.MainPage;
-            var page = mainPage.Navigation.ModalStack.LastOrDefault() ?? mainPage;
-            var isPlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            isPlatformEnabled?.SetValue(page, true);
-            return page;
+            return mainPage.Navigation.ModalStack.LastOrDefault() ?? mainPage;
         }
 
         public Task DisplayAlertAsync(string title, string message, string cancelButton) => TopPage().DisplayAlert(title, message, cancelButton);

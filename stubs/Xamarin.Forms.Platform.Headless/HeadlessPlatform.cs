@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -52,6 +53,17 @@ namespace Xamarin.Forms.Platform.Headless
             MessagingCenter.Subscribe<object, string>(typeof(HeadlessPlatform), "Toast", (sender, text) => Show(text, "shown"));
         }
 
+        /// <summary>
+        /// Does what the phone's LoadApplication does for the screen: from now on the page the app
+        /// shows (the top modal page, else the main page, inside its navigation and tabbed pages) is
+        /// drawn and gets Appearing, and the page it replaces gets Disappearing.
+        /// </summary>
+        public static void LoadApplication(Application application)
+        {
+            var screen = new HeadlessScreen(application);
+            screen.Update();
+        }
+
         private static void Show(string text, string answer)
         {
             lock (Shown)
@@ -59,6 +71,80 @@ namespace Xamarin.Forms.Platform.Headless
                 Shown.Add(text);
             }
             Console.WriteLine($"[dialog] {text} -> {answer}");
+        }
+    }
+
+    /// <summary>Follows the pages the app shows, as the phone's screen does.</summary>
+    internal class HeadlessScreen
+    {
+        private static readonly PropertyInfo isPlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        private readonly Application application;
+        private Page shown;
+
+        public HeadlessScreen(Application application)
+        {
+            this.application = application;
+            application.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                {
+                    Update();
+                }
+            };
+            application.ModalPushed += (s, e) => Update();
+            application.ModalPopped += (s, e) => Update();
+            application.DescendantAdded += (s, e) => Watch(e.Element);
+            application.DescendantRemoved += (s, e) => Update();
+        }
+
+        private void Watch(Element element)
+        {
+            if (element is NavigationPage navigationPage)
+            {
+                navigationPage.Pushed += (s, e) => Update();
+                navigationPage.Popped += (s, e) => Update();
+                navigationPage.PoppedToRoot += (s, e) => Update();
+            }
+            if (element is TabbedPage tabbedPage)
+            {
+                tabbedPage.CurrentPageChanged += (s, e) => Update();
+            }
+            Update();
+        }
+
+        public void Update()
+        {
+            var page = application.MainPage?.Navigation.ModalStack.LastOrDefault() ?? application.MainPage;
+            while (true)
+            {
+                if (page is NavigationPage navigationPage && navigationPage.CurrentPage != null)
+                {
+                    page = navigationPage.CurrentPage;
+                }
+                else if (page is TabbedPage tabbedPage && tabbedPage.CurrentPage != null)
+                {
+                    page = tabbedPage.CurrentPage;
+                }
+                else
+                {
+                    break;
+                }
+            }
+            if (page == shown)
+            {
+                return;
+            }
+            var previous = shown;
+            shown = page;
+            previous?.SendDisappearing();
+            if (page != null)
+            {
+                for (Element element = page; element is VisualElement visual; element = element.Parent)
+                {
+                    isPlatformEnabled.SetValue(visual, true);
+                }
+                page.SendAppearing();
+            }
         }
     }
 

@@ -35,10 +35,16 @@ namespace BriviRel.Tests
 
         public static void ClearSettings() => Preferences.Clear();
 
-        public static SyviNex Start() => new SyviNex(new PlatformInitializer());
+        public static SyviNex Start() => Load(new SyviNex(new PlatformInitializer()));
 
         /// <summary>Starts the app with the head's own registrations, which the app's registrations override.</summary>
-        public static SyviNex Start(Action<IContainerRegistry> register) => new SyviNex(new PlatformInitializer(register));
+        public static SyviNex Start(Action<IContainerRegistry> register) => Load(new SyviNex(new PlatformInitializer(register)));
+
+        private static SyviNex Load(SyviNex app)
+        {
+            HeadlessPlatform.LoadApplication(app);
+            return app;
+        }
 
         /// <summary>The page the user sees: the top of the modal stack, inside any navigation page.</summary>
         public static Page Shown(Application app)
