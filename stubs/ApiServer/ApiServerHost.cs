@@ -30,6 +30,7 @@ namespace ApiServer
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
+            SignInRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;
