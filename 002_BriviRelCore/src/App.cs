@@ -48,6 +48,7 @@ namespace BriviRel.Core
             RegisterDeviceServices();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.Register<IHelperService, HelperService>();
+            containerRegistry.Register<INotificationService, NotificationService>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
             if (DependencyService.Get<IHUDProvider>() == null)
@@ -62,6 +63,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPage, NotificationPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationDetailPage, NotificationDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();

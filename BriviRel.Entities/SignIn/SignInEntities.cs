@@ -103,6 +103,20 @@ namespace BriviRel.Entities
 
         /// <summary>Whether the user may skip it (it shows again at the next sign-in).</summary>
         public bool IsAllowClose { get; set; }
+
+        /// <summary>In the notices list: its title, its first lines and the icon of the app that sent it.</summary>
+        public string Title { get; set; }
+
+        public string SubBody { get; set; }
+
+        public string LinkIconApp { get; set; }
+
+        public bool IsRead { get; set; }
+
+        public DateTime CreatedDate { get; set; }
+
+        /// <summary>The address of the attached file; empty when there is none.</summary>
+        public string FileAttach { get; set; }
     }
 
     /// <summary>The user has read a notice: it is not shown again.</summary>

@@ -22,6 +22,14 @@ namespace BriviRel.Service
             return await ReadAsync<TResult>(response);
         }
 
+        /// <summary>The raw body of the answer, such as a file's content.</summary>
+        public async Task<byte[]> GetBytesAsync(string uri)
+        {
+            using var response = await client.GetAsync(ToAddress(uri));
+            response.EnsureSuccessStatusCode();
+            return await response.Content.ReadAsByteArrayAsync();
+        }
+
         public async Task<TResult> PostAsync<TRequest, TResult>(string uri, TRequest data)
         {
             using var content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json");

@@ -36,21 +36,13 @@ namespace BriviRel.Tests
             public override void OnNavigatedTo(INavigationParameters parameters) => Returned = parameters;
         }
 
-        private class Host : IPlatformInitializer
-        {
-            public void RegisterTypes(IContainerRegistry containerRegistry)
-            {
-                containerRegistry.RegisterForNavigation<TitleBarHostPage, TitleBarHostViewModel>();
-            }
-        }
-
         /// <summary>Starts the app, signs the user in at a fresh stand-in server and shows the title bar's screen.</summary>
         private static async Task<(SyviNex App, TitleBarHostViewModel Host)> SignInAsync(string userName, string password)
         {
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
             StaticSettings.ClearStaticSettings();
-            var app = new SyviNex(new Host());
+            var app = AppHost.Start(registry => registry.RegisterForNavigation<TitleBarHostPage, TitleBarHostViewModel>());
             var container = PrismApplicationBase.Current.Container;
             StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
             await container.Resolve<INavigationService>().NavigateAsync("/NavigationPage/TitleBarHostPage");
@@ -205,6 +197,81 @@ namespace BriviRel.Tests
             Assert.Equal(favorites.MaxCount, favorites.FavoriteMenuItems.Count);
             Assert.Equal(favorites.MaxCount, favorites.MenuItems.Count(x => x.IsFavorited));
             Assert.Equal("Error: " + MobileResource.Favorites_Message_Limit, toast);
+        }
+
+        /// <summary>Opens the notices from the title bar and waits for their first page.</summary>
+        private static async Task<(NotificationPage Page, NotificationPageViewModel Notices)> OpenNoticesAsync(SyviNex app, TitleBarHostViewModel host)
+        {
+            host.PushToNoticePageCommand.Execute(null);
+            var page = Assert.IsType<NotificationPage>(await Until(() => AppHost.Shown(app) as NotificationPage));
+            var notices = (NotificationPageViewModel)page.BindingContext;
+            await Until(() => notices.IsBusy ? null : notices.ListNotice);
+            return (page, notices);
+        }
+
+        /// <summary>The user's notices as the stand-in server now lists them.</summary>
+        private static Task<System.Collections.Generic.List<NotificationRespone>> NoticesOnTheServer()
+        {
+            return PrismApplicationBase.Current.Container.Resolve<INotificationService>().GetListNotification(new NotificationRequest { UserId = StaticSettings.User.UserId, PageSize = 50 });
+        }
+
+        [Fact]
+        public async Task TheTitleBarOpensTheNoticesAndANoticeOpensReadWithItsFile()
+        {
+            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+            var (page, notices) = await OpenNoticesAsync(app, host);
+
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, notices.ListNotice.Select(x => x.Id));
+            Assert.All(notices.ListNotice, x => Assert.False(x.IsRead));
+            Tap(page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView"), notices.ListNotice[1]);
+            var detail = Assert.IsType<NotificationDetailPage>(await Until(() => AppHost.Shown(app) as NotificationDetailPage));
+
+            var notice = (NotificationDetailPageViewModel)detail.BindingContext;
+            Assert.Equal("Hợp đồng gia hạn / Contract renewal", notice.Title);
+            Assert.Contains("The renewal form is attached.", notice.Content);
+            Assert.True((await NoticesOnTheServer()).Single(x => x.Id == 2).IsRead);
+            var file = System.IO.Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, "notification-2");
+            System.IO.File.Delete(file);
+            notice.DowloadFileCommand.Execute(notice.FileAttach.Single());
+            await Until(() => notice.IsBusy ? null : notice);
+            Assert.Equal("Renewal form: company, vehicles, period.", System.IO.File.ReadAllText(file));
+        }
+
+        [Fact]
+        public async Task SwipedNoticesAreMarkedReadOrDeletedAndAllCanBeDeleted()
+        {
+            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+            var (page, notices) = await OpenNoticesAsync(app, host);
+            var list = page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView");
+
+            var read = notices.ListNotice.Single(x => x.Id == 4);
+            var unread = SwipeOf(list, read);
+            SwipeAndTap(list, read, 0);
+            await Until(() => SwipeOf(list, read) is SwipeView drawn && drawn != unread ? drawn : null);
+            SwipeAndTap(list, notices.ListNotice.Single(x => x.Id == 3), 1);
+            await Until(() => notices.ListNotice.Any(x => x.Id == 3) ? null : notices);
+
+            var kept = await NoticesOnTheServer();
+            Assert.Equal(new[] { 1, 2, 4, 5 }, kept.Select(x => x.Id));
+            Assert.Equal(new[] { 4 }, kept.Where(x => x.IsRead).Select(x => x.Id));
+            notices.DeleteAllNotificationCommand.Execute(null);
+            await Until(() => notices.ListNotice.Any() ? null : notices);
+            Assert.Empty(await NoticesOnTheServer());
+        }
+
+        /// <summary>The swipe view of the item's row (a new one each time the row is drawn again).</summary>
+        private static SwipeView SwipeOf(Syncfusion.ListView.XForms.SfListView list, object item)
+        {
+            return list.Descendants().OfType<SwipeView>().FirstOrDefault(x => (x.Content as ContentView)?.Content?.BindingContext == item);
+        }
+
+        /// <summary>Swipes the item's row open and taps one of its actions (0: mark read, 1: delete).</summary>
+        private static void SwipeAndTap(Syncfusion.ListView.XForms.SfListView list, object item, int action)
+        {
+            var swipe = SwipeOf(list, item);
+            var actions = (Grid)((SwipeItemView)swipe.RightItems[0]).Content;
+            var button = (View)actions.Children[action];
+            button.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(button);
         }
     }
 }

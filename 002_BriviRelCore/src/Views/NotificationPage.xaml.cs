@@ -10,8 +10,6 @@ using BriviRel.Core.ViewModels;
 using Prism.Navigation;
 using BriviRel.Core.Helpers;
 using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Events;
 using BriviRel.Entities;
 
 namespace BriviRel.Core.Views
