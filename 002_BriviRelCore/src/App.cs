@@ -43,6 +43,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
+            containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
         }
     }
 }

@@ -83,6 +83,14 @@ namespace BriviRel.Core.ViewModels
 
         public int CurrentXNCode => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.XNCode : UserInfo?.XNCode ?? 0;
 
+        private string title;
+        /// <summary>The page's title, for the pages that bind it.</summary>
+        public string Title
+        {
+            get => title;
+            set => SetProperty(ref title, value);
+        }
+
         private bool isBusy;
         public bool IsBusy
         {
@@ -159,6 +167,25 @@ namespace BriviRel.Core.ViewModels
                     IsBusy = false;
                 }
                 onFinally?.Invoke();
+            }
+        }
+
+        /// <summary>Takes the item chosen in ComboboxPage (SelectComboboxEvent), for the view models that subscribe.</summary>
+        public virtual void UpdateCombobox(ComboboxResponse param) { }
+
+        /// <summary>Takes the items chosen in ComboboxMultiSelectPage (SelectMultiComboboxEvent), for the view models that subscribe.</summary>
+        public virtual void UpdateMultiCombobox(ComboboxMultiResponse param) { }
+
+        /// <summary>Runs the action; an error is written to the debug log instead of ending the app.</summary>
+        public void SafeExecute(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
             }
         }
 
