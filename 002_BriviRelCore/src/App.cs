@@ -3,6 +3,7 @@ using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -37,6 +38,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
+            containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
+            containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -45,6 +48,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();
         }
     }
 }

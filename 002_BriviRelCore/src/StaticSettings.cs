@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BriviRel.Entities;
 
 namespace BriviRel.Core
@@ -9,5 +10,8 @@ namespace BriviRel.Core
 
         /// <summary>The signed-in user.</summary>
         public static LoginResponse User { get; set; }
+
+        /// <summary>The vehicles the user sees online in the current company.</summary>
+        public static List<VehicleOnline> ListVehicleOnline { get; set; }
     }
 }

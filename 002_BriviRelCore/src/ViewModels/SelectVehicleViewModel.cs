@@ -1,7 +1,7 @@
-using BriviRel.Core.Constant;
+
 using BriviRel.Core.Extensions;
 using BriviRel.Entities;
-using BriviRel.Service.Models.VehicleHistory;
+
 using BriviRel.Service.Utilities;
 using BriviRel.Utilities;
 using Prism.Commands;

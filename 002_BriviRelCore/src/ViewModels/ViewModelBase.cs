@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
@@ -6,6 +7,7 @@ using System.Windows.Input;
 using BriviRel.Core.Helpers;
 using Prism.Commands;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using Prism;
 using Prism.Events;
 using Prism.Ioc;
@@ -73,6 +75,22 @@ namespace BriviRel.Core.ViewModels
         {
             get => vehicleGroups;
             set => SetProperty(ref vehicleGroups, value);
+        }
+
+        private VehicleStatusGroup vehicleStatusSelected;
+        /// <summary>The status group chosen to filter the vehicles by; All means none.</summary>
+        public VehicleStatusGroup VehicleStatusSelected
+        {
+            get => vehicleStatusSelected;
+            set => SetProperty(ref vehicleStatusSelected, value);
+        }
+
+        private List<VehicleOnline> listVehicleStatus;
+        /// <summary>The vehicles that pass the chosen status and groups, which the vehicle pickers offer.</summary>
+        public List<VehicleOnline> ListVehicleStatus
+        {
+            get => listVehicleStatus;
+            set => SetProperty(ref listVehicleStatus, value);
         }
 
         /// <summary>The signed-in user.</summary>

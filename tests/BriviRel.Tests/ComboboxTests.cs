@@ -17,7 +17,7 @@ using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 namespace BriviRel.Tests
 {
     /// <summary>The shared pickers: a page asks, the picker answers through the event the asking page subscribes to.</summary>
-    public class PickerTests
+    public class ComboboxTests
     {
         private static List<ComboboxRequest> Provinces() => new List<ComboboxRequest>
         {

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Xamarin.Forms.Extensions
+{
+    /// <summary>Lists made bindable.</summary>
+    public static class CollectionExtensions
+    {
+        public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> source)
+        {
+            return source == null ? new ObservableCollection<T>() : new ObservableCollection<T>(source);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BriviRel.Entities;
+
+namespace BriviRel.Service
+{
+    /// <summary>The vehicles online, their groups and the company's settings of the online screens.</summary>
+    public interface IVehicleOnlineService
+    {
+        /// <summary>The company's vehicle groups the user sees; empty when the server gave no answer.</summary>
+        Task<List<VehicleGroupModel>> GetListVehicleGroupAsync(Guid userId, int companyId);
+    }
+}

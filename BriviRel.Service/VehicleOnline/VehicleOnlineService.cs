@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BriviRel.Entities;
+
+namespace BriviRel.Service
+{
+    /// <summary>The vehicles online through the API.</summary>
+    public class VehicleOnlineService : ServiceBase, IVehicleOnlineService
+    {
+        public Task<List<VehicleGroupModel>> GetListVehicleGroupAsync(Guid userId, int companyId)
+        {
+            var uri = $"api/vehicleonline/groups?userId={userId}&companyId={companyId}";
+            return TryCallAsync(() => RequestProvider.GetAsync<List<VehicleGroupModel>>(uri), new List<VehicleGroupModel>());
+        }
+    }
+}
