@@ -58,6 +58,15 @@ namespace BriviRel.Entities
 
         public string CurrentAddress { get; set; }
 
+        /// <summary>The device's ACC (ignition) wire is connected.</summary>
+        public bool IsEnableAcc { get; set; }
+
+        /// <summary>Another vehicle reports with the same IMEI.</summary>
+        public bool IsDuplicateIMEI { get; set; }
+
+        /// <summary>Ticked in a list that picks several vehicles.</summary>
+        public bool IsSelected { get; set; }
+
         /// <summary>The marker image the app picks for the vehicle's state.</summary>
         public string IconImage { get; set; }
     }

@@ -40,6 +40,9 @@ namespace BriviRel.Core
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IVehicleHideService, VehicleHideService>();
+            containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
+            containerRegistry.Register<IUserService, UserService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -51,6 +54,12 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideListPage, VehicleHideViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideAddVehiclePage, VehiceHideAddVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideAddPage, VehicleHideAddViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideFilterPage, VehicleHideFilterViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideHistoryPage, VehicleHideHistoryViewModel>();
+            containerRegistry.RegisterForNavigation<HideVehiclePopup, HideVehiclePopupViewModel>();
         }
     }
 }

@@ -8,6 +8,8 @@ namespace BriviRel.Core
     {
         public static void WriteError(string source, Exception ex = null) => Debug.WriteLine($"ERROR {source}: {ex}");
 
+        public static void WriteError(Exception ex) => WriteError(ex?.GetType().Name, ex);
+
         public static void WriteDebug(string message) => Debug.WriteLine(message);
     }
 }

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace BriviRel.Entities
 {
     /// <summary>A group of vehicles of a company.</summary>
@@ -6,5 +8,35 @@ namespace BriviRel.Entities
         public int PK_VehicleGroupID { get; set; }
 
         public string Name { get; set; }
+    }
+
+    /// <summary>A vehicle as the pages that pick several receive it; a row of their lists, ticked or not.</summary>
+    public class CameraLookUpVehicleModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public long VehicleId { get; set; }
+
+        public string VehiclePlate { get; set; }
+
+        public string PrivateCode { get; set; }
+
+        public string IconImage { get; set; }
+
+        public int SortOrder { get; set; }
+
+        private bool isSelected;
+        public bool IsSelected
+        {
+            get => isSelected;
+            set
+            {
+                if (isSelected != value)
+                {
+                    isSelected = value;
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsSelected)));
+                }
+            }
+        }
     }
 }

@@ -27,6 +27,8 @@ namespace ApiServer
             var store = FleetStore.Load();
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
+            var vehicles = VehicleManagementStore.Load();
+            VehicleHideRoutes.Map(app, store, vehicles);
 
             await app.StartAsync();
             return app;

@@ -977,6 +977,14 @@ namespace BriviRel.Core.Resources
             }
         }
 
+        public static string HideVehicle_Label_Show
+        {
+            get
+            {
+                return Get("HideVehicle_Label_Show");
+            }
+        }
+
         public static string HideVehicle_Message_VehicleHiddenOnline
         {
             get

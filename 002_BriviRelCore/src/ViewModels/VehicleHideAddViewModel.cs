@@ -1,6 +1,5 @@
 using BriviRel.Core.Events;
 using BriviRel.Core.Resources;
-using BriviRel.Core.Validations;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
@@ -16,7 +15,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Xamarin.Forms;
-using XPermissions = Plugin.Permissions;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Essentials;

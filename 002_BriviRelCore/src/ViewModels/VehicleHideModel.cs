@@ -18,6 +18,9 @@ namespace BriviRel.Core.ViewModels
         public string VehiclePlate { get; set; }
         public string PrivateCode { get; set; }
 
+        /// <summary>The colour of the row's text: the danger colour for vehicles whose fees are due.</summary>
+        public Xamarin.Forms.Color Color { get; set; }
+
         public bool IsBGTForward
         {
             get

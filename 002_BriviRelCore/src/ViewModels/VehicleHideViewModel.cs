@@ -1,6 +1,7 @@
 using BriviRel.Core.Controls;
 using BriviRel.Core.Events;
 using BriviRel.Core.Extensions;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -222,7 +223,7 @@ namespace BriviRel.Core.ViewModels
                         VehicleID = item.VehicleId,
                         PrivateCode = item.PrivateCode,
                         VehiclePlate = item.VehiclePlate,
-                        MCExpried = item.MaturityDate,
+                        MCExpried = item.MaturityDate ?? default,
                         GroupIDs = item.GroupIDs.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(s => Convert.ToInt32(s)).ToList(),
                         HiddenFlagsName = item.Flags.GetHiddenFlagsName(),
                         IsBGTForward = true,

@@ -8,7 +8,6 @@ using BriviRel.Utilities;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 using Prism.Navigation;
-using Rg.Plugins.Popup.Extensions;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.XForms.Buttons;
 using System;
@@ -18,14 +17,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VehicleHideListPage : ContentPage
     {
-        public VehicleHideListPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Both the data grid and the empty-state stack sit in row 2; their visibility comes from
         /// two converters on ListVehicleHide.

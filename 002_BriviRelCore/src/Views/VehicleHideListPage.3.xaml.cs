@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VehicleHideListPage : ContentPage
     {
-        public VehicleHideListPage ()
-        {
-            InitializeComponent ();
-        }
-
         private object GetStaticResource(string key)
         {
             // Page resources are checked before application resources, so a page-level key of the
@@ -23,7 +17,7 @@ namespace BriviRel.Core.Views
             // running app, so it is checked before its resources are read.
             if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
             {
-                return value;
+                return value is OnPlatform<string> onPlatform ? (string)onPlatform : value;
             }
             // Returns null when neither dictionary has the key; the string cast in the header
             // templates then yields a null FontFamily, so the label falls back to the default

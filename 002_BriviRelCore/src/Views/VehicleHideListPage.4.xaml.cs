@@ -13,59 +13,6 @@ namespace BriviRel.Core.Views
 	public partial class VehicleHideListPage : ContentPage
 	{
 		
-		private bool _valShowHide;
-		private bool IsShow
-        {
-            get 
-            {
-                return _valShowHide;
-            }
-            set 
-            {
-                // Skipping equal values avoids rebinding the grid and re-setting the checkbox,
-                // which would otherwise feed back into this setter on every CheckedChanged event.
-                if (_valShowHide != value)
-                {
-                    _valShowHide = value;
-                    checkBoxShowHide.IsChecked = value;
-
-                    if (value)
-                    {
-                        
-                        // Rebinding replaces the previous ItemsSource binding, so the grid shows
-                        // every vehicle in the page model's Vehicles collection without filtering.
-                        dataGrid.SetBinding(SfDataGrid.ItemsSourceProperty, new Binding("Vehicles", source: this.VehicleHideListPageModel));
-                        
-                    }
-                    else 
-                    {
-                        // Same source as the checked case, but VisibleDataGridConverter sits
-                        // between Vehicles and the grid; toggling IsShow only swaps converters and
-                        // never copies the collection.
-                        dataGrid.SetBinding(SfDataGrid.ItemsSourceProperty, new Binding("Vehicles", source: this.VehicleHideListPageModel,converter: new VisibleDataGridConverter()));
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Page resources win over application resources; returns null when neither has the key, so
-        /// the casts at the call sites yield null for the font or converter but throw for the Color
-        /// in the forward cell.
-        /// </summary>
-        private object GetStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
-        }
-
         private DataTemplate CreateFeeExpiryHeaderTemplate()
         {
             return new DataTemplate(() => new Label

@@ -1,7 +1,5 @@
 using BriviRel.Core.Resources;
 using Xamarin.Forms;
-using BriviRel.Core.ViewModels.VehicleViewModels;
-using BriviRel.Entities.VehicleEntity;
 using BriviRel.Core.Controls;
 using Xamarin.Forms.PancakeView;
 using Syncfusion.SfDataGrid.XForms;
@@ -10,11 +8,6 @@ namespace BriviRel.Core.Views
 {
 	public partial class VehicleHideListPage : ContentPage
 	{
-		public VehicleHideListPage()
-		{
-			InitializeComponent();
-		}
-
 		private DataTemplate CreateHistoryHeaderTemplate()
 		{
 			return new DataTemplate(() => CreateHeaderLabel("Lịch sử"));

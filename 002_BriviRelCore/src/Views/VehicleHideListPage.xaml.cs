@@ -1,5 +1,4 @@
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfDataGrid.XForms.Internals;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
