@@ -49,10 +49,6 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
-            if (DependencyService.Get<IHUDProvider>() == null)
-            {
-                DependencyService.Register<IHUDProvider, HUDProvider>();
-            }
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
