@@ -1,5 +1,7 @@
 using BriviRel.Core.Helpers;
+using BriviRel.Core.Interfaces;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Authentication;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -30,6 +32,7 @@ namespace BriviRel.Core
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
             Resources.MergedDictionaries.Add(new Styles.Fonts());
+            Settings.ApplyLanguage();
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
@@ -39,10 +42,17 @@ namespace BriviRel.Core
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
-            containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
+            containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
+            containerRegistry.Register<ILanguageService, LanguageService>();
+            containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
+            containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
+            RegisterDeviceServices();
+            containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IAlertService, AlertService>();
+            containerRegistry.Register<IGeocodeService, GeocodeService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -60,6 +70,53 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<VehicleHideFilterPage, VehicleHideFilterViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideHistoryPage, VehicleHideHistoryViewModel>();
             containerRegistry.RegisterForNavigation<HideVehiclePopup, HideVehiclePopupViewModel>();
+            containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
+            containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertMaskDetailPage, AlertMaskDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertHandlingPage, AlertHandlingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertSettingListingPage, AlertSettingListingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
+            containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginFailedByIpPopup, LoginFailedByIpPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordPage, ChangePasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePassSuccessPopup, ChangePassSuccessPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ForgotPasswordPage, ForgotPasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyCodeSMSPage, VerifyCodeSMSPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordForgotPage, ChangePasswordForgotPageViewModel>();
+            containerRegistry.RegisterForNavigation<NumberPhoneLoginPage, NumberPhoneLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyOTPSmsPage, VerifyOTPSmsPageViewModel>();
+            containerRegistry.RegisterForNavigation<LanguagePage, LanguagePageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeLanguage, ChangeLanguageViewModel>();
+            containerRegistry.RegisterForNavigation<RegisterConsultPage, RegisterConsultPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupWhenLogin, NotificationPopupWhenLoginViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupAfterLogin, NotificationPopupAfterLoginViewModel>();
+        }
+
+        /// <summary>
+        /// The device services the code finds through DependencyService, where the phone's head has
+        /// registered none of its own: the progress overlay, the window and the push-message topics.
+        /// </summary>
+        private static void RegisterDeviceServices()
+        {
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            if (DependencyService.Get<IApplication>() == null)
+            {
+                DependencyService.Register<IApplication, ApplicationWindow>();
+            }
+            if (DependencyService.Get<IFireBaseHelperService>() == null)
+            {
+                DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
         }
     }
 }

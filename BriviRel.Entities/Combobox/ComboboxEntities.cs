@@ -27,7 +27,7 @@ namespace BriviRel.Entities
         }
     }
 
-    /// <summary>The item chosen in ComboboxPage, with the tag of the question.</summary>
+    /// <summary>The item chosen in ComboboxPage, with the tag of the question; also an entry of the lists the server offers to choose from.</summary>
     public class ComboboxResponse
     {
         public object Key { get; set; }

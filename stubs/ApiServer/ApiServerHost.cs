@@ -29,6 +29,9 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             var vehicles = VehicleManagementStore.Load();
             VehicleHideRoutes.Map(app, store, vehicles);
+            AlertRoutes.Map(app, store);
+            GeocodeRoutes.Map(app, store);
+            SignInRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;
