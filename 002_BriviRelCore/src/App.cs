@@ -51,6 +51,7 @@ namespace BriviRel.Core
             containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
             RegisterDeviceServices();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
@@ -71,6 +72,10 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<VehicleHideHistoryPage, VehicleHideHistoryViewModel>();
             containerRegistry.RegisterForNavigation<HideVehiclePopup, HideVehiclePopupViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
+            containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
+            containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
             containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();

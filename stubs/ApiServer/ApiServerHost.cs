@@ -29,6 +29,7 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             var vehicles = VehicleManagementStore.Load();
             VehicleHideRoutes.Map(app, store, vehicles);
+            MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
