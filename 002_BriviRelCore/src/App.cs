@@ -43,6 +43,11 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDateCalendar, SelectDateCalendarViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDateTimeCalendar, SelectDateTimeCalendarViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDateTimeCalendarPopup, SelectDateTimeCalendarPopupViewModel>();
+            containerRegistry.RegisterForNavigation<SelectMonthCalendar, SelectMonthCalendarViewModel>();
+            containerRegistry.RegisterForNavigation<SelectRangeDateTime, SelectRangeDateTimeViewModel>();
         }
     }
 }

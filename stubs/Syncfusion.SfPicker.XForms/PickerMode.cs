@@ -1,5 +1,5 @@
-// Stand-in for Syncfusion.SfPicker.XForms (not served by any registry here): only the PickerMode
-// enum is used, as the value of the app's own DateTimePickerView.PickerModeProperty.
+// Stand-in for Syncfusion.SfPicker.XForms (not served by any registry here): how a picker shows,
+// also the value of the app's own DateTimePickerView.PickerModeProperty.
 namespace Syncfusion.SfPicker.XForms
 {
     public enum PickerMode

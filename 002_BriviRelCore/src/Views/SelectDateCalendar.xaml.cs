@@ -1,4 +1,3 @@
-using BriviRel.Core.Constant;
 using Rg.Plugins.Popup.Pages;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Forms;
