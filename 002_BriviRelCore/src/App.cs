@@ -1,5 +1,7 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Archives.ActivityDetails;
+using BriviRel.Core.ViewModels.Archives.ActivitySummary;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -37,6 +39,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
+            containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
+            containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
+            containerRegistry.Register<IActivitySummariesService, ActivitySummariesService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -48,6 +53,10 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<SelectDateTimeCalendarPopup, SelectDateTimeCalendarPopupViewModel>();
             containerRegistry.RegisterForNavigation<SelectMonthCalendar, SelectMonthCalendarViewModel>();
             containerRegistry.RegisterForNavigation<SelectRangeDateTime, SelectRangeDateTimeViewModel>();
+            containerRegistry.RegisterForNavigation<ActivityDetailsReportPage, ActivityDetailsReportViewModel>();
+            containerRegistry.RegisterForNavigation<ActivityDetailsDetailReportPage, ActivityDetailsDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<ActivitySummariesReportPage, ActivitySummariesReportViewModel>();
+            containerRegistry.RegisterForNavigation<ActivitySummariesDetailReportPage, ActivitySummariesDetailReportViewModel>();
         }
     }
 }

@@ -27,6 +27,7 @@ namespace ApiServer
             var store = FleetStore.Load();
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
+            ReportRoutes.Map(app);
 
             await app.StartAsync();
             return app;

@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion.SfDataGrid.XForms (not served by any registry here): grid columns. A
 // column maps a record property (MappingName) to a header and a cell; template columns build
-// those views from DataTemplates, a plain column shows the property's text.
+// those views from DataTemplates, a plain (text) column shows the property's text in its Format.
 using Xamarin.Forms;
 
 namespace Syncfusion.SfDataGrid.XForms
@@ -21,6 +21,9 @@ namespace Syncfusion.SfDataGrid.XForms
 
         public DataTemplate HeaderTemplate { get; set; }
 
+        /// <summary>The .NET format of the cell text, e.g. "dd/MM/yyyy" or "0.##".</summary>
+        public string Format { get; set; }
+
         public ColumnSizer ColumnSizer { get; set; }
 
         public TextAlignment TextAlignment { get; set; } = TextAlignment.Start;
@@ -36,6 +39,10 @@ namespace Syncfusion.SfDataGrid.XForms
         {
             return null;
         }
+    }
+
+    public class GridTextColumn : GridColumn
+    {
     }
 
     public class GridTemplateColumn : GridColumn

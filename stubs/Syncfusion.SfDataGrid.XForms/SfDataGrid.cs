@@ -250,7 +250,7 @@ namespace Syncfusion.SfDataGrid.XForms
                 {
                     var column = Columns[c];
                     var cell = CreateView(column.GetCellTemplate(), record)
-                        ?? new SfLabel { Text = FormatValue(GetValue(record, column.MappingName)), HorizontalTextAlignment = column.TextAlignment };
+                        ?? new SfLabel { Text = FormatValue(GetValue(record, column.MappingName), column.Format), HorizontalTextAlignment = column.TextAlignment };
                     var container = new ContentView { Content = cell, BindingContext = record };
                     var tap = new TapGestureRecognizer();
                     tap.Tapped += (sender, e) => OnRecordTapped(record);
@@ -361,9 +361,9 @@ namespace Syncfusion.SfDataGrid.XForms
             return value;
         }
 
-        private static string FormatValue(object value)
+        private static string FormatValue(object value, string format = null)
         {
-            return value is IFormattable formattable ? formattable.ToString(null, CultureInfo.CurrentCulture) : value?.ToString();
+            return value is IFormattable formattable ? formattable.ToString(format, CultureInfo.CurrentCulture) : value?.ToString();
         }
 
         private class SortState

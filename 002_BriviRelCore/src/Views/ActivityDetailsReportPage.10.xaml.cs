@@ -48,15 +48,5 @@ namespace BriviRel.Core.Views
             return label;
         }
 
-        private object FindStaticResource(string key)
-        {
-            // Page resources take priority over application resources. The application indexer
-            // throws KeyNotFoundException when neither dictionary has the key.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActivityDetailsReportPage : ContentPage
     {
         /// <summary>
@@ -38,23 +37,5 @@ namespace BriviRel.Core.Views
             });
         }
 
-        /// <summary>
-        /// Page resources take precedence over application resources; returns null when neither has
-        /// the key.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out var appValue))
-            {
-                return appValue;
-            }
-
-            return null;
-        }
     }
 }

@@ -1,7 +1,6 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
-using BriviRel.Core.ViewModels.Archives.ActivityMileage;
 using BriviRel.Core.ViewModels.Archives.ActivitySummary;
 using BriviRel.Entities;
 using BriviRel.Utilities;
@@ -11,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {    
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActivityDetailsReportPage : ContentPage
     {
         private DataTemplate CreateDateCellTemplate()

@@ -1,14 +1,11 @@
-using BriviRel.Core.Helpers.Extensions;
 using Newtonsoft.Json;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfListView.XForms;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActivityDetailsReportPage : ContentPage
     {
         /// <summary>
@@ -16,11 +13,6 @@ namespace BriviRel.Core.Views
         /// minutes shows as 08:05.
         /// </summary>
         private const string TimeFormat = "{0:hh\\:mm}";
-
-        public ActivityDetailsReportPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateTimeRangeCellTemplate()
         {

@@ -36,30 +36,5 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("DetailsReport_Table_EndFuel"));
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)new TranslateResourceExtension { Text = textKey }).ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // Bound dynamically, so the colour follows later changes to WhiteColor.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            // Page resources take precedence over application ones.
-            return Application.Current.Resources[key];
-        }
     }
 }

@@ -62,16 +62,5 @@ namespace BriviRel.Core.Views
             });
         }
 
-        /// <summary>
-        /// Page resources win over application resources; a key missing from both throws.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

@@ -38,23 +38,5 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("DetailsReport_Table_VehiclePlate"));
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            // The caption is looked up once, by calling the translation extension directly, and
-            // stored as plain text rather than bound.
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)new TranslateResourceExtension { Text = textKey }).ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource, so the colour follows later changes to "WhiteColor"; the caption
-            // does not.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
     }
 }

@@ -36,22 +36,5 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("DetailsReport_Table_StartAddress"));
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var translation = new TranslateResourceExtension { Text = textKey };
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)translation).ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource lets the header colour follow a change of the theme's WhiteColor
-            // while the label lives.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
     }
 }

@@ -1,8 +1,6 @@
 using PanCardView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Plugin.Media;
-using Plugin.Permissions.Abstractions;
 using BriviRel.Utilities;
 using BriviRel.Service;
 using BriviRel.Core.Helpers;
@@ -14,7 +12,6 @@ using Syncfusion.XForms.PopupLayout;
 using Syncfusion.SfBusyIndicator.XForms;
 using FFImageLoading.Forms;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 
 namespace BriviRel.Core.Views
 {

@@ -3,6 +3,5 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActivitySummariesDetailReportPage : ContentPage { }
 }

@@ -7,7 +7,6 @@ using BriviRel.Core.Controls;
 using BriviRel.Core.Effects;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
-using FontAwesome;
 using BriviRel.Core.Helpers;
 using BriviRel.Core;
 using BriviRel.Core.Views;
@@ -17,7 +16,6 @@ using LibVLCSharp.Forms.Shared;
 using Syncfusion.SfChart.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
-using Syncfusion.SfPopupLayout.XForms;
 
 namespace BriviRel.Core.Views
 {
@@ -54,33 +52,5 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("ActivitySummariesReport_Table_StopParkingTime"));
         }
 
-        private Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)new TranslateResourceExtension { Text = textKey }.ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource lets the header colour follow runtime changes to "WhiteColor".
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
-        /// <summary>
-        /// Page resources take precedence over application resources; a key in neither throws
-        /// KeyNotFoundException.
-        /// </summary>
-        private object GetStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

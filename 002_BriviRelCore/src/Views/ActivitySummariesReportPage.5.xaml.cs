@@ -1,13 +1,11 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
-using BriviRel.Core.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActivitySummariesReportPage : ContentPage
     {
         private DataTemplate CreateTotalTimeStopsCellTemplate()

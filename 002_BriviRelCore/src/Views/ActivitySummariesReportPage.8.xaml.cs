@@ -36,23 +36,6 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("ActivitySummariesReport_Table_MinutesTurnOnAirConditioner"));
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)new TranslateResourceExtension { Text = textKey }).ProvideValue(null)
-            };
-            // A dynamic resource, so the colour follows later changes to "WhiteColor". The
-            // translated text is fixed when the label is built.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            label.VerticalOptions = LayoutOptions.FillAndExpand;
-            label.HorizontalTextAlignment = TextAlignment.Center;
-            label.VerticalTextAlignment = TextAlignment.Center;
-            return label;
-        }
-
         /// <summary>
         /// Checks the page's own dictionary first, then the application's. A key missing from both
         /// makes the application indexer throw.

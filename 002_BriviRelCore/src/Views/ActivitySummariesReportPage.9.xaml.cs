@@ -2,8 +2,6 @@ using BriviRel.Core.Helpers;
 using BriviRel.Entities;
 using BriviRel.Utilities;
 using Syncfusion.Data;
-using Syncfusion.Data.Extensions;
-using Syncfusion.SfDataGrid.XForms.Helper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

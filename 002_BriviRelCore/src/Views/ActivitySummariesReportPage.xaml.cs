@@ -1,4 +1,3 @@
-using BriviRel.Core.Entities;
 using BriviRel.Entities;
 using BriviRel.Service;
 using Prism.Navigation;
@@ -9,9 +8,7 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.SfPicker.XForms;
 using BriviRel.Core.ViewModels;
 using Microsoft.AppCenter.Crashes;
-using Syncfusion.Core.XForms;
 using BriviRel.Core.Helpers;
-using Syncfusion.SfComboBox.XForms;
 using Microsoft.AppCenter.Analytics;
 using BriviRel.Utilities;
 using Syncfusion.XForms.Buttons;

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ApiServer;
+using BriviRel.Core;
+using BriviRel.Core.Views;
+using BriviRel.Entities;
+using BriviRel.Service;
+using ClosedXML.Excel;
+using Prism;
+using Prism.Ioc;
+using Prism.Navigation;
+using Rg.Plugins.Popup.Services;
+using Syncfusion.SfCalendar.XForms;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BriviRel.Tests
+{
+    /// <summary>
+    /// A report as the user reaches it: signed in at the stand-in server, opened by its menu key
+    /// from the main page; and what the user does on it: choose the vehicle, the period, export.
+    /// </summary>
+    public class ReportHost
+    {
+        /// <summary>The vehicle look-up (written in another area), stood in for under its name until it is in the build.</summary>
+        private class VehicleLookUpAsked : ContentPage { }
+
+        private class LaterPages : IPlatformInitializer
+        {
+            public void RegisterTypes(IContainerRegistry containerRegistry)
+            {
+                containerRegistry.RegisterForNavigation<VehicleLookUpAsked>("VehicleLookUp");
+            }
+        }
+
+        public static readonly Vehicle Truck = new Vehicle { VehicleId = 1001, PrivateCode = "29C-123.45", VehiclePlate = "29C12345" };
+
+        public Application App { get; private set; }
+
+        public IContainerProvider Container => PrismApplicationBase.Current.Container;
+
+        /// <summary>Signs "demo" in, shows the main page and opens the report by its menu key, which the home menu serves.</summary>
+        public static async Task<(ReportHost Host, TPage Page, TViewModel ViewModel)> OpenAsync<TPage, TViewModel>(string menuKey)
+            where TPage : Page
+        {
+            await PopupNavigation.Instance.PopAllAsync(false);
+            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
+            AppHost.ClearSettings();
+            var host = new ReportHost { App = new SyviNex(new LaterPages()) };
+            StaticSettings.User = await host.Container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)BriviRel.Core.App.AppType });
+            var navigation = host.Container.Resolve<INavigationService>();
+            await navigation.NavigateAsync("/MainPage");
+            var menu = await host.Container.Resolve<IHomeService>().GetHomeMenuAsync((int)BriviRel.Core.App.AppType, "en");
+            Assert.Contains(menu, x => x.MenuKey == menuKey);
+            await navigation.NavigateAsync($"NavigationPage/{menuKey}", null, true);
+            var page = Assert.IsType<TPage>(host.Shown);
+            return (host, page, Assert.IsType<TViewModel>(page.BindingContext));
+        }
+
+        /// <summary>The page shown: the top popup, else the top modal page.</summary>
+        public Page Shown => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(App);
+
+        /// <summary>Runs the command, then the vehicle look-up it opens gives the vehicle back, as "Vehicle".</summary>
+        public async Task PickVehicleAsync(System.Windows.Input.ICommand selectVehicle, Vehicle vehicle)
+        {
+            selectVehicle.Execute(null);
+            await Until(() => Shown.GetType().Name.StartsWith("VehicleLookUp"));
+            var lookUp = (PageNavigationService)Container.Resolve<INavigationService>();
+            lookUp.Page = Shown;
+            await lookUp.GoBackAsync(new NavigationParameters { { "Vehicle", vehicle } });
+        }
+
+        /// <summary>Runs the command, then picks the day and time in the date-time popup it opens.</summary>
+        public async Task PickDateTimeAsync(System.Windows.Input.ICommand selectDate, DateTime value)
+        {
+            selectDate.Execute(null);
+            await Until(() => Shown is SelectDateTimeCalendarPopup);
+            var popup = (SelectDateTimeCalendarPopup)Shown;
+            popup.FindByName<SfCalendar>("calendar").SelectedDate = value.Date;
+            var viewModel = (BriviRel.Core.ViewModels.SelectDateTimeCalendarPopupViewModel)popup.BindingContext;
+            viewModel.SelectedTime = new System.Collections.ObjectModel.ObservableCollection<object> { value.Hour.ToString("00"), value.Minute.ToString("00") };
+            viewModel.AgreeCommand.Execute();
+            await Until(() => !(Shown is SelectDateTimeCalendarPopup));
+        }
+
+        /// <summary>Runs the export and opens the .xlsx it wrote.</summary>
+        public static async Task<IXLWorksheet> ExportAsync(System.Windows.Input.ICommand export)
+        {
+            var before = DateTime.Now.AddSeconds(-1);
+            export.Execute(null);
+            FileInfo file = null;
+            await Until(() => (file = new DirectoryInfo(SaveAndViewService.ExportFolder).GetFiles("*.xlsx").Where(f => f.LastWriteTime >= before).OrderBy(f => f.LastWriteTime).LastOrDefault()) != null);
+            return new XLWorkbook(file.FullName).Worksheet(1);
+        }
+
+        /// <summary>The tap commands of the grid's cells, as the page binds them.</summary>
+        public static (System.Windows.Input.ICommand Command, object Parameter)[] CellTaps(Element grid)
+        {
+            return grid.LogicalChildren().OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>())
+                .Where(t => t.Command != null && t.CommandParameter != null)
+                .Select(t => (t.Command, t.CommandParameter)).ToArray();
+        }
+
+        public static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !condition(); i++)
+            {
+                await Task.Delay(25);
+            }
+            Assert.True(condition());
+        }
+    }
+}
