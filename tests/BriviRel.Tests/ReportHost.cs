@@ -95,12 +95,14 @@ namespace BriviRel.Tests
             return new XLWorkbook(file.FullName).Worksheet(1);
         }
 
-        /// <summary>The tap commands of the grid's cells, as the page binds them.</summary>
-        public static (System.Windows.Input.ICommand Command, object Parameter)[] CellTaps(Element grid)
+        /// <summary>The tap commands of the grid's cells, as the page binds them, once the grid shows the rows.</summary>
+        public static async Task<(System.Windows.Input.ICommand Command, object Parameter)[]> CellTapsAsync(Element grid, int count)
         {
-            return grid.LogicalChildren().OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>())
+            (System.Windows.Input.ICommand, object)[] taps = null;
+            await Until(() => (taps = grid.LogicalChildren().OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>())
                 .Where(t => t.Command != null && t.CommandParameter != null)
-                .Select(t => (t.Command, t.CommandParameter)).ToArray();
+                .Select(t => (t.Command, t.CommandParameter)).ToArray()).Length == count);
+            return taps;
         }
 
         public static async Task Until(Func<bool> condition)

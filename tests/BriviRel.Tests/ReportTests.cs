@@ -28,8 +28,7 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { "06:40", "08:30", "10:20" }, vm.ListDataSearch.Select(x => x.StartTimes.ToString(@"hh\:mm")));
             Assert.StartsWith("Kho Hà Đông", vm.ListDataSearch[0].StartAddress);
             Assert.Equal("Bù dữ liệu", vm.ListDataSearch[1].DataTypeStr);
-            var taps = ReportHost.CellTaps(page.FindByName<SfDataGrid>("dataGrid"));
-            Assert.Equal(3, taps.Length);
+            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 3);
 
             taps[1].Command.Execute(taps[1].Parameter);
             await ReportHost.Until(() => host.Shown is ActivityDetailsDetailReportPage);
