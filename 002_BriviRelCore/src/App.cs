@@ -53,6 +53,7 @@ namespace BriviRel.Core
             {
                 DependencyService.Register<IHUDProvider, HUDProvider>();
             }
+            containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -106,6 +107,10 @@ namespace BriviRel.Core
             {
                 DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
             }
+            containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
+            containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
+            containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
         }
     }
 }
