@@ -1,10 +1,13 @@
 using BriviRel.Core.Helpers;
+using BriviRel.Core.Interfaces;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Archives.ActivitySummary;
+using BriviRel.Core.ViewModels.Authentication;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -31,6 +34,7 @@ namespace BriviRel.Core
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
             Resources.MergedDictionaries.Add(new Styles.Fonts());
+            Settings.ApplyLanguage();
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
@@ -42,6 +46,19 @@ namespace BriviRel.Core
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
             containerRegistry.Register<IActivitySummariesService, ActivitySummariesService>();
+            containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
+            containerRegistry.Register<ILanguageService, LanguageService>();
+            containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
+            containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
+            RegisterDeviceServices();
+            containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IAlertService, AlertService>();
+            containerRegistry.Register<IGeocodeService, GeocodeService>();
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -57,6 +74,57 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ActivityDetailsDetailReportPage, ActivityDetailsDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<ActivitySummariesReportPage, ActivitySummariesReportViewModel>();
             containerRegistry.RegisterForNavigation<ActivitySummariesDetailReportPage, ActivitySummariesDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
+            containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertMaskDetailPage, AlertMaskDetailViewModel>();
+            containerRegistry.RegisterForNavigation<AlertHandlingPage, AlertHandlingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertSettingListingPage, AlertSettingListingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
+            containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
+            containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginFailedByIpPopup, LoginFailedByIpPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordPage, ChangePasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePassSuccessPopup, ChangePassSuccessPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ForgotPasswordPage, ForgotPasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyCodeSMSPage, VerifyCodeSMSPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordForgotPage, ChangePasswordForgotPageViewModel>();
+            containerRegistry.RegisterForNavigation<NumberPhoneLoginPage, NumberPhoneLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyOTPSmsPage, VerifyOTPSmsPageViewModel>();
+            containerRegistry.RegisterForNavigation<LanguagePage, LanguagePageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeLanguage, ChangeLanguageViewModel>();
+            containerRegistry.RegisterForNavigation<RegisterConsultPage, RegisterConsultPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupWhenLogin, NotificationPopupWhenLoginViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupAfterLogin, NotificationPopupAfterLoginViewModel>();
+            containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
+            containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
+            containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
+        }
+
+        /// <summary>
+        /// The device services the code finds through DependencyService, where the phone's head has
+        /// registered none of its own: the progress overlay, the window and the push-message topics.
+        /// </summary>
+        private static void RegisterDeviceServices()
+        {
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            if (DependencyService.Get<IApplication>() == null)
+            {
+                DependencyService.Register<IApplication, ApplicationWindow>();
+            }
+            if (DependencyService.Get<IFireBaseHelperService>() == null)
+            {
+                DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
         }
     }
 }

@@ -28,6 +28,10 @@ namespace ApiServer
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
             ReportRoutes.Map(app);
+            AlertRoutes.Map(app, store);
+            GeocodeRoutes.Map(app, store);
+            SignInRoutes.Map(app, store);
+            MenuRoutes.Map(app, store, MenuStore.Load());
 
             await app.StartAsync();
             return app;

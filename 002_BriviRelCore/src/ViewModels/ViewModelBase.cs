@@ -29,7 +29,7 @@ namespace BriviRel.Core.ViewModels
             PageDialog = pageDialog ?? PrismApplicationBase.Current.Container.Resolve<IPageDialogService>();
             EventAggregator = PrismApplicationBase.Current.Container.Resolve<IEventAggregator>();
             DisplayMessage = PrismApplicationBase.Current.Container.Resolve<IDisplayMessage>();
-            ClosePageCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.GoBackAsync()));
+            ClosePageCommand = new DelegateCommand(() => SafeExecute(ClosePage));
             PushMenuItemLookUpPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/MenuItemLookUpPage"));
             SelectCompanyCommand = new DelegateCommand(() => OpenPage("BaseNavigationPage/CompanyLookUpKeyword"));
             PushToNoticePageCommand = new DelegateCommand(() => OpenPage("NavigationPage/NotificationPage"));
@@ -49,6 +49,9 @@ namespace BriviRel.Core.ViewModels
         public IDisplayMessage DisplayMessage { get; }
 
         public ICommand ClosePageCommand { get; }
+
+        /// <summary>What ClosePageCommand does: goes back.</summary>
+        protected virtual async Task ClosePage() => await NavigationService.GoBackAsync();
 
         /// <summary>Title bar: the search of the menu.</summary>
         public ICommand PushMenuItemLookUpPageCommand { get; }
@@ -83,6 +86,13 @@ namespace BriviRel.Core.ViewModels
 
         public int CurrentXNCode => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.XNCode : UserInfo?.XNCode ?? 0;
 
+        private string title;
+        public string Title
+        {
+            get => title;
+            set => SetProperty(ref title, value);
+        }
+
         private bool isBusy;
         public bool IsBusy
         {
@@ -100,7 +110,23 @@ namespace BriviRel.Core.ViewModels
 
         public virtual void OnNavigatedFrom(INavigationParameters parameters) { }
 
-        public virtual void OnNavigatedTo(INavigationParameters parameters) { }
+        public virtual void OnNavigatedTo(INavigationParameters parameters)
+        {
+            if (!appeared)
+            {
+                appeared = true;
+                OnPushed();
+                OnPageAppearingFirstTime();
+            }
+        }
+
+        private bool appeared;
+
+        /// <summary>Called once, when the page is first shown.</summary>
+        public virtual void OnPushed() { }
+
+        /// <summary>Called once, the first time the page is navigated to.</summary>
+        public virtual void OnPageAppearingFirstTime() { }
 
         public void Destroy() => OnDestroy();
 
