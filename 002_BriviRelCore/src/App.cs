@@ -1,6 +1,8 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Interfaces;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Archives.ActivityDetails;
+using BriviRel.Core.ViewModels.Archives.ActivitySummary;
 using BriviRel.Core.ViewModels.Authentication;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -45,6 +47,9 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
+            containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
+            containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
+            containerRegistry.Register<IActivitySummariesService, ActivitySummariesService>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -54,6 +59,13 @@ namespace BriviRel.Core
             containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
+            containerRegistry.Register<IAlertService, AlertService>();
+            containerRegistry.Register<IGeocodeService, GeocodeService>();
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -76,6 +88,16 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDateCalendar, SelectDateCalendarViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDateTimeCalendar, SelectDateTimeCalendarViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDateTimeCalendarPopup, SelectDateTimeCalendarPopupViewModel>();
+            containerRegistry.RegisterForNavigation<SelectMonthCalendar, SelectMonthCalendarViewModel>();
+            containerRegistry.RegisterForNavigation<SelectRangeDateTime, SelectRangeDateTimeViewModel>();
+            containerRegistry.RegisterForNavigation<ActivityDetailsReportPage, ActivityDetailsReportViewModel>();
+            containerRegistry.RegisterForNavigation<ActivityDetailsDetailReportPage, ActivityDetailsDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<ActivitySummariesReportPage, ActivitySummariesReportViewModel>();
+            containerRegistry.RegisterForNavigation<ActivitySummariesDetailReportPage, ActivitySummariesDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
             containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
@@ -102,6 +124,10 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<RegisterConsultPage, RegisterConsultPageViewModel>();
             containerRegistry.RegisterForNavigation<NotificationPopupWhenLogin, NotificationPopupWhenLoginViewModel>();
             containerRegistry.RegisterForNavigation<NotificationPopupAfterLogin, NotificationPopupAfterLoginViewModel>();
+            containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
+            containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
+            containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
         }
 
         /// <summary>
