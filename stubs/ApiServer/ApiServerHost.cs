@@ -34,10 +34,6 @@ namespace ApiServer
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
             ReportRoutes.Map(app);
-            AlertRoutes.Map(app, store);
-            GeocodeRoutes.Map(app, store);
-            SignInRoutes.Map(app, store);
-            MenuRoutes.Map(app, store, MenuStore.Load());
 
             await app.StartAsync();
             return app;
