@@ -56,14 +56,6 @@ namespace BriviRel.Entities
         public string Icon { get; set; }
     }
 
-    /// <summary>An entry of a list to choose from (province, transport type, country code).</summary>
-    public class ComboboxResponse
-    {
-        public int Key { get; set; }
-
-        public string Value { get; set; }
-    }
-
     /// <summary>A request for a sales consultation.</summary>
     public class RegisterConsultRequest
     {

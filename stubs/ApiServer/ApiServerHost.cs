@@ -27,10 +27,13 @@ namespace ApiServer
             var store = FleetStore.Load();
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
+            var vehicles = VehicleManagementStore.Load();
+            VehicleHideRoutes.Map(app, store, vehicles);
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
+            ReportRoutes.Map(app);
 
             await app.StartAsync();
             return app;

@@ -110,7 +110,7 @@ namespace BriviRel.Core.ViewModels
         {
             country = chosen;
             CountryCode.Value = chosen.Value;
-            provinces = await registerConsultService.GetProvinces(chosen.Key) ?? new List<ComboboxResponse>();
+            provinces = await registerConsultService.GetProvinces(System.Convert.ToInt32(chosen.Key)) ?? new List<ComboboxResponse>();
             ProvinceItem = null;
             IsVisibleProvinces = provinces.Count > 0;
         }
@@ -135,8 +135,8 @@ namespace BriviRel.Core.ViewModels
                     FullName = FullName.Value.Trim(),
                     CountryCode = CountryCode.Value,
                     PhoneNumber = PhoneNumber.Value.Trim(),
-                    TransportTypeID = TransportTypeItem?.Key ?? 0,
-                    ProvinceID = ProvinceItem?.Key ?? 0,
+                    TransportTypeID = System.Convert.ToInt32(TransportTypeItem?.Key ?? 0),
+                    ProvinceID = System.Convert.ToInt32(ProvinceItem?.Key ?? 0),
                     Content = ContentConsult.Value?.Trim(),
                     AppID = (int)App.AppType
                 });
