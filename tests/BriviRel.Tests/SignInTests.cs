@@ -179,7 +179,10 @@ namespace BriviRel.Tests
             await Until(() => change.ElementStatusCalculate.IsEnabledChangePassButton);
             change.ChangePasswordCommand.Execute();
             await Until(() => Shown is ChangePassSuccessPopup);
-            ViewModel<ChangePassSuccessPopupViewModel>().LoginAgainCommand.Execute(null);
+            // The popup counts down and signs out by itself (its countdown keeps running even
+            // after a tap on its button, so the test waits for the end).
+            var success = ViewModel<ChangePassSuccessPopupViewModel>();
+            await Until(() => success.AutoLogoutCountDown < 0);
             await Until(() => Shown is LoginPage);
 
             await PopupNavigation.Instance.PopAllAsync();
