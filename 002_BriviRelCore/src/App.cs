@@ -28,7 +28,11 @@ namespace BriviRel.Core
         protected override void OnInitialized()
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
-            Resources.MergedDictionaries.Add(new Styles.Fonts());
+            var fonts = new Styles.Fonts();
+            // The pages built in code read this font as a string, (string)Resources["myFontLatoBold"]:
+            // it is kept as the platform's value of its OnPlatform.
+            fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
+            Resources.MergedDictionaries.Add(fonts);
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)

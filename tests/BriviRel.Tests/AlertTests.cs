@@ -10,6 +10,7 @@ using BriviRel.Service;
 using Prism;
 using Prism.Ioc;
 using Prism.Navigation;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
@@ -32,14 +33,17 @@ namespace BriviRel.Tests
             return (app, (AccountViewModel)main.Children.OfType<AccountPage>().Single().BindingContext);
         }
 
+        /// <summary>The page the user sees: the top popup, else the page shown.</summary>
+        private static Page Shown(Application app) => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app);
+
         /// <summary>Waits for the page shown to be a T and gives its view model.</summary>
         private static async Task<TViewModel> ShownAsync<TPage, TViewModel>(Application app) where TPage : Page
         {
-            for (var i = 0; i < 100 && !(AppHost.Shown(app) is TPage); i++)
+            for (var i = 0; i < 100 && !(Shown(app) is TPage); i++)
             {
                 await Task.Delay(20);
             }
-            return (TViewModel)Assert.IsType<TPage>(AppHost.Shown(app)).BindingContext;
+            return (TViewModel)Assert.IsType<TPage>(Shown(app)).BindingContext;
         }
 
         private static async Task Until(Func<bool> condition)
@@ -79,6 +83,57 @@ namespace BriviRel.Tests
             alerts.ReadAllCommand.Execute(null);
             await Until(() => alerts.ListAlert.All(x => x.IsRead));
             Assert.Equal(0, GlobalResources.Current.TotalAlert);
+        }
+
+        [Fact]
+        public async Task AnAlertOpensInDetailAndItsHandlingIsKeptByTheServer()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            account.PushToAleartPageCommand.Execute(null);
+            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            alerts.FromDate = DateTime.Now.AddHours(-5);
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert.Count == 20);
+            var speeding = alerts.ListAlert.First(x => x.AlertName == "Quá tốc độ" && !x.IsProcessed);
+
+            alerts.PushAlertDetailCommand.Execute(new ItemTappedEventArgs(speeding));
+            var detail = await ShownAsync<AlertDetailPage, AlertDetailViewModel>(app);
+            await Until(() => detail.SelectedPin != null);
+            Assert.Equal(speeding.Content, detail.AlertDetail.Content);
+            Assert.Equal("1/2", detail.SelectedIndexString);
+            Assert.True(detail.IsShowMap);
+            Assert.EndsWith("Hà Nội", detail.SelectedPin.Address);
+
+            detail.HandleAlertCommand.Execute();
+            var handling = await ShownAsync<AlertHandlingPage, AlertHandlingViewModel>(app);
+            handling.SaveCommand.Execute(null);
+            Assert.True(handling.HandlingContent.IsNotValid);
+            handling.HandlingContent.Value = "Đã gọi lái xe giảm tốc độ";
+            handling.SaveCommand.Execute(null);
+
+            await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            await Until(() => alerts.ListAlert.Any(x => x.PK_AlertDetailID == speeding.PK_AlertDetailID && x.IsProcessed));
+            var kept = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAlertDetail((int)speeding.PK_AlertDetailID, 101, 4201);
+            Assert.Equal("Đã gọi lái xe giảm tốc độ", kept.ProcessContent);
+        }
+
+        [Fact]
+        public async Task AnAiCameraAlertOpensWithWhatTheCameraCounted()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            account.PushToAleartPageCommand.Execute(null);
+            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            alerts.FromDate = DateTime.Now.AddHours(-5);
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert.Any(x => x.IsMaskAlert));
+
+            alerts.PushAlertDetailCommand.Execute(new ItemTappedEventArgs(alerts.ListAlert.Single(x => x.IsMaskAlert)));
+            var mask = await ShownAsync<AlertMaskDetailPage, AlertMaskDetailViewModel>(app);
+            await Until(() => mask.SourceImage != null);
+            Assert.Equal("29B-111.22", mask.AlertMaskModel.VehiclePlate);
+            Assert.Equal(3, mask.AlertMaskModel.CountUserNotMask);
+            Assert.Equal((23, 29), (mask.AlertMaskModel.PersonCount, mask.AlertMaskModel.Seat));
+            Assert.Equal("Hoàng Mai, Hà Nội", mask.AlertMaskModel.CurrentAddress);
         }
     }
 }
