@@ -55,18 +55,28 @@ namespace BriviRel.Tests
             Assert.True(condition());
         }
 
+        /// <summary>Opens the alerts from the title bar and shows those of the last five hours.</summary>
+        private static async Task<AlertOnlineViewModel> SearchAlertsAsync(Application app, AccountViewModel account)
+        {
+            account.PushToAleartPageCommand.Execute(null);
+            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            await Until(() => !alerts.IsBusy);
+            var shown = alerts.ListAlert;
+            alerts.FromDate = DateTime.Now.AddHours(-5);
+            alerts.ToDate = DateTime.Now;
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert != shown && !alerts.IsBusy);
+            return alerts;
+        }
+
         [Fact]
         public async Task TheTitleBarOpensTheAlertsWhichFilterByTypeLoadMoreAndAreReadAll()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
             GlobalResources.Current.TotalAlert = 5;
 
-            account.PushToAleartPageCommand.Execute(null);
-            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
-            alerts.FromDate = DateTime.Now.AddHours(-5);
-            alerts.ToDate = DateTime.Now;
-            alerts.SearchCommand.Execute(null);
-            await Until(() => alerts.ListAlert.Count == 20);
+            var alerts = await SearchAlertsAsync(app, account);
+            Assert.Equal(20, alerts.ListAlert.Count);
             Assert.Equal(alerts.ListAlert.OrderByDescending(x => x.StartTime), alerts.ListAlert);
             alerts.LoadMoreItemsCommand.Execute(null);
             await Until(() => alerts.ListAlert.Count == 25);
@@ -89,11 +99,7 @@ namespace BriviRel.Tests
         public async Task AnAlertOpensInDetailAndItsHandlingIsKeptByTheServer()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
-            account.PushToAleartPageCommand.Execute(null);
-            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
-            alerts.FromDate = DateTime.Now.AddHours(-5);
-            alerts.SearchCommand.Execute(null);
-            await Until(() => alerts.ListAlert.Count == 20);
+            var alerts = await SearchAlertsAsync(app, account);
             var speeding = alerts.ListAlert.First(x => x.AlertName == "Quá tốc độ" && !x.IsProcessed);
 
             alerts.PushAlertDetailCommand.Execute(new ItemTappedEventArgs(speeding));
@@ -121,11 +127,7 @@ namespace BriviRel.Tests
         public async Task AnAiCameraAlertOpensWithWhatTheCameraCounted()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
-            account.PushToAleartPageCommand.Execute(null);
-            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
-            alerts.FromDate = DateTime.Now.AddHours(-5);
-            alerts.SearchCommand.Execute(null);
-            await Until(() => alerts.ListAlert.Any(x => x.IsMaskAlert));
+            var alerts = await SearchAlertsAsync(app, account);
 
             alerts.PushAlertDetailCommand.Execute(new ItemTappedEventArgs(alerts.ListAlert.Single(x => x.IsMaskAlert)));
             var mask = await ShownAsync<AlertMaskDetailPage, AlertMaskDetailViewModel>(app);
@@ -134,6 +136,42 @@ namespace BriviRel.Tests
             Assert.Equal(3, mask.AlertMaskModel.CountUserNotMask);
             Assert.Equal((23, 29), (mask.AlertMaskModel.PersonCount, mask.AlertMaskModel.Seat));
             Assert.Equal("Hoàng Mai, Hà Nội", mask.AlertMaskModel.CurrentAddress);
+        }
+
+        [Fact]
+        public async Task TheMenusAlertSettingsListTheUsersRulesFilterThemAndDeleteOne()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.ListUserAlertConfig.Count == 2);
+            Assert.Equal(new[] { "07H-09H", "17H-18H" }, settings.ListUserAlertConfig.Single(x => x.Id == 1).ListReceiveTimes);
+
+            settings.OpenFilterTimeCommand.Execute(null);
+            var times = await ShownAsync<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>(app);
+            times.TapSelectTimeCommand.Execute(new ItemTappedEventArgs(times.ListTime.Single(x => x.Value == "08")));
+            await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            Assert.Equal("08H", settings.SelectedTimeName);
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => settings.ListUserAlertConfig.Count == 1);
+            Assert.Equal(1, settings.ListUserAlertConfig[0].Id);
+
+            settings.OpenFilterTimeCommand.Execute(null);
+            times = await ShownAsync<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>(app);
+            times.ClearTimeFilter.Execute(null);
+            await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            settings.OpenFilterAlertTypeCommand.Execute(null);
+            var types = await ShownAsync<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>(app);
+            await Until(() => types.AlertList.Count == 7);
+            types.TapListAlertCommand.Execute(new ItemTappedEventArgs(types.AlertList.Single(x => x.AlertName == "Vào vùng cấm")));
+            await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => settings.ListUserAlertConfig.Count == 1 && settings.ListUserAlertConfig[0].Id == 2);
+
+            settings.RowTappedDeleteCommand.Execute(settings.ListUserAlertConfig[0]);
+            await Until(() => !settings.IsExistData);
+            var kept = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId);
+            Assert.Equal(1, kept.Single().Id);
         }
     }
 }

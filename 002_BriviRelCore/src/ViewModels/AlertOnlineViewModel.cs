@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Windows.Input;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
@@ -24,6 +25,7 @@ namespace BriviRel.Core.ViewModels
         private readonly IAlertService _alertService;
         private int pageIndex = 1;
         private bool hasMore;
+        private CancellationTokenSource searching;
 
         public AlertOnlineViewModel(INavigationService navigationService, IAlertService alertService) : base(navigationService)
         {
@@ -158,11 +160,14 @@ namespace BriviRel.Core.ViewModels
                 return;
             }
             pageIndex = 1;
+            // A search started later drops the answer of this one.
+            searching?.Cancel();
+            searching = new CancellationTokenSource();
             RunOnBackground(() => _alertService.GetAlertOnline(CreateRequest()), result =>
             {
                 ListAlert = new ObservableCollection<AlertOnlineDetailModel>(result);
                 SetHasMore(result);
-            }, showLoading: true);
+            }, cancellation: searching, showLoading: true);
         }
 
         /// <summary>The next page, added under the alerts shown; the list shows its busy mark meanwhile.</summary>
