@@ -85,7 +85,7 @@ namespace BriviRel.Tests
             var types = await ShownAsync<SelectAlertTypePage, SelectAlertTypePageViewModel>(app);
             await Until(() => types.ListAlerts.Count == 7);
             types.SelectAlertTypeCommand.Execute(new ItemTappedEventArgs(types.ListAlerts.Single(x => x.Name == "Quá tốc độ")));
-            await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            await Until(() => alerts.SelectedAlertType?.Name == "Quá tốc độ");
             alerts.SearchCommand.Execute(null);
             await Until(() => alerts.ListAlert.Count == 5);
             Assert.All(alerts.ListAlert, x => Assert.Equal("Quá tốc độ", x.AlertName));
@@ -150,8 +150,7 @@ namespace BriviRel.Tests
             settings.OpenFilterTimeCommand.Execute(null);
             var times = await ShownAsync<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>(app);
             times.TapSelectTimeCommand.Execute(new ItemTappedEventArgs(times.ListTime.Single(x => x.Value == "08")));
-            await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
-            Assert.Equal("08H", settings.SelectedTimeName);
+            await Until(() => settings.SelectedTimeName == "08H");
             settings.LoadDataCommand.Execute(null);
             await Until(() => settings.ListUserAlertConfig.Count == 1);
             Assert.Equal(1, settings.ListUserAlertConfig[0].Id);
@@ -159,12 +158,12 @@ namespace BriviRel.Tests
             settings.OpenFilterTimeCommand.Execute(null);
             times = await ShownAsync<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>(app);
             times.ClearTimeFilter.Execute(null);
-            await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.SelectedTimeName == "");
             settings.OpenFilterAlertTypeCommand.Execute(null);
             var types = await ShownAsync<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>(app);
             await Until(() => types.AlertList.Count == 7);
             types.TapListAlertCommand.Execute(new ItemTappedEventArgs(types.AlertList.Single(x => x.AlertName == "Vào vùng cấm")));
-            await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.SelectedAlertTypeName == "Vào vùng cấm");
             settings.LoadDataCommand.Execute(null);
             await Until(() => settings.ListUserAlertConfig.Count == 1 && settings.ListUserAlertConfig[0].Id == 2);
 
