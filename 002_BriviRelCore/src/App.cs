@@ -1,8 +1,11 @@
 using BriviRel.Core.Helpers;
+using BriviRel.Core.Interfaces;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Authentication;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
@@ -33,6 +36,7 @@ namespace BriviRel.Core
             // it is kept as the platform's value of its OnPlatform.
             fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
             Resources.MergedDictionaries.Add(fonts);
+            Settings.ApplyLanguage();
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
@@ -41,18 +45,36 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IDisplayMessage, DisplayMessage>();
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
+            containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
+            containerRegistry.Register<IVehicleHideService, VehicleHideService>();
+            containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
+            containerRegistry.Register<IUserService, UserService>();
+            containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
+            containerRegistry.Register<ILanguageService, LanguageService>();
+            containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
+            containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
+            RegisterDeviceServices();
+            containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
-            if (DependencyService.Get<IHUDProvider>() == null)
-            {
-                DependencyService.Register<IHUDProvider, HUDProvider>();
-            }
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
+            containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideListPage, VehicleHideViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideAddVehiclePage, VehiceHideAddVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideAddPage, VehicleHideAddViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideFilterPage, VehicleHideFilterViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleHideHistoryPage, VehicleHideHistoryViewModel>();
+            containerRegistry.RegisterForNavigation<HideVehiclePopup, HideVehiclePopupViewModel>();
+            containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();
             containerRegistry.RegisterForNavigation<AlertDetailPage, AlertDetailViewModel>();
@@ -63,6 +85,42 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
             containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
             containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
+            containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginFailedByIpPopup, LoginFailedByIpPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordPage, ChangePasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePassSuccessPopup, ChangePassSuccessPopupViewModel>();
+            containerRegistry.RegisterForNavigation<ForgotPasswordPage, ForgotPasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyCodeSMSPage, VerifyCodeSMSPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangePasswordForgotPage, ChangePasswordForgotPageViewModel>();
+            containerRegistry.RegisterForNavigation<NumberPhoneLoginPage, NumberPhoneLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<VerifyOTPSmsPage, VerifyOTPSmsPageViewModel>();
+            containerRegistry.RegisterForNavigation<LanguagePage, LanguagePageViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeLanguage, ChangeLanguageViewModel>();
+            containerRegistry.RegisterForNavigation<RegisterConsultPage, RegisterConsultPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupWhenLogin, NotificationPopupWhenLoginViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPopupAfterLogin, NotificationPopupAfterLoginViewModel>();
+        }
+
+        /// <summary>
+        /// The device services the code finds through DependencyService, where the phone's head has
+        /// registered none of its own: the progress overlay, the window and the push-message topics.
+        /// </summary>
+        private static void RegisterDeviceServices()
+        {
+            if (DependencyService.Get<IHUDProvider>() == null)
+            {
+                DependencyService.Register<IHUDProvider, HUDProvider>();
+            }
+            if (DependencyService.Get<IApplication>() == null)
+            {
+                DependencyService.Register<IApplication, ApplicationWindow>();
+            }
+            if (DependencyService.Get<IFireBaseHelperService>() == null)
+            {
+                DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
         }
     }
 }

@@ -27,8 +27,11 @@ namespace ApiServer
             var store = FleetStore.Load();
             AuthenticationRoutes.Map(app, store);
             HomeRoutes.Map(app, store);
+            var vehicles = VehicleManagementStore.Load();
+            VehicleHideRoutes.Map(app, store, vehicles);
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
+            SignInRoutes.Map(app, store);
 
             await app.StartAsync();
             return app;

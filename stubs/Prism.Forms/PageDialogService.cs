@@ -17,6 +17,7 @@ namespace Prism.Services
 
     public class PageDialogService : IPageDialogService
     {
+        /// <summary>The page the dialog shows over: the top modal page, else the main page.</summary>
         private static Page TopPage()
         {
             var mainPage = Application.Current.MainPage;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
@@ -6,6 +7,7 @@ using System.Windows.Input;
 using BriviRel.Core.Helpers;
 using Prism.Commands;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using Prism;
 using Prism.Events;
 using Prism.Ioc;
@@ -29,7 +31,7 @@ namespace BriviRel.Core.ViewModels
             PageDialog = pageDialog ?? PrismApplicationBase.Current.Container.Resolve<IPageDialogService>();
             EventAggregator = PrismApplicationBase.Current.Container.Resolve<IEventAggregator>();
             DisplayMessage = PrismApplicationBase.Current.Container.Resolve<IDisplayMessage>();
-            ClosePageCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.GoBackAsync()));
+            ClosePageCommand = new DelegateCommand(() => SafeExecute(ClosePage));
             PushMenuItemLookUpPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/MenuItemLookUpPage"));
             SelectCompanyCommand = new DelegateCommand(() => OpenPage("BaseNavigationPage/CompanyLookUpKeyword"));
             PushToNoticePageCommand = new DelegateCommand(() => OpenPage("NavigationPage/NotificationPage"));
@@ -49,6 +51,9 @@ namespace BriviRel.Core.ViewModels
         public IDisplayMessage DisplayMessage { get; }
 
         public ICommand ClosePageCommand { get; }
+
+        /// <summary>What ClosePageCommand does: goes back.</summary>
+        protected virtual async Task ClosePage() => await NavigationService.GoBackAsync();
 
         /// <summary>Title bar: the search of the menu.</summary>
         public ICommand PushMenuItemLookUpPageCommand { get; }
@@ -73,6 +78,22 @@ namespace BriviRel.Core.ViewModels
         {
             get => vehicleGroups;
             set => SetProperty(ref vehicleGroups, value);
+        }
+
+        private VehicleStatusGroup vehicleStatusSelected;
+        /// <summary>The status group chosen to filter the vehicles by; All means none.</summary>
+        public VehicleStatusGroup VehicleStatusSelected
+        {
+            get => vehicleStatusSelected;
+            set => SetProperty(ref vehicleStatusSelected, value);
+        }
+
+        private List<VehicleOnline> listVehicleStatus;
+        /// <summary>The vehicles that pass the chosen status and groups, which the vehicle pickers offer.</summary>
+        public List<VehicleOnline> ListVehicleStatus
+        {
+            get => listVehicleStatus;
+            set => SetProperty(ref listVehicleStatus, value);
         }
 
         /// <summary>The signed-in user.</summary>
@@ -112,11 +133,15 @@ namespace BriviRel.Core.ViewModels
             if (!appeared)
             {
                 appeared = true;
+                OnPushed();
                 OnPageAppearingFirstTime();
             }
         }
 
         private bool appeared;
+
+        /// <summary>Called once, when the page is first shown.</summary>
+        public virtual void OnPushed() { }
 
         /// <summary>Called once, the first time the page is navigated to.</summary>
         public virtual void OnPageAppearingFirstTime() { }
@@ -178,6 +203,25 @@ namespace BriviRel.Core.ViewModels
                     IsBusy = false;
                 }
                 onFinally?.Invoke();
+            }
+        }
+
+        /// <summary>Takes the item chosen in ComboboxPage (SelectComboboxEvent), for the view models that subscribe.</summary>
+        public virtual void UpdateCombobox(ComboboxResponse param) { }
+
+        /// <summary>Takes the items chosen in ComboboxMultiSelectPage (SelectMultiComboboxEvent), for the view models that subscribe.</summary>
+        public virtual void UpdateMultiCombobox(ComboboxMultiResponse param) { }
+
+        /// <summary>Runs the action; an error is written to the debug log instead of ending the app.</summary>
+        public void SafeExecute(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
             }
         }
 
