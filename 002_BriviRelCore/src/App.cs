@@ -85,6 +85,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
             containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
             containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertVehicleSettingPage, AlertVehicleSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
             containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ApiServer;
@@ -26,6 +27,13 @@ namespace BriviRel.Tests
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
             var app = AppHost.Start();
+            StaticSettings.ListVehicleOnline = new List<VehicleOnline>
+            {
+                new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11" },
+                new VehicleOnline { VehicleId = 1002, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12" },
+                new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12" },
+                new VehicleOnline { VehicleId = 1008, PrivateCode = "AN-01", VehiclePlate = "30F-000.01", GroupIDs = "13", Flags = 2 }
+            };
             var container = PrismApplicationBase.Current.Container;
             StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
             await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
@@ -167,10 +175,56 @@ namespace BriviRel.Tests
             settings.LoadDataCommand.Execute(null);
             await Until(() => settings.ListUserAlertConfig.Count == 1 && settings.ListUserAlertConfig[0].Id == 2);
 
+            settings.OpenFilterVehicleCommand.Execute(null);
+            var vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
+            await Until(() => vehicles.ListVehicle.Count == 4);
+            vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => settings.SelectedVehicleName == "TAI-01");
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => !settings.IsExistData);
+            settings.OpenFilterVehicleCommand.Execute(null);
+            vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
+            await Until(() => vehicles.ListVehicle.Count == 4);
+            vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "KHACH-01")));
+            await Until(() => settings.SelectedVehicleName == "KHACH-01");
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => settings.ListUserAlertConfig.Count == 1 && settings.ListUserAlertConfig[0].Id == 2);
+
             settings.RowTappedDeleteCommand.Execute(settings.ListUserAlertConfig[0]);
             await Until(() => !settings.IsExistData);
             var kept = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId);
             Assert.Equal(1, kept.Single().Id);
+        }
+
+        [Fact]
+        public async Task ANewRuleIsMadeInThreeStepsAndKeptByTheServer()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.ListUserAlertConfig.Count == 2);
+
+            settings.AddNewCommand.Execute(null);
+            var types = await ShownAsync<AlertConfigSettingPage, AlertConfigSettingViewModel>(app);
+            await Until(() => types.ListAlertCompanyConfig.Count == 6);
+            types.SearchAlertCommand.Execute(new TextChangedEventArgs(null, "tín hiệu"));
+            types.TapListAlertCompanyCommand.Execute(new ItemTappedEventArgs(types.ListAlertCompanyConfig.Single()));
+            types.GoToSelectVehicle.Execute(null);
+
+            var vehicles = await ShownAsync<AlertVehicleSettingPage, AlertVehicleSettingViewModel>(app);
+            Assert.Equal(new[] { "KHACH-01", "TAI-01", "TAI-02" }, vehicles.ListVehicle.Select(x => x.PrivateCode));
+            vehicles.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "tai"));
+            vehicles.SelectedAllVehicleCommand.Execute(null);
+            vehicles.TapVehicle.Execute(null);
+
+            var times = await ShownAsync<AlertTimeSettingPage, AlertTimeSettingPageViewModel>(app);
+            times.SelectedTimeList.Add(times.ListTime[7]);
+            times.SelectedTimeList.Add(times.ListTime[8]);
+            times.SendConfigCommand.Execute(null);
+
+            await Until(() => settings.ListUserAlertConfig.Count == 3);
+            var kept = (await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId)).Single(x => x.Id == 4);
+            Assert.Equal(("3", "1001,1002", "07,08"), (kept.AlertTypeIDs, kept.VehicleIDs, kept.ReceiveTimes));
         }
     }
 }

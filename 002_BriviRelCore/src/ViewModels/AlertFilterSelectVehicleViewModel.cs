@@ -15,7 +15,6 @@ using Plugin.FirebasePushNotification;
 using BriviRel.Utilities;
 using Newtonsoft.Json;
 using BriviRel.Core.Resources;
-using BriviRel.Core.ViewModels.Base;
 using BriviRel.Entities;
 using BriviRel.Service;
 using BriviRel.Core.Extensions;

@@ -14,6 +14,7 @@ using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Prism.Services;
+using Xamarin.Essentials;
 
 namespace BriviRel.Core.ViewModels
 {
@@ -103,6 +104,9 @@ namespace BriviRel.Core.ViewModels
         public int CurrentComanyID => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.FK_CompanyID : UserInfo?.CompanyId ?? 0;
 
         public int CurrentXNCode => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.XNCode : UserInfo?.XNCode ?? 0;
+
+        /// <summary>Whether the device is online.</summary>
+        public bool IsConnected => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         private string title;
         public string Title
