@@ -33,7 +33,11 @@ namespace BriviRel.Core
         protected override void OnInitialized()
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
-            Resources.MergedDictionaries.Add(new Styles.Fonts());
+            var fonts = new Styles.Fonts();
+            // The pages built in code read this font as a string, (string)Resources["myFontLatoBold"]:
+            // it is kept as the platform's value of its OnPlatform.
+            fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
+            Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
         }
 
@@ -108,6 +112,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
             containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
             containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertVehicleSettingPage, AlertVehicleSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
             containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();

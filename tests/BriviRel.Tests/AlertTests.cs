@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ApiServer;
@@ -10,6 +11,7 @@ using BriviRel.Service;
 using Prism;
 using Prism.Ioc;
 using Prism.Navigation;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
@@ -25,6 +27,13 @@ namespace BriviRel.Tests
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
             var app = AppHost.Start();
+            StaticSettings.ListVehicleOnline = new List<VehicleOnline>
+            {
+                new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11" },
+                new VehicleOnline { VehicleId = 1002, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12" },
+                new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12" },
+                new VehicleOnline { VehicleId = 1008, PrivateCode = "AN-01", VehiclePlate = "30F-000.01", GroupIDs = "13", Flags = 2 }
+            };
             var container = PrismApplicationBase.Current.Container;
             StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
             await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
@@ -32,14 +41,17 @@ namespace BriviRel.Tests
             return (app, (AccountViewModel)main.Children.OfType<AccountPage>().Single().BindingContext);
         }
 
+        /// <summary>The page the user sees: the top popup, else the page shown.</summary>
+        private static Page Shown(Application app) => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app);
+
         /// <summary>Waits for the page shown to be a T and gives its view model.</summary>
         private static async Task<TViewModel> ShownAsync<TPage, TViewModel>(Application app) where TPage : Page
         {
-            for (var i = 0; i < 100 && !(AppHost.Shown(app) is TPage); i++)
+            for (var i = 0; i < 100 && !(Shown(app) is TPage); i++)
             {
                 await Task.Delay(20);
             }
-            return (TViewModel)Assert.IsType<TPage>(AppHost.Shown(app)).BindingContext;
+            return (TViewModel)Assert.IsType<TPage>(Shown(app)).BindingContext;
         }
 
         private static async Task Until(Func<bool> condition)
@@ -51,18 +63,28 @@ namespace BriviRel.Tests
             Assert.True(condition());
         }
 
+        /// <summary>Opens the alerts from the title bar and shows those of the last five hours.</summary>
+        private static async Task<AlertOnlineViewModel> SearchAlertsAsync(Application app, AccountViewModel account)
+        {
+            account.PushToAleartPageCommand.Execute(null);
+            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            await Until(() => !alerts.IsBusy);
+            var shown = alerts.ListAlert;
+            alerts.FromDate = DateTime.Now.AddHours(-5);
+            alerts.ToDate = DateTime.Now;
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert != shown && !alerts.IsBusy);
+            return alerts;
+        }
+
         [Fact]
         public async Task TheTitleBarOpensTheAlertsWhichFilterByTypeLoadMoreAndAreReadAll()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
             GlobalResources.Current.TotalAlert = 5;
 
-            account.PushToAleartPageCommand.Execute(null);
-            var alerts = await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
-            alerts.FromDate = DateTime.Now.AddHours(-5);
-            alerts.ToDate = DateTime.Now;
-            alerts.SearchCommand.Execute(null);
-            await Until(() => alerts.ListAlert.Count == 20);
+            var alerts = await SearchAlertsAsync(app, account);
+            Assert.Equal(20, alerts.ListAlert.Count);
             Assert.Equal(alerts.ListAlert.OrderByDescending(x => x.StartTime), alerts.ListAlert);
             alerts.LoadMoreItemsCommand.Execute(null);
             await Until(() => alerts.ListAlert.Count == 25);
@@ -71,7 +93,7 @@ namespace BriviRel.Tests
             var types = await ShownAsync<SelectAlertTypePage, SelectAlertTypePageViewModel>(app);
             await Until(() => types.ListAlerts.Count == 7);
             types.SelectAlertTypeCommand.Execute(new ItemTappedEventArgs(types.ListAlerts.Single(x => x.Name == "Quá tốc độ")));
-            await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            await Until(() => alerts.SelectedAlertType?.Name == "Quá tốc độ");
             alerts.SearchCommand.Execute(null);
             await Until(() => alerts.ListAlert.Count == 5);
             Assert.All(alerts.ListAlert, x => Assert.Equal("Quá tốc độ", x.AlertName));
@@ -79,6 +101,130 @@ namespace BriviRel.Tests
             alerts.ReadAllCommand.Execute(null);
             await Until(() => alerts.ListAlert.All(x => x.IsRead));
             Assert.Equal(0, GlobalResources.Current.TotalAlert);
+        }
+
+        [Fact]
+        public async Task AnAlertOpensInDetailAndItsHandlingIsKeptByTheServer()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            var alerts = await SearchAlertsAsync(app, account);
+            var speeding = alerts.ListAlert.First(x => x.AlertName == "Quá tốc độ" && !x.IsProcessed);
+
+            alerts.PushAlertDetailCommand.Execute(new ItemTappedEventArgs(speeding));
+            var detail = await ShownAsync<AlertDetailPage, AlertDetailViewModel>(app);
+            await Until(() => detail.SelectedPin != null);
+            Assert.Equal(speeding.Content, detail.AlertDetail.Content);
+            Assert.Equal("1/2", detail.SelectedIndexString);
+            Assert.True(detail.IsShowMap);
+            Assert.EndsWith("Hà Nội", detail.SelectedPin.Address);
+
+            detail.HandleAlertCommand.Execute();
+            var handling = await ShownAsync<AlertHandlingPage, AlertHandlingViewModel>(app);
+            handling.SaveCommand.Execute(null);
+            Assert.True(handling.HandlingContent.IsNotValid);
+            handling.HandlingContent.Value = "Đã gọi lái xe giảm tốc độ";
+            handling.SaveCommand.Execute(null);
+
+            await ShownAsync<AlertOnlinePage, AlertOnlineViewModel>(app);
+            await Until(() => alerts.ListAlert.Any(x => x.PK_AlertDetailID == speeding.PK_AlertDetailID && x.IsProcessed));
+            var kept = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAlertDetail((int)speeding.PK_AlertDetailID, 101, 4201);
+            Assert.Equal("Đã gọi lái xe giảm tốc độ", kept.ProcessContent);
+        }
+
+        [Fact]
+        public async Task AnAiCameraAlertOpensWithWhatTheCameraCounted()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            var alerts = await SearchAlertsAsync(app, account);
+
+            alerts.PushAlertDetailCommand.Execute(new ItemTappedEventArgs(alerts.ListAlert.Single(x => x.IsMaskAlert)));
+            var mask = await ShownAsync<AlertMaskDetailPage, AlertMaskDetailViewModel>(app);
+            await Until(() => mask.SourceImage != null);
+            Assert.Equal("29B-111.22", mask.AlertMaskModel.VehiclePlate);
+            Assert.Equal(3, mask.AlertMaskModel.CountUserNotMask);
+            Assert.Equal((23, 29), (mask.AlertMaskModel.PersonCount, mask.AlertMaskModel.Seat));
+            Assert.Equal("Hoàng Mai, Hà Nội", mask.AlertMaskModel.CurrentAddress);
+        }
+
+        [Fact]
+        public async Task TheMenusAlertSettingsListTheUsersRulesFilterThemAndDeleteOne()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.ListUserAlertConfig.Count == 2);
+            Assert.Equal(new[] { "07H-09H", "17H-18H" }, settings.ListUserAlertConfig.Single(x => x.Id == 1).ListReceiveTimes);
+
+            settings.OpenFilterTimeCommand.Execute(null);
+            var times = await ShownAsync<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>(app);
+            times.TapSelectTimeCommand.Execute(new ItemTappedEventArgs(times.ListTime.Single(x => x.Value == "08")));
+            await Until(() => settings.SelectedTimeName == "08H");
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => settings.ListUserAlertConfig.Count == 1);
+            Assert.Equal(1, settings.ListUserAlertConfig[0].Id);
+
+            settings.OpenFilterTimeCommand.Execute(null);
+            times = await ShownAsync<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>(app);
+            times.ClearTimeFilter.Execute(null);
+            await Until(() => settings.SelectedTimeName == "");
+            settings.OpenFilterAlertTypeCommand.Execute(null);
+            var types = await ShownAsync<AlertFilterSelectTypePage, AlertFilterSelectTypeViewModel>(app);
+            await Until(() => types.AlertList.Count == 7);
+            types.TapListAlertCommand.Execute(new ItemTappedEventArgs(types.AlertList.Single(x => x.AlertName == "Vào vùng cấm")));
+            await Until(() => settings.SelectedAlertTypeName == "Vào vùng cấm");
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => settings.ListUserAlertConfig.Count == 1 && settings.ListUserAlertConfig[0].Id == 2);
+
+            settings.OpenFilterVehicleCommand.Execute(null);
+            var vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
+            await Until(() => vehicles.ListVehicle.Count == 4);
+            vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => settings.SelectedVehicleName == "TAI-01");
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => !settings.IsExistData);
+            settings.OpenFilterVehicleCommand.Execute(null);
+            vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
+            await Until(() => vehicles.ListVehicle.Count == 4);
+            vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "KHACH-01")));
+            await Until(() => settings.SelectedVehicleName == "KHACH-01");
+            settings.LoadDataCommand.Execute(null);
+            await Until(() => settings.ListUserAlertConfig.Count == 1 && settings.ListUserAlertConfig[0].Id == 2);
+
+            settings.RowTappedDeleteCommand.Execute(settings.ListUserAlertConfig[0]);
+            await Until(() => !settings.IsExistData);
+            var kept = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId);
+            Assert.Equal(1, kept.Single().Id);
+        }
+
+        [Fact]
+        public async Task ANewRuleIsMadeInThreeStepsAndKeptByTheServer()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.ListUserAlertConfig.Count == 2);
+
+            settings.AddNewCommand.Execute(null);
+            var types = await ShownAsync<AlertConfigSettingPage, AlertConfigSettingViewModel>(app);
+            await Until(() => types.ListAlertCompanyConfig.Count == 6);
+            types.SearchAlertCommand.Execute(new TextChangedEventArgs(null, "tín hiệu"));
+            types.TapListAlertCompanyCommand.Execute(new ItemTappedEventArgs(types.ListAlertCompanyConfig.Single()));
+            types.GoToSelectVehicle.Execute(null);
+
+            var vehicles = await ShownAsync<AlertVehicleSettingPage, AlertVehicleSettingViewModel>(app);
+            Assert.Equal(new[] { "KHACH-01", "TAI-01", "TAI-02" }, vehicles.ListVehicle.Select(x => x.PrivateCode));
+            vehicles.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "tai"));
+            vehicles.SelectedAllVehicleCommand.Execute(null);
+            vehicles.TapVehicle.Execute(null);
+
+            var times = await ShownAsync<AlertTimeSettingPage, AlertTimeSettingPageViewModel>(app);
+            times.SelectedTimeList.Add(times.ListTime[7]);
+            times.SelectedTimeList.Add(times.ListTime[8]);
+            times.SendConfigCommand.Execute(null);
+
+            await Until(() => settings.ListUserAlertConfig.Count == 3);
+            var kept = (await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId)).Single(x => x.Id == 4);
+            Assert.Equal(("3", "1001,1002", "07,08"), (kept.AlertTypeIDs, kept.VehicleIDs, kept.ReceiveTimes));
         }
     }
 }
