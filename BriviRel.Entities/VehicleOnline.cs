@@ -48,6 +48,9 @@ namespace BriviRel.Entities
 
         public string DataExt { get; set; }
 
+        /// <summary>The network the device uses (2: 2G only).</summary>
+        public int DeviceNetworkType { get; set; }
+
         public int Flags { get; set; }
 
         public string MessageBAP { get; set; }

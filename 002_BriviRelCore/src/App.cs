@@ -70,6 +70,7 @@ namespace BriviRel.Core
                 DependencyService.Register<IHUDProvider, HUDProvider>();
             }
             containerRegistry.Register<IHelperService, HelperService>();
+            containerRegistry.Register<ISupportIssueService, SupportIssueService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -77,6 +78,15 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
+            containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
+            containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();
+            containerRegistry.RegisterForNavigation<SupportDetailPage, SupportDetailViewModel>();
+            containerRegistry.RegisterForNavigation<SupportRequestPage, SupportRequestViewModel>();
+            containerRegistry.RegisterForNavigation<SupportSelectVehiclePage, SupportSelectVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<SupportSelectMultiVehiclePage, SupportSelectMultiVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<IssueDetailPage, IssueDetailViewModel>();
+            containerRegistry.RegisterForNavigation<IssueFeedbackPage, IssueFeedbackViewModel>();
+            containerRegistry.RegisterForNavigation<IssueFilterPage, IssueFilterViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();

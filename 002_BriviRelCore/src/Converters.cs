@@ -254,9 +254,10 @@ namespace BriviRel.Core
             return ConverterValue.FormatDate(value, parameter, "dd/MM/yyyy");
         }
 
+        /// <summary>The date shown in a read-only entry is not read back.</summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return Binding.DoNothing;
         }
     }
 
@@ -996,6 +997,47 @@ namespace BriviRel.Core
                 return ConverterValue.ToColorResource("DangerousColor", Color.Red);
             }
             return Color.Black;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
+
+namespace BriviRel.Core
+{
+    /// <summary>Support issue status colour (IssueStatusType): orange waiting, blue in progress, green done.</summary>
+    public class StatusTypeIssueColor : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value is BriviRel.Entities.IssueStatusType status ? status : 0)
+            {
+                case BriviRel.Entities.IssueStatusType.WaitingProcess:
+                    return Color.FromHex("#F5A623");
+                case BriviRel.Entities.IssueStatusType.Processing:
+                    return Color.FromHex("#2F80ED");
+                case BriviRel.Entities.IssueStatusType.Done:
+                    return Color.FromHex("#27AE60");
+                default:
+                    return Color.Black;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Support issue due-date colour: grey once the issue is done, dark otherwise.</summary>
+    public class DueDateIssueColor : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is BriviRel.Entities.IssueStatusType status && status == BriviRel.Entities.IssueStatusType.Done ? Color.FromHex("#9E9E9E") : Color.FromHex("#484848");
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

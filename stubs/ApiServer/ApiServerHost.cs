@@ -34,6 +34,7 @@ namespace ApiServer
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
             ReportRoutes.Map(app);
+            SupportRoutes.Map(app, store, SupportStore.Load());
 
             await app.StartAsync();
             return app;

@@ -1,5 +1,3 @@
-using BriviRel.Core.Constants;
-using BriviRel.Core.Services;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Service;

@@ -1,7 +1,5 @@
-using BriviRel.Core.Constants;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
-using BriviRel.Core.Services;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Service;

@@ -2,9 +2,7 @@ using System;
 using BriviRel.Core.Extensions;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
-using BriviRel.Service.ApiService;
 using BriviRel.Service.Utilities;
-using BriviRel.Utilities.Constants;
 using BriviRel.Utilities.Extensions;
 using Prism.Commands;
 using Prism.Navigation;
@@ -16,6 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace BriviRel.Core.ViewModels
 {

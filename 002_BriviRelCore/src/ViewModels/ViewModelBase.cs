@@ -210,6 +210,25 @@ namespace BriviRel.Core.ViewModels
             }
         }
 
+        /// <summary>As RunOnBackground, with IsBusy set while the call runs when autoLoading is set.</summary>
+        public void RunOnBackground<T>(Func<Task<T>> action, Action<T> onSuccess, bool autoLoading)
+        {
+            RunOnBackground(action, onSuccess, showLoading: autoLoading);
+        }
+
+        /// <summary>Calls the support hotline, once the user agrees.</summary>
+        protected async void CallHotLine()
+        {
+            await SafeExecute(async () =>
+            {
+                if (await PageDialog.DisplayAlertAsync(Resources.MobileResource.Common_Label_Notification, MobileSettingHelper.HotlineGps,
+                    Resources.MobileResource.Common_Label_Contact, Resources.MobileResource.Common_Message_Skip))
+                {
+                    Xamarin.Essentials.PhoneDialer.Open(MobileSettingHelper.HotlineGps);
+                }
+            });
+        }
+
         /// <summary>Takes the item chosen in ComboboxPage (SelectComboboxEvent), for the view models that subscribe.</summary>
         public virtual void UpdateCombobox(ComboboxResponse param) { }
 

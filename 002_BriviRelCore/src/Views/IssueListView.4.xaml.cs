@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueListView : ContentView
     {
-        public IssueListView()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateLoadMoreTemplate()
         {
             return new DataTemplate(() =>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using BriviRel.Core;
-using BriviRel.Core.Constant;
 using BriviRel.Core.Models;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using Prism.Commands;
 using Prism.Navigation;
 using Syncfusion.ListView.XForms;
@@ -12,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SupportDetailPage : ContentPage
     {
         /// <summary>

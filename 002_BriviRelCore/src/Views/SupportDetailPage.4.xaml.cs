@@ -9,15 +9,8 @@ using BriviRel.Entities;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SupportDetailPage : ContentPage
     {
-        public SupportDetailPage()
-        {
-            InitializeComponent();    
-           
-        }
-
         /// <summary>
         /// Page-level resources win over application-wide ones; a key found in neither throws from
         /// the application dictionary lookup.

@@ -7,11 +7,6 @@ namespace BriviRel.Core.Views
 {
     public partial class SupportDetailPage : ContentPage
     {
-        public SupportDetailPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Page resources take precedence; otherwise the key must exist in application resources,
         /// or the indexer throws.

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SupportFeePage : ContentPage
     {
 

@@ -1,4 +1,3 @@
-using BriviRel.Core.UserControls;
 using BriviRel.Core.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,14 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SupportRequestPage : ContentPage
     {
-        public SupportRequestPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the view tree in code; the banner, plate warning and plate row toggle on
         /// SelectedSupportCategory.IsChangePlate, so only one of banner or warning shows at a time.

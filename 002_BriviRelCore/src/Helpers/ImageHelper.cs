@@ -1,0 +1,15 @@
+using System;
+using System.IO;
+
+namespace BriviRel.Core.Helpers
+{
+    /// <summary>Photos the app sends to the server.</summary>
+    public static class ImageHelper
+    {
+        /// <summary>The photo's file as base64, as the server takes it (the phone's head would shrink it first).</summary>
+        public static string ResizeImageToBase64(string path)
+        {
+            return Convert.ToBase64String(File.ReadAllBytes(path));
+        }
+    }
+}
