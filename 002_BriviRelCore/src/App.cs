@@ -87,6 +87,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<IssueDetailPage, IssueDetailViewModel>();
             containerRegistry.RegisterForNavigation<IssueFeedbackPage, IssueFeedbackViewModel>();
             containerRegistry.RegisterForNavigation<IssueFilterPage, IssueFilterViewModel>();
+            containerRegistry.RegisterForNavigation<SupportFeePage, SupportFeePageViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();

@@ -166,5 +166,99 @@ namespace BriviRel.Tests
             Assert.True(detail.IsShowFeedbackText);
             Assert.Equal((4, "Xử lý nhanh"), (detail.IssueDetail.ReviewDetail.RatingPoint, detail.IssueDetail.ReviewDetail.Feedback));
         }
+
+        [Fact]
+        public async Task TheFeePageShowsTheCategorysCheckAndLeadsToTheRequest()
+        {
+            var app = await SignInAsync();
+            var gps = (await Service.GetListSupportCategory(2)).Single(x => x.Code == "MATGPS");
+            var result = await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/SupportFeePage",
+                new NavigationParameters { { "Support", gps } }, true);
+            Assert.Null(result.Exception);
+            await Task.Delay(300);
+            var fee = Shown<SupportFeePageViewModel>(app);
+            Assert.False(fee.MessageData);
+            Assert.Equal("Is the vehicle parked underground or indoors?", fee.SupportContent.Questions);
+
+            fee.PushMessageSuportPageCommand.Execute();
+            await Task.Delay(300);
+            var request = Shown<SupportRequestViewModel>(app);
+            Assert.True(request.IsFromMainPage);
+            Assert.Equal("MATGPS", request.SelectedSupportCategory.Code);
+        }
+
+        [Fact]
+        public async Task RequestsAndRatingsAreCheckedBeforeTheyAreSent()
+        {
+            var app = await SignInAsync();
+            var toasts = new List<string>();
+            MessagingCenter.Subscribe<object, string>(this, DisplayMessage.ToastMessage, (sender, message) => toasts.Add(message));
+            try
+            {
+                var issues = await OpenIssuesAsync(app);
+                var before = (await IssuesAsync()).Count;
+
+                // A request with no vehicle is not sent.
+                issues.PushSupportDetailPageCommand.Execute(issues.ListSupportCategory.Single(x => x.Code == "YCHT"));
+                await Task.Delay(300);
+                var request = Shown<SupportRequestViewModel>(app);
+                request.Description = "Cần hỗ trợ";
+                request.SendSupportRequestCommand.Execute();
+                await Task.Delay(200);
+                Assert.Equal("Error: Vui lòng chọn phương tiện", toasts.Last());
+
+                // A plate change needs a new plate for each vehicle.
+                await app.MainPage.Navigation.ModalStack[^1].Navigation.PopAsync(false);
+                issues.PushSupportDetailPageCommand.Execute(issues.ListSupportCategory.Single(x => x.Code == "DOIBIEN"));
+                await Task.Delay(300);
+                Shown<SupportDetailViewModel>(app).PushSupportRequestPageCommand.Execute();
+                await Task.Delay(300);
+                request = Shown<SupportRequestViewModel>(app);
+                request.SelectSupportVehicleCommand.Execute();
+                await Task.Delay(300);
+                var single = Shown<SupportSelectVehicleViewModel>(app);
+                single.SelectVehicleCommand.Execute(new ItemTappedEventArgs(single.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+                await Task.Delay(300);
+                request.Description = "Đổi biển";
+                request.SendSupportRequestCommand.Execute();
+                await Task.Delay(200);
+                Assert.Equal("Error: Vui lòng nhập biển kiểm soát mới", toasts.Last());
+                Assert.Equal(before, (await IssuesAsync()).Count);
+
+                // A done issue is rated only with stars.
+                await app.MainPage.Navigation.ModalStack[^1].Navigation.PopToRootAsync(false);
+                issues.PushIssueTypeTabCommand.Execute("3");
+                issues.PushIssueDetailPageCommand.Execute(new ItemTappedEventArgs(issues.ListIssue.Single()));
+                await Task.Delay(300);
+                Shown<IssueDetailViewModel>(app).PushIssueFeedbackPageCommand.Execute();
+                await Task.Delay(300);
+                var feedback = Shown<IssueFeedbackViewModel>(app);
+                feedback.IssueDetail.ReviewDetail.Feedback = "Tốt";
+                feedback.SendFeedbackCommand.Execute();
+                await Task.Delay(200);
+                Assert.Equal("Error: Vui lòng chọn từ 1-5 sao để đánh giá chất lượng hỗ trợ", toasts.Last());
+                Assert.Same(feedback, AppHost.Shown(app).BindingContext);
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<object, string>(this, DisplayMessage.ToastMessage);
+            }
+        }
+
+        [Fact]
+        public async Task AFavouriteIssueStaysAFavouriteWhenTheListOpensAgain()
+        {
+            var app = await SignInAsync();
+            var issues = await OpenIssuesAsync(app);
+            issues.PushIssueTypeTabCommand.Execute("3");
+            var done = issues.ListIssue.Single();
+            issues.FavouriteIssueCommand.Execute(done);
+            Assert.True(issues.ListIssue.Single().IsFavorites);
+
+            await app.MainPage.Navigation.PopModalAsync(false);
+            issues = await OpenIssuesAsync(app);
+            issues.PushIssueTypeTabCommand.Execute("3");
+            Assert.True(issues.ListIssue.Single(x => x.Id == done.Id).IsFavorites);
+        }
     }
 }

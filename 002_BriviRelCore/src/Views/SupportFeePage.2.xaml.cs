@@ -80,7 +80,7 @@ namespace BriviRel.Core.Views
 			});
 			Resources = resources;
 
-			SetBinding(TitleProperty, "Title");
+			this.SetBinding(TitleProperty, "Title");
 			SetValue(ViewModelLocator.AutowireViewModelProperty, true);
 			SetValue(NavigationPage.BackButtonTitleProperty, "");
 
