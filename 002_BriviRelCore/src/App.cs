@@ -33,7 +33,11 @@ namespace BriviRel.Core
         protected override void OnInitialized()
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
-            Resources.MergedDictionaries.Add(new Styles.Fonts());
+            var fonts = new Styles.Fonts();
+            // The pages built in code read this font as a string, (string)Resources["myFontLatoBold"]:
+            // it is kept as the platform's value of its OnPlatform.
+            fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
+            Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
         }
 
@@ -67,6 +71,7 @@ namespace BriviRel.Core
                 DependencyService.Register<IHUDProvider, HUDProvider>();
             }
             containerRegistry.Register<IHelperService, HelperService>();
+            containerRegistry.Register<ISupportIssueService, SupportIssueService>();
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
@@ -74,6 +79,16 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MainPage>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
+            containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
+            containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();
+            containerRegistry.RegisterForNavigation<SupportDetailPage, SupportDetailViewModel>();
+            containerRegistry.RegisterForNavigation<SupportRequestPage, SupportRequestViewModel>();
+            containerRegistry.RegisterForNavigation<SupportSelectVehiclePage, SupportSelectVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<SupportSelectMultiVehiclePage, SupportSelectMultiVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<IssueDetailPage, IssueDetailViewModel>();
+            containerRegistry.RegisterForNavigation<IssueFeedbackPage, IssueFeedbackViewModel>();
+            containerRegistry.RegisterForNavigation<IssueFilterPage, IssueFilterViewModel>();
+            containerRegistry.RegisterForNavigation<SupportFeePage, SupportFeePageViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
@@ -111,6 +126,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AlertFilterSelectTimePage, AlertFilterSelectTimeViewModel>();
             containerRegistry.RegisterForNavigation<AlertConfigSettingPage, AlertConfigSettingViewModel>();
             containerRegistry.RegisterForNavigation<AlertTimeSettingPage, AlertTimeSettingPageViewModel>();
+            containerRegistry.RegisterForNavigation<AlertVehicleSettingPage, AlertVehicleSettingViewModel>();
+            containerRegistry.RegisterForNavigation<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ReLoginPage, ReLoginPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPreviewFeaturesPage, LoginPreviewFeaturesPageViewModel>();
             containerRegistry.RegisterForNavigation<PopupHtmlPage, PopupHtmlPageViewModel>();

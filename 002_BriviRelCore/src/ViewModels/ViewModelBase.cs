@@ -14,6 +14,7 @@ using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Prism.Services;
+using Xamarin.Essentials;
 
 namespace BriviRel.Core.ViewModels
 {
@@ -103,6 +104,9 @@ namespace BriviRel.Core.ViewModels
         public int CurrentComanyID => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.FK_CompanyID : UserInfo?.CompanyId ?? 0;
 
         public int CurrentXNCode => Settings.CurrentCompany?.FK_CompanyID > 0 ? Settings.CurrentCompany.XNCode : UserInfo?.XNCode ?? 0;
+
+        /// <summary>Whether the device is online.</summary>
+        public bool IsConnected => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         private string title;
         public string Title
@@ -204,6 +208,25 @@ namespace BriviRel.Core.ViewModels
                 }
                 onFinally?.Invoke();
             }
+        }
+
+        /// <summary>As RunOnBackground, with IsBusy set while the call runs when autoLoading is set.</summary>
+        public void RunOnBackground<T>(Func<Task<T>> action, Action<T> onSuccess, bool autoLoading)
+        {
+            RunOnBackground(action, onSuccess, showLoading: autoLoading);
+        }
+
+        /// <summary>Calls the support hotline, once the user agrees.</summary>
+        protected async void CallHotLine()
+        {
+            await SafeExecute(async () =>
+            {
+                if (await PageDialog.DisplayAlertAsync(Resources.MobileResource.Common_Label_Notification, MobileSettingHelper.HotlineGps,
+                    Resources.MobileResource.Common_Label_Contact, Resources.MobileResource.Common_Message_Skip))
+                {
+                    Xamarin.Essentials.PhoneDialer.Open(MobileSettingHelper.HotlineGps);
+                }
+            });
         }
 
         /// <summary>Takes the item chosen in ComboboxPage (SelectComboboxEvent), for the view models that subscribe.</summary>
