@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ApiServer;
 using BriviRel.Core;
+using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -13,6 +14,7 @@ using Prism.Ioc;
 using Prism.Navigation;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
@@ -225,6 +227,54 @@ namespace BriviRel.Tests
             await Until(() => settings.ListUserAlertConfig.Count == 3);
             var kept = (await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId)).Single(x => x.Id == 4);
             Assert.Equal(("3", "1001,1002", "07,08"), (kept.AlertTypeIDs, kept.VehicleIDs, kept.ReceiveTimes));
+        }
+
+        [Fact]
+        public async Task ARuleNeedsTypesAndVehiclesAndMayNotRepeatAVehiclesAlertAtAnHour()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
+            await Until(() => settings.ListUserAlertConfig.Count == 2);
+            settings.AddNewCommand.Execute(null);
+            var types = await ShownAsync<AlertConfigSettingPage, AlertConfigSettingViewModel>(app);
+            await Until(() => types.ListAlertCompanyConfig.Count == 6);
+
+            types.GoToSelectVehicle.Execute(null);
+            await Task.Delay(100);
+            Assert.IsType<AlertConfigSettingPage>(Shown(app));
+            types.TapListAlertCompanyCommand.Execute(new ItemTappedEventArgs(types.ListAlertCompanyConfig.Single(x => x.AlertName == "Quá tốc độ")));
+            types.GoToSelectVehicle.Execute(null);
+            var vehicles = await ShownAsync<AlertVehicleSettingPage, AlertVehicleSettingViewModel>(app);
+            vehicles.TapVehicle.Execute(null);
+            await Task.Delay(100);
+            Assert.IsType<AlertVehicleSettingPage>(Shown(app));
+            vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            vehicles.TapVehicle.Execute(null);
+
+            var times = await ShownAsync<AlertTimeSettingPage, AlertTimeSettingPageViewModel>(app);
+            times.SelectedTimeList.Add(times.ListTime[8]);
+            times.SendConfigCommand.Execute(null);
+            await Until(() => times.DuplicatedList.Count == 2);
+            Assert.Contains("29C-123.45", times.DuplicatedList[0].ErrorDetail);
+            Assert.True(times.DuplicatedList[1].IsLastRow);
+            Assert.IsType<AlertTimeSettingPage>(Shown(app));
+            Assert.Equal(2, (await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAllAlertUserConfigurations(StaticSettings.User.UserId)).Count);
+        }
+
+        [Fact]
+        public async Task AlertsAreNotSearchedFromAStartAfterTheirEnd()
+        {
+            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            var alerts = await SearchAlertsAsync(app, account);
+            var shown = alerts.ListAlert;
+
+            alerts.FromDate = alerts.ToDate.AddMinutes(1);
+            alerts.SearchCommand.Execute(null);
+
+            Assert.Same(shown, alerts.ListAlert);
+            Assert.False(alerts.IsBusy);
+            Assert.Equal("Info: " + MobileResource.Get("Common_Message_ErrorFromDateBiggerToDate"), HeadlessPlatform.Shown.Last());
         }
     }
 }
