@@ -100,6 +100,15 @@ namespace BriviRel.Tests
             await Until(() => alerts.ListAlert.Count == 5);
             Assert.All(alerts.ListAlert, x => Assert.Equal("Quá tốc độ", x.AlertName));
 
+            alerts.SelectVehicleCommand.Execute(null);
+            var vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
+            await Until(() => vehicles.ListVehicle.Count == 4);
+            vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => alerts.SelectedVehicle?.VehiclePlate == "29C-123.45");
+            alerts.SearchCommand.Execute(null);
+            await Until(() => alerts.ListAlert.Count == 1);
+            Assert.Equal(1001, alerts.ListAlert[0].FK_VehicleID);
+
             alerts.ReadAllCommand.Execute(null);
             await Until(() => alerts.ListAlert.All(x => x.IsRead));
             Assert.Equal(0, GlobalResources.Current.TotalAlert);
