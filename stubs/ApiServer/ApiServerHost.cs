@@ -29,9 +29,11 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             var vehicles = VehicleManagementStore.Load();
             VehicleHideRoutes.Map(app, store, vehicles);
+            MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
+            ReportRoutes.Map(app);
 
             await app.StartAsync();
             return app;
