@@ -80,7 +80,7 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task TheTitleBarOpensTheAlertsWhichFilterByTypeLoadMoreAndAreReadAll()
+        public async Task TheTitleBarOpensTheAlertsWhichLoadMoreAreReadAndFilterByTypeAndVehicle()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
             GlobalResources.Current.TotalAlert = 5;
@@ -100,6 +100,17 @@ namespace BriviRel.Tests
             await Until(() => alerts.ListAlert.Count == 5);
             Assert.All(alerts.ListAlert, x => Assert.Equal("Quá tốc độ", x.AlertName));
 
+            var unread = alerts.ListAlert.First(x => !x.IsRead);
+            var list = Shown(app).Descendants().OfType<Syncfusion.ListView.XForms.SfListView>().Single();
+            var read = list.Descendants().OfType<SwipeView>().Select(x => x.RightItems.OfType<SwipeItemView>().Single().Content)
+                .Single(x => x.BindingContext == unread).Descendants().OfType<Frame>().ElementAt(1);
+            read.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(read);
+            await Until(() => unread.IsRead && GlobalResources.Current.TotalAlert == 4);
+
+            alerts.ReadAllCommand.Execute(null);
+            await Until(() => GlobalResources.Current.TotalAlert == 0);
+            Assert.All(alerts.ListAlert, x => Assert.True(x.IsRead));
+
             alerts.SelectVehicleCommand.Execute(null);
             var vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
             await Until(() => vehicles.ListVehicle.Count == 4);
@@ -108,10 +119,6 @@ namespace BriviRel.Tests
             alerts.SearchCommand.Execute(null);
             await Until(() => alerts.ListAlert.Count == 1);
             Assert.Equal(1001, alerts.ListAlert[0].FK_VehicleID);
-
-            alerts.ReadAllCommand.Execute(null);
-            await Until(() => alerts.ListAlert.All(x => x.IsRead));
-            Assert.Equal(0, GlobalResources.Current.TotalAlert);
         }
 
         [Fact]

@@ -11,6 +11,9 @@ namespace BriviRel.Core.Views
         {
             // Builds the compiled XAML layout; named elements stay null until then.
             InitializeComponent();
+            // The row's swipe actions (handle, read) and the load-more mark are built in code (pieces .3 and .4).
+            listView.RightSwipeTemplate = new DataTemplate(LoadAlertActionTemplate);
+            listView.LoadMoreTemplate = LoadDataTemplate();
         }
     }
 }
