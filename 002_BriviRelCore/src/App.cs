@@ -61,6 +61,7 @@ namespace BriviRel.Core
             RegisterDeviceServices();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
             containerRegistry.Register<IHelperService, HelperService>();
+            containerRegistry.Register<INotificationService, NotificationService>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
             containerRegistry.Register<IAlertService, AlertService>();
@@ -89,6 +90,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<HideVehiclePopup, HideVehiclePopupViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<HelperPage, HelperPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationPage, NotificationPageViewModel>();
+            containerRegistry.RegisterForNavigation<NotificationDetailPage, NotificationDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
