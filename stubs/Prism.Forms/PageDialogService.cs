@@ -21,11 +21,7 @@ namespace Prism.Services
         private static Page TopPage()
         {
             var mainPage = Application.Current.MainPage;
-            var page = mainPage.Navigation.ModalStack.LastOrDefault() ?? mainPage;
-            // Forms holds a page's alerts until a platform has drawn the page; with no platform
-            // renderer to do it, the page is marked drawn here.
-            page.IsPlatformEnabled = true;
-            return page;
+            return mainPage.Navigation.ModalStack.LastOrDefault() ?? mainPage;
         }
 
         public Task DisplayAlertAsync(string title, string message, string cancelButton) => TopPage().DisplayAlert(title, message, cancelButton);
