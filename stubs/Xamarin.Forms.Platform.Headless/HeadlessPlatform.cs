@@ -223,12 +223,14 @@ namespace Xamarin.Forms.Platform.Headless
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
 
+        /// <summary>A timer lives as long as the app that started it: once another app has started, it stops, as on a phone.</summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
+            var app = Application.Current;
             Timer timer = null;
             timer = new Timer(_ =>
             {
-                if (!callback())
+                if (Application.Current != app || !callback())
                 {
                     timer.Dispose();
                 }
