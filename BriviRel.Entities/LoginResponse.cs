@@ -35,6 +35,9 @@ namespace BriviRel.Entities
         public ValidateStrength ValidateStrength { get; set; }
 
         public List<int> Permissions { get; set; } = new List<int>();
+
+        /// <summary>The settings of the company whose vehicles the user sees.</summary>
+        public List<CompanyConfiguration> CompanyConfigurations { get; set; } = new List<CompanyConfiguration>();
     }
 
     /// <summary>How the server answered a sign-in.</summary>

@@ -1,3 +1,5 @@
+using System.Linq;
+using BriviRel.Core.Extensions;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Interfaces;
 using BriviRel.Core.ViewModels;
@@ -10,6 +12,7 @@ using BriviRel.Service;
 using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
+using Prism.Events;
 using Prism.Ioc;
 using Xamarin.Forms;
 
@@ -39,6 +42,36 @@ namespace BriviRel.Core
             fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
             Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
+            FollowVehicleOnlineHub();
+        }
+
+        /// <summary>
+        /// The hub's changes of vehicles reach the views as ReceiveSendCarEvent, after the vehicle
+        /// they change in StaticSettings.ListVehicleOnline; a company switch follows the new company.
+        /// </summary>
+        private void FollowVehicleOnlineHub()
+        {
+            var hub = Container.Resolve<IVehicleOnlineHubService>();
+            var eventAggregator = Container.Resolve<IEventAggregator>();
+            hub.ReceiveSendCar += vehicle => Device.BeginInvokeOnMainThread(() =>
+            {
+                var known = StaticSettings.ListVehicleOnline?.FirstOrDefault(x => x.VehicleId == vehicle.VehicleId);
+                if (known != null)
+                {
+                    known.Lat = vehicle.Lat;
+                    known.Lng = vehicle.Lng;
+                    known.Velocity = vehicle.Velocity;
+                    known.State = vehicle.State;
+                    known.GPSTime = vehicle.GPSTime;
+                    known.VehicleTime = vehicle.VehicleTime;
+                    known.StopTime = vehicle.StopTime;
+                    known.TotalKm = vehicle.TotalKm;
+                    known.IconImage = vehicle.IconImage = IconCodeHelper.GetMarkerResource(vehicle);
+                    known.StatusEngineer = vehicle.StatusEngineer = vehicle.EngineState();
+                }
+                eventAggregator.GetEvent<ReceiveSendCarEvent>().Publish(vehicle);
+            });
+            eventAggregator.GetEvent<SelectedCompanyEvent>().Subscribe(companyId => hub.JoinCompany(companyId));
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
@@ -48,6 +81,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
+            containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
@@ -76,7 +110,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<InsertLocalDBPage, InsertLocalDBPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
-            containerRegistry.RegisterForNavigation<MainPage>();
+            containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 
 namespace BriviRel.Entities
@@ -38,5 +39,29 @@ namespace BriviRel.Entities
                 }
             }
         }
+    }
+
+    /// <summary>Asks the server for the vehicles online that a user of a company sees.</summary>
+    public class VehicleOnlineRequest
+    {
+        public Guid UserID { get; set; }
+
+        public int CompanyID { get; set; }
+
+        public int XnCode { get; set; }
+
+        public UserType UserType { get; set; }
+
+        public int CompanyType { get; set; }
+
+        public int AppID { get; set; }
+    }
+
+    /// <summary>One setting of a company that changes how the online screens behave.</summary>
+    public class CompanyConfiguration
+    {
+        public string Key { get; set; }
+
+        public string Value { get; set; }
     }
 }

@@ -10,5 +10,11 @@ namespace BriviRel.Service
     {
         /// <summary>The company's vehicle groups the user sees; empty when the server gave no answer.</summary>
         Task<List<VehicleGroupModel>> GetListVehicleGroupAsync(Guid userId, int companyId);
+
+        /// <summary>The vehicles online the user sees in the company; null when the server gave no answer.</summary>
+        Task<List<VehicleOnline>> GetListVehicleOnline(VehicleOnlineRequest request);
+
+        /// <summary>The company's settings of the online screens; empty when the server gave no answer.</summary>
+        Task<List<CompanyConfiguration>> UpdateCompanyConfiguration(int companyId);
     }
 }

@@ -13,5 +13,16 @@ namespace BriviRel.Service
             var uri = $"api/vehicleonline/groups?userId={userId}&companyId={companyId}";
             return TryCallAsync(() => RequestProvider.GetAsync<List<VehicleGroupModel>>(uri), new List<VehicleGroupModel>());
         }
+
+        public Task<List<VehicleOnline>> GetListVehicleOnline(VehicleOnlineRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<VehicleOnlineRequest, List<VehicleOnline>>("api/vehicleonline/list", request));
+        }
+
+        public Task<List<CompanyConfiguration>> UpdateCompanyConfiguration(int companyId)
+        {
+            var uri = $"api/vehicleonline/companyconfiguration?companyId={companyId}";
+            return TryCallAsync(() => RequestProvider.GetAsync<List<CompanyConfiguration>>(uri), new List<CompanyConfiguration>());
+        }
     }
 }

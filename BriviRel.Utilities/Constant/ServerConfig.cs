@@ -18,5 +18,8 @@ namespace BriviRel.Utilities.Constant
         public static string ApiEndpointBackup { get; set; }
 
         public static string ApiEndpoint => Environment.GetEnvironmentVariable("BRIVIREL_API_URL") ?? "http://127.0.0.1:5080/";
+
+        /// <summary>The hub of the vehicles online, beside the API.</summary>
+        public static string VehicleOnlineHub => new Uri(new Uri(ApiEndpoint), "hubs/vehicleonline").ToString();
     }
 }

@@ -22,6 +22,7 @@ namespace ApiServer
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
+            VehicleOnlineRoutes.AddServices(builder);
             var app = builder.Build();
 
             var store = FleetStore.Load();
@@ -29,6 +30,7 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             var vehicles = VehicleManagementStore.Load();
             VehicleHideRoutes.Map(app, store, vehicles);
+            VehicleOnlineRoutes.Map(app, vehicles);
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);

@@ -25,6 +25,14 @@ namespace ApiServer
         /// <summary>The hide flags the store changed, by vehicle id (bit 1: hidden on the map, bit 2: hidden everywhere).</summary>
         public Dictionary<long, int> VehicleFlags { get; set; } = new Dictionary<long, int>();
 
+        /// <summary>The vehicles online of every company.</summary>
+        public List<TrackedVehicle> Vehicles { get; set; } = new List<TrackedVehicle>();
+
+        public List<TrackedVehicleGroup> VehicleGroups { get; set; } = new List<TrackedVehicleGroup>();
+
+        /// <summary>Each company's settings of the online screens, by company id.</summary>
+        public Dictionary<string, List<CompanySetting>> CompanyConfigurations { get; set; } = new Dictionary<string, List<CompanySetting>>();
+
         /// <summary>A store holding the seed data, its times counted back from now.</summary>
         public static VehicleManagementStore Load()
         {
@@ -33,6 +41,11 @@ namespace ApiServer
             foreach (var entry in store.HideHistory)
             {
                 entry.CreatedDate = DateTime.Now.AddDays(-entry.DaysAgo);
+            }
+            foreach (var vehicle in store.Vehicles)
+            {
+                vehicle.GPSTime = vehicle.VehicleTime = DateTime.Now.AddMinutes(-vehicle.MinutesAgo);
+                vehicle.MaturityDate = vehicle.MaturityDaysAgo.HasValue ? DateTime.Today.AddDays(-vehicle.MaturityDaysAgo.Value) : null;
             }
             return store;
         }

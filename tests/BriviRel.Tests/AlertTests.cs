@@ -29,6 +29,9 @@ namespace BriviRel.Tests
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
             var app = AppHost.Start();
+            var container = PrismApplicationBase.Current.Container;
+            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
+            await AppHost.OpenMainPageAsync();
             StaticSettings.ListVehicleOnline = new List<VehicleOnline>
             {
                 new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11" },
@@ -36,9 +39,6 @@ namespace BriviRel.Tests
                 new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12" },
                 new VehicleOnline { VehicleId = 1008, PrivateCode = "AN-01", VehiclePlate = "30F-000.01", GroupIDs = "13", Flags = 2 }
             };
-            var container = PrismApplicationBase.Current.Container;
-            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
-            await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
             var main = Assert.IsType<MainPage>(AppHost.Shown(app));
             return (app, (AccountViewModel)main.Children.OfType<AccountPage>().Single().BindingContext);
         }

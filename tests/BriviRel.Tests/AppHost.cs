@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
+using BriviRel.Core.Helpers;
 using BriviRel;
 using Prism;
+using Prism.Events;
 using Prism.Ioc;
+using Prism.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Headless;
@@ -55,6 +59,16 @@ namespace BriviRel.Tests
                 page = navigationPage.CurrentPage;
             }
             return page;
+        }
+    
+        /// <summary>Opens "/MainPage" as the app does after sign-in and waits until it has loaded the vehicles online.</summary>
+        public static async Task OpenMainPageAsync()
+        {
+            var container = PrismApplicationBase.Current.Container;
+            var loaded = new TaskCompletionSource<bool>();
+            container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(x => loaded.TrySetResult(x));
+            await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
+            await loaded.Task.WaitAsync(TimeSpan.FromSeconds(10));
         }
     }
 }

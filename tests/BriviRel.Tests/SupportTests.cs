@@ -28,13 +28,13 @@ namespace BriviRel.Tests
             var app = AppHost.Start();
             var container = PrismApplicationBase.Current.Container;
             StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)App.AppType });
+            await AppHost.OpenMainPageAsync();
             StaticSettings.ListVehicleOnline = new List<VehicleOnline>
             {
                 new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11", GPSTime = DateTime.Now, VehicleTime = DateTime.Now },
                 new VehicleOnline { VehicleId = 1002, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12", GPSTime = DateTime.Now, VehicleTime = DateTime.Now },
                 new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12", MessageId = 3, GPSTime = DateTime.Now, VehicleTime = DateTime.Now }
             };
-            await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
             return app;
         }
 

@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using BriviRel.Core.Resources;
+using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 
 namespace BriviRel.Core.Extensions
 {
@@ -32,5 +37,43 @@ namespace BriviRel.Core.Extensions
 
         /// <summary>The vehicle's service is stopped (message 2).</summary>
         public static bool IsVehicleStopService(this int messageId) => messageId == 2;
+
+        /// <summary>Speed in km/h above which a moving vehicle counts as speeding.</summary>
+        public const int OverSpeedKmh = 80;
+
+        /// <summary>The status group of the vehicle: a lost signal first (GSM, then GPS), else by its speed.</summary>
+        public static VehicleStatusGroup GetStatusGroup(this VehicleOnline vehicle)
+        {
+            if (vehicle.VehicleTime.IsLostGSM())
+            {
+                return VehicleStatusGroup.LostGSM;
+            }
+            if (vehicle.GPSTime.IsLostGPS(vehicle.VehicleTime))
+            {
+                return VehicleStatusGroup.LostGPS;
+            }
+            if (vehicle.Velocity > OverSpeedKmh)
+            {
+                return VehicleStatusGroup.OverSpeed;
+            }
+            return vehicle.Velocity > 0 ? VehicleStatusGroup.Moving : VehicleStatusGroup.Stopped;
+        }
+
+        /// <summary>The vehicles of the status group (All: every one).</summary>
+        public static List<VehicleOnline> GetVehicleCarByStatus(this List<VehicleOnline> vehicles, VehicleStatusGroup status)
+        {
+            return status == VehicleStatusGroup.All ? vehicles.ToList() : vehicles.Where(x => x.GetStatusGroup() == status).ToList();
+        }
+
+        public static int GetCountCarByStatus(this List<VehicleOnline> vehicles, VehicleStatusGroup status)
+        {
+            return vehicles.GetVehicleCarByStatus(status).Count;
+        }
+
+        /// <summary>The engine's state as the lists show it: on while the vehicle moves or its ignition (State 1) is on.</summary>
+        public static string EngineState(this VehicleOnline vehicle)
+        {
+            return vehicle.Velocity > 0 || vehicle.State == 1 ? MobileResource.Get("Online_Label_EngineOn") : MobileResource.Get("Online_Label_EngineOff");
+        }
     }
 }

@@ -1,0 +1,21 @@
+using System;
+using System.Linq;
+
+namespace BriviRel.Core.Helpers
+{
+    /// <summary>The settings of the current company, as the server gave them after sign-in or a company switch.</summary>
+    public static class CompanyConfigurationHelper
+    {
+        /// <summary>The vehicle list shows each vehicle's address, asked again on a timer.</summary>
+        public static bool VehicleOnlineAddressEnabled => IsOn(nameof(VehicleOnlineAddressEnabled));
+
+        /// <summary>The summary of the vehicles by status uses the new set of statuses.</summary>
+        public static bool UseNewSummaryIconOnline => IsOn(nameof(UseNewSummaryIconOnline));
+
+        private static bool IsOn(string key)
+        {
+            var value = StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == key)?.Value;
+            return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading.Tasks;
+using BriviRel.Core.Extensions;
+using BriviRel.Core.Helpers;
+using BriviRel.Entities;
+using BriviRel.Service;
+using Prism.Navigation;
+
+namespace BriviRel.Core.ViewModels
+{
+    /// <summary>
+    /// The shell after sign-in: loads the vehicles online and the company's configuration as a
+    /// company switch does (CompanyLookUpKeywordViewModel), follows the company's vehicles on the
+    /// hub, then tells the tabs through OnReloadVehicleOnline.
+    /// </summary>
+    public class MainPageViewModel : ViewModelBase
+    {
+        private readonly IVehicleOnlineService vehicleOnlineService;
+        private readonly IVehicleOnlineHubService vehicleOnlineHubService;
+
+        public MainPageViewModel(INavigationService navigationService, IVehicleOnlineService vehicleOnlineService, IVehicleOnlineHubService vehicleOnlineHubService)
+            : base(navigationService)
+        {
+            this.vehicleOnlineService = vehicleOnlineService;
+            this.vehicleOnlineHubService = vehicleOnlineHubService;
+        }
+
+        public override void Initialize(INavigationParameters parameters)
+        {
+            SafeExecute(async () =>
+            {
+                await GetListVehicleOnline();
+                await UpdateCompanyConfiguration();
+                await vehicleOnlineHubService.JoinCompany(CurrentComanyID);
+                EventAggregator.GetEvent<OnReloadVehicleOnline>().Publish(true);
+            });
+        }
+
+        private async Task UpdateCompanyConfiguration()
+        {
+            UserInfo.CompanyConfigurations = await vehicleOnlineService.UpdateCompanyConfiguration(CurrentComanyID);
+        }
+
+        private async Task GetListVehicleOnline()
+        {
+            try
+            {
+                var request = new VehicleOnlineRequest
+                {
+                    UserID = UserInfo.UserId,
+                    CompanyID = UserInfo.CompanyId,
+                    XnCode = UserInfo.XNCode,
+                    UserType = UserInfo.UserType,
+                    CompanyType = UserInfo.CompanyType,
+                    AppID = (int)App.AppType
+                };
+                if (Settings.CurrentCompany != null && Settings.CurrentCompany.FK_CompanyID > 0)
+                {
+                    request.UserID = Settings.CurrentCompany.UserId;
+                    request.CompanyID = Settings.CurrentCompany.FK_CompanyID;
+                    request.XnCode = Settings.CurrentCompany.XNCode;
+                    request.UserType = Settings.CurrentCompany.UserType;
+                    request.CompanyType = Settings.CurrentCompany.CompanyType;
+                }
+
+                var listVehicleGPS = await vehicleOnlineService.GetListVehicleOnline(request) ?? new List<VehicleOnline>();
+                listVehicleGPS.ForEach(x =>
+                {
+                    x.IconImage = IconCodeHelper.GetMarkerResource(x);
+                    x.StatusEngineer = x.EngineState();
+                    x.SortOrder = !x.GPSTime.IsLostGPS(x.VehicleTime) && !x.VehicleTime.IsLostGSM() ? (int)DeviceStatus.Normal : (int)DeviceStatus.NoConnect;
+                });
+                StaticSettings.ListVehicleOnline = listVehicleGPS;
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteError(MethodBase.GetCurrentMethod().Name, ex);
+            }
+        }
+    }
+}
