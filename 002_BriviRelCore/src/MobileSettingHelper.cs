@@ -14,5 +14,20 @@ namespace BriviRel.Core
 
         /// <summary>The characters that text boxes refuse, as shown to the user.</summary>
         public static string ConfigDangerousCharTextBox { get; set; } = "' \" < > / &";
+
+        /// <summary>Vehicles cut off for unpaid fees (message 3) are told apart from the others.</summary>
+        public static bool IsUseVehicleDebtMoney { get; set; } = true;
+
+        /// <summary>Support requests go to the issue pages (SupportIssuePage) rather than the older support pages.</summary>
+        public static bool IsUseNewSupportIssue { get; set; } = true;
+
+        /// <summary>Milliseconds between two address lookups of the vehicle list.</summary>
+        public static double TimeCallAddress { get; set; } = 30000;
+
+        /// <summary>The map zoom from which moving markers are animated.</summary>
+        public static double MinZoomLevelGoogleMapToAnimation { get; set; } = 14;
+
+        /// <summary>The version of the map data (areas, their images) the app uses.</summary>
+        public static int CurrentDataVersionID { get; set; } = 1;
     }
 }

@@ -115,5 +115,12 @@ namespace BriviRel.Core
             get => Preferences.Get(nameof(Longitude), 105.8342);
             set => Preferences.Set(nameof(Longitude), value);
         }
+    
+        /// <summary>How the vehicle list is sorted (0/1: by code up/down, 2/3: by status, 4/5: by time, as its sort button steps).</summary>
+        public static int SortOrder
+        {
+            get => Preferences.Get(nameof(SortOrder), 0);
+            set => Preferences.Set(nameof(SortOrder), value);
+        }
     }
 }

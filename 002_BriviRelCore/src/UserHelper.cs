@@ -8,6 +8,8 @@ namespace BriviRel.Core
         /// <summary>A partner company's user switches between client companies.</summary>
         public static bool isCompanyPartner(int companyType) => companyType == (int)CompanyType.Partner;
 
+        public static bool isCompanyPartner(LoginResponse user) => user != null && isCompanyPartner(user.CompanyType);
+
         /// <summary>A special user works across companies and picks the one to see.</summary>
         public static bool isSpecialUser(UserType userType) => userType == UserType.SpecialUser;
 
