@@ -1,5 +1,5 @@
-// The phone's head (MainActivity) on the headless platform: starts Forms, creates the app and
-// prints the page that it shows.
+// The phone's head (MainActivity) on the headless platform: starts Forms, creates the app on the
+// UI thread and prints the page that it shows.
 using System;
 using BriviRel;
 using Prism;
@@ -17,13 +17,15 @@ internal static class Program
     private static void Main()
     {
         HeadlessPlatform.Init();
-        var app = new SyviNex(new PlatformInitializer());
-        HeadlessPlatform.LoadApplication(app);
-        var page = app.MainPage;
-        while (page is NavigationPage navigationPage)
+        var app = HeadlessPlatform.LoadApplication(() => new SyviNex(new PlatformInitializer()));
+        HeadlessPlatform.Invoke(() =>
         {
-            page = navigationPage.CurrentPage;
-        }
-        Console.WriteLine($"{page?.GetType().Name}: {page?.Title}");
+            var page = app.MainPage;
+            while (page is NavigationPage navigationPage)
+            {
+                page = navigationPage.CurrentPage;
+            }
+            Console.WriteLine($"{page?.GetType().Name}: {page?.Title}");
+        });
     }
 }

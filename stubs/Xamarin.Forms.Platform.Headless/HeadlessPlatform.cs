@@ -1,12 +1,15 @@
 // Stand-in for the phone's Xamarin.Forms platform (Xamarin.Forms.Platform.Android, which needs
 // Mono.Android and a device): what Forms asks of a platform, with no screen. Alerts and action
-// sheets that pages show are printed and answered.
+// sheets that pages show are printed and answered. As on a phone, one UI thread runs the app: its
+// creation, the code after its awaits, BeginInvokeOnMainThread and timers.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -17,7 +20,8 @@ namespace Xamarin.Forms.Platform.Headless
 {
     public static class HeadlessPlatform
     {
-        private static bool initialized;
+        private static readonly object sync = new object();
+        private static UIContext ui;
 
         /// <summary>What the user answers next, in order: a bool for an alert, a button text for an action sheet.</summary>
         public static Queue<object> Answers { get; } = new Queue<object>();
@@ -25,44 +29,92 @@ namespace Xamarin.Forms.Platform.Headless
         /// <summary>Every alert, action sheet and toast shown, as "title: message".</summary>
         public static List<string> Shown { get; } = new List<string>();
 
-        /// <summary>Does for this process what Forms.Init does on the phone.</summary>
+        /// <summary>The UI thread's context: what it is handed runs there, in order.</summary>
+        internal static SynchronizationContext Context => ui;
+
+        internal static bool IsUIThread => ui != null && Thread.CurrentThread == ui.Thread;
+
+        /// <summary>Does for this process what Forms.Init does on the phone, on the UI thread that it starts.</summary>
         public static void Init()
         {
-            if (initialized)
+            lock (sync)
             {
-                return;
+                if (ui != null)
+                {
+                    return;
+                }
+                ui = new UIContext();
             }
-            initialized = true;
-            Device.PlatformServices = new HeadlessPlatformServices();
-            Device.SetIdiom(TargetIdiom.Phone);
-            Device.Info = new HeadlessDeviceInfo();
-            DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResourcesProvider>();
-            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, (page, args) =>
+            Invoke(() =>
             {
-                var answer = Answers.Count > 0 ? (bool)Answers.Dequeue() : args.Accept != null;
-                Show($"{args.Title}: {args.Message}", answer ? args.Accept : args.Cancel);
-                args.SetResult(answer);
+                Device.PlatformServices = new HeadlessPlatformServices();
+                Device.SetIdiom(TargetIdiom.Phone);
+                Device.Info = new HeadlessDeviceInfo();
+                DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResourcesProvider>();
+                MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, (page, args) =>
+                {
+                    var answer = Answers.Count > 0 ? (bool)Answers.Dequeue() : args.Accept != null;
+                    Show($"{args.Title}: {args.Message}", answer ? args.Accept : args.Cancel);
+                    args.SetResult(answer);
+                });
+                MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, (page, args) =>
+                {
+                    var answer = Answers.Count > 0 ? (string)Answers.Dequeue() : args.Cancel;
+                    Show($"{args.Title}: {string.Join(" | ", args.Buttons ?? new string[0])}", answer);
+                    args.SetResult(answer);
+                });
+                // The app sends its toasts as "Toast" messages; the phone shows them over the page.
+                MessagingCenter.Subscribe<object, string>(typeof(HeadlessPlatform), "Toast", (sender, text) => Show(text, "shown"));
             });
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, (page, args) =>
-            {
-                var answer = Answers.Count > 0 ? (string)Answers.Dequeue() : args.Cancel;
-                Show($"{args.Title}: {string.Join(" | ", args.Buttons ?? new string[0])}", answer);
-                args.SetResult(answer);
-            });
-            // The app sends its toasts as "Toast" messages; the phone shows them over the page.
-            MessagingCenter.Subscribe<object, string>(typeof(HeadlessPlatform), "Toast", (sender, text) => Show(text, "shown"));
         }
 
         /// <summary>
-        /// Does what the phone's LoadApplication does for the screen: from now on the page the app
-        /// shows (the top modal page, else the main page, inside its navigation and tabbed pages) is
-        /// drawn and gets Appearing, and the page it replaces gets Disappearing.
+        /// Does what the phone's activity does with LoadApplication: creates the app on the UI thread,
+        /// so that its code after an await goes on there, and from now on the page the app shows
+        /// (the top modal page, else the main page, inside its navigation and tabbed pages) is drawn
+        /// and gets Appearing, and the page it replaces gets Disappearing.
         /// </summary>
-        public static void LoadApplication(Application application)
+        public static TApplication LoadApplication<TApplication>(Func<TApplication> create) where TApplication : Application
         {
-            var screen = new HeadlessScreen(application);
-            screen.Update();
+            return Invoke(() =>
+            {
+                var application = create();
+                new HeadlessScreen(application).Update();
+                return application;
+            });
         }
+
+        /// <summary>Runs the function on the UI thread and waits for its result, as a test reads what the app shows.</summary>
+        public static T Invoke<T>(Func<T> function)
+        {
+            if (IsUIThread)
+            {
+                return function();
+            }
+            var result = default(T);
+            ExceptionDispatchInfo error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                ui.Post(_ =>
+                {
+                    try
+                    {
+                        result = function();
+                    }
+                    catch (Exception e)
+                    {
+                        error = ExceptionDispatchInfo.Capture(e);
+                    }
+                    done.Set();
+                }, null);
+                done.Wait();
+            }
+            error?.Throw();
+            return result;
+        }
+
+        /// <summary>Runs the action on the UI thread and waits for it.</summary>
+        public static void Invoke(Action action) => Invoke(() => { action(); return true; });
 
         private static void Show(string text, string answer)
         {
@@ -71,6 +123,43 @@ namespace Xamarin.Forms.Platform.Headless
                 Shown.Add(text);
             }
             Console.WriteLine($"[dialog] {text} -> {answer}");
+        }
+    }
+
+    /// <summary>The UI thread and its message loop: what is posted runs there, one at a time, in order.</summary>
+    internal class UIContext : SynchronizationContext
+    {
+        private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+
+        public UIContext()
+        {
+            Thread = new Thread(Loop) { IsBackground = true, Name = "UI" };
+            Thread.Start();
+        }
+
+        public Thread Thread { get; }
+
+        public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
+
+        public override void Send(SendOrPostCallback d, object state) => HeadlessPlatform.Invoke(() => d(state));
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        private void Loop()
+        {
+            SetSynchronizationContext(this);
+            foreach (var (callback, state) in queue.GetConsumingEnumerable())
+            {
+                try
+                {
+                    callback(state);
+                }
+                catch (Exception e)
+                {
+                    // On a phone this ends the app; here it is printed and the loop goes on.
+                    Console.WriteLine($"[ui thread] unhandled: {e}");
+                }
+            }
         }
     }
 
@@ -166,7 +255,7 @@ namespace Xamarin.Forms.Platform.Headless
     {
         private Timer timer;
 
-        protected override void EnableTimer() => timer = new Timer(_ => SendSignals(), null, 16, 16);
+        protected override void EnableTimer() => timer = new Timer(_ => HeadlessPlatform.Context.Post(__ => SendSignals(), null), null, 16, 16);
 
         protected override void DisableTimer()
         {
@@ -179,13 +268,13 @@ namespace Xamarin.Forms.Platform.Headless
     {
         private static readonly HttpClient http = new HttpClient();
 
-        public bool IsInvokeRequired => false;
+        public bool IsInvokeRequired => !HeadlessPlatform.IsUIThread;
 
         public string RuntimePlatform => Device.Android;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action) => HeadlessPlatform.Context.Post(_ => action(), null);
 
         public Ticker CreateTicker() => new HeadlessTicker();
 
@@ -223,18 +312,26 @@ namespace Xamarin.Forms.Platform.Headless
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
 
-        /// <summary>A timer lives as long as the app that started it: once another app has started, it stops, as on a phone.</summary>
+        /// <summary>
+        /// The callback runs on the UI thread, the interval after its last run ended; a timer lives as
+        /// long as the app that started it: once another app has started, it stops, as on a phone.
+        /// </summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             var app = Application.Current;
             Timer timer = null;
-            timer = new Timer(_ =>
+            timer = new Timer(_ => HeadlessPlatform.Context.Post(__ =>
             {
-                if (Application.Current != app || !callback())
+                if (Application.Current == app && callback())
+                {
+                    timer.Change(interval, Timeout.InfiniteTimeSpan);
+                }
+                else
                 {
                     timer.Dispose();
                 }
-            }, null, interval, interval);
+            }, null), null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+            timer.Change(interval, Timeout.InfiniteTimeSpan);
         }
 
         public void QuitApplication() { }

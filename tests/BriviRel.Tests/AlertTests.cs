@@ -44,26 +44,16 @@ namespace BriviRel.Tests
         }
 
         /// <summary>The page the user sees: the top popup, else the page shown.</summary>
-        private static Page Shown(Application app) => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app);
+        private static Page Shown(Application app) => HeadlessPlatform.Invoke(() => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app));
 
         /// <summary>Waits for the page shown to be a T and gives its view model.</summary>
         private static async Task<TViewModel> ShownAsync<TPage, TViewModel>(Application app) where TPage : Page
         {
-            for (var i = 0; i < 100 && !(Shown(app) is TPage); i++)
-            {
-                await Task.Delay(20);
-            }
-            return (TViewModel)Assert.IsType<TPage>(Shown(app)).BindingContext;
+            await AppHost.Until(() => Shown(app) is TPage, 2000);
+            return HeadlessPlatform.Invoke(() => (TViewModel)Shown(app).BindingContext);
         }
 
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 150 && !condition(); i++)
-            {
-                await Task.Delay(20);
-            }
-            Assert.True(condition());
-        }
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 3000);
 
         /// <summary>Opens the alerts from the title bar and shows those of the last five hours.</summary>
         private static async Task<AlertOnlineViewModel> SearchAlertsAsync(Application app, AccountViewModel account)

@@ -65,13 +65,12 @@ namespace BriviRel.Tests
             row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
         }
 
+        /// <summary>Waits for the value, read on the UI thread, to be there and gives it.</summary>
         private static async Task<T> Until<T>(Func<T> value) where T : class
         {
-            for (var i = 0; i < 100 && value() == null; i++)
-            {
-                await Task.Delay(20);
-            }
-            return value();
+            T result = null;
+            await AppHost.Until(() => (result = value()) != null, 2000);
+            return result;
         }
 
         [Fact]

@@ -14,6 +14,7 @@ using Prism.Navigation;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
 using Xunit;
 
 namespace BriviRel.Tests
@@ -48,7 +49,7 @@ namespace BriviRel.Tests
             await PopupNavigation.Instance.PopAllAsync(false);
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
-            var host = new ReportHost { App = new SyviNex(new LaterPages()) };
+            var host = new ReportHost { App = HeadlessPlatform.Invoke(() => new SyviNex(new LaterPages())) };
             StaticSettings.User = await host.Container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)BriviRel.Core.App.AppType });
             var navigation = host.Container.Resolve<INavigationService>();
             await navigation.NavigateAsync("/MainPage");
@@ -60,7 +61,7 @@ namespace BriviRel.Tests
         }
 
         /// <summary>The page shown: the top popup, else the top modal page.</summary>
-        public Page Shown => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(App);
+        public Page Shown => HeadlessPlatform.Invoke(() => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(App));
 
         /// <summary>Runs the command, then the vehicle look-up it opens gives the vehicle back, as "Vehicle".</summary>
         public async Task PickVehicleAsync(System.Windows.Input.ICommand selectVehicle, Vehicle vehicle)
@@ -105,13 +106,6 @@ namespace BriviRel.Tests
             return taps;
         }
 
-        public static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-            {
-                await Task.Delay(25);
-            }
-            Assert.True(condition());
-        }
+        public static Task Until(Func<bool> condition) => AppHost.Until(condition, 5000);
     }
 }

@@ -40,18 +40,11 @@ namespace BriviRel.Tests
             app = AppHost.Start(registry => registry.RegisterForNavigation<MainPageStandIn>("MainPage"));
         }
 
-        private Page Shown => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app);
+        private Page Shown => HeadlessPlatform.Invoke(() => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app));
 
-        private T ViewModel<T>() => (T)Shown.BindingContext;
+        private T ViewModel<T>() => HeadlessPlatform.Invoke(() => (T)Shown.BindingContext);
 
-        private async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-            {
-                await Task.Delay(50);
-            }
-            Assert.True(condition(), $"shown: {Shown?.GetType().Name}; {string.Join(" / ", HeadlessPlatform.Shown.TakeLast(3))}");
-        }
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         private async Task<string> SmsTo(string phoneNumber)
         {
@@ -59,7 +52,7 @@ namespace BriviRel.Tests
             return (await client.GetStringAsync($"{server}api/sms/outbox?phoneNumber={phoneNumber}")).Trim('"');
         }
 
-        private bool MainPageShown => app.MainPage.GetType() == PageNavigationRegistry.GetPageType("MainPage");
+        private bool MainPageShown => HeadlessPlatform.Invoke(() => app.MainPage.GetType() == PageNavigationRegistry.GetPageType("MainPage"));
 
         private async Task SignIn(string userName, string password, bool remember = false)
         {
