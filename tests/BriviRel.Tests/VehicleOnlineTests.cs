@@ -22,14 +22,7 @@ namespace BriviRel.Tests
     /// <summary>Area 2: the vehicles online loaded after sign-in, and their changes from the hub.</summary>
     public class VehicleOnlineTests
     {
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-            {
-                await Task.Delay(50);
-            }
-            Assert.True(condition());
-        }
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in on the sign-in page as the user does, until the main page has loaded the vehicles and told the tabs.</summary>
         internal static async Task<(Application App, string Server)> SignInAsync(string userName = "demo", string password = "Fleet@2024")
