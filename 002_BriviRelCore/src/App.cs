@@ -81,6 +81,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IAuthenticationService, AuthenticationService>();
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
+            containerRegistry.Register<IRouteService, RouteService>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
@@ -111,7 +112,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
+            containerRegistry.RegisterForNavigation<RoutePage, RouteViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

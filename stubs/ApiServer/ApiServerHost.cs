@@ -31,6 +31,7 @@ namespace ApiServer
             var vehicles = VehicleManagementStore.Load();
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleOnlineRoutes.Map(app, vehicles);
+            RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);

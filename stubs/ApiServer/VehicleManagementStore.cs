@@ -30,6 +30,9 @@ namespace ApiServer
 
         public List<TrackedVehicleGroup> VehicleGroups { get; set; } = new List<TrackedVehicleGroup>();
 
+        /// <summary>The positions the vehicles reported before their last one, oldest first.</summary>
+        public List<RouteRoutes.RoutePoint> RouteHistory { get; set; } = new List<RouteRoutes.RoutePoint>();
+
         /// <summary>Each company's settings of the online screens, by company id.</summary>
         public Dictionary<string, List<CompanySetting>> CompanyConfigurations { get; set; } = new Dictionary<string, List<CompanySetting>>();
 

@@ -67,6 +67,7 @@ namespace ApiServer
                     {
                         vehicle.TotalKm += Distance(vehicle.Lat, vehicle.Lng, report.Lat, report.Lng);
                     }
+                    store.RouteHistory.Add(new RouteRoutes.RoutePoint { VehicleId = vehicle.VehicleId, Time = vehicle.VehicleTime, Lat = vehicle.Lat, Lng = vehicle.Lng, Velocity = vehicle.Velocity });
                     vehicle.StopTime = report.Velocity > 0 ? 0 : vehicle.StopTime + (int)(DateTime.Now - vehicle.VehicleTime).TotalSeconds;
                     vehicle.Lat = report.Lat;
                     vehicle.Lng = report.Lng;

@@ -1153,6 +1153,14 @@ namespace BriviRel.Core.Resources
             }
         }
 
+        public static string Route_Label_TilePage
+        {
+            get
+            {
+                return Get("Route_Label_TilePage");
+            }
+        }
+
         public static string Route_Label_StartDateMustSmallerThanEndDate
         {
             get

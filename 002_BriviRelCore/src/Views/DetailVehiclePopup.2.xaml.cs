@@ -1,9 +1,7 @@
 using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
-using BriviRel.Core.Views.Dashboard;
 using BriviRel.Service;
 using BriviRel.Utilities;
-using BriviRel.Utilities.Effects;
 using FFImageLoading.Forms;
 using Prism.Navigation;
 using Prism.Services;

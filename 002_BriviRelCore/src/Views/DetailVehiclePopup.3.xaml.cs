@@ -26,7 +26,7 @@ namespace BriviRel.Core.Views{	[XamlFilePath("Views\\ListVehicle\\DetailVehicleP
 					ListLayout = HorizontalListViewLayout.Grid,
 					SnapStyle = SnapStyle.Center,
 					VerticalOptions = LayoutOptions.FillAndExpand,
-					ItemTemplate = new DataTemplate(LoadFeatureItem)
+					ItemTemplate = new DataTemplate(CreateVehicleIconCell)
 				};
 				// ItemsSource resolves FeaturesItem against the template's own binding context,
 				// which the hosting view supplies when it inflates this template.

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlFilePath("Views\\ListVehicle\\DetailVehiclePopup.xaml")]
     public partial class DetailVehiclePopup : Rg.Plugins.Popup.Pages.PopupPage
     {
         private DataTemplate CreateFeatureItemTemplate()

@@ -1,5 +1,4 @@
 using BriviRel.Core.Views;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using Xamarin.Forms;
@@ -26,7 +25,7 @@ namespace BriviRel.Core.Views
                 ListLayout = HorizontalListViewLayout.Grid,
                 SnapStyle = SnapStyle.Center,
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(CreateFeatureItemView)
+                ItemTemplate = new DataTemplate(CreateVehicleIconCell)
             };
 
             // The path is relative to the inherited binding context, so FeaturesItem is read from

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlFilePath("Views\\ListVehicle\\DetailVehiclePopup.xaml")]
     public partial class DetailVehiclePopup : PopupPage
     {
         /// <summary>
@@ -27,7 +26,7 @@ namespace BriviRel.Core.Views
                 ListLayout = HorizontalListViewLayout.Grid,
                 SnapStyle = SnapStyle.Center,
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(LoadFeatureItemTemplate)
+                ItemTemplate = new DataTemplate(CreateVehicleIconCell)
             };
             // Relative path against the inherited BindingContext.
             featuresList.SetBinding(HorizontalListView.ItemsSourceProperty, "FeaturesItem", BindingMode.OneWay);

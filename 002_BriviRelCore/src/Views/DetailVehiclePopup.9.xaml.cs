@@ -6,11 +6,9 @@ using Syncfusion.SfDataGrid.XForms;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static BriviRel.Core.Resources.Constant.Constants;
 
 namespace BriviRel.Core.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DetailVehiclePopup : PopupPage
     {
 	    public DetailVehiclePopup ()

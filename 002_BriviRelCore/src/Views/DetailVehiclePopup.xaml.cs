@@ -1,11 +1,8 @@
-using BriviRel.Core.Constant;
-using BriviRel.Core.Constants;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using FFImageLoading;
-using FFImageLoading.Work;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Services;
@@ -104,7 +101,7 @@ namespace BriviRel.Core.Views
 
             var titleLabel = new Label
             {
-                FontSize = (double)appResources["MyFontSizeLarge"],
+                FontSize = (OnIdiom<double>)appResources["MyFontSizeLarge"],
                 HorizontalOptions = LayoutOptions.Start,
                 Text = "Xem phương tiện",
                 VerticalOptions = LayoutOptions.Center
@@ -160,7 +157,7 @@ namespace BriviRel.Core.Views
 
             var vehicleNameLabel = new Label
             {
-                FontSize = (double)appResources["MyFontSizeLarge"],
+                FontSize = (OnIdiom<double>)appResources["MyFontSizeLarge"],
                 HorizontalOptions = LayoutOptions.Start,
                 StyleClass = new List<string> { "BoldText" },
                 VerticalOptions = LayoutOptions.Center
