@@ -1045,4 +1045,34 @@ namespace BriviRel.Core
             throw new NotSupportedException();
         }
     }
+
+    /// <summary>The map's status-filter button: the primary colour while a status other than All is chosen, else white.</summary>
+    public class SelectedStatusBackgroundColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is Entities.Enums.VehicleStatusGroup status && status != Entities.Enums.VehicleStatusGroup.All
+                ? ConverterValue.ToColorResource("PrimaryColor", Color.Blue) : ConverterValue.ToColorResource("WhiteColor", Color.White);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>The icon of the status-filter button: white while a status other than All is chosen, else the primary colour.</summary>
+    public class SelectedStatusIconColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is Entities.Enums.VehicleStatusGroup status && status != Entities.Enums.VehicleStatusGroup.All
+                ? ConverterValue.ToColorResource("WhiteColor", Color.White) : ConverterValue.ToColorResource("PrimaryColor", Color.Blue);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
 }

@@ -22,5 +22,8 @@ namespace BriviRel.Core
         }
         /// <summary>The vehicles the user sees online in the current company.</summary>
         public static List<VehicleOnline> ListVehicleOnline { get; set; }
+
+        /// <summary>The service packages of the company's vehicles; none known means every vehicle is shown on the map.</summary>
+        public static List<VehicleMelleVioPackage> ListMelleVioPackage { get; set; }
     }
 }

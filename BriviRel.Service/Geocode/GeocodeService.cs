@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Threading.Tasks;
 
@@ -10,6 +11,11 @@ namespace BriviRel.Service
         {
             var uri = $"api/geocode/address?companyId={companyId}&lat={Uri.EscapeDataString(lat ?? string.Empty)}&lng={Uri.EscapeDataString(lng ?? string.Empty)}";
             return TryCallAsync(() => RequestProvider.GetAsync<string>(uri));
+        }
+
+        public List<string> GetGetImageCarStopByAreaId(int dataVersionId)
+        {
+            return new List<string> { $"ic_car_stop_{dataVersionId}.png" };
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace BriviRel.Service
@@ -7,5 +8,8 @@ namespace BriviRel.Service
     {
         /// <summary>The address at a point; null when the server gave no answer.</summary>
         Task<string> GetAddressByLatLng(int companyId, string lat, string lng);
+
+        /// <summary>The images of a stopped car that the map data of this version (area) draws; the info box shows the first.</summary>
+        List<string> GetGetImageCarStopByAreaId(int dataVersionId);
     }
 }

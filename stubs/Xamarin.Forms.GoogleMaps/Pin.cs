@@ -18,7 +18,15 @@ namespace Xamarin.Forms.GoogleMaps
             Resource = resource;
         }
 
+        internal BitmapDescriptor(View view)
+        {
+            View = view;
+        }
+
         public string Resource { get; }
+
+        /// <summary>The view drawn as the pin's image (FromView).</summary>
+        public View View { get; }
     }
 
     public static class BitmapDescriptorFactory
@@ -26,6 +34,11 @@ namespace Xamarin.Forms.GoogleMaps
         public static BitmapDescriptor FromResource(string resource)
         {
             return new BitmapDescriptor(resource);
+        }
+
+        public static BitmapDescriptor FromView(View view)
+        {
+            return new BitmapDescriptor(view);
         }
     }
 

@@ -8,6 +8,14 @@ namespace BriviRel.Core.Helpers
         /// <summary>Whether the map groups nearby vehicles (the OnlinePage tab) or shows each (OnlinePageNoCluster).</summary>
         public static bool EnableShowCluster { get; set; }
 
+        /// <summary>Where the map last came to rest (its centre), where it opens again; Hanoi at first.</summary>
+        public static double LatCurrentScreenMap { get; set; } = 21.0278;
+
+        public static double LngCurrentScreenMap { get; set; } = 105.8342;
+
+        /// <summary>The zoom the map last came to rest at.</summary>
+        public static double Mapzoom { get; set; } = 10;
+
         /// <summary>No notices of fees due for the vehicles the user hid (MobileUserConfigurationNames.DisableFeeBAPNotifyForHiddenVehicles).</summary>
         public static bool DisableFeeBAPNotifyForHiddenVehicles { get; set; }
 

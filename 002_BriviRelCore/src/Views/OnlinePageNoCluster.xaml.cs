@@ -20,8 +20,10 @@ using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using Syncfusion.DataSource;
 using BriviRel.Service;
-using BriviRel.Entities.Response;
 using BriviRel.Core.Extensions;
+using Xamarin.Forms.GoogleMaps;
+using BriviRel.Entities.Enums;
+using Position = Xamarin.Forms.GoogleMaps.Position;
 
 namespace BriviRel.Core.Views
 {
