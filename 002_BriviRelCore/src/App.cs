@@ -111,7 +111,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
-            containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
+            containerRegistry.RegisterForNavigation<OnlinePage, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
 using BriviRel.Core;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -149,6 +150,30 @@ namespace BriviRel.Tests
             await Application.Current.MainPage.Navigation.PopModalAsync();
             vm.NavigateToSettingsCommand.Execute(null);
             await Until(() => Modal() == nameof(SettingsAsked));
+        }
+
+        [Fact]
+        public async Task WithClustersOnTheMapTabIsOnlinePageShowingTheVehiclesAndAPickedOne()
+        {
+            MobileUserSettingHelper.EnableShowCluster = true;
+            try
+            {
+                var (app, _) = await VehicleOnlineTests.SignInAsync();
+                var main = (MainPage)app.MainPage;
+                var page = main.Children.OfType<OnlinePage>().Single();
+                main.CurrentPage = page;
+                var map = page.Descendants().OfType<Map>().Single();
+                await Until(() => map.Pins.Count == 10);
+                Assert.DoesNotContain(map.Pins, x => x.Label == "30F-000.01");
+
+                map.SendPinClicked(map.Pins.First(x => x.Label == "29C-678.90"));
+                Assert.Equal(1002, page.Descendants().OfType<OnlineCarInfoView>().Single().Vehicle.VehicleId);
+                Assert.Equal("TAI-02", ((OnlinePageViewModel)page.BindingContext).CarSearch);
+            }
+            finally
+            {
+                MobileUserSettingHelper.EnableShowCluster = false;
+            }
         }
 
         private static string Modal()

@@ -1,4 +1,5 @@
 using BriviRel.Core.Controls;
+using BriviRel.Core.Helpers;
 using Prism.Mvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
@@ -20,7 +21,14 @@ namespace BriviRel.Core.Views
             SetDynamicResource(SelectedTabColorProperty, "MainTabSelectedColor");
             SetDynamicResource(UnselectedTabColorProperty, "MainTabUnSelectedTextColor");
 
-            AddTab(new OnlinePageNoCluster());
+            if (MobileUserSettingHelper.EnableShowCluster)
+            {
+                AddTab(new OnlinePage());
+            }
+            else
+            {
+                AddTab(new OnlinePageNoCluster());
+            }
             AddTab(new AccountPage());
         }
 

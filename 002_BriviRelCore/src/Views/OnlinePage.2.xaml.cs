@@ -1,4 +1,3 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Controls;
 using BriviRel.Core.ViewModels;
 using Prism.Commands;

@@ -280,7 +280,7 @@ namespace BriviRel.Core.Views
                 VerticalOptions = LayoutOptions.End
             };
             Grid.SetRow(boxInfo, 1);
-            boxInfo.SetValue(Layout.PaddingProperty, new Thickness(0, 10, 0, 0));
+            boxInfo.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 10, 0, 0));
             boxInfo.SetDynamicResource(VisualElement.BackgroundColorProperty, "WhiteColor");
             boxInfo.SetValue(PancakeView.CornerRadiusProperty, new CornerRadius(20, 20, 0, 0));
             rootGrid.Children.Add(boxInfo);
