@@ -113,6 +113,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
             containerRegistry.RegisterForNavigation<RoutePage, RouteViewModel>();
+            containerRegistry.RegisterForNavigation<OnlinePage, OnlinePageViewModel>();
+            containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();

@@ -25,7 +25,7 @@ namespace BriviRel.Tests
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in on the sign-in page as the user does, until the main page has loaded the vehicles and told the tabs.</summary>
-        internal static async Task<(Application App, string Server)> SignInAsync(string userName = "demo", string password = "Fleet@2024")
+        internal static async Task<(Application App, string Server)> SignInAsync(string userName = "demo", string password = "Fleet@2024", Action<IContainerRegistry> register = null)
         {
             var server = await ApiServerHost.StartAsync();
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", server);
@@ -34,12 +34,12 @@ namespace BriviRel.Tests
             StaticSettings.ListVehicleOnline = null;
             await PopupNavigation.Instance.PopAllAsync();
             HeadlessPlatform.Answers.Clear();
-            var app = AppHost.Start();
+            var app = register == null ? AppHost.Start() : AppHost.Start(register);
             var login = (LoginPageViewModel)AppHost.Shown(app).BindingContext;
             login.UserName.Value = userName;
             login.Password.Value = password;
             var reloaded = false;
-            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(loaded => reloaded = loaded);
+            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(_ => reloaded = true);
             login.LoginCommand.Execute(null);
             await Until(() => app.MainPage is MainPage && reloaded);
             return (app, server);

@@ -64,7 +64,7 @@ namespace BriviRel.Tests
             login.UserName.Value = "demo";
             login.Password.Value = "Fleet@2024";
             var reloaded = false;
-            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(loaded => reloaded = loaded);
+            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(_ => reloaded = true);
             login.LoginCommand.Execute(null);
             await Until(() => app.MainPage is MainPage && reloaded);
             return (app, server);

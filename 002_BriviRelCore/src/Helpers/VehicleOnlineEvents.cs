@@ -7,8 +7,8 @@ namespace BriviRel.Core.Helpers
     public class ReceiveSendCarEvent : PubSubEvent<VehicleOnline> { }
 
     /// <summary>
-    /// Published once the vehicles online are loaded again (after sign-in): true when
-    /// StaticSettings.ListVehicleOnline holds them, false when the views must load them themselves.
+    /// Published once the vehicles online are loaded again: false (as after sign-in) makes the views
+    /// build again from StaticSettings.ListVehicleOnline; true refreshes what they show, even with no vehicles.
     /// </summary>
     public class OnReloadVehicleOnline : PubSubEvent<bool> { }
 }

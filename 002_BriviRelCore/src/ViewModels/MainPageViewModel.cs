@@ -34,7 +34,7 @@ namespace BriviRel.Core.ViewModels
                 await GetListVehicleOnline();
                 await UpdateCompanyConfiguration();
                 await vehicleOnlineHubService.JoinCompany(CurrentComanyID);
-                EventAggregator.GetEvent<OnReloadVehicleOnline>().Publish(true);
+                EventAggregator.GetEvent<OnReloadVehicleOnline>().Publish(false);
             });
         }
 

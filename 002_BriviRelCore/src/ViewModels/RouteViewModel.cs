@@ -5,6 +5,7 @@ using BriviRel.Entities;
 using BriviRel.Service;
 using Prism.Navigation;
 using Xamarin.Forms.GoogleMaps;
+using Position = Xamarin.Forms.GoogleMaps.Position;
 
 namespace BriviRel.Core.ViewModels
 {
