@@ -98,6 +98,7 @@ namespace BriviRel.Core
             containerRegistry.Register<INotificationService, NotificationService>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
+            containerRegistry.Register<IPopupServices, PopupServices>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
             if (DependencyService.Get<IHUDProvider>() == null)
@@ -112,6 +113,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BaseNavigationPage, BaseNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
+            containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

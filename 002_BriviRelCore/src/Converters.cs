@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Entities.ModelViews;
 using Xamarin.Forms;
 
@@ -939,6 +940,38 @@ namespace BriviRel.Core
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return ConverterValue.HasData(value)
+                ? ConverterValue.ToColorResource("WhiteColor", Color.White)
+                : ConverterValue.ToColorResource("PrimaryColor", Color.Accent);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Button background for the status filter: resource "PrimaryColor" when a status other than All is chosen, otherwise "WhiteColor".</summary>
+    public class SelectedStatusBackgroundColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is VehicleStatusGroup status && status != VehicleStatusGroup.All
+                ? ConverterValue.ToColorResource("PrimaryColor", Color.Accent)
+                : ConverterValue.ToColorResource("WhiteColor", Color.White);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Icon colour for the status filter: resource "WhiteColor" when a status other than All is chosen, otherwise "PrimaryColor".</summary>
+    public class SelectedStatusIconColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is VehicleStatusGroup status && status != VehicleStatusGroup.All
                 ? ConverterValue.ToColorResource("WhiteColor", Color.White)
                 : ConverterValue.ToColorResource("PrimaryColor", Color.Accent);
         }

@@ -28,5 +28,26 @@ namespace BriviRel.Core
             }
             Preferences.Set(FavoritesIssueKey, string.Join(",", favorites));
         }
+
+        private const string FavoritesVehicleOnlineKey = "FavoritesVehicleOnline";
+
+        private static List<string> FavoritesVehiclesOnline()
+        {
+            return Preferences.Get(FavoritesVehicleOnlineKey, string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>Whether the vehicle (by plate) is a favourite of the vehicle list.</summary>
+        public static bool IsFavoritesVehicleOnline(string vehiclePlate) => FavoritesVehiclesOnline().Contains(vehiclePlate);
+
+        /// <summary>Marks the vehicle (by plate) as a favourite of the vehicle list, or takes the mark off.</summary>
+        public static void UpdateFavoritesVehicleOnline(string vehiclePlate)
+        {
+            var favorites = FavoritesVehiclesOnline();
+            if (!favorites.Remove(vehiclePlate))
+            {
+                favorites.Add(vehiclePlate);
+            }
+            Preferences.Set(FavoritesVehicleOnlineKey, string.Join(",", favorites));
+        }
     }
 }

@@ -19,8 +19,13 @@ namespace BriviRel.Core
         {
             User = null;
             ListMenu = new List<HomeMenuItemViewModel>();
+            ListVehicleOnline = null;
+            ListBACameraPackage = null;
         }
         /// <summary>The vehicles the user sees online in the current company.</summary>
         public static List<VehicleOnline> ListVehicleOnline { get; set; }
+
+        /// <summary>The camera packages of the company's vehicles with a camera (plates ending "_C").</summary>
+        public static List<PackageBACameraDataCompact> ListBACameraPackage { get; set; }
     }
 }

@@ -64,4 +64,18 @@ namespace BriviRel.Entities
 
         public string Value { get; set; }
     }
+
+    /// <summary>The camera package of a vehicle with a camera; its plate ends in "_C".</summary>
+    public class PackageBACameraDataCompact
+    {
+        public string VehiclePlate { get; set; }
+    }
+
+    /// <summary>A point whose address is asked.</summary>
+    public class GeocodeRequest
+    {
+        public double Lat { get; set; }
+
+        public double Lng { get; set; }
+    }
 }

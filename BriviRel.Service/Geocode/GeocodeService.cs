@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
+using BriviRel.Entities;
 
 namespace BriviRel.Service
 {
@@ -10,6 +12,11 @@ namespace BriviRel.Service
         {
             var uri = $"api/geocode/address?companyId={companyId}&lat={Uri.EscapeDataString(lat ?? string.Empty)}&lng={Uri.EscapeDataString(lng ?? string.Empty)}";
             return TryCallAsync(() => RequestProvider.GetAsync<string>(uri));
+        }
+
+        public Task<List<string>> GetListAddressByListLatLng(List<GeocodeRequest> points)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<List<GeocodeRequest>, List<string>>("api/geocode/addresses", points));
         }
     }
 }

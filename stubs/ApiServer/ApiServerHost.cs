@@ -26,9 +26,9 @@ namespace ApiServer
             var app = builder.Build();
 
             var store = FleetStore.Load();
-            AuthenticationRoutes.Map(app, store);
-            HomeRoutes.Map(app, store);
             var vehicles = VehicleManagementStore.Load();
+            AuthenticationRoutes.Map(app, store, vehicles);
+            HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleOnlineRoutes.Map(app, vehicles);
             MenuRoutes.Map(app, store, MenuStore.Load());

@@ -1,5 +1,6 @@
 // Stand-in of the fleet server: sign-in and password changes, checked against its users.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -19,13 +20,13 @@ namespace ApiServer
 
         public record ChangePasswordForgotRequest(string UserName, string NewPassword, bool IsUseWeakPassword);
 
-        public static void Map(WebApplication app, FleetStore store)
+        public static void Map(WebApplication app, FleetStore store, VehicleManagementStore vehicles)
         {
             app.MapPost("/api/authentication/login", (LoginRequest request, HttpContext context) =>
             {
                 lock (store)
                 {
-                    return Login(store, request, context.Connection.RemoteIpAddress?.MapToIPv4().ToString());
+                    return Login(store, vehicles, request, context.Connection.RemoteIpAddress?.MapToIPv4().ToString());
                 }
             });
 
@@ -73,8 +74,11 @@ namespace ApiServer
             });
         }
 
-        /// <summary>The signed-in user, or the reason the sign-in is refused (Status 1: wrong user or password, 2: refused by IP).</summary>
-        private static object Login(FleetStore store, LoginRequest request, string ip)
+        /// <summary>
+        /// The signed-in user with the settings of the company's online screens, or the reason the
+        /// sign-in is refused (Status 1: wrong user or password, 2: refused by IP).
+        /// </summary>
+        private static object Login(FleetStore store, VehicleManagementStore vehicles, LoginRequest request, string ip)
         {
             var user = store.FindUser(request.UserName);
             if (user == null || user.Password != request.Password)
@@ -104,7 +108,8 @@ namespace ApiServer
                 user.UserType,
                 PasswordResult = passwordResult,
                 company.ValidateStrength,
-                user.Permissions
+                user.Permissions,
+                CompanyConfigurations = vehicles.CompanyConfigurations.TryGetValue(company.CompanyId.ToString(), out var configurations) ? configurations : new List<CompanySetting>()
             };
         }
 

@@ -1,5 +1,7 @@
 // Stand-in of the fleet server: the address of a point, from the named places of its store.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -23,7 +25,18 @@ namespace ApiServer
                     return Results.Json(store.AddressAt(latitude, longitude));
                 }
             });
+
+            // The addresses of several points at once, in their order.
+            app.MapPost("/api/geocode/addresses", (List<GeocodeRequest> points) =>
+            {
+                lock (store)
+                {
+                    return points.Select(x => store.AddressAt(x.Lat, x.Lng)).ToList();
+                }
+            });
         }
+
+        public record GeocodeRequest(double Lat, double Lng);
 
         private static bool TryParse(string text, out double value)
         {

@@ -66,6 +66,7 @@ namespace BriviRel.Tests
         {
             var container = PrismApplicationBase.Current.Container;
             var loaded = new TaskCompletionSource<bool>();
+            BriviRel.Core.StaticSettings.ListVehicleOnline = null;
             container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(x => loaded.TrySetResult(x));
             await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
             await loaded.Task.WaitAsync(TimeSpan.FromSeconds(10));

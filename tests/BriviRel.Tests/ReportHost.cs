@@ -48,6 +48,7 @@ namespace BriviRel.Tests
             await PopupNavigation.Instance.PopAllAsync(false);
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
+            StaticSettings.ListVehicleOnline = null;
             var host = new ReportHost { App = new SyviNex(new LaterPages()) };
             StaticSettings.User = await host.Container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)BriviRel.Core.App.AppType });
             var navigation = host.Container.Resolve<INavigationService>();

@@ -49,6 +49,7 @@ namespace BriviRel.Tests
         {
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
+            StaticSettings.ListVehicleOnline = null;
             var app = new SyviNex(new LaterPages());
             var container = PrismApplicationBase.Current.Container;
             StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });

@@ -70,6 +70,9 @@ namespace BriviRel.Core.Extensions
             return vehicles.GetVehicleCarByStatus(status).Count;
         }
 
+        /// <summary>The vehicle moves with its ignition (State 1) on: its address changes.</summary>
+        public static bool IsMovingAndEngineON(this VehicleOnline vehicle) => vehicle.Velocity > 0 && vehicle.State == 1;
+
         /// <summary>The engine's state as the lists show it: on while the vehicle moves or its ignition (State 1) is on.</summary>
         public static string EngineState(this VehicleOnline vehicle)
         {

@@ -23,5 +23,16 @@ namespace BriviRel.Core.Helpers
         {
             return Math.Abs(lat1 - lat2) < SamePlaceDegrees && Math.Abs(lng1 - lng2) < SamePlaceDegrees;
         }
+
+        /// <summary>Writes each address, in order, into the named property of the item at the same place; returns the items.</summary>
+        public static List<T> UpdateAddress<T>(List<T> items, List<string> addresses, string propertyName)
+        {
+            var property = typeof(T).GetProperty(propertyName);
+            for (var i = 0; i < items.Count && i < addresses.Count; i++)
+            {
+                property.SetValue(items[i], addresses[i]);
+            }
+            return items;
+        }
     }
 }

@@ -49,6 +49,14 @@ namespace BriviRel.Core.Resources
             return string.Format(Get("Common_Property_DangerousChars"), fieldName);
         }
 
+        public static string ListVehicleTab_Label_Title
+        {
+            get
+            {
+                return Get("ListVehicleTab_Label_Title");
+            }
+        }
+
         public static string AccountTab_Label_MyInformation
         {
             get

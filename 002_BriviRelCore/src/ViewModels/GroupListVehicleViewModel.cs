@@ -1175,7 +1175,8 @@ namespace BriviRel.Core.ViewModels
         {
             TryExecute(async () =>
             {
-                if (ListVehicleGroup == null || !ListVehicleGroup.Any())
+                var isGroupsLoaded = ListVehicleGroup == null || !ListVehicleGroup.Any();
+                if (isGroupsLoaded)
                 {
                     var result = await _vehicleOnlineService.GetListVehicleGroupAsync(UserInfo.UserId, CurrentComanyID);
                     ListVehicleGroup = result;
@@ -1249,6 +1250,12 @@ namespace BriviRel.Core.ViewModels
                 // Multi-group vehicles come first, then vehicles ordered by group name, so
                 // vehicles sharing a label are adjacent.
                 ListVehicle = Vehilcle.OrderByDescending(x => x.CountGroup).ThenBy(x => x.GroupName).ToObservableCollection();
+                // The callers took the status counts and the addresses from the list shown before the groups came.
+                if (isGroupsLoaded)
+                {
+                    InitVehicleStatus();
+                    InitDicAddress();
+                }
             });
         }
 
@@ -1265,8 +1272,8 @@ namespace BriviRel.Core.ViewModels
             DicVehicleAddress = ListVehicle.Select(x => new VehicleAddress()
             {
                 VehicleID = x.VehicleId,
-                Lat = x.Lat,
-                Lng = x.Lng,
+                Lat = (float)x.Lat,
+                Lng = (float)x.Lng,
                 Address = x.CurrentAddress
             }).ToDictionary(x => x.VehicleID);
         }
@@ -1280,8 +1287,8 @@ namespace BriviRel.Core.ViewModels
                 var address = new VehicleAddress()
                 {
                     VehicleID = vehicle.VehicleId,
-                    Lat = vehicle.Lat,
-                    Lng = vehicle.Lng,
+                    Lat = (float)vehicle.Lat,
+                    Lng = (float)vehicle.Lng,
                     IsGetAddress = isLoadAddress
                 };
                 DicVehicleAddress[vehicle.VehicleId] = address;

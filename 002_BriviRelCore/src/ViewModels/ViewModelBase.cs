@@ -157,6 +157,19 @@ namespace BriviRel.Core.ViewModels
         /// <summary>Whether the user holds the permission with this id.</summary>
         public bool CheckPermision(int permission) => UserInfo?.Permissions?.Contains(permission) == true;
 
+        /// <summary>Whether the vehicle has a camera package (its plate with "_C" among StaticSettings.ListBACameraPackage): live and recorded video.</summary>
+        public bool CheckVehcleHasVideo(string vehiclePlate)
+        {
+            var plate = vehiclePlate.Contains("_C") ? vehiclePlate : vehiclePlate + "_C";
+            return StaticSettings.ListBACameraPackage?.Exists(x => x.VehiclePlate == plate) == true;
+        }
+
+        /// <summary>Whether the vehicle's camera takes photos: the camera package holds them.</summary>
+        public bool CheckVehcleHasImage(string vehiclePlate) => CheckVehcleHasVideo(vehiclePlate);
+
+        /// <summary>Whether the vehicle sends the photos QCVN 31 asks for: every vehicle unless a package leaves them out; no such packages are loaded here.</summary>
+        public bool CheckVehcleHasIsQcvn31(string vehiclePlate) => true;
+
         /// <summary>Runs the action while IsBusy is set; an error is written to the debug log.</summary>
         public async void TryExecute(Func<Task> action)
         {

@@ -10,6 +10,7 @@ namespace BriviRel.Core.Views
         public GroupListVehicleView()
         {
             InitializeComponent ();
+            boxStatusVehicle.IsVisible = false;
         }
 
         /// <summary>

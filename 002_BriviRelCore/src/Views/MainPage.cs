@@ -20,6 +20,7 @@ namespace BriviRel.Core.Views
             SetDynamicResource(SelectedTabColorProperty, "MainTabSelectedColor");
             SetDynamicResource(UnselectedTabColorProperty, "MainTabUnSelectedTextColor");
 
+            AddTab(new ListVehiclePage());
             AddTab(new AccountPage());
         }
 
