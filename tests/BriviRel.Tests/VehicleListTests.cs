@@ -197,5 +197,79 @@ namespace BriviRel.Tests
 
             await Until(() => AppHost.Shown(app) is SupportIssuePage);
         }
+
+        // The rules the jobs rest on.
+
+        [Fact]
+        public async Task SearchKeepsTheChosenStatusAndAChipTapClearsTheSearch()
+        {
+            var (_, _, page, list) = await OpenListAsync();
+
+            Tap(ListView(page, false), list.ListVehilceStatus.Single(x => x.ID == (int)VehicleStatusGroup.LostGSM));
+            Assert.Equal(new[] { "KHACH-01" }, Codes(list));
+
+            list.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "TAI"));
+            await Until(() => list.ListVehicle.Count == 0);
+
+            list.SearchedText = "TAI";
+            Tap(ListView(page, false), list.ListVehilceStatus.Single(x => x.ID == (int)VehicleStatusGroup.All));
+            Assert.Null(list.SearchedText);
+            Assert.Equal(5, list.ListVehicle.Count);
+        }
+
+        [Fact]
+        public async Task SearchIgnoresCaseAndAnEmptyTextBringsBackTheSortedList()
+        {
+            var (_, _, _, list) = await OpenListAsync();
+
+            list.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "con"));
+            await Until(() => list.ListVehicle.Count == 1);
+            Assert.Equal("CON-01", list.ListVehicle[0].PrivateCode);
+
+            // Only the last of quick keystrokes filters.
+            list.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "k"));
+            list.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, " "));
+            await Until(() => Codes(list).SequenceEqual(new[] { "KHACH-01", "CON-01", "KHACH-02", "TAI-01", "TAI-02" }));
+        }
+
+        [Fact]
+        public async Task EachSortChoiceTogglesBetweenItsTwoOrdersAndCancelKeepsTheOrder()
+        {
+            var (_, _, _, list) = await OpenListAsync();
+            var steps = new (string Answer, int Order)[]
+            {
+                (MobileResource.ListVehicle_Label_ByVehiclePlate, 1), (MobileResource.ListVehicle_Label_ByVehiclePlate, 0),
+                (MobileResource.ListVehicle_Label_ByTime, 3), (MobileResource.ListVehicle_Label_ByTime, 2),
+                (MobileResource.ListVehicle_Label_Default, 5), (MobileResource.ListVehicle_Label_Default, 4),
+                (MobileResource.Common_Button_Cancel, 4), (MobileResource.ListVehicle_Label_ByTime, 3)
+            };
+
+            foreach (var (answer, order) in steps)
+            {
+                var shown = HeadlessPlatform.Shown.Count;
+                HeadlessPlatform.Answers.Enqueue(answer);
+                list.ChangeSortCommand.Execute(null);
+                await Until(() => HeadlessPlatform.Shown.Count > shown);
+                Assert.Equal(order, Settings.SortOrder);
+            }
+            // By time, latest first: the vehicle without signal first, then the one heard from last.
+            Assert.Equal("KHACH-01", list.ListVehicle[0].PrivateCode);
+            Assert.True(list.ListVehicle.Skip(1).Zip(list.ListVehicle.Skip(2), (a, b) => a.VehicleTime >= b.VehicleTime).All(x => x));
+        }
+
+        [Fact]
+        public async Task AGroupFilterKeepsTheVehiclesOfAnyChosenGroupAndCountsThem()
+        {
+            var (_, _, _, list) = await OpenListAsync();
+
+            list.OnNavigatedTo(new NavigationParameters { { "VehicleGroups", new[] { 11 } } });
+            await Until(() => list.ListVehicle.Count == 2);
+            Assert.Equal(new[] { "TAI-01", "TAI-02" }, Codes(list).OrderBy(x => x));
+            Assert.Equal(VehicleStatusGroup.All, list.VehicleStatusSelected);
+            Assert.Equal(new[] { 2, 1, 1, 0, 0, 0 }, list.ListVehilceStatus.Select(x => x.CountCar));
+
+            list.OnNavigatedTo(new NavigationParameters { { "VehicleGroups", new int[0] } });
+            await Until(() => list.ListVehicle.Count == 5);
+        }
     }
 }
