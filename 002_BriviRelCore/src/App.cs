@@ -99,6 +99,7 @@ namespace BriviRel.Core
             containerRegistry.Register<INotificationService, NotificationService>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
+            containerRegistry.Register<IPopupServices, PopupServices>();
             containerRegistry.Register<IAlertService, AlertService>();
             containerRegistry.Register<IGeocodeService, GeocodeService>();
             if (DependencyService.Get<IHUDProvider>() == null)
@@ -117,6 +118,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
+            containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

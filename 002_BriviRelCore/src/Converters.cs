@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Entities.ModelViews;
 using Xamarin.Forms;
 
@@ -949,6 +950,38 @@ namespace BriviRel.Core
         }
     }
 
+    /// <summary>Button background for the status filter: resource "PrimaryColor" when a status other than All is chosen, otherwise "WhiteColor".</summary>
+    public class SelectedStatusBackgroundColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is VehicleStatusGroup status && status != VehicleStatusGroup.All
+                ? ConverterValue.ToColorResource("PrimaryColor", Color.Accent)
+                : ConverterValue.ToColorResource("WhiteColor", Color.White);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Icon colour for the status filter: resource "WhiteColor" when a status other than All is chosen, otherwise "PrimaryColor".</summary>
+    public class SelectedStatusIconColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is VehicleStatusGroup status && status != VehicleStatusGroup.All
+                ? ConverterValue.ToColorResource("WhiteColor", Color.White)
+                : ConverterValue.ToColorResource("PrimaryColor", Color.Accent);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
     /// <summary>Star colour: gold (#FFC107) when favourite (true), grey (#BDBDBD) otherwise.</summary>
     public class FavoritesColorConverter : IValueConverter
     {
@@ -1038,36 +1071,6 @@ namespace BriviRel.Core
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value is BriviRel.Entities.IssueStatusType status && status == BriviRel.Entities.IssueStatusType.Done ? Color.FromHex("#9E9E9E") : Color.FromHex("#484848");
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
-        }
-    }
-
-    /// <summary>The map's status-filter button: the primary colour while a status other than All is chosen, else white.</summary>
-    public class SelectedStatusBackgroundColorConverter : IValueConverter
-    {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return value is Entities.Enums.VehicleStatusGroup status && status != Entities.Enums.VehicleStatusGroup.All
-                ? ConverterValue.ToColorResource("PrimaryColor", Color.Blue) : ConverterValue.ToColorResource("WhiteColor", Color.White);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
-        }
-    }
-
-    /// <summary>The icon of the status-filter button: white while a status other than All is chosen, else the primary colour.</summary>
-    public class SelectedStatusIconColorConverter : IValueConverter
-    {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return value is Entities.Enums.VehicleStatusGroup status && status != Entities.Enums.VehicleStatusGroup.All
-                ? ConverterValue.ToColorResource("WhiteColor", Color.White) : ConverterValue.ToColorResource("PrimaryColor", Color.Blue);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

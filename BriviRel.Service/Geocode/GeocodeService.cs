@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
+using BriviRel.Entities;
 
 namespace BriviRel.Service
 {
@@ -16,6 +18,11 @@ namespace BriviRel.Service
         public List<string> GetGetImageCarStopByAreaId(int dataVersionId)
         {
             return new List<string> { $"ic_car_stop_{dataVersionId}.png" };
+        }
+
+        public Task<List<string>> GetListAddressByListLatLng(List<GeocodeRequest> points)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<List<GeocodeRequest>, List<string>>("api/geocode/addresses", points));
         }
     }
 }

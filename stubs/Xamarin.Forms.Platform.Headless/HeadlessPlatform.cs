@@ -177,6 +177,15 @@ namespace Xamarin.Forms.Platform.Headless
             {
                 if (e.PropertyName == nameof(Application.MainPage))
                 {
+                    // The main page is no descendant that DescendantAdded reports: its tabs and stacks are followed here.
+                    if (application.MainPage != null)
+                    {
+                        Watch(application.MainPage);
+                        foreach (var element in application.MainPage.Descendants())
+                        {
+                            Watch(element);
+                        }
+                    }
                     Update();
                 }
             };

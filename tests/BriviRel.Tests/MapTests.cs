@@ -24,14 +24,7 @@ namespace BriviRel.Tests
     /// <summary>Area 2: the live map tab after sign-in (OnlinePageNoCluster, the cluster setting being off).</summary>
     public class MapTests
     {
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-            {
-                await Task.Delay(50);
-            }
-            Assert.True(condition());
-        }
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in and taps the map tab, until it shows the vehicles.</summary>
         private static async Task<(OnlinePageNoCluster Page, OnlinePageViewModel Vm, Map Map, string Server)> OpenMapAsync()

@@ -40,14 +40,7 @@ namespace BriviRel.Tests
             public override void OnNavigatedTo(INavigationParameters parameters) => Returned = parameters;
         }
 
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-            {
-                await Task.Delay(50);
-            }
-            Assert.True(condition());
-        }
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in on the sign-in page as VehicleOnlineTests.SignInAsync does, with the list tab stood in.</summary>
         private static async Task<(Application App, string Server)> SignInAsync()

@@ -21,6 +21,7 @@ namespace BriviRel.Core.Views
             SetDynamicResource(SelectedTabColorProperty, "MainTabSelectedColor");
             SetDynamicResource(UnselectedTabColorProperty, "MainTabUnSelectedTextColor");
 
+            AddTab(new ListVehiclePage());
             if (MobileUserSettingHelper.EnableShowCluster)
             {
                 AddTab(new OnlinePage());
