@@ -31,9 +31,9 @@ namespace BriviRel.Tests
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in as demo and waits until the list tab shows the company's vehicles.</summary>
-        private static async Task<(Application App, string Server, ListVehiclePage Page, GroupListVehicleViewModel List)> OpenListAsync()
+        private static async Task<(Application App, string Server, ListVehiclePage Page, GroupListVehicleViewModel List)> OpenListAsync(Action<IContainerRegistry> register = null)
         {
-            var (app, server) = await VehicleOnlineTests.SignInAsync();
+            var (app, server) = await VehicleOnlineTests.SignInAsync(register: register);
             var page = Assert.IsType<ListVehiclePage>(((MainPage)app.MainPage).CurrentPage);
             var list = Assert.IsType<GroupListVehicleViewModel>(page.BindingContext);
             await Until(() => list.ListVehicle.Count == 5 && list.ListVehilceStatus?.First().CountCar == 5 && !list.IsBusy);
@@ -177,15 +177,36 @@ namespace BriviRel.Tests
             }
         }
 
+        private class VehicleDetailAsked : ContentPage { }
+        private class ImageManagingAsked : ContentPage { }
+
         [Fact]
-        public async Task TheVehiclesPopupMenuOpensItsPage()
+        public async Task EachEntryOfTheVehiclesPopupMenuReachesItsPage()
         {
-            var (app, _, page, list) = await OpenListAsync();
+            var (app, _, page, list) = await OpenListAsync(x =>
+            {
+                x.RegisterForNavigation<VehicleDetailAsked>("VehicleDetailPage");
+                x.RegisterForNavigation<ImageManagingAsked>("ImageManagingPage");
+            });
+            var main = (MainPage)app.MainPage;
+            async Task Choose(MenuKeyType entry)
+            {
+                await TapVehicleAsync(page, list, "TAI-01");
+                await CloseVehiclePopupAsync("MenuPageItem", entry);
+            }
 
-            await TapVehicleAsync(page, list, "KHACH-01");
-            await CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.HelpCustomer);
-
-            await Until(() => AppHost.Shown(app) is SupportIssuePage);
+            await Choose(MenuKeyType.Route);
+            await Until(() => main.CurrentPage is RoutePage route && ((RouteViewModel)route.BindingContext).Vehicle?.VehicleId == 1001);
+            main.CurrentPage = page;
+            await Choose(MenuKeyType.Online);
+            await Until(() => main.CurrentPage is OnlinePageNoCluster);
+            main.CurrentPage = page;
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            {
+                await Choose(entry);
+                await Until(() => AppHost.Shown(app).GetType() == shown);
+                await app.MainPage.Navigation.PopModalAsync(false);
+            }
         }
 
         // The rules the jobs rest on.
