@@ -19,7 +19,8 @@ namespace ApiServer
 
         internal static async Task<WebApplication> StartAppAsync(int port)
         {
-            var builder = WebApplication.CreateSlimBuilder();
+            // No watch of the settings files: each server started in a test would hold a file watcher.
+            var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { Args = new[] { "--hostBuilder:reloadConfigOnChange=false" } });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
             VehicleOnlineRoutes.AddServices(builder);
