@@ -67,6 +67,9 @@ namespace BriviRel.Entities
         /// <summary>Another vehicle reports with the same IMEI.</summary>
         public bool IsDuplicateIMEI { get; set; }
 
+        /// <summary>The vehicle has a camera whose package the camera server keeps.</summary>
+        public bool IsVideoCam { get; set; }
+
         /// <summary>Ticked in a list that picks several vehicles.</summary>
         public bool IsSelected { get; set; }
 

@@ -83,6 +83,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
             containerRegistry.Register<IRouteService, RouteService>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
+            containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();

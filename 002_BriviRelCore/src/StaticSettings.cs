@@ -26,7 +26,7 @@ namespace BriviRel.Core
         public static List<VehicleOnline> ListVehicleOnline { get; set; }
 
         /// <summary>The service packages of the company's vehicles; none known means every vehicle is shown on the map.</summary>
-        public static List<VehicleMelleVioPackage> ListMelleVioPackage { get; set; }
+        public static List<PackageMelleVioDataCompact> ListMelleVioPackage { get; set; }
         /// <summary>The camera packages of the company's vehicles with a camera (plates ending "_C").</summary>
         public static List<PackageBACameraDataCompact> ListBACameraPackage { get; set; }
     }

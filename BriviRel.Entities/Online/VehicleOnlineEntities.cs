@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace BriviRel.Entities
@@ -68,7 +69,31 @@ namespace BriviRel.Entities
     /// <summary>The camera package of a vehicle with a camera; its plate ends in "_C".</summary>
     public class PackageBACameraDataCompact
     {
+        public string IMEI { get; set; }
+
+        public ServerServiceInfo ServerServiceInfoEnt { get; set; }
+
+        /// <summary>The camera's plate: the vehicle's plate ending "_C".</summary>
         public string VehiclePlate { get; set; }
+
+        public int XNCode { get; set; }
+    }
+
+    /// <summary>A camera package as the camera server answers it.</summary>
+    public class PackageBACameraData : PackageBACameraDataCompact
+    {
+    }
+
+    /// <summary>Asks the camera server for the packages of the vehicles' cameras.</summary>
+    public class PackageBACameraRequest
+    {
+        public List<string> LstPlate { get; set; }
+
+        public int XNCode { get; set; }
+
+        public int SystemType { get; set; }
+
+        public List<long> LstVehicleID { get; set; }
     }
 
     /// <summary>A point whose address is asked.</summary>

@@ -11,10 +11,12 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace ApiServer
 {
-    /// <summary>api/vehicleonline/*, and the hub hubs/vehicleonline.</summary>
+    /// <summary>api/vehicleonline/*, api/camera/packages, and the hub hubs/vehicleonline.</summary>
     public static class VehicleOnlineRoutes
     {
         public record VehicleOnlineRequest(Guid UserID, int CompanyID, int AppID);
+
+        public record PackageRequest(List<string> LstPlate, int XNCode, int SystemType, List<long> LstVehicleID);
 
         /// <summary>What a device reports: where the vehicle is and how it goes.</summary>
         public record PositionReport(long VehicleId, double Lat, double Lng, int Velocity, int State);
@@ -49,6 +51,18 @@ namespace ApiServer
                 lock (store)
                 {
                     return store.CompanyConfigurations.TryGetValue(companyId.ToString(), out var configurations) ? configurations : new List<CompanySetting>();
+                }
+            });
+
+            // The camera server's packages: one for each asked vehicle with a camera, under its plate ending "_C".
+            app.MapPost("/api/camera/packages", (PackageRequest request) =>
+            {
+                lock (store)
+                {
+                    var data = store.Vehicles.Where(x => x.IsVideoCam && request.LstVehicleID.Contains(x.VehicleId))
+                        .Select(x => new { x.Imei, VehiclePlate = x.VehiclePlate + "_C", request.XNCode, ServerServiceInfoEnt = new { IncludeQcvn31 = true } })
+                        .ToList();
+                    return new { Data = data };
                 }
             });
 
@@ -143,6 +157,8 @@ namespace ApiServer
         public bool IsEnableAcc { get; set; }
 
         public bool IsDuplicateIMEI { get; set; }
+
+        public bool IsVideoCam { get; set; }
 
         public DateTime GPSTime { get; set; }
 

@@ -177,16 +177,20 @@ namespace BriviRel.Tests
             }
         }
 
-        private class VehicleDetailAsked : ContentPage { }
+        private class VehicleDetailCameraAsked : ContentPage { }
         private class ImageManagingAsked : ContentPage { }
+        private class MonitorVideoListAsked : ContentPage { }
+        private class PlaybackVideoAsked : ContentPage { }
 
         [Fact]
         public async Task EachEntryOfTheVehiclesPopupMenuReachesItsPage()
         {
             var (app, _, page, list) = await OpenListAsync(x =>
             {
-                x.RegisterForNavigation<VehicleDetailAsked>("VehicleDetailPage");
+                x.RegisterForNavigation<VehicleDetailCameraAsked>("VehicleDetailCameraPage");
                 x.RegisterForNavigation<ImageManagingAsked>("ImageManagingPage");
+                x.RegisterForNavigation<MonitorVideoListAsked>("MonitorVideoListPage");
+                x.RegisterForNavigation<PlaybackVideoAsked>("PlaybackVideoPage");
             });
             var main = (MainPage)app.MainPage;
             async Task Choose(MenuKeyType entry)
@@ -201,7 +205,10 @@ namespace BriviRel.Tests
             await Choose(MenuKeyType.Online);
             await Until(() => main.CurrentPage is OnlinePageNoCluster);
             main.CurrentPage = page;
-            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage.
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
                 await Until(() => AppHost.Shown(app).GetType() == shown);

@@ -58,6 +58,7 @@ namespace BriviRel.Tests
             Assert.Equal("ic_marker_1_moving.png", moving.IconImage);
             Assert.Equal((int)DeviceStatus.NoConnect, StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1003).SortOrder);
             Assert.True(CompanyConfigurationHelper.VehicleOnlineAddressEnabled);
+            Assert.Equal(new[] { "29C-123.45_C", "29B-333.44_C" }, StaticSettings.ListBACameraPackage.Select(x => x.VehiclePlate));
 
             // A device reports 1002 moving: the hub sends the change, which reaches the loaded list and the views.
             using var client = new HttpClient();

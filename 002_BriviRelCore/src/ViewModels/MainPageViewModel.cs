@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using BriviRel.Core.Extensions;
@@ -12,19 +13,21 @@ namespace BriviRel.Core.ViewModels
 {
     /// <summary>
     /// The shell after sign-in: loads the vehicles online and the company's configuration as a
-    /// company switch does (CompanyLookUpKeywordViewModel), follows the company's vehicles on the
+    /// company switch does (CompanyLookUpKeywordViewModel), with their cameras' packages, follows the company's vehicles on the
     /// hub, then tells the tabs through OnReloadVehicleOnline.
     /// </summary>
     public class MainPageViewModel : ViewModelBase
     {
         private readonly IVehicleOnlineService vehicleOnlineService;
         private readonly IVehicleOnlineHubService vehicleOnlineHubService;
+        private readonly IStreamCameraService streamCameraService;
 
-        public MainPageViewModel(INavigationService navigationService, IVehicleOnlineService vehicleOnlineService, IVehicleOnlineHubService vehicleOnlineHubService)
+        public MainPageViewModel(INavigationService navigationService, IVehicleOnlineService vehicleOnlineService, IVehicleOnlineHubService vehicleOnlineHubService, IStreamCameraService streamCameraService)
             : base(navigationService)
         {
             this.vehicleOnlineService = vehicleOnlineService;
             this.vehicleOnlineHubService = vehicleOnlineHubService;
+            this.streamCameraService = streamCameraService;
         }
 
         public override void Initialize(INavigationParameters parameters)
@@ -73,6 +76,29 @@ namespace BriviRel.Core.ViewModels
                     x.SortOrder = !x.GPSTime.IsLostGPS(x.VehicleTime) && !x.VehicleTime.IsLostGSM() ? (int)DeviceStatus.Normal : (int)DeviceStatus.NoConnect;
                 });
                 StaticSettings.ListVehicleOnline = listVehicleGPS;
+
+                // The camera packages are asked only for the vehicles with a camera, and only by a user allowed to see cameras.
+                var withCamera = listVehicleGPS.Where(v => v.IsVideoCam).ToList();
+                if (withCamera.Count > 0 && (CheckPermision(1346) || CheckPermision(1345)))
+                {
+                    var packages = await streamCameraService.GetPackageByXnPlate(new PackageBACameraRequest
+                    {
+                        LstPlate = withCamera.Select(v => v.VehiclePlate).ToList(),
+                        XNCode = CurrentXNCode,
+                        SystemType = (int)App.AppType,
+                        LstVehicleID = withCamera.Select(v => v.VehicleId).ToList()
+                    });
+                    if (packages?.Data?.Count > 0)
+                    {
+                        StaticSettings.ListBACameraPackage = packages.Data.Select(package => new PackageBACameraDataCompact
+                        {
+                            IMEI = package.IMEI,
+                            ServerServiceInfoEnt = package.ServerServiceInfoEnt,
+                            VehiclePlate = package.VehiclePlate,
+                            XNCode = package.XNCode
+                        }).ToList();
+                    }
+                }
             }
             catch (Exception ex)
             {

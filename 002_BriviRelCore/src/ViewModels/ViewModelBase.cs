@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
@@ -167,8 +168,8 @@ namespace BriviRel.Core.ViewModels
         /// <summary>Whether the vehicle's camera takes photos: the camera package holds them.</summary>
         public bool CheckVehcleHasImage(string vehiclePlate) => CheckVehcleHasVideo(vehiclePlate);
 
-        /// <summary>Whether the vehicle sends the photos QCVN 31 asks for: every vehicle unless a package leaves them out; no such packages are loaded here.</summary>
-        public bool CheckVehcleHasIsQcvn31(string vehiclePlate) => true;
+        /// <summary>Whether the vehicle sends the photos QCVN 31 asks for: unless its service package leaves them out (as OnlinePageNoCluster's check).</summary>
+        public bool CheckVehcleHasIsQcvn31(string vehiclePlate) => StaticSettings.ListMelleVioPackage?.FirstOrDefault(x => x.VehiclePlate == vehiclePlate)?.ServerServiceInfoEnt.IncludeQcvn31 != false;
 
         /// <summary>Runs the action while IsBusy is set; an error is written to the debug log.</summary>
         public async void TryExecute(Func<Task> action)

@@ -1,7 +1,7 @@
 namespace BriviRel.Entities
 {
     /// <summary>A vehicle's service package: whether its plan includes the QCVN31 tracking the map shows.</summary>
-    public class VehicleMelleVioPackage
+    public class PackageMelleVioDataCompact
     {
         public string VehiclePlate { get; set; }
 
