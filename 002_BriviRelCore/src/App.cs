@@ -6,6 +6,7 @@ using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Archives.ActivitySummary;
 using BriviRel.Core.ViewModels.Authentication;
+using BriviRel.Core.ViewModels.Issue;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -130,6 +131,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<IssueDetailPage, IssueDetailViewModel>();
             containerRegistry.RegisterForNavigation<IssueFeedbackPage, IssueFeedbackViewModel>();
             containerRegistry.RegisterForNavigation<IssueFilterPage, IssueFilterViewModel>();
+            containerRegistry.RegisterForNavigation<ListIssuePage, ListIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportFeePage, SupportFeePageViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();

@@ -843,9 +843,10 @@ namespace BriviRel.Core
             return ConverterValue.FormatDate(value, parameter, "HH:mm dd/MM/yyyy");
         }
 
+        /// <summary>An entry showing the date gives its text back: the date it reads, else nothing changes.</summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return DateTime.TryParseExact(value as string, "HH:mm dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : Binding.DoNothing;
         }
     }
 
@@ -1071,6 +1072,20 @@ namespace BriviRel.Core
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value is BriviRel.Entities.IssueStatusType status && status == BriviRel.Entities.IssueStatusType.Done ? Color.FromHex("#9E9E9E") : Color.FromHex("#484848");
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Support issue status dot of the issue list (Status text): blue (#67DBFF) once the issue has a status, grey (#D2D2D2) while it has none.</summary>
+    public class StatusIssueColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return string.IsNullOrEmpty(value as string) ? Color.FromHex("#D2D2D2") : Color.FromHex("#67DBFF");
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

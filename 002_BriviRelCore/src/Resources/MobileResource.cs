@@ -801,6 +801,14 @@ namespace BriviRel.Core.Resources
             }
         }
 
+        public static string ListIssue_Label_Title
+        {
+            get
+            {
+                return Get("ListIssue_Label_Title");
+            }
+        }
+
         public static string Common_Message_NotFindYourCar
         {
             get

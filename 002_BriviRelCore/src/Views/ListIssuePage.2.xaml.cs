@@ -41,13 +41,6 @@ namespace BriviRel.Core.Views
             return Application.Current.Resources[key];
         }
 
-        private static string Translate(string key)
-        {
-            // ProvideValue receives no service provider here, so the extension must resolve Text
-            // without one. The cast throws if it returns anything other than a string.
-            return (string)((IMarkupExtension)new TranslateResourceExtension { Text = key }).ProvideValue(null);
-        }
-
         /// <summary>
         /// Builds one issue card in code, with a header row, then the due date row, then the
         /// processing state row, stacked in that order. Every binding path refers to properties of
