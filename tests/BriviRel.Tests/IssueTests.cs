@@ -9,7 +9,8 @@ using BriviRel.Entities;
 using BriviRel.Service;
 using Prism.Ioc;
 using Xunit;
-using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+using Syncfusion.ListView.XForms;
+using Xamarin.Forms;
 
 namespace BriviRel.Tests
 {
@@ -29,11 +30,14 @@ namespace BriviRel.Tests
         [Fact]
         public async Task TheMenuOpensTheIssuesOfTheWeekAndATapOpensTheIssue()
         {
-            var (host, _, issues) = await OpenAsync();
+            var (host, page, issues) = await OpenAsync();
 
             Assert.Equal("Issues", issues.Title);
             Assert.Equal(new[] { "29C-123.45", "29B-111.22", "29C-678.90" }, Plates(issues));
-            issues.NavigateCommand.Execute(new ItemTappedEventArgs(issues.ListIssue[1]));
+            var list = page.Descendants().OfType<SfListView>().Single();
+            var row = list.Descendants().OfType<ContentView>().First(x => x.Content?.BindingContext == issues.ListIssue[1] && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            Assert.Contains(row.Descendants().OfType<Label>(), x => x.Text == "Cần lắp thêm camera");
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
             await ReportHost.Until(() => host.Shown is IssueDetailPage);
             var detail = (IssueDetailViewModel)host.Shown.BindingContext;
             await ReportHost.Until(() => detail.IssueDetail?.ContentRequest != null);
