@@ -173,9 +173,9 @@ namespace BriviRel.Tests
             change.ChangePasswordCommand.Execute();
             await Until(() => Shown is ChangePassSuccessPopup);
             // The popup counts down and signs out by itself (its countdown keeps running even
-            // after a tap on its button, so the test waits for the end).
+            // after a tap on its button, so the test waits for the end: six seconds and more on a loaded machine).
             var success = ViewModel<ChangePassSuccessPopupViewModel>();
-            await Until(() => success.AutoLogoutCountDown < 0);
+            await AppHost.Until(() => success.AutoLogoutCountDown < 0, 20000);
             await Until(() => Shown is LoginPage);
 
             await PopupNavigation.Instance.PopAllAsync();
