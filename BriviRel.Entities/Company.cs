@@ -16,5 +16,11 @@ namespace BriviRel.Entities
         public UserType UserType { get; set; }
 
         public int CompanyType { get; set; }
+
+        /// <summary>The company above it; the lookup nests a company under its parent.</summary>
+        public int ParentCompanyID { get; set; }
+
+        /// <summary>The lookup's mark of the current company.</summary>
+        public bool IsSelected { get; set; }
     }
 }

@@ -190,6 +190,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
+            containerRegistry.RegisterForNavigation<CompanyLookUpKeyword, CompanyLookUpKeywordViewModel>();
+            containerRegistry.RegisterForNavigation<SOSPage, SOSViewModel>();
         }
 
         /// <summary>

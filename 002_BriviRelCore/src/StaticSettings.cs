@@ -25,6 +25,9 @@ namespace BriviRel.Core
         /// <summary>The vehicles the user sees online in the current company.</summary>
         public static List<VehicleOnline> ListVehicleOnline { get; set; }
 
+        /// <summary>The companies the last company lookup found.</summary>
+        public static List<Company> ListCompany { get; set; }
+
         /// <summary>The service packages of the company's vehicles; none known means every vehicle is shown on the map.</summary>
         public static List<PackageMelleVioDataCompact> ListMelleVioPackage { get; set; }
         /// <summary>The camera packages of the company's vehicles with a camera (plates ending "_C").</summary>

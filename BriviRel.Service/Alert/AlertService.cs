@@ -19,6 +19,11 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.PostAsync<AlertReadRequest, bool>("api/alert/read", request));
         }
 
+        public Task<bool> SendAlertSOS(AlertSOSRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<AlertSOSRequest, bool>("api/alert/sos", request));
+        }
+
         public Task<bool> HandleAlert(AlertHandleRequest request)
         {
             return TryCallAsync(() => RequestProvider.PostAsync<AlertHandleRequest, bool>("api/alert/handle", request));

@@ -14,6 +14,9 @@ namespace BriviRel.Service
 
         Task<bool> ReadAlert(AlertReadRequest request);
 
+        /// <summary>Raises an SOS alert of the vehicle; false when the server refused it or gave no answer.</summary>
+        Task<bool> SendAlertSOS(AlertSOSRequest request);
+
         /// <summary>Keeps how the alert was handled; false when the server refused it or gave no answer.</summary>
         Task<bool> HandleAlert(AlertHandleRequest request);
 

@@ -16,5 +16,8 @@ namespace BriviRel.Service
 
         /// <summary>The company's settings of the online screens; empty when the server gave no answer.</summary>
         Task<List<CompanyConfiguration>> UpdateCompanyConfiguration(int companyId);
+
+        /// <summary>A page of the companies the user may switch to that match the keyword; null when the server gave no answer.</summary>
+        Task<List<Company>> GetListCompanyByKeyword(SearchCompanyRequest request);
     }
 }

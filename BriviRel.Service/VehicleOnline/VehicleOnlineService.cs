@@ -24,5 +24,10 @@ namespace BriviRel.Service
             var uri = $"api/vehicleonline/companyconfiguration?companyId={companyId}";
             return TryCallAsync(() => RequestProvider.GetAsync<List<CompanyConfiguration>>(uri), new List<CompanyConfiguration>());
         }
+
+        public Task<List<Company>> GetListCompanyByKeyword(SearchCompanyRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<SearchCompanyRequest, List<Company>>("api/company/searchbykeyword", request));
+        }
     }
 }

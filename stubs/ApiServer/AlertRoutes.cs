@@ -15,6 +15,11 @@ namespace ApiServer
 
         public record AlertReadRequest(int CompanyID, Guid UserID, List<long> AlertIDs, bool IsReadAll);
 
+        public record AlertSOSRequest(int CompanyID, Guid UserID, int XnCode, long VehicleID, string VehiclePlate, double Lat, double Lng);
+
+        /// <summary>The alert type of the SOS signals a user sends for a vehicle; no company lists it among the types to filter or set rules by.</summary>
+        public const int SOSAlertTypeId = 7;
+
         public record AlertHandleRequest(long PK_AlertDetailID, int CompanyID, Guid UserID, string ProcessContent);
 
         public record AlertUserConfigRequest(int Id, int FK_CompanyID, Guid FK_UserID, string AlertTypeIDs, string VehicleIDs, string ReceiveTimes);
@@ -49,6 +54,33 @@ namespace ApiServer
                         && (request.IsReadAll || (request.AlertIDs ?? new List<long>()).Contains(x.Id))).ToList();
                     alerts.ForEach(x => x.IsRead = true);
                     return request.IsReadAll || alerts.Count > 0;
+                }
+            });
+
+            // An SOS signal: a new alert of the vehicle, unread, at the point sent, from a user of the company.
+            app.MapPost("/api/alert/sos", (AlertSOSRequest request) =>
+            {
+                lock (store)
+                {
+                    if (request.VehicleID <= 0 || !store.Users.Any(x => x.UserId == request.UserID && x.CompanyId == request.CompanyID))
+                    {
+                        return false;
+                    }
+                    var id = store.Alerts.Count == 0 ? 1 : store.Alerts.Max(x => x.Id) + 1;
+                    store.Alerts.Add(new Alert
+                    {
+                        Id = id,
+                        Key = "AL-" + id,
+                        CompanyId = request.CompanyID,
+                        VehicleId = request.VehicleID,
+                        VehiclePlate = request.VehiclePlate,
+                        AlertTypeId = SOSAlertTypeId,
+                        Content = "Xe " + request.VehiclePlate + " phát tín hiệu SOS",
+                        StartTime = DateTime.Now,
+                        Lat = request.Lat,
+                        Lng = request.Lng
+                    });
+                    return true;
                 }
             });
 

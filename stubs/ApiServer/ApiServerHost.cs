@@ -32,6 +32,7 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleOnlineRoutes.Map(app, vehicles);
+            CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);

@@ -67,6 +67,9 @@ namespace ApiServer
 
         /// <summary>1: the company asks for strong passwords.</summary>
         public int ValidateStrength { get; set; }
+
+        /// <summary>The company above it; its users may switch to it.</summary>
+        public int ParentCompanyId { get; set; }
     }
 
     public class User

@@ -22,10 +22,8 @@ namespace BriviRel.Tests
     {
         // Pages of later areas, stood in for under their names until they are in the build; the
         // app's own registration, which comes after, takes the name over.
-        private class CompanyLookUpKeywordAsked : ContentPage { }
         private class NotificationAsked : ContentPage { }
         private class AlertOnlineAsked : ContentPage { }
-        private class SOSAsked : ContentPage { }
         private class SupportClientAsked : ContentPage { }
         private class VehicleGroupLookUpAsked : ContentPage { }
         private class SettingsAsked : ContentPage { }
@@ -34,10 +32,8 @@ namespace BriviRel.Tests
         {
             public void RegisterTypes(IContainerRegistry containerRegistry)
             {
-                containerRegistry.RegisterForNavigation<CompanyLookUpKeywordAsked>("CompanyLookUpKeyword");
                 containerRegistry.RegisterForNavigation<NotificationAsked>("NotificationPage");
                 containerRegistry.RegisterForNavigation<AlertOnlineAsked>("AlertOnlinePage");
-                containerRegistry.RegisterForNavigation<SOSAsked>("SOSPage");
                 containerRegistry.RegisterForNavigation<SupportClientAsked>("SupportClientPage");
                 containerRegistry.RegisterForNavigation<VehicleGroupLookUpAsked>("VehicleGroupLookUp");
                 containerRegistry.RegisterForNavigation<SettingsAsked>("SettingsPage");

@@ -16,6 +16,7 @@ using Xamarin.Forms.Extensions;
 using BriviRel.Core.Extensions;
 using Syncfusion.ListView.XForms;
 using BriviRel.Core.Helpers;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace BriviRel.Core.ViewModels
 {

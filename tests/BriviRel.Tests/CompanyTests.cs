@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using BriviRel.Core;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using BriviRel.Core.Resources;
+using BriviRel.Entities;
+using BriviRel.Entities.RequestEntity.Alert;
+using BriviRel.Service;
+using Prism;
+using Prism.Ioc;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 3: the company switch, the SOS signal and the settings, reached from the title bar after sign-in.</summary>
+    public class CompanyTests
+    {
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        private static AccountViewModel Account(Application app) =>
+            (AccountViewModel)((MainPage)app.MainPage).Children.OfType<AccountPage>().Single().BindingContext;
+
+        /// <summary>Signs in and opens the title bar's page, as the user taps its button.</summary>
+        private static async Task<(Application App, T ViewModel)> OpenAsync<T>(Func<AccountViewModel, System.Windows.Input.ICommand> button)
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            button(Account(app)).Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is T);
+            return (app, (T)AppHost.Shown(app).BindingContext);
+        }
+
+        /// <summary>Searches the companies as the user does, until the list shows them.</summary>
+        private static async Task<CompanyLookUpKeywordViewModel> SearchAsync(Application app, string keyword = null)
+        {
+            var lookUp = (CompanyLookUpKeywordViewModel)AppHost.Shown(app).BindingContext;
+            lookUp.ListCompany.Clear();
+            lookUp.SearchKeyword = keyword;
+            lookUp.SearchCommand.Execute(null);
+            await Until(() => lookUp.ListCompany.Count > 0 || !lookUp.IsBusy && !lookUp.HasCompany);
+            return lookUp;
+        }
+
+        [Fact]
+        public async Task PickingAnotherCompanyLoadsItsVehiclesAndGoesBack()
+        {
+            var (app, lookUp) = await OpenAsync<CompanyLookUpKeywordViewModel>(x => x.SelectCompanyCommand);
+            int published = 0;
+            lookUp.EventAggregator.GetEvent<SelectedCompanyEvent>().Subscribe(x => published = x);
+            await SearchAsync(app);
+
+            lookUp.TapCommand.Execute(new ItemTappedEventArgs(lookUp.ListCompany.Single(x => x.FK_CompanyID == 102)));
+            await Until(() => published == 102 && app.MainPage.Navigation.ModalStack.Count == 0);
+
+            Assert.Equal(102, Settings.CurrentCompany.FK_CompanyID);
+            Assert.Equal(new long[] { 2001 }, StaticSettings.ListVehicleOnline.Select(x => x.VehicleId));
+            Assert.IsType<MainPage>(AppHost.Shown(app));
+        }
+
+        [Fact]
+        public async Task SOSSendsAnAlertOfThePickedVehicle()
+        {
+            var (app, sos) = await OpenAsync<SOSViewModel>(x => x.PushToSOSPageCommand);
+            Assert.Equal(new long[] { 1001, 1002, 1003, 1004, 1005 }, sos.ListVehicle.Select(x => x.VehicleId).OrderBy(x => x));
+
+            sos.TapListVehicleCommand.Execute(new ItemTappedEventArgs(sos.ListVehicle.Single(x => x.VehicleId == 1002)));
+            HeadlessPlatform.Answers.Enqueue(true);
+            sos.SendSOSCommand.Execute(null);
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+
+            var alerts = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAlertOnline(new AlertOnlineRequest
+            {
+                CompanyID = 101, FromDate = DateTime.Now.AddMinutes(-1), ToDate = DateTime.Now.AddMinutes(1), PageIndex = 1, PageSize = 5
+            });
+            Assert.Equal((1002L, "SOS"), (alerts.Single().FK_VehicleID, alerts.Single().AlertName));
+            Assert.Contains(HeadlessPlatform.Shown, x => x.Contains(MobileResource.SOS_Message_Send_SOS_Success));
+        }
+    }
+}
