@@ -192,6 +192,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
             containerRegistry.RegisterForNavigation<CompanyLookUpKeyword, CompanyLookUpKeywordViewModel>();
             containerRegistry.RegisterForNavigation<SOSPage, SOSViewModel>();
+            containerRegistry.RegisterForNavigation<SettingsPage, SettingsViewModel>();
         }
 
         /// <summary>

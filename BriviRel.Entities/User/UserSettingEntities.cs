@@ -6,7 +6,9 @@ namespace BriviRel.Entities
     /// <summary>The names of the user's own settings that the server keeps.</summary>
     public enum MobileUserConfigurationNames
     {
-        DisableFeeBAPNotifyForHiddenVehicles
+        DisableFeeBAPNotifyForHiddenVehicles,
+
+        EnableShowCluster
     }
 
     /// <summary>One of the user's settings: its name, its value as text and what it is.</summary>

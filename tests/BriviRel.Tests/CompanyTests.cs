@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Core.Resources;
@@ -78,6 +79,48 @@ namespace BriviRel.Tests
             });
             Assert.Equal((1002L, "SOS"), (alerts.Single().FK_VehicleID, alerts.Single().AlertName));
             Assert.Contains(HeadlessPlatform.Shown, x => x.Contains(MobileResource.SOS_Message_Send_SOS_Success));
+        }
+
+        /// <summary>Signs in and opens the settings from the account tab's menu.</summary>
+        private static async Task<(Application App, SettingsViewModel Settings)> OpenSettingsAsync()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var account = Account(app);
+            account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/SettingsPage"))));
+            await Until(() => AppHost.Shown(app).BindingContext is SettingsViewModel);
+            return (app, (SettingsViewModel)AppHost.Shown(app).BindingContext);
+        }
+
+        [Fact]
+        public async Task TheClusterSettingIsSavedAndTheMapTabFollowsIt()
+        {
+            try
+            {
+                var (app, settings) = await OpenSettingsAsync();
+                Assert.Equal(MobileResource.Settings_Label_EnableShowCluster, settings.MobileUserSettings.Single().Display);
+
+                settings.MobileUserSettings.Single().Value = true;
+                await Until(() => MobileUserSettingHelper.EnableShowCluster);
+                await AppHost.OpenMainPageAsync();
+
+                Assert.Single(((MainPage)app.MainPage).Children.OfType<OnlinePage>());
+            }
+            finally
+            {
+                MobileUserSettingHelper.EnableShowCluster = false;
+            }
+        }
+
+        [Fact]
+        public async Task ASettingTheServerRefusesTurnsBack()
+        {
+            var (_, settings) = await OpenSettingsAsync();
+            StaticSettings.User.UserId = Guid.NewGuid();
+
+            settings.MobileUserSettings.Single().Value = true;
+            await Until(() => !settings.MobileUserSettings.Single().Value);
+
+            Assert.False(MobileUserSettingHelper.EnableShowCluster);
         }
     }
 }

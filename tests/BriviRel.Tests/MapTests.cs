@@ -39,13 +39,11 @@ namespace BriviRel.Tests
         }
 
         private class DirectionAsked : ContentPage { }
-        private class SettingsAsked : ContentPage { }
 
         /// <summary>The pages of later areas that the map's buttons open, stood in under their names.</summary>
         private static void LaterPages(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<DirectionAsked>("DirectionPage");
-            containerRegistry.RegisterForNavigation<SettingsAsked>("SettingsPage");
         }
 
         private static string[] Plates(Map map) => map.Pins.Select(x => x.Label).Distinct().OrderBy(x => x).ToArray();
@@ -142,7 +140,7 @@ namespace BriviRel.Tests
             await Until(() => Modal() == nameof(DirectionAsked));
             await Application.Current.MainPage.Navigation.PopModalAsync();
             vm.NavigateToSettingsCommand.Execute(null);
-            await Until(() => Modal() == nameof(SettingsAsked));
+            await Until(() => Modal() == nameof(SettingsPage));
         }
 
         [Fact]

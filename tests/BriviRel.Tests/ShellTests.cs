@@ -26,7 +26,6 @@ namespace BriviRel.Tests
         private class AlertOnlineAsked : ContentPage { }
         private class SupportClientAsked : ContentPage { }
         private class VehicleGroupLookUpAsked : ContentPage { }
-        private class SettingsAsked : ContentPage { }
 
         private class LaterPages : IPlatformInitializer
         {
@@ -36,7 +35,6 @@ namespace BriviRel.Tests
                 containerRegistry.RegisterForNavigation<AlertOnlineAsked>("AlertOnlinePage");
                 containerRegistry.RegisterForNavigation<SupportClientAsked>("SupportClientPage");
                 containerRegistry.RegisterForNavigation<VehicleGroupLookUpAsked>("VehicleGroupLookUp");
-                containerRegistry.RegisterForNavigation<SettingsAsked>("SettingsPage");
             }
         }
 

@@ -27,6 +27,9 @@ namespace BriviRel.Core.Helpers
                 case MobileUserConfigurationNames.DisableFeeBAPNotifyForHiddenVehicles:
                     DisableFeeBAPNotifyForHiddenVehicles = value;
                     break;
+                case MobileUserConfigurationNames.EnableShowCluster:
+                    EnableShowCluster = value;
+                    break;
             }
         }
     }

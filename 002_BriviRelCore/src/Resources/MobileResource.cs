@@ -1337,6 +1337,14 @@ namespace BriviRel.Core.Resources
             }
         }
 
+        public static string Settings_Label_EnableShowCluster
+        {
+            get
+            {
+                return Get("Settings_Label_EnableShowCluster");
+            }
+        }
+
         public static string Settings_Label_SettingLanguage
         {
             get
