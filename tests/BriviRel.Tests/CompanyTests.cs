@@ -63,6 +63,51 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task TheSearchMatchesAUserOrACompanyNameAndNestsTheCompaniesUnderTheirParent()
+        {
+            var (app, lookUp) = await OpenAsync<CompanyLookUpKeywordViewModel>(x => x.SelectCompanyCommand);
+
+            await SearchAsync(app);
+            Assert.Equal(new[] { "Vận tải Minh An", "- Giao nhận Hòa Bình" }, lookUp.ListCompany.Select(x => x.CompanyName));
+            await SearchAsync(app, "demo");
+            Assert.Equal(new[] { 101 }, lookUp.ListCompany.Select(x => x.FK_CompanyID));
+            await SearchAsync(app, "hòa");
+            Assert.False(lookUp.HasCompany);
+
+            // The search type is chosen on the combobox page, as the user does.
+            lookUp.OpenFilterTypeCommand.Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is ComboboxSingleSelectViewModel);
+            var picker = (ComboboxSingleSelectViewModel)AppHost.Shown(app).BindingContext;
+            picker.SelectedValueCommand.Execute(new ItemTappedEventArgs(picker.DataSearch.Single(x => (int)x.Key == (int)CompanySearchTypes.CompanyName)));
+            await Until(() => lookUp.SelectedFilterTypeName == MobileResource.Get("CompanySearchTypes_CompanyName"));
+            await SearchAsync(app, "hòa");
+            Assert.Equal(new[] { 102 }, lookUp.ListCompany.Select(x => x.FK_CompanyID));
+        }
+
+        [Fact]
+        public async Task PickingTheCurrentCompanyAgainReloadsNothing()
+        {
+            var (app, lookUp) = await OpenAsync<CompanyLookUpKeywordViewModel>(x => x.SelectCompanyCommand);
+            await SearchAsync(app);
+            lookUp.TapCommand.Execute(new ItemTappedEventArgs(lookUp.ListCompany.Single(x => x.FK_CompanyID == 102)));
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+            var published = false;
+            lookUp.EventAggregator.GetEvent<SelectedCompanyEvent>().Subscribe(_ => published = true);
+            StaticSettings.ListVehicleOnline = null;
+
+            Account(app).SelectCompanyCommand.Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is CompanyLookUpKeywordViewModel);
+            var again = await SearchAsync(app);
+            var current = again.ListCompany.Single(x => x.IsSelected);
+            Assert.Equal(102, current.FK_CompanyID);
+            again.TapCommand.Execute(new ItemTappedEventArgs(current));
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+
+            Assert.False(published);
+            Assert.Null(StaticSettings.ListVehicleOnline);
+        }
+
+        [Fact]
         public async Task SOSSendsAnAlertOfThePickedVehicle()
         {
             var (app, sos) = await OpenAsync<SOSViewModel>(x => x.PushToSOSPageCommand);
@@ -79,6 +124,23 @@ namespace BriviRel.Tests
             });
             Assert.Equal((1002L, "SOS"), (alerts.Single().FK_VehicleID, alerts.Single().AlertName));
             Assert.Contains(HeadlessPlatform.Shown, x => x.Contains(MobileResource.SOS_Message_Send_SOS_Success));
+        }
+
+        [Fact]
+        public async Task SOSNeedsOnePickedVehicleAndItsSearchMatchesPlateOrCode()
+        {
+            var (app, sos) = await OpenAsync<SOSViewModel>(x => x.PushToSOSPageCommand);
+            var row = sos.ListVehicle.Single(x => x.VehicleId == 1002);
+            sos.TapListVehicleCommand.Execute(new ItemTappedEventArgs(row));
+            sos.TapListVehicleCommand.Execute(new ItemTappedEventArgs(row));
+
+            sos.SendSOSCommand.Execute(null);
+            await Until(() => HeadlessPlatform.Shown.Any(x => x.Contains(MobileResource.SOS_Message_Select_Vehicle)));
+            Assert.IsType<SOSPage>(AppHost.Shown(app));
+
+            sos.SearchVehicleCommand.Execute(new TextChangedEventArgs("", "khach"));
+            await Until(() => sos.ListVehicle.Count == 2);
+            Assert.Equal(new long[] { 1003, 1004 }, sos.ListVehicle.Select(x => x.VehicleId).OrderBy(x => x));
         }
 
         /// <summary>Signs in and opens the settings from the account tab's menu.</summary>
