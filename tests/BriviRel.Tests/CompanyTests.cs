@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
 using System.Threading.Tasks;
 using BriviRel.Core;
 using BriviRel.Core.Helpers;
@@ -59,7 +61,17 @@ namespace BriviRel.Tests
 
             Assert.Equal(102, Settings.CurrentCompany.FK_CompanyID);
             Assert.Equal(new long[] { 2001 }, StaticSettings.ListVehicleOnline.Select(x => x.VehicleId));
+            Assert.False(CompanyConfigurationHelper.VehicleOnlineAddressEnabled);
+            Assert.Equal(new[] { "51C-246.80_C" }, StaticSettings.ListBACameraPackage.Select(x => x.VehiclePlate));
             Assert.IsType<MainPage>(AppHost.Shown(app));
+
+            // The hub now sends the new company's vehicles.
+            VehicleOnline received = null;
+            lookUp.EventAggregator.GetEvent<ReceiveSendCarEvent>().Subscribe(x => received = x);
+            using var client = new HttpClient();
+            var report = await client.PostAsJsonAsync(Environment.GetEnvironmentVariable("BRIVIREL_API_URL") + "api/vehicleonline/position", new { VehicleId = 2001, Lat = 10.78, Lng = 106.7, Velocity = 40, State = 1 });
+            report.EnsureSuccessStatusCode();
+            await Until(() => received?.VehicleId == 2001);
         }
 
         [Fact]
