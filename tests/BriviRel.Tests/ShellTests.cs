@@ -22,7 +22,6 @@ namespace BriviRel.Tests
     {
         // Pages of later areas, stood in for under their names until they are in the build; the
         // app's own registration, which comes after, takes the name over.
-        private class NotificationAsked : ContentPage { }
         private class AlertOnlineAsked : ContentPage { }
         private class SupportClientAsked : ContentPage { }
         private class VehicleGroupLookUpAsked : ContentPage { }
@@ -31,7 +30,6 @@ namespace BriviRel.Tests
         {
             public void RegisterTypes(IContainerRegistry containerRegistry)
             {
-                containerRegistry.RegisterForNavigation<NotificationAsked>("NotificationPage");
                 containerRegistry.RegisterForNavigation<AlertOnlineAsked>("AlertOnlinePage");
                 containerRegistry.RegisterForNavigation<SupportClientAsked>("SupportClientPage");
                 containerRegistry.RegisterForNavigation<VehicleGroupLookUpAsked>("VehicleGroupLookUp");
