@@ -192,6 +192,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<FavoritesConfigurationsPage, FavoritesConfigurationsPageViewModel>();
             containerRegistry.RegisterForNavigation<TutorialPage, TutorialPageViewModel>();
             containerRegistry.RegisterForNavigation<GroupListVehicleHelpPage, ListVehicleHelpViewModel>();
+            containerRegistry.RegisterForNavigation<CompanyLookUpKeyword, CompanyLookUpKeywordViewModel>();
+            containerRegistry.RegisterForNavigation<SOSPage, SOSViewModel>();
+            containerRegistry.RegisterForNavigation<SettingsPage, SettingsViewModel>();
         }
 
         /// <summary>

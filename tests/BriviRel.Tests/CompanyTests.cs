@@ -1,0 +1,204 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Threading.Tasks;
+using BriviRel.Core;
+using BriviRel.Core.Helpers;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using BriviRel.Core.Resources;
+using BriviRel.Entities;
+using BriviRel.Entities.RequestEntity.Alert;
+using BriviRel.Service;
+using Prism;
+using Prism.Ioc;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 3: the company switch, the SOS signal and the settings, reached from the title bar after sign-in.</summary>
+    public class CompanyTests
+    {
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        private static AccountViewModel Account(Application app) =>
+            (AccountViewModel)((MainPage)app.MainPage).Children.OfType<AccountPage>().Single().BindingContext;
+
+        /// <summary>Signs in and opens the title bar's page, as the user taps its button.</summary>
+        private static async Task<(Application App, T ViewModel)> OpenAsync<T>(Func<AccountViewModel, System.Windows.Input.ICommand> button)
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            button(Account(app)).Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is T);
+            return (app, (T)AppHost.Shown(app).BindingContext);
+        }
+
+        /// <summary>Searches the companies as the user does, until the list shows them.</summary>
+        private static async Task<CompanyLookUpKeywordViewModel> SearchAsync(Application app, string keyword = null)
+        {
+            var lookUp = (CompanyLookUpKeywordViewModel)AppHost.Shown(app).BindingContext;
+            lookUp.ListCompany.Clear();
+            lookUp.SearchKeyword = keyword;
+            lookUp.SearchCommand.Execute(null);
+            await Until(() => lookUp.ListCompany.Count > 0 || !lookUp.IsBusy && !lookUp.HasCompany);
+            return lookUp;
+        }
+
+        [Fact]
+        public async Task PickingAnotherCompanyLoadsItsVehiclesAndGoesBack()
+        {
+            var (app, lookUp) = await OpenAsync<CompanyLookUpKeywordViewModel>(x => x.SelectCompanyCommand);
+            int published = 0;
+            lookUp.EventAggregator.GetEvent<SelectedCompanyEvent>().Subscribe(x => published = x);
+            await SearchAsync(app);
+
+            lookUp.TapCommand.Execute(new ItemTappedEventArgs(lookUp.ListCompany.Single(x => x.FK_CompanyID == 102)));
+            await Until(() => published == 102 && app.MainPage.Navigation.ModalStack.Count == 0);
+
+            Assert.Equal(102, Settings.CurrentCompany.FK_CompanyID);
+            Assert.Equal(new long[] { 2001 }, StaticSettings.ListVehicleOnline.Select(x => x.VehicleId));
+            Assert.False(CompanyConfigurationHelper.VehicleOnlineAddressEnabled);
+            Assert.Equal(new[] { "51C-246.80_C" }, StaticSettings.ListBACameraPackage.Select(x => x.VehiclePlate));
+            Assert.IsType<MainPage>(AppHost.Shown(app));
+
+            // The hub now sends the new company's vehicles, once the app has joined it (the switch does not wait for that).
+            VehicleOnline received = null;
+            lookUp.EventAggregator.GetEvent<ReceiveSendCarEvent>().Subscribe(x => received = x);
+            using var client = new HttpClient();
+            for (var i = 0; i < 10 && received?.VehicleId != 2001; i++)
+            {
+                var report = await client.PostAsJsonAsync(Environment.GetEnvironmentVariable("BRIVIREL_API_URL") + "api/vehicleonline/position", new { VehicleId = 2001, Lat = 10.78, Lng = 106.7, Velocity = 40, State = 1 });
+                report.EnsureSuccessStatusCode();
+                await Task.Delay(500);
+            }
+            Assert.Equal(2001, received?.VehicleId);
+        }
+
+        [Fact]
+        public async Task TheSearchMatchesAUserOrACompanyNameAndNestsTheCompaniesUnderTheirParent()
+        {
+            var (app, lookUp) = await OpenAsync<CompanyLookUpKeywordViewModel>(x => x.SelectCompanyCommand);
+
+            await SearchAsync(app);
+            Assert.Equal(new[] { "Vận tải Minh An", "- Giao nhận Hòa Bình" }, lookUp.ListCompany.Select(x => x.CompanyName));
+            await SearchAsync(app, "demo");
+            Assert.Equal(new[] { 101 }, lookUp.ListCompany.Select(x => x.FK_CompanyID));
+            await SearchAsync(app, "hòa");
+            Assert.False(lookUp.HasCompany);
+
+            // The search type is chosen on the combobox page, as the user does.
+            lookUp.OpenFilterTypeCommand.Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is ComboboxSingleSelectViewModel);
+            var picker = (ComboboxSingleSelectViewModel)AppHost.Shown(app).BindingContext;
+            picker.SelectedValueCommand.Execute(new ItemTappedEventArgs(picker.DataSearch.Single(x => (int)x.Key == (int)CompanySearchTypes.CompanyName)));
+            await Until(() => lookUp.SelectedFilterTypeName == MobileResource.Get("CompanySearchTypes_CompanyName"));
+            await SearchAsync(app, "hòa");
+            Assert.Equal(new[] { 102 }, lookUp.ListCompany.Select(x => x.FK_CompanyID));
+        }
+
+        [Fact]
+        public async Task PickingTheCurrentCompanyAgainReloadsNothing()
+        {
+            var (app, lookUp) = await OpenAsync<CompanyLookUpKeywordViewModel>(x => x.SelectCompanyCommand);
+            await SearchAsync(app);
+            lookUp.TapCommand.Execute(new ItemTappedEventArgs(lookUp.ListCompany.Single(x => x.FK_CompanyID == 102)));
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+            var published = false;
+            lookUp.EventAggregator.GetEvent<SelectedCompanyEvent>().Subscribe(_ => published = true);
+            StaticSettings.ListVehicleOnline = null;
+
+            Account(app).SelectCompanyCommand.Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is CompanyLookUpKeywordViewModel);
+            var again = await SearchAsync(app);
+            var current = again.ListCompany.Single(x => x.IsSelected);
+            Assert.Equal(102, current.FK_CompanyID);
+            again.TapCommand.Execute(new ItemTappedEventArgs(current));
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+
+            Assert.False(published);
+            Assert.Null(StaticSettings.ListVehicleOnline);
+        }
+
+        [Fact]
+        public async Task SOSSendsAnAlertOfThePickedVehicle()
+        {
+            var (app, sos) = await OpenAsync<SOSViewModel>(x => x.PushToSOSPageCommand);
+            Assert.Equal(new long[] { 1001, 1002, 1003, 1004, 1005 }, sos.ListVehicle.Select(x => x.VehicleId).OrderBy(x => x));
+
+            sos.TapListVehicleCommand.Execute(new ItemTappedEventArgs(sos.ListVehicle.Single(x => x.VehicleId == 1002)));
+            HeadlessPlatform.Answers.Enqueue(true);
+            sos.SendSOSCommand.Execute(null);
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+
+            var alerts = await PrismApplicationBase.Current.Container.Resolve<IAlertService>().GetAlertOnline(new AlertOnlineRequest
+            {
+                CompanyID = 101, FromDate = DateTime.Now.AddMinutes(-1), ToDate = DateTime.Now.AddMinutes(1), PageIndex = 1, PageSize = 5
+            });
+            Assert.Equal((1002L, "SOS"), (alerts.Single().FK_VehicleID, alerts.Single().AlertName));
+            Assert.Contains(HeadlessPlatform.Shown, x => x.Contains(MobileResource.SOS_Message_Send_SOS_Success));
+        }
+
+        [Fact]
+        public async Task SOSNeedsOnePickedVehicleAndItsSearchMatchesPlateOrCode()
+        {
+            var (app, sos) = await OpenAsync<SOSViewModel>(x => x.PushToSOSPageCommand);
+            var row = sos.ListVehicle.Single(x => x.VehicleId == 1002);
+            sos.TapListVehicleCommand.Execute(new ItemTappedEventArgs(row));
+            sos.TapListVehicleCommand.Execute(new ItemTappedEventArgs(row));
+
+            sos.SendSOSCommand.Execute(null);
+            await Until(() => HeadlessPlatform.Shown.Any(x => x.Contains(MobileResource.SOS_Message_Select_Vehicle)));
+            Assert.IsType<SOSPage>(AppHost.Shown(app));
+
+            sos.SearchVehicleCommand.Execute(new TextChangedEventArgs("", "khach"));
+            await Until(() => sos.ListVehicle.Count == 2);
+            Assert.Equal(new long[] { 1003, 1004 }, sos.ListVehicle.Select(x => x.VehicleId).OrderBy(x => x));
+        }
+
+        /// <summary>Signs in and opens the settings from the account tab's menu.</summary>
+        private static async Task<(Application App, SettingsViewModel Settings)> OpenSettingsAsync()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var account = Account(app);
+            account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/SettingsPage"))));
+            await Until(() => AppHost.Shown(app).BindingContext is SettingsViewModel);
+            return (app, (SettingsViewModel)AppHost.Shown(app).BindingContext);
+        }
+
+        [Fact]
+        public async Task TheClusterSettingIsSavedAndTheMapTabFollowsIt()
+        {
+            try
+            {
+                var (app, settings) = await OpenSettingsAsync();
+                Assert.Equal(MobileResource.Settings_Label_EnableShowCluster, settings.MobileUserSettings.Single().Display);
+
+                settings.MobileUserSettings.Single().Value = true;
+                await Until(() => MobileUserSettingHelper.EnableShowCluster);
+                await AppHost.OpenMainPageAsync();
+
+                Assert.Single(((MainPage)app.MainPage).Children.OfType<OnlinePage>());
+            }
+            finally
+            {
+                MobileUserSettingHelper.EnableShowCluster = false;
+            }
+        }
+
+        [Fact]
+        public async Task ASettingTheServerRefusesTurnsBack()
+        {
+            var (_, settings) = await OpenSettingsAsync();
+            StaticSettings.User.UserId = Guid.NewGuid();
+
+            settings.MobileUserSettings.Single().Value = true;
+            await Until(() => !settings.MobileUserSettings.Single().Value);
+
+            Assert.False(MobileUserSettingHelper.EnableShowCluster);
+        }
+    }
+}
