@@ -86,6 +86,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
+            containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -134,6 +135,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ListIssuePage, ListIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportFeePage, SupportFeePageViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
+            containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();

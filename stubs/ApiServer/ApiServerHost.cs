@@ -31,6 +31,7 @@ namespace ApiServer
             AuthenticationRoutes.Map(app, store, vehicles);
             HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
+            VehicleGroupRoutes.Map(app, store, vehicles);
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());

@@ -181,7 +181,11 @@ namespace ApiServer
 
         public int PK_VehicleGroupID { get; set; }
 
+        public int ParentVehicleGroupID { get; set; }
+
         public string Name { get; set; }
+
+        public List<Guid> ListUserAssigned { get; set; } = new List<Guid>();
     }
 
     public class CompanySetting

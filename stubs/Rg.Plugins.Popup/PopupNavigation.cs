@@ -86,3 +86,15 @@ namespace Rg.Plugins.Popup.Services
         }
     }
 }
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    /// <summary>Pushes popups from a page's Navigation.</summary>
+    public static class NavigationExtension
+    {
+        public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
+        {
+            return Services.PopupNavigation.Instance.PushAsync(page, animate);
+        }
+    }
+}

@@ -12,6 +12,9 @@ namespace BriviRel.Core.Helpers
         /// <summary>The summary of the vehicles by status uses the new set of statuses.</summary>
         public static bool UseNewSummaryIconOnline => IsOn(nameof(UseNewSummaryIconOnline));
 
+        /// <summary>A vehicle may be in several groups: the group screens let several groups be ticked.</summary>
+        public static bool EnableOneVehicleInMultiGroup => IsOn(nameof(EnableOneVehicleInMultiGroup));
+
         private static bool IsOn(string key)
         {
             var value = StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == key)?.Value;

@@ -186,21 +186,23 @@ namespace BriviRel.Core.ViewModels
         public void RunOnBackground(Func<Task> action) => SafeExecute(action);
 
         /// <summary>
-        /// Runs the call, then hands its result to onSuccess; a failure goes to onError, else to the
-        /// debug log. A cancelled token drops the result.
+        /// Runs the call, then hands its result to result; a failure goes to onError, else to the
+        /// debug log. A cancelled token drops the result. IsBusy is set while it runs when showLoading or
+        /// isShowHud is set.
         /// </summary>
-        public async void RunOnBackground<T>(Func<Task<T>> action, Action<T> onSuccess, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false)
+        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false)
         {
+            showLoading |= isShowHud;
             if (showLoading)
             {
                 IsBusy = true;
             }
             try
             {
-                var result = await action();
+                var response = await execute();
                 if (cancellation?.IsCancellationRequested != true)
                 {
-                    onSuccess?.Invoke(result);
+                    result?.Invoke(response);
                 }
             }
             catch (Exception ex)

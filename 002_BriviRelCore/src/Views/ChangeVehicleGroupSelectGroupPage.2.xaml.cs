@@ -17,24 +17,16 @@ namespace BriviRel.Core.Views
 { 
     public partial class ChangeVehicleGroupSelectGroupPage : global::Xamarin.Forms.ContentPage
     {
+        private ChangeVehicleGroupSelectGroupPage root;
+        private SfCheckBox checkBox;
+        private SfListView listInprocess;
+
         /// <summary>
         /// Builds the page in code unless a resource loader or XAML file provider supplies the
         /// XAML; then runtime loading replaces everything below, so edits here won't show.
         /// </summary>
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private void InitializeComponent() {
-            if (global::Xamarin.Forms.Internals.ResourceLoader.IsEnabled) {
-                var resourceLoader = new global::Xamarin.Forms.Internals.ResourceLoader.ResourceLoadingQuery { AssemblyName = typeof(global::BriviRel.Core.Views.ChangeVehicleGroupSelectGroupPage).GetTypeInfo().Assembly.GetName(), ResourcePath = "Views/AssignVehicleGroup/ChangeVehicleGroupSelectGroupPage.xaml", Instance = this };
-                if (global::Xamarin.Forms.Internals.ResourceLoader.CanProvideContentFor(resourceLoader)) {
-                    __InitComponentRuntime();
-                    return;
-                }
-            }
-            if (global::Xamarin.Forms.Xaml.Internals.XamlLoader.XamlFileProvider != null && global::Xamarin.Forms.Xaml.Internals.XamlLoader.XamlFileProvider(GetType()) != null) {
-                __InitComponentRuntime();
-                return;
-            }
-
             var nameScope = NameScope.GetNameScope(this) ?? new NameScope();
             NameScope.SetNameScope(this, nameScope);
             nameScope.RegisterName("root", this);
@@ -268,14 +260,7 @@ namespace BriviRel.Core.Views
                 listInprocess.StyleId = "listInprocess";
             }
 
-            var groupItemTemplate = new DataTemplate();
-            var groupItemTemplateLoader = new GroupItemTemplate
-            {
-                parentValues = new object[] { groupItemTemplate, listInprocess, listGrid, contentGrid, pageGrid, this },
-                root = this
-            };
-            ((IDataTemplate)groupItemTemplate).LoadTemplate = groupItemTemplateLoader.LoadDataTemplate;
-            listInprocess.ItemTemplate = groupItemTemplate;
+            listInprocess.ItemTemplate = CreateGroupItemTemplate();
 
             var noItemImage = new SvgCachedImage
             {
