@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core;
+using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -10,6 +11,7 @@ using BriviRel.Service;
 using Prism;
 using Prism.Ioc;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
@@ -107,6 +109,38 @@ namespace BriviRel.Tests
 
             Assert.Equal(new[] { "Xe tải", "Xe con" }, (await GroupsOfAsync(1001)).Select(x => x.Name));
             Assert.Equal(new[] { "Xe khách", "Xe con" }, (await GroupsOfAsync(1003)).Select(x => x.Name));
+        }
+
+        [Fact]
+        public async Task TakingOutOffersOnlyTheGroupsHoldingTheVehiclesAndNoEditing()
+        {
+            var (app, vehicles) = await OpenVehiclesAsync("TAI-02");
+            vehicles.GotoGroupRemoveCommand.Execute(null);
+            await AppHost.Until(() => AppHost.Shown(app) is ChangeVehicleGroupSelectGroupPage, 5000);
+            var groups = Shown<ChangeVehicleGroupSelectGroupViewModel>(app);
+            await AppHost.Until(() => groups.ListVehicleGroup.Count > 0, 5000);
+            Assert.Equal(new[] { "Xe tải", "Xe khách" }, groups.ListVehicleGroup.Select(x => x.Name));
+            Assert.False(groups.IsEnableEdit || groups.IsEnableDelete || groups.IsShowButtonAddGroupForm);
+
+            groups.SelectVehicleGroupRowCommand.Execute(new ItemTappedEventArgs(groups.ListVehicleGroup.Single(x => x.Name == "Xe khách")));
+            groups.SaveGroupCommand.Execute(null);
+            await AppHost.Until(() => AppHost.Shown(app) is ChangeVehiceGroupSelectVehiclePage, 5000);
+            Assert.Equal(new[] { "Xe tải" }, (await GroupsOfAsync(1002)).Select(x => x.Name));
+        }
+
+        [Fact]
+        public async Task AGroupNameAlreadyUsedIsRefusedAndTheFormStays()
+        {
+            var (app, vehicles) = await OpenVehiclesAsync("TAI-01");
+            var groups = await OpenGroupsAsync(app, vehicles);
+            groups.EditRowCommand.Execute(groups.ListVehicleGroup.Single(x => x.Name == "Xe con"));
+            await AppHost.Until(() => AppHost.Shown(app) is CreateEditVehicleGroupPopupPage, 5000);
+            var form = Shown<CreateEditVehicleGroupPopupViewModel>(app);
+            form.SelectedUserText = "demo";
+            form.GroupAddName = " Xe tải ";
+            form.SaveNewGroupCommand.Execute(null);
+            await AppHost.Until(() => HeadlessPlatform.Shown.Any(x => x.Contains(MobileResource.SupportClient_Message_VehicleGroupNameDuplicate)), 5000);
+            Assert.Same(form, AppHost.Shown(app).BindingContext);
         }
     }
 }
