@@ -6,7 +6,10 @@ using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Entities.ModelViews;
 using Syncfusion.ListView.XForms;
+using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.GoogleMaps;
+using Position = Xamarin.Forms.GoogleMaps.Position;
 
 namespace BriviRel.Core.Views
 {
@@ -33,6 +36,17 @@ namespace BriviRel.Core.Views
             // thread of their reply) only count into them.
             var statuses = CompanyConfigurationHelper.UseNewSummaryIconOnline ? new VehicleStatusHelper().DictVehicleStatusNew : new VehicleStatusHelper().DictVehicleStatus;
             lvStatusCar.ItemsSource = statuses.Values.Where(x => x.IsEnable).ToList();
+        }
+
+        /// <summary>Shows the device's place on the map and moves the camera to it.</summary>
+        public async void ShowMyLocation()
+        {
+            var location = await Geolocation.GetLocationAsync();
+            if (location != null)
+            {
+                map.MyLocationEnabled = true;
+                await map.AnimateCamera(CameraUpdateFactory.NewPositionZoom(new Position(location.Latitude, location.Longitude), 15));
+            }
         }
 
         /// <summary>The vehicles the status summary counts: the last list given to InitVehicleStatus.</summary>

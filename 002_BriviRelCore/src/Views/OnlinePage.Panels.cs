@@ -13,7 +13,6 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Navigation;
 using Syncfusion.ListView.XForms;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 using Xamarin.Forms.PancakeView;
@@ -171,15 +170,7 @@ namespace BriviRel.Core.Views
             infoStatusIsShown = false;
         }
 
-        private async void GetMylocation(object sender, EventArgs e)
-        {
-            var location = await Geolocation.GetLocationAsync();
-            if (location != null)
-            {
-                googleMap.MyLocationEnabled = true;
-                await googleMap.AnimateCamera(CameraUpdateFactory.NewPositionZoom(new Position(location.Latitude, location.Longitude), 15));
-            }
-        }
+        private void GetMylocation(object sender, EventArgs e) => panels.ShowMyLocation();
 
         private void FilterStatusCar(object sender, EventArgs e)
         {

@@ -5,7 +5,6 @@ using BriviRel.Core.Helpers;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Entities.ModelViews;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 using Position = Xamarin.Forms.GoogleMaps.Position;
@@ -111,15 +110,7 @@ namespace BriviRel.Core.Views
             }
         }
 
-        private async void GetMylocation(object sender, EventArgs e)
-        {
-            var location = await Geolocation.GetLocationAsync();
-            if (location != null)
-            {
-                googleMap.MyLocationEnabled = true;
-                await googleMap.AnimateCamera(CameraUpdateFactory.NewPositionZoom(new Position(location.Latitude, location.Longitude), 15));
-            }
-        }
+        private void GetMylocation(object sender, EventArgs e) => Panels.ShowMyLocation();
 
         /// <summary>The filter button shows the status summary, or hides it when shown.</summary>
         private void FilterStatusCar(object sender, EventArgs e)
