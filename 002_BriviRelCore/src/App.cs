@@ -6,6 +6,7 @@ using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Archives.ActivitySummary;
 using BriviRel.Core.ViewModels.Authentication;
+using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.ViewModels.Issue;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -121,6 +122,10 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
+            containerRegistry.RegisterForNavigation<PlaybackVideoPage>();
+            containerRegistry.RegisterForNavigation<CameraTimeChartPage, CameraChartTimeViewModel>();
+            containerRegistry.RegisterForNavigation<DevicePlaybackPage, DevicePlaybackVideoModel>();
+            containerRegistry.RegisterForNavigation<VideoCloudPage, VideoCloudPageViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();

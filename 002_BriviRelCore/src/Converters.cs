@@ -6,6 +6,7 @@ using System.Linq;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Entities.ModelViews;
+using BriviRel.Core.Resources;
 using Xamarin.Forms;
 
 namespace BriviRel.Core
@@ -911,6 +912,104 @@ namespace BriviRel.Core
                 return string.Format(CultureInfo.InvariantCulture, "Kênh {0:0}", channel);
             }
             return string.Empty;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>A percentage (0-100) as a progress bar's value (0-1).</summary>
+    public class ValueProgressBarConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return ConverterValue.TryGetDouble(value, out var percent) ? percent / 100d : 0d;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>A video row's background: "PrimaryColor" when it is the selected one, otherwise "WhiteColor".</summary>
+    public class BackgroundSelectedVideoConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return ConverterValue.IsTrue(value)
+                ? ConverterValue.ToColorResource("PrimaryColor", Color.Accent)
+                : ConverterValue.ToColorResource("WhiteColor", Color.White);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>The state of an upload to the cloud (CameraUploadStatus) as its text.</summary>
+    public class UploadTextStatusConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value is int status ? (CameraUploadStatus)status : value as CameraUploadStatus? ?? CameraUploadStatus.Waiting)
+            {
+                case CameraUploadStatus.Uploading:
+                    return MobileResource.Get("Camera_Label_UploadUploading");
+                case CameraUploadStatus.Uploaded:
+                    return MobileResource.Get("Camera_Label_UploadUploaded");
+                case CameraUploadStatus.Error:
+                    return MobileResource.Get("Camera_Label_UploadError");
+                default:
+                    return MobileResource.Get("Camera_Label_UploadWaiting");
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>The state of an upload as its colour: done green, failed red, otherwise "PrimaryColor".</summary>
+    public class UploadStatusColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value is int status ? (CameraUploadStatus)status : value as CameraUploadStatus? ?? CameraUploadStatus.Waiting)
+            {
+                case CameraUploadStatus.Uploaded:
+                    return Color.Green;
+                case CameraUploadStatus.Error:
+                    return ConverterValue.ToColorResource("DangerousColor", Color.Red);
+                default:
+                    return ConverterValue.ToColorResource("PrimaryColor", Color.Accent);
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>The state of an upload as its icon.</summary>
+    public class UploadStatusIconConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value is int status ? (CameraUploadStatus)status : value as CameraUploadStatus? ?? CameraUploadStatus.Waiting)
+            {
+                case CameraUploadStatus.Uploaded:
+                    return "ic_done.png";
+                case CameraUploadStatus.Error:
+                    return "ic_error.png";
+                default:
+                    return "ic_upload.png";
+            }
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

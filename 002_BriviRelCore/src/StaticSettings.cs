@@ -32,5 +32,8 @@ namespace BriviRel.Core
         public static List<PackageMelleVioDataCompact> ListMelleVioPackage { get; set; }
         /// <summary>The camera packages of the company's vehicles with a camera (plates ending "_C").</summary>
         public static List<PackageBACameraDataCompact> ListBACameraPackage { get; set; }
+
+        /// <summary>The session the camera server knows the app's requests by; none until it gives one.</summary>
+        public static string SessionID { get; set; }
     }
 }

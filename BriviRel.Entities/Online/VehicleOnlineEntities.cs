@@ -23,6 +23,11 @@ namespace BriviRel.Entities
 
         public string PrivateCode { get; set; }
 
+        public string Imei { get; set; }
+
+        /// <summary>The channels of the vehicle's camera.</summary>
+        public List<int> Channels { get; set; }
+
         public string IconImage { get; set; }
 
         public int SortOrder { get; set; }

@@ -4,10 +4,31 @@ using BriviRel.Entities;
 
 namespace BriviRel.Service
 {
-    /// <summary>The camera server: the packages of the vehicles' cameras.</summary>
+    /// <summary>The camera server: the packages of the vehicles' cameras, their recordings and uploads to the cloud.</summary>
     public interface IStreamCameraService
     {
         /// <summary>The packages of the cameras of the plates; null when the server gave no answer.</summary>
         Task<ResponseBaseModel<List<PackageBACameraData>>> GetPackageByXnPlate(PackageBACameraRequest request);
+
+        /// <summary>The recordings of the vehicles on a day, on the device and on the cloud, per channel.</summary>
+        Task<List<RestreamChartData>> GetVehiclesChartDataByDate(CameraRestreamRequest request);
+
+        /// <summary>The recordings on a vehicle's device in a span, of one channel or all.</summary>
+        Task<List<RestreamVideoTimeInfo>> GetListVideoPlayback(CameraPlaybackInfoRequest request);
+
+        /// <summary>The channels of the vehicles' cameras.</summary>
+        Task<List<VehicleListChannelResponse>> GetListVehicleChannel(VehicleListChannelRequest request);
+
+        /// <summary>The first device matching the request; null when none.</summary>
+        Task<StreamDevice> GetDevicesInfo(StreamDeviceRequest request);
+
+        /// <summary>Asks the device to upload a span to the cloud; the upload as the server keeps it.</summary>
+        Task<CameraUploadVideo> UploadToCloud(CameraUploadRequest request);
+
+        /// <summary>The uploads to the cloud of a vehicle (or all, when no plate) in a span.</summary>
+        Task<List<CameraUploadVideo>> GetListVideoCloud(CameraPlaybackInfoRequest request);
+
+        /// <summary>The bytes of an uploaded clip.</summary>
+        Task<byte[]> DownloadVideo(string link);
     }
 }

@@ -11,5 +11,40 @@ namespace BriviRel.Service
         {
             return TryCallAsync(() => RequestProvider.PostAsync<PackageBACameraRequest, ResponseBaseModel<List<PackageBACameraData>>>("api/camera/packages", request));
         }
+
+        public Task<List<RestreamChartData>> GetVehiclesChartDataByDate(CameraRestreamRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraRestreamRequest, List<RestreamChartData>>("api/camera/chart", request));
+        }
+
+        public Task<List<RestreamVideoTimeInfo>> GetListVideoPlayback(CameraPlaybackInfoRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<RestreamVideoTimeInfo>>("api/camera/playback", request));
+        }
+
+        public Task<List<VehicleListChannelResponse>> GetListVehicleChannel(VehicleListChannelRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<VehicleListChannelRequest, List<VehicleListChannelResponse>>("api/camera/channels", request));
+        }
+
+        public Task<StreamDevice> GetDevicesInfo(StreamDeviceRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/device", request));
+        }
+
+        public Task<CameraUploadVideo> UploadToCloud(CameraUploadRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraUploadRequest, CameraUploadVideo>("api/camera/upload", request));
+        }
+
+        public Task<List<CameraUploadVideo>> GetListVideoCloud(CameraPlaybackInfoRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<CameraUploadVideo>>("api/camera/cloud", request));
+        }
+
+        public Task<byte[]> DownloadVideo(string link)
+        {
+            return TryCallAsync(() => RequestProvider.GetBytesAsync(link));
+        }
     }
 }

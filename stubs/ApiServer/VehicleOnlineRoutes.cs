@@ -54,12 +54,12 @@ namespace ApiServer
                 }
             });
 
-            // The camera server's packages: one for each asked vehicle with a camera, under its plate ending "_C".
+            // The camera server's packages: one for each asked vehicle (by id or plate) with a camera, under its plate ending "_C".
             app.MapPost("/api/camera/packages", (PackageRequest request) =>
             {
                 lock (store)
                 {
-                    var data = store.Vehicles.Where(x => x.IsVideoCam && request.LstVehicleID.Contains(x.VehicleId))
+                    var data = store.Vehicles.Where(x => x.IsVideoCam && (request.LstVehicleID?.Contains(x.VehicleId) == true || request.LstPlate?.Contains(x.VehiclePlate) == true))
                         .Select(x => new { x.Imei, VehiclePlate = x.VehiclePlate + "_C", request.XNCode, ServerServiceInfoEnt = new { IncludeQcvn31 = true } })
                         .ToList();
                     return new { Data = data };

@@ -180,7 +180,6 @@ namespace BriviRel.Tests
         private class VehicleDetailCameraAsked : ContentPage { }
         private class ImageManagingAsked : ContentPage { }
         private class MonitorVideoListAsked : ContentPage { }
-        private class PlaybackVideoAsked : ContentPage { }
 
         [Fact]
         public async Task EachEntryOfTheVehiclesPopupMenuReachesItsPage()
@@ -190,7 +189,6 @@ namespace BriviRel.Tests
                 x.RegisterForNavigation<VehicleDetailCameraAsked>("VehicleDetailCameraPage");
                 x.RegisterForNavigation<ImageManagingAsked>("ImageManagingPage");
                 x.RegisterForNavigation<MonitorVideoListAsked>("MonitorVideoListPage");
-                x.RegisterForNavigation<PlaybackVideoAsked>("PlaybackVideoPage");
             });
             var main = (MainPage)app.MainPage;
             async Task Choose(MenuKeyType entry)
@@ -208,7 +206,7 @@ namespace BriviRel.Tests
             // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage.
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
-            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoPage)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
                 await Until(() => AppHost.Shown(app).GetType() == shown);

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CameraTimeChartPage : ContentPage
     {
         /// <summary>

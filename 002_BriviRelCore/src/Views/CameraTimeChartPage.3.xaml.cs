@@ -8,7 +8,7 @@ namespace BriviRel.Core.Views
 {
     public partial class CameraTimeChartPage : ContentPage
     {
-        private sealed partial class di
+        private sealed partial class ChartItemTemplate
         {
             /// <summary>
             /// Builds one vehicle's block for a templated list: a header with the plate number,

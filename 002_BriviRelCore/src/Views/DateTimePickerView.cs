@@ -25,6 +25,18 @@ namespace BriviRel.Core.Views
         public static readonly BindableProperty IconColorProperty =
             BindableProperty.Create(nameof(IconColor), typeof(Color), typeof(DateTimePickerView), Color.Default);
 
+        public static readonly BindableProperty BorderColorProperty =
+            BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(DateTimePickerView), Color.Default,
+                propertyChanged: (bindable, oldValue, newValue) => ((DateTimePickerView)bindable).frame.BorderColor = (Color)newValue);
+
+        public static readonly BindableProperty FontSizeProperty =
+            BindableProperty.Create(nameof(FontSize), typeof(double), typeof(DateTimePickerView), -1d,
+                propertyChanged: (bindable, oldValue, newValue) =>
+                {
+                    var view = (DateTimePickerView)bindable;
+                    view.datePicker.FontSize = view.timePicker.FontSize = (double)newValue;
+                });
+
         public static readonly BindableProperty PickerModeProperty =
             BindableProperty.Create(nameof(PickerMode), typeof(PickerMode), typeof(DateTimePickerView), PickerMode.Popup);
 
@@ -76,6 +88,18 @@ namespace BriviRel.Core.Views
         {
             get => (Color)GetValue(IconColorProperty);
             set => SetValue(IconColorProperty, value);
+        }
+
+        public Color BorderColor
+        {
+            get => (Color)GetValue(BorderColorProperty);
+            set => SetValue(BorderColorProperty, value);
+        }
+
+        public double FontSize
+        {
+            get => (double)GetValue(FontSizeProperty);
+            set => SetValue(FontSizeProperty, value);
         }
 
         public PickerMode PickerMode

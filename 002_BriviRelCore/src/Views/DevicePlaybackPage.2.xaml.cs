@@ -372,7 +372,7 @@ namespace BriviRel.Core.Views
             var videoGrid = new Grid();
             Grid.SetRow(videoGrid, 2);
 
-            videoList.SetValue(Layout.PaddingProperty, new Thickness(5d, 0d));
+            videoList.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(5d, 0d));
             videoList.AutoFitMode = AutoFitMode.DynamicHeight;
             videoList.IsScrollBarVisible = true;
             videoList.ItemSpacing = new Thickness(5d);

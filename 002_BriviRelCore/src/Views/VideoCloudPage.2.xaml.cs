@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VideoCloudPage : ContentPage
     {
         public VideoCloudPage()

@@ -5,7 +5,7 @@ namespace BriviRel.Core.Views
 {
 	public partial class VideoCloudPage : ContentPage
 	{
-		private sealed partial class dk
+		private sealed partial class UploadVideoItemTemplate
 		{
 			/// <summary>
 			/// Builds one recording row: a three-column grid (placeholder icon, text, status icon)

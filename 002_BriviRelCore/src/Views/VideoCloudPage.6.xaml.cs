@@ -5,7 +5,7 @@ namespace BriviRel.Core.Views
 {
     public partial class VideoCloudPage : ContentPage
     {
-        private sealed partial class dl
+        private sealed partial class VideoItemTemplate
         {
             /// <summary>
             /// Builds one list row per call; the returned view's BindingContext is the video item,

@@ -8,7 +8,6 @@ using Prism.Commands;
 using Prism.Navigation;
 using Prism.Navigation.TabbedPages;
 using Syncfusion.Data.Extensions;
-using Syncfusion.XForms.BusyIndicator;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +58,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 EventAggregator.GetEvent<UserBehaviorEvent>().Publish(new UserBehaviorModel
                 {
                     Page = MenuKeyEnums.Playback_History,
-                    ActionType = Entities.RequestEntity.UserActionType.View,
+                    ActionType = UserActionType.View,
                 });
             }
         }

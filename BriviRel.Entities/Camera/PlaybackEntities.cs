@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+
+namespace BriviRel.Entities
+{
+    /// <summary>Asks the camera server for the recordings of the vehicles (plates joined by ",") on a day.</summary>
+    public class CameraRestreamRequest
+    {
+        public int CustomerId { get; set; }
+
+        public string VehicleNames { get; set; }
+
+        public DateTime Date { get; set; }
+
+        public int LanguageID { get; set; }
+    }
+
+    /// <summary>A vehicle's recordings of a day: on the device and on the cloud, per channel; one row of the time chart.</summary>
+    public class RestreamChartData
+    {
+        public string VehiclePlate { get; set; }
+
+        public List<AppVideoTimeInfor> DeviceTimes { get; set; }
+
+        public List<AppVideoTimeInfor> CloudTimes { get; set; }
+
+        public double Height { get; set; }
+    }
+
+    /// <summary>A span recorded by a channel.</summary>
+    public class AppVideoTimeInfor
+    {
+        public int Channel { get; set; }
+
+        public string ChannelName { get; set; }
+
+        public DateTime StartTime { get; set; }
+
+        public DateTime EndTime { get; set; }
+    }
+
+    /// <summary>A recording on the vehicle's device: its channel, span and still image; the vehicle is stamped by the app.</summary>
+    public class RestreamVideoTimeInfo
+    {
+        public int Channel { get; set; }
+
+        public string ChannelName { get; set; }
+
+        public DateTime StartTime { get; set; }
+
+        public DateTime EndTime { get; set; }
+
+        public string Image { get; set; }
+
+        public string VehiclePlate { get; set; }
+
+        public int VehicleID { get; set; }
+
+        public string PrivateCode { get; set; }
+    }
+
+    /// <summary>Asks for the recordings on a vehicle's device in a span, of one channel or all (0).</summary>
+    public class CameraPlaybackInfoRequest
+    {
+        public int XnCode { get; set; }
+
+        public string VehiclePlate { get; set; }
+
+        public int Channel { get; set; }
+
+        public int CompanyID { get; set; }
+
+        public DateTime FromDate { get; set; }
+
+        public DateTime ToDate { get; set; }
+
+        public int LanguageID { get; set; }
+    }
+
+    /// <summary>Asks for the channels of the vehicles' cameras.</summary>
+    public class VehicleListChannelRequest
+    {
+        public List<string> ListVehiclePlate { get; set; }
+
+        public int XNCode { get; set; }
+
+        public int LanguageID { get; set; }
+
+        public int AppID { get; set; }
+    }
+
+    /// <summary>The channels of a vehicle's camera: those of its package and their names.</summary>
+    public class VehicleListChannelResponse
+    {
+        public string VehiclePlate { get; set; }
+
+        public List<int> Channels { get; set; }
+
+        public List<VehicleChannelResponse> VehicleChannels { get; set; }
+    }
+
+    /// <summary>A channel of a camera and its name.</summary>
+    public class VehicleChannelResponse
+    {
+        public int Channel { get; set; }
+
+        public string ChannelName { get; set; }
+    }
+
+    /// <summary>Asks for the devices that match the conditions (ConditionType 2: by plate).</summary>
+    public class StreamDeviceRequest
+    {
+        public int ConditionType { get; set; }
+
+        public List<string> ConditionValues { get; set; }
+
+        public int Source { get; set; }
+
+        public string User { get; set; }
+
+        public string SessionID { get; set; }
+    }
+
+    /// <summary>A camera device; DKind 4 records only, with no streaming.</summary>
+    public class StreamDevice
+    {
+        public string VehiclePlate { get; set; }
+
+        public string IMEI { get; set; }
+
+        public int DKind { get; set; }
+
+        /// <summary>The device's network (13, 18: 4G/wifi, good enough to stream).</summary>
+        public int Net { get; set; }
+
+        public List<int> Channels { get; set; }
+    }
+
+    /// <summary>Asks the device to upload a span of a channel to the cloud.</summary>
+    public class CameraUploadRequest
+    {
+        public int CustomerId { get; set; }
+
+        public DateTime FromDate { get; set; }
+
+        public DateTime ToDate { get; set; }
+
+        public int Channel { get; set; }
+
+        public string VehiclePlate { get; set; }
+    }
+
+    /// <summary>Asks the camera server for the packages; the older name of the same request.</summary>
+    public class PackageMelleVioRequest : PackageBACameraRequest
+    {
+    }
+
+    /// <summary>Where an upload of a span to the cloud stands.</summary>
+    public enum CameraUploadStatus
+    {
+        Waiting = 0,
+        Uploading = 1,
+        Uploaded = 2,
+        Error = 3
+    }
+
+    /// <summary>A span uploaded (or being uploaded) from a vehicle's device to the cloud: one of the user's videos.</summary>
+    public class CameraUploadVideo
+    {
+        public int Id { get; set; }
+
+        public string VehicleName { get; set; }
+
+        public int Channel { get; set; }
+
+        public string ChannelName { get; set; }
+
+        public DateTime StartTime { get; set; }
+
+        public DateTime EndTime { get; set; }
+
+        public CameraUploadStatus Status { get; set; }
+
+        /// <summary>Where the uploaded clip is served; empty until it is uploaded.</summary>
+        public string Link { get; set; }
+    }
+}

@@ -1,0 +1,248 @@
+// Stand-in of the camera server: the recordings kept on the vehicles' cameras (seeded from
+// camera-seed.json) and the spans uploaded from them to the cloud, answered by vehicle, channel
+// and time; an uploaded span is served as a short clip that the server makes itself.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+
+namespace ApiServer
+{
+    /// <summary>api/camera/chart, playback, channels, device, upload, cloud, clip.</summary>
+    public static class CameraRoutes
+    {
+        public class Span
+        {
+            public int Id { get; set; }
+
+            public int Channel { get; set; }
+
+            public int DaysAgo { get; set; }
+
+            public string Start { get; set; }
+
+            public string End { get; set; }
+
+            public DateTime StartTime { get; set; }
+
+            public DateTime EndTime { get; set; }
+
+            public int Status { get; set; } = 2;
+        }
+
+        public class Camera
+        {
+            public long VehicleId { get; set; }
+
+            public int Channels { get; set; }
+
+            public int DKind { get; set; }
+
+            public List<Span> Recordings { get; set; } = new List<Span>();
+
+            public List<Span> Uploads { get; set; } = new List<Span>();
+        }
+
+        private class CameraSeed
+        {
+            public List<Camera> Cameras { get; set; } = new List<Camera>();
+        }
+
+        public record ChartRequest(int CustomerId, string VehicleNames, DateTime Date, int LanguageID);
+
+        public record PlaybackRequest(string VehiclePlate, int Channel, int CompanyID, DateTime FromDate, DateTime ToDate, int LanguageID);
+
+        public record ChannelRequest(List<string> ListVehiclePlate, int LanguageID);
+
+        public record DeviceRequest(int ConditionType, List<string> ConditionValues);
+
+        public record UploadRequest(DateTime FromDate, DateTime ToDate, int Channel, string VehiclePlate);
+
+        /// <summary>The seeded cameras, their spans on the days counted back from today.</summary>
+        public static List<Camera> Load()
+        {
+            using var stream = typeof(CameraRoutes).Assembly.GetManifestResourceStream("ApiServer.camera-seed.json");
+            var seed = JsonSerializer.Deserialize<CameraSeed>(stream, new JsonSerializerOptions(JsonSerializerDefaults.Web));
+            var id = 0;
+            foreach (var span in seed.Cameras.SelectMany(x => x.Recordings.Concat(x.Uploads)))
+            {
+                span.Id = ++id;
+                span.StartTime = DateTime.Today.AddDays(-span.DaysAgo).Add(TimeSpan.Parse(span.Start));
+                span.EndTime = DateTime.Today.AddDays(-span.DaysAgo).Add(TimeSpan.Parse(span.End));
+            }
+            return seed.Cameras;
+        }
+
+        public static void Map(WebApplication app, VehicleManagementStore store, List<Camera> cameras)
+        {
+            var nextId = cameras.SelectMany(x => x.Recordings.Concat(x.Uploads)).Select(x => x.Id).DefaultIfEmpty().Max();
+
+            // The camera's vehicle, by its plate with or without the camera's "_C".
+            (TrackedVehicle Vehicle, Camera Camera) Find(string plate)
+            {
+                plate = plate?.Trim() ?? string.Empty;
+                if (plate.EndsWith("_C"))
+                {
+                    plate = plate.Substring(0, plate.Length - 2);
+                }
+                var vehicle = store.Vehicles.FirstOrDefault(x => x.VehiclePlate == plate && x.IsVideoCam);
+                return (vehicle, vehicle == null ? null : cameras.FirstOrDefault(x => x.VehicleId == vehicle.VehicleId));
+            }
+
+            string ChannelName(int channel, int languageId) => (languageId == 1 ? "Kênh " : "Channel ") + channel;
+
+            object Times(IEnumerable<Span> spans, int languageId) => spans.Select(x => new { x.Channel, ChannelName = ChannelName(x.Channel, languageId), x.StartTime, x.EndTime }).ToList();
+
+            // A row per asked plate with a camera: its recordings of the day on the device and on the cloud.
+            app.MapPost("/api/camera/chart", (ChartRequest request) =>
+            {
+                lock (store)
+                {
+                    return (request.VehicleNames ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(plate => (plate, found: Find(plate)))
+                        .Where(x => x.found.Camera != null)
+                        .Select(x => new
+                        {
+                            VehiclePlate = x.plate,
+                            DeviceTimes = Times(x.found.Camera.Recordings.Where(r => r.StartTime.Date == request.Date.Date), request.LanguageID),
+                            CloudTimes = Times(x.found.Camera.Uploads.Where(r => r.StartTime.Date == request.Date.Date && r.Status == 2), request.LanguageID)
+                        }).ToList();
+                }
+            });
+
+            // The recordings on the device that overlap the span, of the channel (0: all), oldest first.
+            app.MapPost("/api/camera/playback", (PlaybackRequest request) =>
+            {
+                lock (store)
+                {
+                    var camera = Find(request.VehiclePlate).Camera;
+                    return (camera?.Recordings ?? new List<Span>())
+                        .Where(x => (request.Channel == 0 || x.Channel == request.Channel) && x.StartTime < request.ToDate && x.EndTime > request.FromDate)
+                        .OrderBy(x => x.StartTime).ThenBy(x => x.Channel)
+                        .Select(x => new { x.Channel, ChannelName = ChannelName(x.Channel, request.LanguageID), x.StartTime, x.EndTime })
+                        .ToList();
+                }
+            });
+
+            app.MapPost("/api/camera/channels", (ChannelRequest request) =>
+            {
+                lock (store)
+                {
+                    return (request.ListVehiclePlate ?? new List<string>())
+                        .Select(plate => (plate, camera: Find(plate).Camera))
+                        .Where(x => x.camera != null)
+                        .Select(x => new
+                        {
+                            VehiclePlate = x.plate,
+                            Channels = Enumerable.Range(1, x.camera.Channels).ToList(),
+                            VehicleChannels = Enumerable.Range(1, x.camera.Channels).Select(c => new { Channel = c, ChannelName = ChannelName(c, request.LanguageID) }).ToList()
+                        }).ToList();
+                }
+            });
+
+            // The device of the first plate asked (ConditionType 2); no content when there is none.
+            app.MapPost("/api/camera/device", (DeviceRequest request) =>
+            {
+                lock (store)
+                {
+                    var (vehicle, camera) = Find(request.ConditionValues?.FirstOrDefault());
+                    return camera == null
+                        ? Results.NoContent()
+                        : Results.Json(new { VehiclePlate = vehicle.VehiclePlate + "_C", IMEI = vehicle.Imei, camera.DKind, Net = 13, Channels = Enumerable.Range(1, camera.Channels).ToList() });
+                }
+            });
+
+            // The device uploads the span to the cloud: kept as one of the videos, served as a clip.
+            app.MapPost("/api/camera/upload", (UploadRequest request) =>
+            {
+                lock (store)
+                {
+                    var (vehicle, camera) = Find(request.VehiclePlate);
+                    if (camera == null || request.Channel < 1 || request.Channel > camera.Channels || request.FromDate >= request.ToDate)
+                    {
+                        return Results.BadRequest();
+                    }
+                    var span = new Span { Id = ++nextId, Channel = request.Channel, StartTime = request.FromDate, EndTime = request.ToDate };
+                    camera.Uploads.Add(span);
+                    return Results.Json(Video(vehicle, span, 1));
+                }
+            });
+
+            // The videos uploaded from the vehicle's camera (all cameras of the company when no plate) overlapping the span.
+            app.MapPost("/api/camera/cloud", (PlaybackRequest request) =>
+            {
+                lock (store)
+                {
+                    return store.Vehicles.Where(x => x.IsVideoCam && x.CompanyId == request.CompanyID && (string.IsNullOrEmpty(request.VehiclePlate) || x == Find(request.VehiclePlate).Vehicle))
+                        .SelectMany(v => (cameras.FirstOrDefault(c => c.VehicleId == v.VehicleId)?.Uploads ?? new List<Span>())
+                            .Where(x => (request.Channel == 0 || x.Channel == request.Channel) && x.StartTime < request.ToDate && x.EndTime > request.FromDate)
+                            .Select(x => Video(v, x, request.LanguageID)))
+                        .OrderByDescending(x => x.StartTime).ToList();
+                }
+            });
+
+            // A clip of an uploaded span: a YUV4MPEG2 stream of grey frames, one second for each minute of the span (at most 5).
+            app.MapGet("/api/camera/clip/{id:int}.y4m", (int id) =>
+            {
+                Span span;
+                lock (store)
+                {
+                    span = cameras.SelectMany(x => x.Uploads).FirstOrDefault(x => x.Id == id && x.Status == 2);
+                }
+                if (span == null)
+                {
+                    return Results.NotFound();
+                }
+                var seconds = Math.Clamp((int)(span.EndTime - span.StartTime).TotalMinutes, 1, 5);
+                const int width = 32, height = 32, fps = 10;
+                var clip = new List<byte>(Encoding.ASCII.GetBytes($"YUV4MPEG2 W{width} H{height} F{fps}:1 Ip A1:1 C420jpeg\n"));
+                for (var frame = 0; frame < seconds * fps; frame++)
+                {
+                    clip.AddRange(Encoding.ASCII.GetBytes("FRAME\n"));
+                    clip.AddRange(Enumerable.Repeat((byte)(16 + frame * 4 % 200), width * height));
+                    clip.AddRange(Enumerable.Repeat((byte)128, width * height / 2));
+                }
+                return Results.File(clip.ToArray(), "video/x-yuv4mpeg", $"clip-{id}.y4m");
+            });
+        }
+
+        /// <summary>An upload as the app lists it; the server has it uploaded as soon as it is asked.</summary>
+        private static CameraVideo Video(TrackedVehicle vehicle, Span span, int languageId)
+        {
+            span.Status = 2;
+            return new CameraVideo
+            {
+                Id = span.Id,
+                VehicleName = vehicle.PrivateCode,
+                Channel = span.Channel,
+                ChannelName = (languageId == 1 ? "Kênh " : "Channel ") + span.Channel,
+                StartTime = span.StartTime,
+                EndTime = span.EndTime,
+                Status = span.Status,
+                Link = $"api/camera/clip/{span.Id}.y4m"
+            };
+        }
+
+        public class CameraVideo
+        {
+            public int Id { get; set; }
+
+            public string VehicleName { get; set; }
+
+            public int Channel { get; set; }
+
+            public string ChannelName { get; set; }
+
+            public DateTime StartTime { get; set; }
+
+            public DateTime EndTime { get; set; }
+
+            public int Status { get; set; }
+
+            public string Link { get; set; }
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using BriviRel.Core;
+using BriviRel.Core.Resources;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
+using BriviRel.Core.Views;
+using Xamarin.Forms;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 8: camera playback (the time chart, the device's recordings, the cloud videos), export and images.</summary>
+    public class PlaybackTests
+    {
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        /// <summary>Signs in and picks the entry of the home menu from the vehicle list's title bar, as the user does.</summary>
+        internal static async Task<Application> OpenFromHomeMenuAsync(string menuKey)
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var list = (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext;
+            list.PushMenuItemLookUpPageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is MenuItemLookUpPage page && ((MenuItemLookUpViewModel)page.BindingContext).ListMenuItems.Any());
+            var menu = (MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext;
+            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+            return app;
+        }
+
+        private static async Task<PlaybackVideoPage> OpenPlaybackAsync()
+        {
+            var app = await OpenFromHomeMenuAsync("PlaybackVideoPage");
+            await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
+            return (PlaybackVideoPage)AppHost.Shown(app);
+        }
+
+        [Fact]
+        public async Task TheChartShowsTodaysRecordingsOfTheCamerasAndARowListsThatVehiclesRecordingsOnItsDevice()
+        {
+            var page = await OpenPlaybackAsync();
+            var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
+            await Until(() => !chart.IsBusy && chart.ChartItemsSource.Count == 2);
+
+            Assert.Equal(new[] { "29B-333.44_C", "29C-123.45_C" }, chart.ChartItemsSource.Select(x => x.VehiclePlate));
+            var tai = chart.ChartItemsSource[1];
+            Assert.Equal(new[] { 2, 1, 1 }, tai.DeviceTimes.Select(x => x.Channel));
+            Assert.Equal(110, tai.Height);
+            Assert.Equal(new[] { "Channel 1" }, tai.CloudTimes.Select(x => x.ChannelName));
+
+            chart.GotoResreamTabCommand.Execute(new ItemTappedEventArgs(tai));
+            await Until(() => page.CurrentPage is DevicePlaybackPage);
+            var device = (DevicePlaybackVideoModel)page.CurrentPage.BindingContext;
+            await Until(() => device.VideoItemsSource.Count == 3);
+
+            Assert.Equal(new[] { MobileResource.Camera_Lable_AllChannel, "Channel 1", "Channel 2" }, device.ChannelCamera.VehicleChannels.Select(x => x.ChannelName));
+            Assert.Equal(DateTime.Today, device.DateStart);
+            Assert.Equal(new[] { 1, 2, 1 }, device.VideoItemsSource.Select(x => x.Channel));
+        }
+
+        [Fact]
+        public async Task TheCloudTabListsTheUploadedVideoAndDownloadsItsClipToAFile()
+        {
+            var page = await OpenPlaybackAsync();
+            page.CurrentPage = page.Children.OfType<VideoCloudPage>().Single();
+            var cloud = (VideoCloudPageViewModel)page.CurrentPage.BindingContext;
+            await Until(() => cloud.VideoItemsSource.Count == 1);
+
+            var video = cloud.VideoItemsSource[0];
+            Assert.Equal(("TAI-01", "Channel 1"), (video.VehicleName, video.ChannelName));
+            cloud.DowloadVideoInListTappedCommand.Execute(video);
+            await Until(() => cloud.DownloadedFile != null && !cloud.IsDownloading);
+
+            Assert.StartsWith("YUV4MPEG2", File.ReadAllText(cloud.DownloadedFile).Substring(0, 9));
+            Assert.Equal(100, cloud.ProgressValue);
+        }
+    }
+}
