@@ -39,9 +39,10 @@ namespace BriviRel.Core
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
             var fonts = new Styles.Fonts();
-            // The pages built in code read this font as a string, (string)Resources["myFontLatoBold"]:
+            // The pages built in code read these fonts as strings, (string)Resources["myFontLatoBold"]:
             // it is kept as the platform's value of its OnPlatform.
             fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
+            fonts["myFontRobotoItalic"] = (string)(OnPlatform<string>)fonts["myFontRobotoItalic"];
             Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
             FollowVehicleOnlineHub();
@@ -126,6 +127,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<CameraTimeChartPage, CameraChartTimeViewModel>();
             containerRegistry.RegisterForNavigation<DevicePlaybackPage, DevicePlaybackVideoModel>();
             containerRegistry.RegisterForNavigation<VideoCloudPage, VideoCloudPageViewModel>();
+            containerRegistry.RegisterForNavigation<ExportVideoPage, ExportVideoViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();

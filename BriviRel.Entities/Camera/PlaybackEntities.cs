@@ -134,6 +134,14 @@ namespace BriviRel.Entities
         public int Net { get; set; }
 
         public List<int> Channels { get; set; }
+
+        /// <summary>The name of the Wi-Fi the device opens to export its recordings.</summary>
+        public string WifiName { get; set; }
+
+        public string WifiPassword { get; set; }
+
+        /// <summary>The device's Wi-Fi is on.</summary>
+        public bool IsHotspotOn { get; set; }
     }
 
     /// <summary>Asks the device to upload a span of a channel to the cloud.</summary>

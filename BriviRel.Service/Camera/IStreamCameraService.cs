@@ -22,6 +22,9 @@ namespace BriviRel.Service
         /// <summary>The first device matching the request; null when none.</summary>
         Task<StreamDevice> GetDevicesInfo(StreamDeviceRequest request);
 
+        /// <summary>Asks the device to open its Wi-Fi, through which its recordings are exported; the device, null when none.</summary>
+        Task<StreamDevice> SetHotspot(StreamDeviceRequest request);
+
         /// <summary>Asks the device to upload a span to the cloud; the upload as the server keeps it.</summary>
         Task<CameraUploadVideo> UploadToCloud(CameraUploadRequest request);
 

@@ -32,6 +32,11 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/device", request));
         }
 
+        public Task<StreamDevice> SetHotspot(StreamDeviceRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/hotspot", request));
+        }
+
         public Task<CameraUploadVideo> UploadToCloud(CameraUploadRequest request)
         {
             return TryCallAsync(() => RequestProvider.PostAsync<CameraUploadRequest, CameraUploadVideo>("api/camera/upload", request));

@@ -41,6 +41,12 @@ namespace ApiServer
 
             public int DKind { get; set; }
 
+            public string WifiName { get; set; }
+
+            public string WifiPassword { get; set; }
+
+            public bool IsHotspotOn { get; set; }
+
             public List<Span> Recordings { get; set; } = new List<Span>();
 
             public List<Span> Uploads { get; set; } = new List<Span>();
@@ -144,16 +150,24 @@ namespace ApiServer
             });
 
             // The device of the first plate asked (ConditionType 2); no content when there is none.
-            app.MapPost("/api/camera/device", (DeviceRequest request) =>
+            IResult Device(DeviceRequest request, bool hotspotOn)
             {
                 lock (store)
                 {
                     var (vehicle, camera) = Find(request.ConditionValues?.FirstOrDefault());
-                    return camera == null
-                        ? Results.NoContent()
-                        : Results.Json(new { VehiclePlate = vehicle.VehiclePlate + "_C", IMEI = vehicle.Imei, camera.DKind, Net = 13, Channels = Enumerable.Range(1, camera.Channels).ToList() });
+                    if (camera == null)
+                    {
+                        return Results.NoContent();
+                    }
+                    camera.IsHotspotOn |= hotspotOn;
+                    return Results.Json(new { VehiclePlate = vehicle.VehiclePlate + "_C", IMEI = vehicle.Imei, camera.DKind, Net = 13, Channels = Enumerable.Range(1, camera.Channels).ToList(), camera.WifiName, camera.WifiPassword, camera.IsHotspotOn });
                 }
-            });
+            }
+
+            app.MapPost("/api/camera/device", (DeviceRequest request) => Device(request, false));
+
+            // The device opens its Wi-Fi, through which its recordings are exported.
+            app.MapPost("/api/camera/hotspot", (DeviceRequest request) => Device(request, true));
 
             // The device uploads the span to the cloud: kept as one of the videos, served as a clip.
             app.MapPost("/api/camera/upload", (UploadRequest request) =>

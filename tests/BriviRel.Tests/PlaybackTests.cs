@@ -76,5 +76,20 @@ namespace BriviRel.Tests
             Assert.StartsWith("YUV4MPEG2", File.ReadAllText(cloud.DownloadedFile).Substring(0, 9));
             Assert.Equal(100, cloud.ProgressValue);
         }
+
+        [Fact]
+        public async Task TheVehiclesExportEntryShowsItsCamerasWifiAndTurnsItOn()
+        {
+            var (app, _, page, list) = await VehicleListTests.OpenListAsync();
+            await VehicleListTests.TapVehicleAsync(page, list, "TAI-01");
+            await VehicleListTests.CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.ExportVideo);
+            await Until(() => AppHost.Shown(app) is ExportVideoPage);
+            var export = (ExportVideoViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => export.WifiName != null);
+
+            Assert.Equal(("TAI-01", "BRV-CAM-1001", "cam1001wifi", false), (export.Vehicle.PrivateCode, export.WifiName, export.WifiPassword, export.IsHotspotOn));
+            export.SetHostspotCommand.Execute(null);
+            await Until(() => export.IsHotspotOn);
+        }
     }
 }
