@@ -205,15 +205,29 @@ namespace BriviRel.Tests
             await Choose(MenuKeyType.Online);
             await Until(() => main.CurrentPage is OnlinePageNoCluster);
             main.CurrentPage = page;
-            // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage.
-            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
-            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+            // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage,
+            // through the grant buttons of the popups that the first camera page asks.
             foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
+                if (entry == MenuKeyType.Video)
+                {
+                    await GrantAsync<Core.Views.Permissions.PhotoPermission>();
+                    await GrantAsync<Core.Views.Permissions.StoragePermission>();
+                }
                 await Until(() => AppHost.Shown(app).GetType() == shown);
                 await app.MainPage.Navigation.PopModalAsync(false);
             }
+        }
+
+        /// <summary>Taps the grant button of the permission's popup once it shows; the popup closes.</summary>
+        private static async Task GrantAsync<TPopup>() where TPopup : PopupPage
+        {
+            await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is TPopup);
+            var popup = PopupNavigation.Instance.PopupStack.Last();
+            var grant = popup.Descendants().OfType<View>().Single(x => x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.CommandParameter != null));
+            grant.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(grant);
+            await Until(() => !PopupNavigation.Instance.PopupStack.Contains(popup));
         }
 
         // The rules the jobs rest on.

@@ -53,16 +53,18 @@ namespace BriviRel.Core.Helpers
             }
         }
 
-        /// <summary>Granted already: true at once. Else the popup shows; its grant gives true, its skip false.</summary>
+        /// <summary>Granted already: true at once. Else the popup shows; once it is closed, its grant gives true, its skip false.</summary>
         private static async Task<bool> Check(PermissionOfApp permission, Func<Action, PopupPage> popup)
         {
             if (await Status(permission) == PermissionStatus.Granted)
             {
                 return true;
             }
+            // The answer is handed on once the popup is closed, so that the caller's next popup opens after it.
+            var granted = false;
             var answer = new TaskCompletionSource<bool>();
-            var page = popup(() => answer.TrySetResult(true));
-            page.Disappearing += (sender, e) => answer.TrySetResult(false);
+            var page = popup(() => granted = true);
+            page.Disappearing += (sender, e) => answer.TrySetResult(granted);
             await PopupNavigation.Instance.PushAsync(page);
             return await answer.Task;
         }
