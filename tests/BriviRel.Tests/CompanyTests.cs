@@ -78,6 +78,40 @@ namespace BriviRel.Tests
             Assert.Equal(2001, received?.VehicleId);
         }
 
+        /// <summary>Taps the title bar's button (of the tab shown) that runs the command, as the user does.</summary>
+        private static void TapTitleBar(Application app, Func<ViewModelBase, System.Windows.Input.ICommand> command)
+        {
+            var tab = ((MainPage)app.MainPage).CurrentPage;
+            var tapped = command((ViewModelBase)tab.BindingContext);
+            var button = tab.Descendants().OfType<Core.Views.PartialView.TitleBarView>().Single().Descendants().OfType<View>()
+                .Single(x => x.IsVisible && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == tapped));
+            button.GestureRecognizers.OfType<TapGestureRecognizer>().Single(t => t.Command == tapped).SendTapped(button);
+        }
+
+        [Fact]
+        public async Task APartnersUserSwitchesCompanyFromTheTitleBarAndOpensTheMenusCompanyAndSupportFeeItems()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync("partner", "Partner@2024");
+
+            TapTitleBar(app, x => x.SelectCompanyCommand);
+            await Until(() => AppHost.Shown(app).BindingContext is CompanyLookUpKeywordViewModel);
+            var lookUp = await SearchAsync(app);
+            Assert.Equal(new[] { 100, 101, 102 }, lookUp.ListCompany.Select(x => x.FK_CompanyID).OrderBy(x => x));
+            lookUp.TapCommand.Execute(new ItemTappedEventArgs(lookUp.ListCompany.Single(x => x.FK_CompanyID == 101)));
+            await Until(() => Settings.CurrentCompany?.FK_CompanyID == 101 && app.MainPage.Navigation.ModalStack.Count == 0);
+            Assert.Contains(StaticSettings.ListVehicleOnline, x => x.VehicleId == 1001);
+
+            foreach (var (key, shown) in new[] { ("CompanyLookUpKeyword", typeof(CompanyLookUpKeyword)), ("SupportFeePage", typeof(SupportFeePage)) })
+            {
+                TapTitleBar(app, x => x.PushMenuItemLookUpPageCommand);
+                await Until(() => AppHost.Shown(app).BindingContext is MenuItemLookUpViewModel menu && menu.ListMenuItems.Any());
+                var menu = (MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext;
+                menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == key)));
+                await Until(() => AppHost.Shown(app).GetType() == shown);
+                await app.MainPage.Navigation.PopModalAsync(false);
+            }
+        }
+
         [Fact]
         public async Task TheSearchMatchesAUserOrACompanyNameAndNestsTheCompaniesUnderTheirParent()
         {
