@@ -122,5 +122,12 @@ namespace BriviRel.Core
             get => Preferences.Get(nameof(SortOrder), 0);
             set => Preferences.Set(nameof(SortOrder), value);
         }
+
+        /// <summary>The default online time (settings page): the route tab shows the last so many hours; 0: the whole day.</summary>
+        public static int RouteSettingTime
+        {
+            get => Preferences.Get(nameof(RouteSettingTime), 0);
+            set => Preferences.Set(nameof(RouteSettingTime), value);
+        }
     }
 }

@@ -13,6 +13,7 @@ using BriviRel.Entities.RequestEntity.Alert;
 using BriviRel.Service;
 using Prism;
 using Prism.Ioc;
+using Prism.Navigation.TabbedPages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Headless;
 using Xunit;
@@ -194,9 +195,9 @@ namespace BriviRel.Tests
         }
 
         /// <summary>Signs in and opens the settings from the account tab's menu.</summary>
-        private static async Task<(Application App, SettingsViewModel Settings)> OpenSettingsAsync()
+        private static async Task<(Application App, SettingsViewModel Settings)> OpenSettingsAsync(bool keepSettings = false)
         {
-            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var (app, _) = await VehicleOnlineTests.SignInAsync(keepSettings: keepSettings);
             var account = Account(app);
             account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/SettingsPage"))));
             await Until(() => AppHost.Shown(app).BindingContext is SettingsViewModel);
@@ -221,6 +222,49 @@ namespace BriviRel.Tests
             {
                 MobileUserSettingHelper.EnableShowCluster = false;
             }
+        }
+
+        [Fact]
+        public async Task TheDefaultOnlineTimeIsKeptAcrossAStartAndIsTheRouteTabsSpan()
+        {
+            var (app, settings) = await OpenSettingsAsync();
+            var group = AppHost.Shown(app).Descendants().OfType<Syncfusion.XForms.Buttons.SfRadioGroup>().Single();
+            Assert.False(group.IsVisible);
+
+            settings.IsEnableRouteSettingTime = true;
+            Assert.True(group.IsVisible);
+            var choices = group.Children.OfType<Syncfusion.XForms.Buttons.SfRadioButton>().ToList();
+            Assert.Equal(new[] { "1h", "2h", "4h", "8h" }, choices.Select(x => x.Text));
+            Assert.True(choices[0].IsChecked);
+            // KHACH-01 last reported 300 minutes ago: outside the last hour, inside the last eight.
+            var route = (RouteViewModel)((MainPage)app.MainPage).Children.OfType<RoutePage>().Single().BindingContext;
+            async Task<int> RouteOfKhach01()
+            {
+                route.Route = null;
+                await PrismApplicationBase.Current.Container.Resolve<Prism.Navigation.INavigationService>().SelectTabAsync("RoutePage",
+                    new Prism.Navigation.NavigationParameters { { "VehicleOnline", StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1003) } });
+                await Until(() => route.Route != null);
+                return route.Route.Count;
+            }
+            Assert.Equal(0, await RouteOfKhach01());
+            choices[3].SendClicked();
+            Assert.False(choices[0].IsChecked);
+            Assert.Equal(1, await RouteOfKhach01());
+
+            (_, settings) = await OpenSettingsAsync(keepSettings: true);
+            Assert.True(settings.IsEnableRouteSettingTime);
+            Assert.Equal("8h", settings.RouteSettingTimes.Single(x => x.IsChecked).Name);
+        }
+
+        [Fact]
+        public async Task TheMyLocationRowAsksForTheLocationPermission()
+        {
+            var (app, _) = await OpenSettingsAsync();
+            var row = AppHost.Shown(app).Descendants().OfType<Grid>().Single(x => x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == ((SettingsViewModel)x.BindingContext).PushToSettingMapCommand));
+
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(row);
+
+            await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault() is Core.Views.Permissions.LocationPermission);
         }
 
         [Fact]

@@ -48,7 +48,10 @@ namespace BriviRel.Core.ViewModels
         private void GetRoute()
         {
             var vehicleId = Vehicle.VehicleId;
-            RunOnBackground(async () => await routeService.GetHistoryRoute(CurrentComanyID, vehicleId, Date, Date.AddDays(1).AddSeconds(-1)), points =>
+            // The default online time of the settings, where the user chose one, is the span up to now.
+            var from = Settings.RouteSettingTime > 0 ? DateTime.Now.AddHours(-Settings.RouteSettingTime) : Date;
+            var to = Settings.RouteSettingTime > 0 ? DateTime.Now : Date.AddDays(1).AddSeconds(-1);
+            RunOnBackground(async () => await routeService.GetHistoryRoute(CurrentComanyID, vehicleId, from, to), points =>
             {
                 // An answer for a vehicle chosen before the last one is dropped.
                 if (Vehicle?.VehicleId == vehicleId)

@@ -27,6 +27,20 @@ namespace BriviRel.Core.ViewModels
             _languageService = languageService;
             PushToSettingReceiveAlertCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.NavigateAsync("AlertSettingListingPage")));
             PushToSettingLanguageCommand = new DelegateCommand<ItemTappedEventArgs>(SelectLanguage);
+            PushToSettingMapCommand = new DelegateCommand(() => SafeExecute(async () => await PermissionHelper.CheckLocationPermissions()));
+            foreach (var hours in new[] { 1, 2, 4, 8 })
+            {
+                var time = new RouteSettingTimeViewModel { Hours = hours, Name = $"{hours}h", IsChecked = Settings.RouteSettingTime == hours };
+                time.PropertyChanged += (sender, args) =>
+                {
+                    if (args.PropertyName == nameof(RouteSettingTimeViewModel.IsChecked) && time.IsChecked)
+                    {
+                        Settings.RouteSettingTime = time.Hours;
+                    }
+                };
+                RouteSettingTimes.Add(time);
+            }
+            isEnableRouteSettingTime = Settings.RouteSettingTime > 0;
 
             var cluster = new MobileUserSettingViewModel
             {
@@ -45,6 +59,33 @@ namespace BriviRel.Core.ViewModels
         public ICommand PushToSettingReceiveAlertCommand { get; }
 
         public ICommand PushToSettingLanguageCommand { get; }
+
+        /// <summary>The row "my location on the map": the location permission's popup, where the app does not hold it yet.</summary>
+        public ICommand PushToSettingMapCommand { get; }
+
+        /// <summary>The choices of the default online time (hours up to now), kept in Settings.RouteSettingTime.</summary>
+        public ObservableCollection<RouteSettingTimeViewModel> RouteSettingTimes { get; } = new ObservableCollection<RouteSettingTimeViewModel>();
+
+        private bool isEnableRouteSettingTime;
+        /// <summary>The default online time switch: on, the first choice is taken unless one is; off, the route shows the whole day.</summary>
+        public bool IsEnableRouteSettingTime
+        {
+            get => isEnableRouteSettingTime;
+            set
+            {
+                if (SetProperty(ref isEnableRouteSettingTime, value))
+                {
+                    if (!value)
+                    {
+                        Settings.RouteSettingTime = 0;
+                    }
+                    foreach (var time in RouteSettingTimes)
+                    {
+                        time.IsChecked = value && (Settings.RouteSettingTime > 0 ? time.Hours == Settings.RouteSettingTime : time == RouteSettingTimes[0]);
+                    }
+                }
+            }
+        }
 
         public override void Initialize(INavigationParameters parameters)
         {
@@ -102,6 +143,21 @@ namespace BriviRel.Core.ViewModels
             {
                 SafeExecute(async () => await NavigationService.NavigateAsync("/ChangeLanguage", new NavigationParameters { { "Language", language.CodeName } }));
             }
+        }
+    }
+
+    /// <summary>A choice of the default online time: so many hours up to now.</summary>
+    public class RouteSettingTimeViewModel : BaseModel
+    {
+        public int Hours { get; set; }
+
+        public string Name { get; set; }
+
+        private bool isChecked;
+        public bool IsChecked
+        {
+            get => isChecked;
+            set => SetProperty(ref isChecked, value);
         }
     }
 
