@@ -2,6 +2,7 @@ using System.Linq;
 using BriviRel.Core.Extensions;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Interfaces;
+using BriviRel.Core.Themes;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Archives.ActivitySummary;
@@ -44,6 +45,7 @@ namespace BriviRel.Core
             Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
             FollowVehicleOnlineHub();
+            FireBaseCloudMessagingHelper.InitFireBaseEvent();
         }
 
         /// <summary>
@@ -98,6 +100,10 @@ namespace BriviRel.Core
             containerRegistry.Register<ILoginNotificationService, LoginNotificationService>();
             RegisterDeviceServices();
             containerRegistry.RegisterSingleton<IMapper, Mapper>();
+            containerRegistry.Register<IThemeServices, ThemeServices>();
+            containerRegistry.Register<ResourceDictionary, Light>(Theme.Light.ToString());
+            containerRegistry.Register<ResourceDictionary, Dark>(Theme.Dark.ToString());
+            containerRegistry.Register<ResourceDictionary, Custom>(Theme.Custom.ToString());
             containerRegistry.Register<IHelperService, HelperService>();
             containerRegistry.Register<INotificationService, NotificationService>();
             containerRegistry.Register<IAlertService, AlertService>();

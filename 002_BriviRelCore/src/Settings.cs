@@ -123,6 +123,13 @@ namespace BriviRel.Core
             set => Preferences.Set(nameof(SortOrder), value);
         }
 
+        /// <summary>The theme last chosen (ThemeServices.ChangeTheme).</summary>
+        public static Themes.Theme CurrentTheme
+        {
+            get => (Themes.Theme)Preferences.Get(nameof(CurrentTheme), (int)Themes.Theme.Light);
+            set => Preferences.Set(nameof(CurrentTheme), (int)value);
+        }
+
         /// <summary>The default online time (settings page): the route tab shows the last so many hours; 0: the whole day.</summary>
         public static int RouteSettingTime
         {

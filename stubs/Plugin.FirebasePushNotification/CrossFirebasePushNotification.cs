@@ -1,5 +1,6 @@
 // Stand-in for Plugin.FirebasePushNotification (Firebase Cloud Messaging is not reached from here):
-// the events are declared but no message or token ever arrives, so Token stays null; the topic
+// no message or token arrives from a service; RefreshToken, Receive and Open raise the events as the
+// device does when a token is issued, a notification comes in or the user opens it. The topic
 // subscriptions are kept in memory.
 using System;
 using System.Collections.Generic;
@@ -43,7 +44,7 @@ namespace Plugin.FirebasePushNotification
         void UnsubscribeAll();
     }
 
-    class FirebasePushNotification : IFirebasePushNotification
+    public class FirebasePushNotification : IFirebasePushNotification
     {
         readonly List<string> topics = new List<string>();
 
@@ -59,7 +60,20 @@ namespace Plugin.FirebasePushNotification
 
         public event EventHandler<FirebasePushNotificationErrorEventArgs> OnNotificationError;
 
-        public string Token { get; }
+        public string Token { get; private set; }
+
+        /// <summary>A new token is issued to the device.</summary>
+        public void RefreshToken(string token)
+        {
+            Token = token;
+            OnTokenRefresh?.Invoke(this, new FirebasePushNotificationTokenEventArgs(token));
+        }
+
+        /// <summary>A notification with the data arrives.</summary>
+        public void Receive(IDictionary<string, object> data) => OnNotificationReceived?.Invoke(this, new FirebasePushNotificationDataEventArgs(data));
+
+        /// <summary>The user opens a notification with the data.</summary>
+        public void Open(IDictionary<string, object> data) => OnNotificationOpened?.Invoke(this, new FirebasePushNotificationResponseEventArgs(data));
 
         public string[] SubscribedTopics
         {

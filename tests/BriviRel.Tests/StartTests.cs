@@ -1,5 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
 using BriviRel.Core;
+using BriviRel.Core.Themes;
 using BriviRel.Core.Views;
+using Plugin.FirebasePushNotification;
+using Prism;
+using Prism.Events;
+using Prism.Ioc;
+using Xamarin.Forms;
 using Xunit;
 
 namespace BriviRel.Tests
@@ -29,6 +37,46 @@ namespace BriviRel.Tests
 
             Assert.False(Settings.IsChangeDataLocalDB);
             Assert.IsType<LoginPage>(AppHost.Shown(app));
+        }
+
+        [Fact]
+        public void TheStartedAppKeepsThePushTokenAndTheReceivedAndOpenedNotifications()
+        {
+            AppHost.ClearSettings();
+            AppHost.Start();
+            var opened = false;
+            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<FireBaseNotificationOpenedEvent>().Subscribe(_ => opened = true);
+            var push = (FirebasePushNotification)CrossFirebasePushNotification.Current;
+
+            push.RefreshToken("token-1");
+            Assert.Equal("token-1", Settings.CurrentFirebaseToken);
+
+            push.Receive(new Dictionary<string, object> { { "Types", "2" }, { "Value", "AL-1" }, { "Title", "Alert" } });
+            Assert.Equal(("2", "AL-1", "Alert"), (Settings.ReceivedNotificationType, Settings.ReceivedNotificationValue, Settings.ReceivedNotificationTitle));
+            Assert.False(opened);
+
+            push.Open(new Dictionary<string, object> { { "Types", "3" }, { "Value", "N-7" } });
+            Assert.Equal(("3", "N-7", ""), (Settings.ReceivedNotificationType, Settings.ReceivedNotificationValue, Settings.ReceivedNotificationTitle));
+            Assert.True(opened);
+
+            // A force update only sets its flag, and an opened one is not published.
+            opened = false;
+            push.Open(new Dictionary<string, object> { { "Types", "5" }, { "Value", "2.0" } });
+            Assert.True(Settings.IsUpdateApp);
+            Assert.Equal("N-7", Settings.ReceivedNotificationValue);
+            Assert.False(opened);
+        }
+
+        [Fact]
+        public void AThemeIsResolvedFromTheContainerByItsNameAndKept()
+        {
+            AppHost.ClearSettings();
+            AppHost.Start();
+
+            Assert.True(PrismApplicationBase.Current.Container.Resolve<IThemeServices>().ChangeTheme(Theme.Dark));
+
+            Assert.Contains(Application.Current.Resources.MergedDictionaries, x => x is Dark);
+            Assert.Equal(Theme.Dark, Settings.CurrentTheme);
         }
     }
 }
