@@ -35,7 +35,7 @@ namespace ApiServer
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
-            CameraRoutes.Map(app, vehicles, CameraRoutes.Load());
+            PlaybackRoutes.Map(app, vehicles, PlaybackRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);

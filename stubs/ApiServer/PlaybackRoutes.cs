@@ -1,5 +1,5 @@
 // Stand-in of the camera server: the recordings kept on the vehicles' cameras (seeded from
-// camera-seed.json) and the spans uploaded from them to the cloud, answered by vehicle, channel
+// playback-seed.json) and the spans uploaded from them to the cloud, answered by vehicle, channel
 // and time; an uploaded span is served as a short clip that the server makes itself.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using Microsoft.AspNetCore.Http;
 namespace ApiServer
 {
     /// <summary>api/camera/chart, playback, channels, device, upload, cloud, clip.</summary>
-    public static class CameraRoutes
+    public static class PlaybackRoutes
     {
         public class Span
         {
@@ -70,7 +70,7 @@ namespace ApiServer
         /// <summary>The seeded cameras, their spans on the days counted back from today.</summary>
         public static List<Camera> Load()
         {
-            using var stream = typeof(CameraRoutes).Assembly.GetManifestResourceStream("ApiServer.camera-seed.json");
+            using var stream = typeof(PlaybackRoutes).Assembly.GetManifestResourceStream("ApiServer.playback-seed.json");
             var seed = JsonSerializer.Deserialize<CameraSeed>(stream, new JsonSerializerOptions(JsonSerializerDefaults.Web));
             var id = 0;
             foreach (var span in seed.Cameras.SelectMany(x => x.Recordings.Concat(x.Uploads)))
@@ -199,7 +199,7 @@ namespace ApiServer
             });
 
             // A clip of an uploaded span: a YUV4MPEG2 stream of grey frames, one second for each minute of the span (at most 5).
-            app.MapGet("/api/camera/clip/{id:int}.y4m", (int id) =>
+            app.MapGet("/api/camera/cloud/clip/{id:int}.y4m", (int id) =>
             {
                 Span span;
                 lock (store)
@@ -236,7 +236,7 @@ namespace ApiServer
                 StartTime = span.StartTime,
                 EndTime = span.EndTime,
                 Status = span.Status,
-                Link = $"api/camera/clip/{span.Id}.y4m"
+                Link = $"api/camera/cloud/clip/{span.Id}.y4m"
             };
         }
 
