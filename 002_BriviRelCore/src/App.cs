@@ -134,6 +134,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DevicePlaybackPage, DevicePlaybackVideoModel>();
             containerRegistry.RegisterForNavigation<VideoCloudPage, VideoCloudPageViewModel>();
             containerRegistry.RegisterForNavigation<ExportVideoPage, ExportVideoViewModel>();
+            containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
+            containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();
+            containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();

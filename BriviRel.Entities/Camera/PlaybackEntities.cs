@@ -192,4 +192,42 @@ namespace BriviRel.Entities
         /// <summary>Where the uploaded clip is served; empty until it is uploaded.</summary>
         public string Link { get; set; }
     }
+
+    /// <summary>Asks for the images a vehicle's camera took in a span.</summary>
+    public class CameraImageRequest
+    {
+        public int CompanyID { get; set; }
+
+        public string VehiclePlate { get; set; }
+
+        public DateTime FromDate { get; set; }
+
+        public DateTime ToDate { get; set; }
+
+        public int LanguageID { get; set; }
+    }
+
+    /// <summary>An image a channel of a vehicle's camera took, with where and how fast the vehicle went.</summary>
+    public class CameraImage
+    {
+        public string Url { get; set; }
+
+        public string VehiclePlate { get; set; }
+
+        public string PrivateCode { get; set; }
+
+        public int Channel { get; set; }
+
+        public string ChannelName { get; set; }
+
+        public DateTime Time { get; set; }
+
+        public double Lat { get; set; }
+
+        public double Lng { get; set; }
+
+        public int Speed { get; set; }
+
+        public string CurrentAddress { get; set; }
+    }
 }

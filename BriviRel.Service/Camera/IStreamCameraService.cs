@@ -31,7 +31,10 @@ namespace BriviRel.Service
         /// <summary>The uploads to the cloud of a vehicle (or all, when no plate) in a span.</summary>
         Task<List<CameraUploadVideo>> GetListVideoCloud(CameraPlaybackInfoRequest request);
 
-        /// <summary>The bytes of an uploaded clip.</summary>
-        Task<byte[]> DownloadVideo(string link);
+        /// <summary>The images the vehicle's camera took in the span, newest first.</summary>
+        Task<List<CameraImage>> GetListImage(CameraImageRequest request);
+
+        /// <summary>The bytes of an uploaded clip or an image.</summary>
+        Task<byte[]> DownloadFile(string link);
     }
 }

@@ -47,7 +47,12 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<CameraUploadVideo>>("api/camera/cloud", request));
         }
 
-        public Task<byte[]> DownloadVideo(string link)
+        public Task<List<CameraImage>> GetListImage(CameraImageRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraImageRequest, List<CameraImage>>("api/camera/image/list", request));
+        }
+
+        public Task<byte[]> DownloadFile(string link)
         {
             return TryCallAsync(() => RequestProvider.GetBytesAsync(link));
         }

@@ -1,6 +1,7 @@
 // Stand-in of the camera server: the recordings kept on the vehicles' cameras (seeded from
 // playback-seed.json) and the spans uploaded from them to the cloud, answered by vehicle, channel
-// and time; an uploaded span is served as a short clip that the server makes itself.
+// and time; an uploaded span is served as a short clip that the server makes itself, and the
+// images the cameras took as small bitmaps it makes too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,7 @@ using Microsoft.AspNetCore.Http;
 
 namespace ApiServer
 {
-    /// <summary>api/camera/chart, playback, channels, device, upload, cloud, clip.</summary>
+    /// <summary>api/camera/chart, playback, channels, device, hotspot, upload, cloud, cloud/clip, image/list, image.</summary>
     public static class PlaybackRoutes
     {
         public class Span
@@ -50,6 +51,24 @@ namespace ApiServer
             public List<Span> Recordings { get; set; } = new List<Span>();
 
             public List<Span> Uploads { get; set; } = new List<Span>();
+
+            public List<Capture> Images { get; set; } = new List<Capture>();
+        }
+
+        /// <summary>A time the camera took an image on each of its channels.</summary>
+        public class Capture
+        {
+            public int DaysAgo { get; set; }
+
+            public string At { get; set; }
+
+            public DateTime Time { get; set; }
+
+            public double Lat { get; set; }
+
+            public double Lng { get; set; }
+
+            public int Speed { get; set; }
         }
 
         private class CameraSeed
@@ -65,6 +84,8 @@ namespace ApiServer
 
         public record DeviceRequest(int ConditionType, List<string> ConditionValues);
 
+        public record ImageRequest(int CompanyID, string VehiclePlate, DateTime FromDate, DateTime ToDate, int LanguageID);
+
         public record UploadRequest(DateTime FromDate, DateTime ToDate, int Channel, string VehiclePlate);
 
         /// <summary>The seeded cameras, their spans on the days counted back from today.</summary>
@@ -78,6 +99,10 @@ namespace ApiServer
                 span.Id = ++id;
                 span.StartTime = DateTime.Today.AddDays(-span.DaysAgo).Add(TimeSpan.Parse(span.Start));
                 span.EndTime = DateTime.Today.AddDays(-span.DaysAgo).Add(TimeSpan.Parse(span.End));
+            }
+            foreach (var capture in seed.Cameras.SelectMany(x => x.Images))
+            {
+                capture.Time = DateTime.Today.AddDays(-capture.DaysAgo).Add(TimeSpan.Parse(capture.At));
             }
             return seed.Cameras;
         }
@@ -196,6 +221,59 @@ namespace ApiServer
                             .Select(x => Video(v, x, request.LanguageID)))
                         .OrderByDescending(x => x.StartTime).ToList();
                 }
+            });
+
+            // The images of the company's vehicle in the span, newest first: one per channel at each capture.
+            app.MapPost("/api/camera/image/list", (ImageRequest request, HttpContext context) =>
+            {
+                lock (store)
+                {
+                    var (vehicle, camera) = Find(request.VehiclePlate);
+                    if (camera == null || vehicle.CompanyId != request.CompanyID)
+                    {
+                        return new List<object>();
+                    }
+                    return camera.Images.Select((capture, index) => (capture, index))
+                        .Where(x => x.capture.Time >= request.FromDate && x.capture.Time <= request.ToDate)
+                        .OrderByDescending(x => x.capture.Time)
+                        .SelectMany(x => Enumerable.Range(1, camera.Channels).Select(channel => (object)new
+                        {
+                            Url = $"{context.Request.Scheme}://{context.Request.Host}/api/camera/image/{vehicle.VehicleId}/{x.index}/{channel}.bmp",
+                            vehicle.VehiclePlate,
+                            vehicle.PrivateCode,
+                            Channel = channel,
+                            ChannelName = ChannelName(channel, request.LanguageID),
+                            x.capture.Time,
+                            x.capture.Lat,
+                            x.capture.Lng,
+                            x.capture.Speed
+                        })).ToList();
+                }
+            });
+
+            // An image: a small bitmap of one colour per channel, lighter for a later capture.
+            app.MapGet("/api/camera/image/{vehicleId:long}/{index:int}/{channel:int}.bmp", (long vehicleId, int index, int channel) =>
+            {
+                var camera = cameras.FirstOrDefault(x => x.VehicleId == vehicleId);
+                if (camera == null || index < 0 || index >= camera.Images.Count || channel < 1 || channel > camera.Channels)
+                {
+                    return Results.NotFound();
+                }
+                const int width = 32, height = 24;
+                var bitmap = new List<byte>();
+                void Int(int value) => bitmap.AddRange(BitConverter.GetBytes(value));
+                bitmap.AddRange(Encoding.ASCII.GetBytes("BM"));
+                Int(54 + width * height * 3); Int(0); Int(54);
+                Int(40); Int(width); Int(height);
+                bitmap.AddRange(BitConverter.GetBytes((short)1)); bitmap.AddRange(BitConverter.GetBytes((short)24));
+                Int(0); Int(width * height * 3); Int(2835); Int(2835); Int(0); Int(0);
+                for (var pixel = 0; pixel < width * height; pixel++)
+                {
+                    bitmap.Add((byte)(channel * 60 % 256));
+                    bitmap.Add((byte)(100 + index * 40 % 156));
+                    bitmap.Add((byte)(200 - channel * 30 % 200));
+                }
+                return Results.File(bitmap.ToArray(), "image/bmp");
             });
 
             // A clip of an uploaded span: a YUV4MPEG2 stream of grey frames, one second for each minute of the span (at most 5).

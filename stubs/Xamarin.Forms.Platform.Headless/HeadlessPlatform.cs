@@ -317,7 +317,7 @@ namespace Xamarin.Forms.Platform.Headless
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => null;
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage();
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
 
@@ -346,5 +346,33 @@ namespace Xamarin.Forms.Platform.Headless
         public void QuitApplication() { }
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
+    }
+
+    /// <summary>The app's own storage on the phone (where Forms caches the images it downloads): a folder of the machine's temp folder.</summary>
+    internal class AppStorage : IIsolatedStorageFile
+    {
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "BriviRel", "storage");
+
+        private static string Full(string path) => Path.Combine(Root, path);
+
+        public Task CreateDirectoryAsync(string path)
+        {
+            Directory.CreateDirectory(Full(path));
+            return Task.CompletedTask;
+        }
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Full(path)));
+            return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        }
     }
 }

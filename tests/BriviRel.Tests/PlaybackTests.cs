@@ -91,5 +91,32 @@ namespace BriviRel.Tests
             export.SetHostspotCommand.Execute(null);
             await Until(() => export.IsHotspotOn);
         }
+    
+        [Fact]
+        public async Task TheVehiclesImagesOpenOneOnTheMapAndTheEditorSavesAnEditedCopy()
+        {
+            var (app, _, page, list) = await VehicleListTests.OpenListAsync();
+            await VehicleListTests.TapVehicleAsync(page, list, "TAI-01");
+            await VehicleListTests.CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.Images);
+            await Until(() => AppHost.Shown(app) is ImageManagingPage);
+            var images = (ImageManagingViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => images.ListImage.Count == 4);
+
+            Assert.Equal(new[] { 1, 2, 1, 2 }, images.ListImage.Select(x => x.Channel));
+            Assert.Equal(DateTime.Today.AddMinutes(20), images.ListImage[0].Time);
+            images.TapImageCommand.Execute(new ItemTappedEventArgs(images.ListImage[1]));
+            await Until(() => AppHost.Shown(app) is ImageDetailPage);
+            var detail = (CameraDetailViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => detail.ImageCamera.CurrentAddress != null);
+
+            Assert.Equal(("Channel 2", "2/2", 21.0285), (detail.ImageCamera.ChannelName, detail.PositionString, detail.Pins.Single().Position.Latitude));
+            detail.TabImageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is ImageEditorPage);
+            var editor = (ImageEditorViewModel)AppHost.Shown(app).BindingContext;
+            AppHost.Shown(app).FindByName<Syncfusion.SfImageEditor.XForms.SfImageEditor>("ImgEditor").Save();
+
+            Assert.Equal(File.ReadAllBytes(detail.DownloadedFile), File.ReadAllBytes(editor.SavedFile));
+            Assert.NotEqual(detail.DownloadedFile, editor.SavedFile);
+        }
     }
 }

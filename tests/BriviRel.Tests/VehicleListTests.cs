@@ -178,7 +178,6 @@ namespace BriviRel.Tests
         }
 
         private class VehicleDetailCameraAsked : ContentPage { }
-        private class ImageManagingAsked : ContentPage { }
         private class MonitorVideoListAsked : ContentPage { }
 
         [Fact]
@@ -187,7 +186,6 @@ namespace BriviRel.Tests
             var (app, _, page, list) = await OpenListAsync(x =>
             {
                 x.RegisterForNavigation<VehicleDetailCameraAsked>("VehicleDetailCameraPage");
-                x.RegisterForNavigation<ImageManagingAsked>("ImageManagingPage");
                 x.RegisterForNavigation<MonitorVideoListAsked>("MonitorVideoListPage");
             });
             var main = (MainPage)app.MainPage;
@@ -205,7 +203,7 @@ namespace BriviRel.Tests
             main.CurrentPage = page;
             // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage,
             // through the grant buttons of the popups that the first camera page asks.
-            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoPage)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingPage)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoPage)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
                 if (entry == MenuKeyType.Video)

@@ -1,5 +1,5 @@
 using BriviRel.Core.Models;
-using BriviRel.Core.Services;
+using Xamarin.Forms.GoogleMaps;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -171,7 +171,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 ProgressValue = 0;
                 try
                 {
-                    var content = await streamCameraService.DownloadVideo(video.Link);
+                    var content = await streamCameraService.DownloadFile(video.Link);
                     if (content == null)
                     {
                         DisplayMessage.ShowMessageError(MobileResource.Get("Camera_Message_DownloadVideoError"));
