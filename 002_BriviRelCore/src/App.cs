@@ -134,6 +134,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DevicePlaybackPage, DevicePlaybackVideoModel>();
             containerRegistry.RegisterForNavigation<VideoCloudPage, VideoCloudPageViewModel>();
             containerRegistry.RegisterForNavigation<ExportVideoPage, ExportVideoViewModel>();
+            containerRegistry.RegisterForNavigation<UploadVideoPage, UploadVideoViewModel>();
+            containerRegistry.RegisterForNavigation<UploadVideoProssessPage, UploadVideoProssessPageViewModel>();
             containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
             containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();
             containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();

@@ -7,6 +7,9 @@ using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.Views;
+using BriviRel.Entities;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms.Platform.Headless;
 using Xamarin.Forms;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
@@ -37,8 +40,8 @@ namespace BriviRel.Tests
             return (PlaybackVideoPage)AppHost.Shown(app);
         }
 
-        [Fact]
-        public async Task TheChartShowsTodaysRecordingsOfTheCamerasAndARowListsThatVehiclesRecordingsOnItsDevice()
+        /// <summary>Opens playback from the home menu and TAI-01's row of the chart: the device's tab lists its recordings of today.</summary>
+        private static async Task<(PlaybackVideoPage Page, DevicePlaybackVideoModel Device)> OpenDeviceRecordingsAsync()
         {
             var page = await OpenPlaybackAsync();
             var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
@@ -55,9 +58,43 @@ namespace BriviRel.Tests
             var device = (DevicePlaybackVideoModel)page.CurrentPage.BindingContext;
             await Until(() => device.VideoItemsSource.Count == 3);
 
+            return (page, device);
+        }
+
+        [Fact]
+        public async Task TheChartShowsTodaysRecordingsOfTheCamerasAndARowListsThatVehiclesRecordingsOnItsDevice()
+        {
+            var (_, device) = await OpenDeviceRecordingsAsync();
+
             Assert.Equal(new[] { MobileResource.Camera_Lable_AllChannel, "Channel 1", "Channel 2" }, device.ChannelCamera.VehicleChannels.Select(x => x.ChannelName));
             Assert.Equal(DateTime.Today, device.DateStart);
             Assert.Equal(new[] { 1, 2, 1 }, device.VideoItemsSource.Select(x => x.Channel));
+        }
+
+        [Fact]
+        public async Task ASpanOfARecordingIsUploadedAndTheCloudTabListsItButNotWithNoChannelPicked()
+        {
+            var (page, device) = await OpenDeviceRecordingsAsync();
+            var app = Application.Current;
+            var uploaded = GlobalResources.Current.TotalVideoUploaded;
+            var recording = device.VideoItemsSource.Last();
+            device.UploadToCloudInListTappedCommand.Execute(recording);
+            await Until(() => AppHost.Shown(app) is UploadVideoPage);
+            var upload = (UploadVideoViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => upload.SelectedChannel?.Channel == 1);
+
+            upload.SelectedChannel = null;
+            upload.UploadCommand.Execute(null);
+            Assert.Equal("Info: " + MobileResource.Get("UploadVideo_Message_RequiredChannel"), HeadlessPlatform.Shown.Last());
+            upload.SelectedChannel = upload.ListChannel[0];
+            upload.DateEnd = recording.StartTime.AddMinutes(10);
+            upload.UploadCommand.Execute(null);
+            await Until(() => page.CurrentPage is VideoCloudPage && PopupNavigation.Instance.PopupStack.LastOrDefault() is UploadVideoProssessPage);
+            var cloud = (VideoCloudPageViewModel)page.CurrentPage.BindingContext;
+            await Until(() => cloud.VideoItemsSource.Count == 2);
+
+            Assert.Contains(cloud.VideoItemsSource, x => (x.StartTime, x.EndTime, x.Channel) == (recording.StartTime, recording.StartTime.AddMinutes(10), 1));
+            Assert.Equal(uploaded + 1, GlobalResources.Current.TotalVideoUploaded);
         }
 
         [Fact]

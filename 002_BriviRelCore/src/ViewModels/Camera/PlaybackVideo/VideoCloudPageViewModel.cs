@@ -85,6 +85,15 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
             Search();
         }
 
+        /// <summary>Back on the tab (after an upload, say), the list is searched again.</summary>
+        public override void OnIsActiveChanged(object sender, EventArgs e)
+        {
+            if (IsActive)
+            {
+                Search();
+            }
+        }
+
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
