@@ -35,7 +35,7 @@ namespace BriviRel.Tests
             Assert.Same(vm.ListDataSearch[1], ((ActivityDetailsDetailReportViewModel)host.Shown.BindingContext).SelectedActivityDetails);
 
             var sheet = await ReportHost.ExportAsync(vm.ExportExcelCommand);
-            Assert.Equal(vm.Title, sheet.Cell(1, 1).GetString());
+            Assert.Equal("Activity details report", sheet.Cell(1, 1).GetString());
             Assert.Equal("29C-123.45", sheet.Cell(5, 2).GetString());
             Assert.Equal("06:40 - 07:40", sheet.Cell(5, 4).GetString());
             Assert.Equal(3, sheet.RangeUsed().RowsUsed().Count() - 3);
