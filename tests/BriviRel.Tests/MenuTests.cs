@@ -24,38 +24,29 @@ namespace BriviRel.Tests
     /// <summary>The menu, company, settings, notices and help screens, signed in at the stand-in server.</summary>
     public class MenuTests
     {
-        /// <summary>A screen with the title bar, as the tabs have it: it keeps what comes back to it.</summary>
-        private class TitleBarHostPage : ContentPage { }
-
-        private class TitleBarHostViewModel : ViewModelBase
+        /// <summary>Signs the user in on the sign-in page and gives the main page's first tab, the vehicle list, with its title bar.</summary>
+        private static async Task<(Application App, GroupListVehicleViewModel List)> SignInAsync()
         {
-            public TitleBarHostViewModel(INavigationService navigationService) : base(navigationService) { }
-
-            public INavigationParameters Returned { get; private set; }
-
-            public override void OnNavigatedTo(INavigationParameters parameters) => Returned = parameters;
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            return (app, (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext);
         }
 
-        /// <summary>Starts the app, signs the user in at a fresh stand-in server and shows the title bar's screen.</summary>
-        private static async Task<(SyviNex App, TitleBarHostViewModel Host)> SignInAsync(string userName, string password)
+        /// <summary>Signs the user in and gives the main page's account tab.</summary>
+        private static async Task<(Application App, AccountViewModel Account)> SignInToMainPageAsync()
         {
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            StaticSettings.ClearStaticSettings();
-            var app = AppHost.Start(registry => registry.RegisterForNavigation<TitleBarHostPage, TitleBarHostViewModel>());
-            var container = PrismApplicationBase.Current.Container;
-            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
-            await container.Resolve<INavigationService>().NavigateAsync("/NavigationPage/TitleBarHostPage");
-            return (app, (TitleBarHostViewModel)AppHost.Shown(app).BindingContext);
-        }
-
-        /// <summary>Starts the app, signs the user in at a fresh stand-in server and goes to "/MainPage" as the app does.</summary>
-        private static async Task<(SyviNex App, AccountViewModel Account)> SignInToMainPageAsync(string userName, string password)
-        {
-            var (app, _) = await SignInAsync(userName, password);
-            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("/MainPage");
-            var account = ((MainPage)AppHost.Shown(app)).Children.OfType<AccountPage>().Single();
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var account = ((MainPage)app.MainPage).Children.OfType<AccountPage>().Single();
             return (app, (AccountViewModel)account.BindingContext);
+        }
+
+        /// <summary>Opens the home menu from the title bar's search icon and waits for the server's items.</summary>
+        private static async Task<MenuItemLookUpViewModel> OpenMenuAsync(Application app, ViewModelBase tab)
+        {
+            tab.PushMenuItemLookUpPageCommand.Execute(null);
+            var page = Assert.IsType<MenuItemLookUpPage>(await Until(() => AppHost.Shown(app) as MenuItemLookUpPage));
+            var menu = Assert.IsType<MenuItemLookUpViewModel>(page.BindingContext);
+            await Until(() => menu.ListMenuItems.Any() ? menu.ListMenuItems : null);
+            return menu;
         }
 
         /// <summary>Taps the row of the item in the list, as the user's finger does.</summary>
@@ -74,30 +65,24 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task TheTitleBarOpensTheServersMenuAndTheChosenItemComesBack()
+        public async Task TheTitleBarOpensTheServersMenuAndTheChosenItemOpensItsPage()
         {
-            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+            var (app, list) = await SignInAsync();
 
-            host.PushMenuItemLookUpPageCommand.Execute(null);
-            var page = Assert.IsType<MenuItemLookUpPage>(await Until(() => AppHost.Shown(app) as MenuItemLookUpPage));
-            var menu = Assert.IsType<MenuItemLookUpViewModel>(page.BindingContext);
-            await Until(() => menu.ListMenuItems.Any() ? menu.ListMenuItems : null);
+            var menu = await OpenMenuAsync(app, list);
 
             Assert.Contains(menu.ListMenuItems, x => x.MenuKey == "SettingsPage" && x.NameByCulture == "Settings");
             Assert.DoesNotContain(menu.ListMenuItems, x => x.MenuKey == "KpiDriverMainPage");
             Assert.Equal("Alerts", menu.ListMenuItems.First().NameByCulture);
-            var settings = menu.ListMenuItems.Single(x => x.MenuKey == "SettingsPage");
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(settings));
+            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "SettingsPage")));
 
-            var returned = await Until(() => host.Returned?.ContainsKey("MenuItem") == true ? host.Returned : null);
-            Assert.Same(settings, returned.GetValue<HomeMenuItemViewModel>("MenuItem"));
-            Assert.IsType<TitleBarHostPage>(AppHost.Shown(app));
+            await Until(() => AppHost.Shown(app) as SettingsPage);
         }
 
         [Fact]
         public async Task HelpFromTheAccountMenuListsTheServersTopicsAndATopicShowsItsTutorial()
         {
-            var (app, account) = await SignInToMainPageAsync("demo", "Fleet@2024");
+            var (app, account) = await SignInToMainPageAsync();
 
             account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/HelperPage"))));
             var page = Assert.IsType<HelperPage>(await Until(() => AppHost.Shown(app) as HelperPage));
@@ -116,15 +101,15 @@ namespace BriviRel.Tests
         [Fact]
         public async Task TheVehicleListsHelpOpensAsAPopupAndCloses()
         {
-            var (app, host) = await SignInAsync("demo", "Fleet@2024");
+            var (app, list) = await SignInAsync();
 
-            await host.NavigationService.NavigateAsync("GroupListVehicleHelpPage", null, true);
-            var popup = Assert.IsType<GroupListVehicleHelpPage>(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last());
+            list.ShowHelpCommand.Execute(null);
+            var popup = await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault() as GroupListVehicleHelpPage);
             ((ViewModelBase)popup.BindingContext).ClosePageCommand.Execute(null);
             await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any() ? null : app);
 
             Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
-            Assert.IsType<TitleBarHostPage>(AppHost.Shown(app));
+            Assert.IsType<MainPage>(AppHost.Shown(app));
         }
 
         [Fact]
@@ -148,11 +133,12 @@ namespace BriviRel.Tests
             Assert.Empty(popups.PopupStack);
         }
 
-        /// <summary>Opens the favourites as the menu's key does, and waits for the user's menu.</summary>
-        private static async Task<(FavoritesConfigurationsPage Page, FavoritesConfigurationsPageViewModel Favorites)> OpenFavoritesAsync(SyviNex app, TitleBarHostViewModel host)
+        /// <summary>Opens the favourites from the home menu's item, and waits for the user's menu.</summary>
+        private static async Task<(FavoritesConfigurationsPage Page, FavoritesConfigurationsPageViewModel Favorites)> OpenFavoritesAsync(Application app, ViewModelBase tab)
         {
-            await host.NavigationService.NavigateAsync("BaseNavigationPage/FavoritesConfigurationsPage", new NavigationParameters { { "IsFromVehicleDetail", false } }, true);
-            var page = Assert.IsType<FavoritesConfigurationsPage>(AppHost.Shown(app));
+            var menu = await OpenMenuAsync(app, tab);
+            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "FavoritesConfigurationsPage")));
+            var page = await Until(() => AppHost.Shown(app) as FavoritesConfigurationsPage);
             var favorites = (FavoritesConfigurationsPageViewModel)page.BindingContext;
             await Until(() => favorites.IsBusy ? null : favorites.MenuItems);
             return (page, favorites);
@@ -161,15 +147,15 @@ namespace BriviRel.Tests
         [Fact]
         public async Task FavouritesTickedAndSavedAreKeptByTheServer()
         {
-            var (app, host) = await SignInAsync("demo", "Fleet@2024");
-            var (page, favorites) = await OpenFavoritesAsync(app, host);
+            var (app, tab) = await SignInAsync();
+            var (page, favorites) = await OpenFavoritesAsync(app, tab);
             var list = page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView");
 
             Assert.Equal(new[] { "Alerts", "Online monitoring", "Route playback", "Vehicle list" }, favorites.MenuItems.TakeWhile(x => x.IsFavorited).Select(x => x.NameByCulture));
             Tap(list, favorites.MenuItems.Single(x => x.MenuKey == "SettingsPage"));
             Tap(list, favorites.MenuItems.Single(x => x.MenuKey == "AlertOnlinePage"));
             favorites.SaveCommand.Execute(null);
-            await Until(() => AppHost.Shown(app) as TitleBarHostPage);
+            await Until(() => AppHost.Shown(app) as MainPage);
 
             var kept = await PrismApplicationBase.Current.Container.Resolve<IHomeService>().GetMenuFavoriteAsync(StaticSettings.User.UserId, (int)App.AppType, "en-US");
             Assert.Equal(new[] { "ListVehiclePage", "OnlinePage", "RoutePage", "SettingsPage" }, kept.Where(x => x.IsFavorited).Select(x => x.MenuKey).OrderBy(x => x));
@@ -178,8 +164,8 @@ namespace BriviRel.Tests
         [Fact]
         public async Task FavouritesStopAtTheLimitAndTheTabsStayFavourites()
         {
-            var (app, host) = await SignInAsync("demo", "Fleet@2024");
-            var (page, favorites) = await OpenFavoritesAsync(app, host);
+            var (app, tab) = await SignInAsync();
+            var (page, favorites) = await OpenFavoritesAsync(app, tab);
             var list = page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView");
             string toast = null;
             MessagingCenter.Subscribe<object, string>(this, DisplayMessage.ToastMessage, (sender, message) => toast = message);
@@ -199,9 +185,9 @@ namespace BriviRel.Tests
         }
 
         /// <summary>Opens the notices from the title bar and waits for their first page.</summary>
-        private static async Task<(NotificationPage Page, NotificationPageViewModel Notices)> OpenNoticesAsync(SyviNex app, TitleBarHostViewModel host)
+        private static async Task<(NotificationPage Page, NotificationPageViewModel Notices)> OpenNoticesAsync(Application app, ViewModelBase tab)
         {
-            host.PushToNoticePageCommand.Execute(null);
+            tab.PushToNoticePageCommand.Execute(null);
             var page = Assert.IsType<NotificationPage>(await Until(() => AppHost.Shown(app) as NotificationPage));
             var notices = (NotificationPageViewModel)page.BindingContext;
             await Until(() => notices.IsBusy ? null : notices.ListNotice);
@@ -217,8 +203,8 @@ namespace BriviRel.Tests
         [Fact]
         public async Task TheTitleBarOpensTheNoticesAndANoticeOpensReadWithItsFile()
         {
-            var (app, host) = await SignInAsync("demo", "Fleet@2024");
-            var (page, notices) = await OpenNoticesAsync(app, host);
+            var (app, tab) = await SignInAsync();
+            var (page, notices) = await OpenNoticesAsync(app, tab);
 
             Assert.Equal(new[] { 1, 2, 3, 4, 5 }, notices.ListNotice.Select(x => x.Id));
             Assert.All(notices.ListNotice, x => Assert.False(x.IsRead));
@@ -239,8 +225,8 @@ namespace BriviRel.Tests
         [Fact]
         public async Task SwipedNoticesAreMarkedReadOrDeletedAndAllCanBeDeleted()
         {
-            var (app, host) = await SignInAsync("demo", "Fleet@2024");
-            var (page, notices) = await OpenNoticesAsync(app, host);
+            var (app, tab) = await SignInAsync();
+            var (page, notices) = await OpenNoticesAsync(app, tab);
             var list = page.FindByName<Syncfusion.ListView.XForms.SfListView>("listView");
 
             var read = notices.ListNotice.Single(x => x.Id == 4);

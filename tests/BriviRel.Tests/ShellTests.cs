@@ -20,72 +20,45 @@ namespace BriviRel.Tests
     /// <summary>The shell after sign-in: the main page, its account tab and the title bar's buttons.</summary>
     public class ShellTests
     {
-        // Pages of later areas, stood in for under their names until they are in the build; the
-        // app's own registration, which comes after, takes the name over.
-        private class AlertOnlineAsked : ContentPage { }
-        private class SupportClientAsked : ContentPage { }
-        private class VehicleGroupLookUpAsked : ContentPage { }
-
-        private class LaterPages : IPlatformInitializer
+        /// <summary>Signs the user in on the sign-in page, as the app is used, and gives the main page's account tab.</summary>
+        private static async Task<(Application App, AccountViewModel Account)> SignInAsync()
         {
-            public void RegisterTypes(IContainerRegistry containerRegistry)
-            {
-                containerRegistry.RegisterForNavigation<AlertOnlineAsked>("AlertOnlinePage");
-                containerRegistry.RegisterForNavigation<SupportClientAsked>("SupportClientPage");
-                containerRegistry.RegisterForNavigation<VehicleGroupLookUpAsked>("VehicleGroupLookUp");
-            }
-        }
-
-        /// <summary>Starts the app, signs the user in at the stand-in server and goes to "/MainPage" as the app does.</summary>
-        private static async Task<(SyviNex App, AccountViewModel Account)> SignInAsync(string userName, string password)
-        {
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            StaticSettings.ListVehicleOnline = null;
-            var app = new SyviNex(new LaterPages());
-            var container = PrismApplicationBase.Current.Container;
-            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
-            await container.Resolve<INavigationService>().NavigateAsync("/MainPage");
-            var main = Assert.IsType<MainPage>(AppHost.Shown(app));
-            var account = main.Children.OfType<AccountPage>().Single();
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var account = ((MainPage)app.MainPage).Children.OfType<AccountPage>().Single();
             return (app, Assert.IsType<AccountViewModel>(account.BindingContext));
         }
-
-        private static Type Registered(string name) => Prism.Navigation.PageNavigationRegistry.GetPageType(name);
 
         [Fact]
         public async Task AfterSignInTheAccountTabShowsTheUserAndOpensItsMenu()
         {
-            var (app, account) = await SignInAsync("demo", "Fleet@2024");
+            var (app, account) = await SignInAsync();
 
             Assert.Equal("Nguyễn Văn An", account.UserInfo.FullName);
             Assert.True(account.IsShowPhoneNumber);
             var settings = account.MenuItems.Single(x => x.Url.EndsWith("/SettingsPage"));
             account.NavigateCommand.Execute(new ItemTappedEventArgs(settings));
-            await Task.Delay(50);
 
-            Assert.IsType(Registered("SettingsPage"), AppHost.Shown(app));
+            await AppHost.Until(() => AppHost.Shown(app) is SettingsPage, 10000);
         }
 
         [Fact]
         public async Task TitleBarButtonsOpenTheirPages()
         {
-            var (app, account) = await SignInAsync("demo", "Fleet@2024");
-            var buttons = new (System.Windows.Input.ICommand Command, string Page)[]
+            var (app, account) = await SignInAsync();
+            var buttons = new (System.Windows.Input.ICommand Command, Type Page)[]
             {
-                (account.SelectCompanyCommand, "CompanyLookUpKeyword"),
-                (account.PushToNoticePageCommand, "NotificationPage"),
-                (account.PushToAleartPageCommand, "AlertOnlinePage"),
-                (account.PushToSOSPageCommand, "SOSPage"),
-                (account.PushSupportPageCommand, "SupportClientPage"),
-                (account.SelectVehicleGroupCommand, "VehicleGroupLookUp")
+                (account.SelectCompanyCommand, typeof(CompanyLookUpKeyword)),
+                (account.PushToNoticePageCommand, typeof(NotificationPage)),
+                (account.PushToAleartPageCommand, typeof(AlertOnlinePage)),
+                (account.PushToSOSPageCommand, typeof(SOSPage)),
+                (account.PushSupportPageCommand, typeof(SupportClientPage)),
+                (account.SelectVehicleGroupCommand, typeof(VehicleGroupLookUp))
             };
 
             foreach (var (command, page) in buttons)
             {
                 command.Execute(null);
-                await Task.Delay(50);
-                Assert.IsType(Registered(page), AppHost.Shown(app));
+                await AppHost.Until(() => AppHost.Shown(app).GetType() == page, 10000);
                 await app.MainPage.Navigation.PopModalAsync(false);
             }
         }

@@ -23,9 +23,6 @@ namespace BriviRel.Tests
     /// <summary>The jobs of area 1: sign-in by password or phone, forgotten password, language, consultation, notices.</summary>
     public class SignInTests
     {
-        /// <summary>Stands in for the shell (another area's) so that "/MainPage" can be shown.</summary>
-        private class MainPageStandIn : ContentPage { }
-
         private string server;
         private Application app;
 
@@ -37,7 +34,7 @@ namespace BriviRel.Tests
             StaticSettings.ClearStaticSettings();
             await PopupNavigation.Instance.PopAllAsync();
             HeadlessPlatform.Answers.Clear();
-            app = AppHost.Start(registry => registry.RegisterForNavigation<MainPageStandIn>("MainPage"));
+            app = AppHost.Start();
         }
 
         private Page Shown => HeadlessPlatform.Invoke(() => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(app));
@@ -52,7 +49,7 @@ namespace BriviRel.Tests
             return (await client.GetStringAsync($"{server}api/sms/outbox?phoneNumber={phoneNumber}")).Trim('"');
         }
 
-        private bool MainPageShown => HeadlessPlatform.Invoke(() => app.MainPage.GetType() == PageNavigationRegistry.GetPageType("MainPage"));
+        private bool MainPageShown => HeadlessPlatform.Invoke(() => app.MainPage is MainPage);
 
         private async Task SignIn(string userName, string password, bool remember = false)
         {
@@ -77,7 +74,7 @@ namespace BriviRel.Tests
             Assert.Equal("Fleet@2024", Settings.Password);
 
             // Remembered: the next start signs in again by itself.
-            app = AppHost.Start(registry => registry.RegisterForNavigation<MainPageStandIn>("MainPage"));
+            app = AppHost.Start();
             await Until(() => MainPageShown);
         }
 
@@ -242,7 +239,7 @@ namespace BriviRel.Tests
             await Until(() => PopupNavigation.Instance.PopupStack.Count == 0);
 
             // The notice read at sign-in is not shown again; the skipped one is.
-            app = AppHost.Start(registry => registry.RegisterForNavigation<MainPageStandIn>("MainPage"));
+            app = AppHost.Start();
             await SignIn("driver", "Driver@2024");
             await Until(() => Shown is NotificationPopupAfterLogin);
         }
