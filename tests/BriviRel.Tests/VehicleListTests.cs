@@ -31,7 +31,7 @@ namespace BriviRel.Tests
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in as demo and waits until the list tab shows the company's vehicles.</summary>
-        private static async Task<(Application App, string Server, ListVehiclePage Page, GroupListVehicleViewModel List)> OpenListAsync(Action<IContainerRegistry> register = null)
+        internal static async Task<(Application App, string Server, ListVehiclePage Page, GroupListVehicleViewModel List)> OpenListAsync(Action<IContainerRegistry> register = null)
         {
             var (app, server) = await VehicleOnlineTests.SignInAsync(register: register);
             var page = Assert.IsType<ListVehiclePage>(((MainPage)app.MainPage).CurrentPage);
@@ -53,7 +53,7 @@ namespace BriviRel.Tests
         private static SfListView ListView(Page page, bool vehicles) => page.Descendants().OfType<SfListView>().Single(x => (x.GroupHeaderTemplate != null) == vehicles);
 
         /// <summary>Taps the vehicle in the list: the vehicle's popup opens with it.</summary>
-        private static async Task<VehicleOnlineViewModel> TapVehicleAsync(ListVehiclePage page, GroupListVehicleViewModel list, string code)
+        internal static async Task<VehicleOnlineViewModel> TapVehicleAsync(ListVehiclePage page, GroupListVehicleViewModel list, string code)
         {
             var vehicle = list.ListVehicle.Single(x => x.PrivateCode == code);
             Tap(ListView(page, true), vehicle);

@@ -28,55 +28,23 @@ namespace BriviRel.Tests
     /// <summary>Area 2: the sheet of a vehicle tapped in the list (DetailVehiclePopup) and the route tab.</summary>
     public class VehiclePopupTests
     {
-        /// <summary>Stands in for the list tab (a later merge): it opens the sheet and keeps what comes back.</summary>
-        private class ListHostPage : ContentPage { }
-
-        private class ListHostViewModel : ViewModelBase
-        {
-            public ListHostViewModel(INavigationService navigationService) : base(navigationService) { }
-
-            public INavigationParameters Returned { get; private set; }
-
-            public override void OnNavigatedTo(INavigationParameters parameters) => Returned = parameters;
-        }
-
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
-        /// <summary>Signs in on the sign-in page as VehicleOnlineTests.SignInAsync does, with the list tab stood in.</summary>
-        private static async Task<(Application App, string Server)> SignInAsync()
+        /// <summary>Signs in and opens the vehicle's sheet by tapping it in the list tab, as the user does.</summary>
+        private static async Task<(Application App, GroupListVehicleViewModel List, DetailVehiclePopup Popup, VehicleInfoViewModel Sheet)> OpenSheetAsync(string code)
         {
-            var server = await ApiServerHost.StartAsync();
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", server);
-            AppHost.ClearSettings();
-            StaticSettings.ClearStaticSettings();
-            StaticSettings.ListVehicleOnline = null;
-            await PopupNavigation.Instance.PopAllAsync();
-            HeadlessPlatform.Answers.Clear();
-            var app = AppHost.Start(registry => registry.RegisterForNavigation<ListHostPage, ListHostViewModel>("ListHost"));
-            var login = (LoginPageViewModel)AppHost.Shown(app).BindingContext;
-            login.UserName.Value = "demo";
-            login.Password.Value = "Fleet@2024";
-            var reloaded = false;
-            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Subscribe(_ => reloaded = true);
-            login.LoginCommand.Execute(null);
-            await Until(() => app.MainPage is MainPage && reloaded);
-            return (app, server);
+            var (app, _, page, list) = await VehicleListTests.OpenListAsync();
+            var (popup, sheet) = await TapAsync(page, list, code);
+            return (app, list, popup, sheet);
         }
 
-        /// <summary>Opens the sheet of the vehicle from the list's stand-in as GroupListVehicleViewModel.TapListVehicle does.</summary>
-        private static async Task<(Application App, ListHostViewModel Host, DetailVehiclePopup Popup, VehicleInfoViewModel Sheet)> OpenSheetAsync(long vehicleId, bool isFavorite = false)
+        private static async Task<(DetailVehiclePopup Popup, VehicleInfoViewModel Sheet)> TapAsync(ListVehiclePage page, GroupListVehicleViewModel list, string code)
         {
-            var (app, _) = await SignInAsync();
-            var container = PrismApplicationBase.Current.Container;
-            await container.Resolve<INavigationService>().NavigateAsync("NavigationPage/ListHost", null, true);
-            var host = (ListHostViewModel)AppHost.Shown(app).BindingContext;
-            var selected = container.Resolve<IMapper>().MapProperties<VehicleOnlineViewModel>(StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == vehicleId), false);
-            selected.IsFavorite = isFavorite;
-            await host.NavigationService.NavigateAsync("DetailVehiclePopup", new NavigationParameters { { "vehicleItem", selected } }, true);
-            var popup = Assert.IsType<DetailVehiclePopup>(PopupNavigation.Instance.PopupStack.Last());
+            await VehicleListTests.TapVehicleAsync(page, list, code);
+            var popup = (DetailVehiclePopup)PopupNavigation.Instance.PopupStack.Last();
             var sheet = Assert.IsType<VehicleInfoViewModel>(popup.BindingContext);
             await Until(() => sheet.AllListReport.Any());
-            return (app, host, popup, sheet);
+            return (popup, sheet);
         }
 
         /// <summary>Taps the entry in the sheet's row of the vehicle's entries, as the user's finger does.</summary>
@@ -87,16 +55,10 @@ namespace BriviRel.Tests
             cell.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(cell);
         }
 
-        private static async Task<INavigationParameters> ReturnedAsync(ListHostViewModel host, string key)
-        {
-            await Until(() => host.Returned?.ContainsKey(key) == true && PopupNavigation.Instance.PopupStack.Count == 0);
-            return host.Returned;
-        }
-
         [Fact]
         public async Task TheSheetShowsTheVehicleItsEntriesAndTheUsersMenu()
         {
-            var (_, _, popup, sheet) = await OpenSheetAsync(1001);
+            var (_, _, popup, sheet) = await OpenSheetAsync("TAI-01");
 
             Assert.Equal("TAI-01", sheet.VehicleName);
             var shown = popup.Descendants().OfType<Label>().Select(x => x.Text).ToList();
@@ -106,39 +68,39 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task AVehicleEntryGoesBackToTheListWithItsMenuKey()
+        public async Task AVehicleEntryClosesTheSheetAndTheListOpensItsPage()
         {
-            var (_, host, popup, _) = await OpenSheetAsync(1001);
+            var (app, _, popup, _) = await OpenSheetAsync("TAI-01");
 
             Tap(popup, "Route");
 
-            Assert.Equal(MenuKeyType.Route, (await ReturnedAsync(host, "MenuPageItem")).GetValue<MenuKeyType>("MenuPageItem"));
+            await Until(() => PopupNavigation.Instance.PopupStack.Count == 0 && ((MainPage)app.MainPage).CurrentPage is RoutePage route && ((RouteViewModel)route.BindingContext).Vehicle?.VehicleId == 1001);
         }
 
         [Fact]
-        public async Task TheStarGoesBackWithTheVehiclesNewFavouriteMark()
+        public async Task TheStarMarksTheVehicleAFavouriteInTheList()
         {
-            var (_, host, _, sheet) = await OpenSheetAsync(1002);
+            var (_, list, _, sheet) = await OpenSheetAsync("TAI-02");
 
             sheet.FavoritesCommand.Execute(null);
 
-            Assert.True((await ReturnedAsync(host, "FavoriteVehicle")).GetValue<bool>("FavoriteVehicle"));
+            await Until(() => PopupNavigation.Instance.PopupStack.Count == 0 && list.ListVehicle.Single(x => x.PrivateCode == "TAI-02").IsFavorite);
         }
 
         [Fact]
-        public async Task AnItemOfTheUsersMenuGoesBackWithItsPage()
+        public async Task AnItemOfTheUsersMenuClosesTheSheetAndTheListOpensItsPage()
         {
-            var (_, host, _, sheet) = await OpenSheetAsync(1001);
+            var (app, _, _, sheet) = await OpenSheetAsync("TAI-01");
 
             sheet.NavigativeCommand.Execute(sheet.AllListReport.First().FeaturesItem.First(x => x.MenuKey == "ActivityDetailsReportPage"));
 
-            Assert.Equal("ActivityDetailsReportPage", (await ReturnedAsync(host, "pagetoNavigation")).GetValue<string>("pagetoNavigation"));
+            await Until(() => PopupNavigation.Instance.PopupStack.Count == 0 && AppHost.Shown(app) is ActivityDetailsReportPage);
         }
 
         [Fact]
         public async Task CustomClosesTheSheetAndOpensTheUsersFavourites()
         {
-            var (app, _, _, sheet) = await OpenSheetAsync(1001);
+            var (app, _, _, sheet) = await OpenSheetAsync("TAI-01");
 
             sheet.NavigateToFavoriteCommand.Execute(null);
 
@@ -149,7 +111,7 @@ namespace BriviRel.Tests
         [Fact]
         public async Task TheRouteTabShowsTheRouteOfTheChosenVehicle()
         {
-            var (app, _) = await SignInAsync();
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
             var main = (MainPage)app.MainPage;
 
             // As GroupListVehicleViewModel.GoRoutePage does for the vehicle chosen in the list.
@@ -171,21 +133,28 @@ namespace BriviRel.Tests
         [Fact]
         public async Task ClosingTheSheetBringsNothingBackAndTheStarOfAFavouriteTakesItsMarkOff()
         {
-            var (_, host, popup, _) = await OpenSheetAsync(1001);
+            var (app, list, popup, sheet) = await OpenSheetAsync("TAI-01");
+            var page = (ListVehiclePage)((MainPage)app.MainPage).CurrentPage;
             popup.SendBackgroundClick();
             await Until(() => PopupNavigation.Instance.PopupStack.Count == 0);
-            Assert.False(host.Returned.ContainsKey("MenuPageItem") || host.Returned.ContainsKey("FavoriteVehicle") || host.Returned.ContainsKey("pagetoNavigation"));
+            Assert.Same(page, ((MainPage)app.MainPage).CurrentPage);
+            Assert.IsType<MainPage>(AppHost.Shown(app));
+            var vehicle = list.ListVehicle.Single(x => x.PrivateCode == "TAI-01");
+            Assert.False(vehicle.IsFavorite);
 
-            var (_, favouriteHost, _, favourite) = await OpenSheetAsync(1001, isFavorite: true);
+            (_, sheet) = await TapAsync(page, list, "TAI-01");
+            sheet.FavoritesCommand.Execute(null);
+            await Until(() => PopupNavigation.Instance.PopupStack.Count == 0 && vehicle.IsFavorite);
+            var (_, favourite) = await TapAsync(page, list, "TAI-01");
             Assert.True(favourite.IsFavorites);
             favourite.FavoritesCommand.Execute(null);
-            Assert.False((await ReturnedAsync(favouriteHost, "FavoriteVehicle")).GetValue<bool>("FavoriteVehicle"));
+            await Until(() => PopupNavigation.Instance.PopupStack.Count == 0 && !list.ListVehicle.Single(x => x.PrivateCode == "TAI-01").IsFavorite);
         }
 
         [Fact]
         public async Task TheMoreMenuGroupsTheUsersMenuIntoCameraReportAndOtherPagesOfThree()
         {
-            var (_, _, _, sheet) = await OpenSheetAsync(1001);
+            var (_, _, _, sheet) = await OpenSheetAsync("TAI-01");
 
             sheet.MoreMenuCommand.Execute(null);
 
@@ -203,7 +172,7 @@ namespace BriviRel.Tests
         [Fact]
         public async Task TheRouteFollowsTheChosenVehicleAndItsNewReportsAndStaysWhenTheTabIsOpenedWithoutOne()
         {
-            var (app, server) = await SignInAsync();
+            var (app, server) = await VehicleOnlineTests.SignInAsync();
             var navigation = PrismApplicationBase.Current.Container.Resolve<INavigationService>();
             var page = ((MainPage)app.MainPage).Children.OfType<RoutePage>().Single();
             var map = page.Descendants().OfType<Core.Map>().Single();
