@@ -23,24 +23,11 @@ namespace BriviRel.Tests
     /// <summary>The alerts: the list opened from the title bar, an alert's detail and handling, the rules for receiving them.</summary>
     public class AlertTests
     {
-        /// <summary>Signs the user in at a fresh stand-in server and goes to "/MainPage" as the app does.</summary>
-        private static async Task<(SyviNex App, AccountViewModel Account)> SignInAsync(string userName, string password)
+        /// <summary>Signs the user in on the sign-in page, as the app is used, and gives the main page's account tab.</summary>
+        private static async Task<(Application App, AccountViewModel Account)> SignInAsync(string userName, string password)
         {
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            var app = AppHost.Start();
-            var container = PrismApplicationBase.Current.Container;
-            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = userName, Password = password, AppID = (int)App.AppType });
-            await AppHost.OpenMainPageAsync();
-            StaticSettings.ListVehicleOnline = new List<VehicleOnline>
-            {
-                new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11" },
-                new VehicleOnline { VehicleId = 1002, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12" },
-                new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12" },
-                new VehicleOnline { VehicleId = 1008, PrivateCode = "AN-01", VehiclePlate = "30F-000.01", GroupIDs = "13", Flags = 2 }
-            };
-            var main = Assert.IsType<MainPage>(AppHost.Shown(app));
-            return (app, (AccountViewModel)main.Children.OfType<AccountPage>().Single().BindingContext);
+            var (app, _) = await VehicleOnlineTests.SignInAsync(userName, password);
+            return (app, (AccountViewModel)((MainPage)app.MainPage).Children.OfType<AccountPage>().Single().BindingContext);
         }
 
         /// <summary>The page the user sees: the top popup, else the page shown.</summary>
@@ -103,7 +90,7 @@ namespace BriviRel.Tests
 
             alerts.SelectVehicleCommand.Execute(null);
             var vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
-            await Until(() => vehicles.ListVehicle.Count == 4);
+            await Until(() => vehicles.ListVehicle.Count == 6);
             vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
             await Until(() => alerts.SelectedVehicle?.VehiclePlate == "29C-123.45");
             alerts.SearchCommand.Execute(null);
@@ -185,14 +172,14 @@ namespace BriviRel.Tests
 
             settings.OpenFilterVehicleCommand.Execute(null);
             var vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
-            await Until(() => vehicles.ListVehicle.Count == 4);
+            await Until(() => vehicles.ListVehicle.Count == 6);
             vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
             await Until(() => settings.SelectedVehicleName == "TAI-01");
             settings.LoadDataCommand.Execute(null);
             await Until(() => !settings.IsExistData);
             settings.OpenFilterVehicleCommand.Execute(null);
             vehicles = await ShownAsync<AlertFilterSelectVehiclePage, AlertFilterSelectVehicleViewModel>(app);
-            await Until(() => vehicles.ListVehicle.Count == 4);
+            await Until(() => vehicles.ListVehicle.Count == 6);
             vehicles.TapListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "KHACH-01")));
             await Until(() => settings.SelectedVehicleName == "KHACH-01");
             settings.LoadDataCommand.Execute(null);
@@ -220,7 +207,7 @@ namespace BriviRel.Tests
             types.GoToSelectVehicle.Execute(null);
 
             var vehicles = await ShownAsync<AlertVehicleSettingPage, AlertVehicleSettingViewModel>(app);
-            Assert.Equal(new[] { "KHACH-01", "TAI-01", "TAI-02" }, vehicles.ListVehicle.Select(x => x.PrivateCode));
+            Assert.Equal(new[] { "CON-01", "KHACH-01", "KHACH-02", "TAI-01", "TAI-02" }, vehicles.ListVehicle.Select(x => x.PrivateCode));
             vehicles.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "tai"));
             vehicles.SelectedAllVehicleCommand.Execute(null);
             vehicles.TapVehicle.Execute(null);

@@ -22,21 +22,19 @@ namespace BriviRel.Tests
     /// <summary>The hidden vehicles, opened from the menu: hide, list, history, unhide, export.</summary>
     public class VehicleHideTests
     {
-        private static async Task<SyviNex> SignInAsync()
+        private static async Task<Application> SignInAsync()
         {
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            var app = AppHost.Start();
-            var container = PrismApplicationBase.Current.Container;
-            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)App.AppType });
-            StaticSettings.ListVehicleOnline = new List<VehicleOnline>
-            {
-                new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11" },
-                new VehicleOnline { VehicleId = 1002, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12" },
-                new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12" },
-                new VehicleOnline { VehicleId = 1008, PrivateCode = "AN-01", VehiclePlate = "30F-000.01", GroupIDs = "13", Flags = 2 }
-            };
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
             return app;
+        }
+
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        /// <summary>Waits for the page shown to have a T as its view model and gives it.</summary>
+        private static async Task<T> ShownAsync<T>(Application app) where T : class
+        {
+            await Until(() => AppHost.Shown(app).BindingContext is T);
+            return (T)AppHost.Shown(app).BindingContext;
         }
 
         /// <summary>Opens the page as the menu does, modally in a navigation page.</summary>
@@ -46,51 +44,51 @@ namespace BriviRel.Tests
             Assert.Null(result.Exception);
         }
 
-        private static T Shown<T>(Application app) => Assert.IsType<T>(AppHost.Shown(app).BindingContext);
-
         [Fact]
         public async Task HidingAVehicleListsItWithItsHistoryAndUnhidingTakesItOff()
         {
             var app = await SignInAsync();
             await OpenAsync("VehicleHideListPage");
-            var list = Shown<VehicleHideViewModel>(app);
-            await Task.Delay(200);
+            var list = await ShownAsync<VehicleHideViewModel>(app);
+            await Until(() => list.ListVehicleHide?.Count > 0);
             var hidden = Assert.Single(list.ListVehicleHide);
             Assert.Equal("AN-01", hidden.PrivateCode);
             Assert.False(hidden.IsBGTForward);
 
             list.AddVehicleHideCommand.Execute();
-            await Task.Delay(200);
-            var pick = Shown<VehiceHideAddVehicleViewModel>(app);
+            var pick = await ShownAsync<VehiceHideAddVehicleViewModel>(app);
+            await Until(() => pick.ListVehicle?.Any(x => x.PrivateCode == "TAI-01") == true);
             pick.SelectVehicleRowCommand.Execute(new ItemTappedEventArgs(pick.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
             pick.GotoSelectReasonHideCommand.Execute(null);
-            await Task.Delay(200);
-            var add = Shown<VehicleHideAddViewModel>(app);
+            var add = await ShownAsync<VehicleHideAddViewModel>(app);
             Assert.Equal("TAI-01", add.ListVehicleNameSelected);
-            add.SelectReasonCommand.Execute();
-            await Task.Delay(200);
-            var reasons = Shown<ComboboxSingleSelectViewModel>(app);
-            reasons.SelectedValueCommand.Execute(new ItemTappedEventArgs(reasons.DataSearch.Single(x => x.Value == "Xe đang sửa chữa")));
-            await Task.Delay(100);
+            // The reasons come from the server once the page opens; until then a tap opens nothing, and the user taps again.
+            for (var i = 0; i < 50 && !(AppHost.Shown(app).BindingContext is ComboboxSingleSelectViewModel); i++)
+            {
+                add.SelectReasonCommand.Execute();
+                await Task.Delay(200);
+            }
+            var reasons = await ShownAsync<ComboboxSingleSelectViewModel>(app);
+            reasons.SelectedValueCommand.Execute(new ItemTappedEventArgs(reasons.DataSearch.First(x => x.Value == "Xe đang sửa chữa")));
+            await Until(() => AppHost.Shown(app) is VehicleHideAddPage);
             ((VehicleHideAddPage)AppHost.Shown(app)).FindByName<Syncfusion.XForms.Buttons.SfRadioButton>("enableTCDB").IsChecked = true;
             add.Description = "Thay lốp";
             add.SaveCommand.Execute();
-            await Task.Delay(300);
+            await Until(() => AppHost.Shown(app).BindingContext == list && list.ListVehicleHide.Any(x => x.PrivateCode == "TAI-01"));
 
-            Assert.Same(list, AppHost.Shown(app).BindingContext);
             var row = list.ListVehicleHide.Single(x => x.PrivateCode == "TAI-01");
             Assert.Equal(Core.Resources.MobileResource.HideVehicle_Label_HideOnline, row.HiddenFlagsName);
             Assert.True(row.IsBGTForward);
 
             list.GotoHideHistoryCommand.Execute(row);
-            await Task.Delay(300);
-            var history = Assert.Single(Shown<VehicleHideHistoryViewModel>(app).ListVehicleHideHistory);
+            var histories = await ShownAsync<VehicleHideHistoryViewModel>(app);
+            await Until(() => histories.ListVehicleHideHistory?.Count > 0);
+            var history = Assert.Single(histories.ListVehicleHideHistory);
             Assert.Equal(("demo", "Xe đang sửa chữa", "Thay lốp"), (history.UserName, history.ErrorName, history.Note));
             await app.MainPage.Navigation.PopModalAsync(false);
 
             list.SendRemoveHideCommand.Execute(row);
-            await Task.Delay(300);
-            Assert.DoesNotContain(list.ListVehicleHide, x => x.PrivateCode == "TAI-01");
+            await Until(() => !list.ListVehicleHide.Any(x => x.PrivateCode == "TAI-01"));
             Assert.Equal(0, StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1001).Flags);
         }
 
@@ -99,8 +97,8 @@ namespace BriviRel.Tests
         {
             var app = await SignInAsync();
             await OpenAsync("VehicleHideListPage");
-            var list = Shown<VehicleHideViewModel>(app);
-            await Task.Delay(200);
+            var list = await ShownAsync<VehicleHideViewModel>(app);
+            await Until(() => list.ListVehicleHide?.Count > 0);
 
             var before = DateTime.Now.AddSeconds(-1);
             list.ExportToExcelCommand.Execute();
@@ -118,23 +116,18 @@ namespace BriviRel.Tests
             var app = await SignInAsync();
             StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1002).Flags = 1;
             await OpenAsync("VehicleHideListPage");
-            var list = Shown<VehicleHideViewModel>(app);
-            await Task.Delay(200);
-            Assert.Equal(2, list.ListVehicleHide.Count);
+            var list = await ShownAsync<VehicleHideViewModel>(app);
+            await Until(() => list.ListVehicleHide?.Count == 2);
 
             list.GotoFilterPageCommand.Execute();
-            await Task.Delay(200);
-            var filter = Shown<VehicleHideFilterViewModel>(app);
+            var filter = await ShownAsync<VehicleHideFilterViewModel>(app);
             filter.SelectHideStatusCommand.Execute();
-            await Task.Delay(200);
-            var modes = Shown<ComboboxSingleSelectViewModel>(app);
+            var modes = await ShownAsync<ComboboxSingleSelectViewModel>(app);
             modes.SelectedValueCommand.Execute(new ItemTappedEventArgs(modes.DataSearch.Single(x => x.Value == "Ẩn giám sát")));
-            await Task.Delay(100);
-            Assert.Equal("Ẩn giám sát", filter.SelectedFilterTypeName);
+            await Until(() => filter.SelectedFilterTypeName == "Ẩn giám sát");
             filter.ConfirmFilterCommand.Execute();
-            await Task.Delay(200);
 
-            Assert.Equal("TAI-02", Assert.Single(list.ListVehicleHide).PrivateCode);
+            await Until(() => list.ListVehicleHide.Count == 1 && list.ListVehicleHide[0].PrivateCode == "TAI-02");
         }
 
         [Fact]
@@ -146,9 +139,8 @@ namespace BriviRel.Tests
             var popup = Assert.IsType<HideVehiclePopupViewModel>(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Single().BindingContext);
 
             popup.HideOnlineCommand.Execute(null);
-            await Task.Delay(300);
 
-            Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
+            await Until(() => !Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any());
             Assert.Equal(1, StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1003).Flags);
             var history = await PrismApplicationBase.Current.Container.Resolve<IVehicleHideService>().GetListVehicleHideHistory(new VehiceHideHistoryRequest { VehicleIDs = new List<int> { 1003 } });
             Assert.Equal(1, Assert.Single(history).Flag);
