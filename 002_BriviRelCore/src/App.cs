@@ -85,6 +85,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IRouteService, RouteService>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
+            containerRegistry.RegisterSingleton<IScreenOrientServices, ScreenOrientServices>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
@@ -199,6 +200,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<CompanyLookUpKeyword, CompanyLookUpKeywordViewModel>();
             containerRegistry.RegisterForNavigation<SOSPage, SOSViewModel>();
             containerRegistry.RegisterForNavigation<SettingsPage, SettingsViewModel>();
+            containerRegistry.RegisterForNavigation<MonitorVideoListPage, MonitorVideoListViewModel>();
+            containerRegistry.RegisterForNavigation<MonitorVideoAddPage, MonitorVideoAddViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleCameraLookup, VehicleCameraLookupViewModel>();
         }
 
         /// <summary>
@@ -218,6 +222,10 @@ namespace BriviRel.Core
             if (DependencyService.Get<IFireBaseHelperService>() == null)
             {
                 DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
+            if (DependencyService.Get<ICameraSnapShotServices>() == null)
+            {
+                DependencyService.Register<ICameraSnapShotServices, CameraSnapShotServices>();
             }
         }
     }

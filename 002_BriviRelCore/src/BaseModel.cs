@@ -21,5 +21,8 @@ namespace BriviRel.Core
         }
 
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
+        /// <summary>Tells the bindings that the property changed, even with the same value.</summary>
+        protected void RaisePropertyChanged(string propertyName) => OnPropertyChanged(propertyName);
     }
 }

@@ -919,6 +919,74 @@ namespace BriviRel.Core
         }
     }
 
+    /// <summary>The play/stop button's icon: "ic_pause" while the player plays, "ic_play" otherwise.</summary>
+    public class CameraPlayStopIconConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is bool playing && playing ? "ic_pause" : "ic_play";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>A camera vehicle's signal icon: "ic_signal_off.png" when every channel is disconnected (or it has none), "ic_signal_full.png" otherwise.</summary>
+    public class SignalStrengthIconConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is VehicleListChannelResponse vehicle && vehicle.VehicleChannels != null
+                && vehicle.VehicleChannels.Any(x => x.ChannelStatus != CameraChannelStatus.Disconnected)
+                ? "ic_signal_full.png" : "ic_signal_off.png";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>A channel chip's background: "PrimaryColor" when picked (Online), "GrayColor2" when disconnected, "WhiteColor" otherwise.</summary>
+    public class BackgroundColorCameraChannelConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value is CameraChannelStatus status ? status : CameraChannelStatus.Offline)
+            {
+                case CameraChannelStatus.Online:
+                    return ConverterValue.ToColorResource("PrimaryColor", Color.Accent);
+                case CameraChannelStatus.Disconnected:
+                    return ConverterValue.ToColorResource("GrayColor2", Color.LightGray);
+                default:
+                    return ConverterValue.ToColorResource("WhiteColor", Color.White);
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>A channel chip's text colour: "WhiteColor" when picked (Online), "TextSecondaryColor" otherwise.</summary>
+    public class TextColorCameraChannelConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is CameraChannelStatus status && status == CameraChannelStatus.Online
+                ? ConverterValue.ToColorResource("WhiteColor", Color.White)
+                : ConverterValue.ToColorResource("TextSecondaryColor", Color.Gray);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
     /// <summary>Button background for a filter: resource "PrimaryColor" when the bound list/value has data, otherwise "WhiteColor".</summary>
     public class HasDataBackgroundColorConverter : IValueConverter
     {

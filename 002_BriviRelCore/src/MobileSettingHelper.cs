@@ -29,5 +29,20 @@ namespace BriviRel.Core
 
         /// <summary>The version of the map data (areas, their images) the app uses.</summary>
         public static int CurrentDataVersionID { get; set; } = 1;
+
+        /// <summary>The options LibVLC starts with, separated by commas.</summary>
+        public static string VLCParameters { get; set; } = "--no-osd,--no-video-title-show";
+
+        /// <summary>Seconds between two checks of a camera's device while its stream has not started.</summary>
+        public static int CameraStartDelay { get; set; } = 5;
+
+        /// <summary>How many checks of the device before a stream that has not started is shown as failed.</summary>
+        public static int CameraStartRepeatCount { get; set; } = 6;
+
+        /// <summary>Milliseconds before a stream with sound is asked again once it plays.</summary>
+        public static int CameraStartAutoDelay { get; set; } = 2000;
+
+        /// <summary>How many camera channels may be watched at once.</summary>
+        public static int ChannelCameraMaxCount { get; set; } = 8;
     }
 }

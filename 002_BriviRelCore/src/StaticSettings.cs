@@ -11,6 +11,9 @@ namespace BriviRel.Core
         /// <summary>The signed-in user.</summary>
         public static LoginResponse User { get; set; }
 
+        /// <summary>This run of the app, as the camera server tells apart the sessions of one user.</summary>
+        public static string SessionID { get; set; } = System.Guid.NewGuid().ToString();
+
         /// <summary>The home menu of the user, asked of the server once per session.</summary>
         public static List<HomeMenuItemViewModel> ListMenu { get; set; } = new List<HomeMenuItemViewModel>();
 
@@ -21,6 +24,7 @@ namespace BriviRel.Core
             ListMenu = new List<HomeMenuItemViewModel>();
             ListVehicleOnline = null;
             ListBACameraPackage = null;
+            ListMelleVioPackage = null;
         }
         /// <summary>The vehicles the user sees online in the current company.</summary>
         public static List<VehicleOnline> ListVehicleOnline { get; set; }

@@ -33,6 +33,7 @@ namespace ApiServer
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
             VehicleOnlineRoutes.Map(app, vehicles);
+            CameraRoutes.Map(app, vehicles, CameraStore.Load());
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());

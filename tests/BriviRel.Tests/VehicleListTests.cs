@@ -179,7 +179,6 @@ namespace BriviRel.Tests
 
         private class VehicleDetailCameraAsked : ContentPage { }
         private class ImageManagingAsked : ContentPage { }
-        private class MonitorVideoListAsked : ContentPage { }
         private class PlaybackVideoAsked : ContentPage { }
 
         [Fact]
@@ -189,7 +188,6 @@ namespace BriviRel.Tests
             {
                 x.RegisterForNavigation<VehicleDetailCameraAsked>("VehicleDetailCameraPage");
                 x.RegisterForNavigation<ImageManagingAsked>("ImageManagingPage");
-                x.RegisterForNavigation<MonitorVideoListAsked>("MonitorVideoListPage");
                 x.RegisterForNavigation<PlaybackVideoAsked>("PlaybackVideoPage");
             });
             var main = (MainPage)app.MainPage;
@@ -208,7 +206,7 @@ namespace BriviRel.Tests
             // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage.
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
-            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListAsked)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListPage)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
                 await Until(() => AppHost.Shown(app).GetType() == shown);

@@ -97,6 +97,12 @@ namespace BriviRel.Core.ViewModels
                             VehiclePlate = package.VehiclePlate,
                             XNCode = package.XNCode
                         }).ToList();
+                        // The same packages under the vehicles' own plates, as the camera pickers (MonitorVideoAddPage) join them to the vehicles.
+                        StaticSettings.ListMelleVioPackage = packages.Data.Select(package => new PackageMelleVioDataCompact
+                        {
+                            VehiclePlate = package.VehiclePlate.EndsWith("_C") ? package.VehiclePlate.Substring(0, package.VehiclePlate.Length - 2) : package.VehiclePlate,
+                            ServerServiceInfoEnt = package.ServerServiceInfoEnt
+                        }).ToList();
                     }
                 }
             }

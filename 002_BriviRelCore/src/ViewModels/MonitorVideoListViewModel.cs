@@ -1,4 +1,4 @@
-using BriviRel.Core.Common;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Interfaces;
 using BriviRel.Core.Models;
 using BriviRel.Core.Resources;

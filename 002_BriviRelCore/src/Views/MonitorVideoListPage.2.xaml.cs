@@ -1,12 +1,9 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Effects;
-using BriviRel.Core.Services;
 using BriviRel.Core.ViewModels;
 using BriviRel.Entities;
 using Prism.Navigation;
 using LibVLCSharp.Shared;
-using Syncfusion.SfPopupLayout.XForms;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

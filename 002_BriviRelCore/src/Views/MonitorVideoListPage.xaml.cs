@@ -1,7 +1,5 @@
 using System;
-using BriviRel.Core.Constant;
 using BriviRel.Core.Controls;
-using BriviRel.Core.Enums;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Threading.Tasks;
+using BriviRel.Core;
+using BriviRel.Core.Models;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using BriviRel.Entities;
+using Prism;
+using Prism.Ioc;
+using Prism.Navigation;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
+using Xunit;
+using ChipArgs = Syncfusion.Buttons.XForms.SfChip.SelectionChangingEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 7: the cameras' live view (MonitorVideoListPage, MonitorVideoAddPage, VehicleCameraLookup) against the stand-in server's camera routes.</summary>
+    public class CameraTests
+    {
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 20000);
+
+        /// <summary>Signs demo in, lets the app at the photos and the storage, and opens the home menu's cameras ("CameraManagingPage").</summary>
+        private static async Task<(Application App, string Server, MonitorVideoListViewModel Live)> OpenLiveViewAsync()
+        {
+            var (app, server) = await VehicleOnlineTests.SignInAsync();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+            var list = (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext;
+            list.PushMenuItemLookUpPageCommand.Execute(null);
+            MenuItemLookUpViewModel menu = null;
+            await Until(() => (menu = AppHost.Shown(app).BindingContext as MenuItemLookUpViewModel)?.ListMenuItems.Any() == true);
+            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "CameraManagingPage")));
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage);
+            return (app, server, (MonitorVideoListViewModel)AppHost.Shown(app).BindingContext);
+        }
+
+        /// <summary>Opens the channel picker from the live view and waits for the camera vehicles' channels.</summary>
+        private static async Task<MonitorVideoAddViewModel> OpenPickerAsync(Application app, MonitorVideoListViewModel live)
+        {
+            live.PushMonitorVideoAddPageCommand.Execute();
+            MonitorVideoAddViewModel add = null;
+            await Until(() => (add = AppHost.Shown(app).BindingContext as MonitorVideoAddViewModel)?.ListVehicleChannel.Count == 2);
+            return add;
+        }
+
+        private static VehicleChannelResponse Channel(MonitorVideoAddViewModel add, string code, int channel) =>
+            add.ListVehicleChannel.Single(x => x.PrivateCode == code).VehicleChannels.Single(x => x.Channel == channel);
+
+        private static async Task<List<string>> ViewersAsync(string server, string plate)
+        {
+            using var client = new HttpClient();
+            return (await client.GetFromJsonAsync<List<Viewer>>($"{server}api/camera/stream/viewers?vehiclePlate={plate}")).Select(x => $"{x.User}:{x.Channel}").ToList();
+        }
+
+        private record Viewer(string User, string Session, int Channel);
+
+        [Fact]
+        public async Task ChannelsPickedFromTheHomeMenusCamerasPlayLive()
+        {
+            var (app, server, live) = await OpenLiveViewAsync();
+            Assert.Empty(live.ItemsSource);
+
+            var add = await OpenPickerAsync(app, live);
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "TAI-01", 1) });
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "KHACH-02", 2) });
+            add.SaveVehicleChannelCommand.Execute();
+
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage && live.ItemsSource.Count == 2);
+            Assert.Equal("KHACH-02, TAI-01", live.SelectedVehicles);
+            await Until(() => live.ItemsSource.All(x => x.IsPlaying));
+            Assert.Equal(new[] { "29B-333.44:2", "29C-123.45:1" }, live.ItemsSource.Select(x => $"{x.VehiclePlate}:{x.Channel}"));
+            Assert.Equal(new[] { "demo:1" }, await ViewersAsync(server, "29C-123.45"));
+            Assert.True(live.SelectedItem.IsSelected);
+        }
+
+        [Fact]
+        public async Task TheVehiclePopupsVideoPlaysTheChannelsItsPackageCovers()
+        {
+            var (app, server, live) = await OpenLiveViewAsync();
+
+            // The popup's "Video" of TAI-01 hands the page the vehicle; the lookup of a camera vehicle does the same.
+            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("MonitorVideoListPage",
+                new NavigationParameters { { "Vehicle", new CameraLookUpVehicleModel { VehicleId = 1001, VehiclePlate = "29C-123.45", PrivateCode = "TAI-01" } } });
+            live = (MonitorVideoListViewModel)AppHost.Shown(app).BindingContext;
+
+            await Until(() => live.ItemsSource.Count == 3 && live.ItemsSource.All(x => x.IsPlaying));
+            Assert.Equal(new[] { 1, 2, 3 }, live.ItemsSource.Select(x => x.Channel));
+            Assert.Equal(new[] { "demo:1", "demo:2", "demo:3" }, await ViewersAsync(server, "29C-123.45"));
+        }
+
+        [Fact]
+        public async Task MoreThanEightChannelsADisconnectedOneOrOneOutOfThePackageAreRefused()
+        {
+            var (app, _, live) = await OpenLiveViewAsync();
+            var add = await OpenPickerAsync(app, live);
+            var picks = new[] { ("TAI-01", 1), ("TAI-01", 2), ("TAI-01", 3), ("KHACH-02", 1), ("KHACH-02", 2), ("KHACH-02", 3), ("KHACH-02", 4), ("KHACH-02", 5) };
+            foreach (var (code, channel) in picks)
+            {
+                add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, code, channel) });
+            }
+
+            var ninth = new ChipArgs { AddedItem = Channel(add, "KHACH-02", 6) };
+            add.SelectVehicleChannelCommand.Execute(ninth);
+            Assert.True(ninth.Cancel);
+            Assert.Equal(CameraChannelStatus.Offline, Channel(add, "KHACH-02", 6).ChannelStatus);
+            Assert.Contains(HeadlessPlatform.Shown, x => x.Contains("tối đa là 8"));
+
+            var disconnected = new ChipArgs { AddedItem = Channel(add, "KHACH-02", 8) };
+            add.SelectVehicleChannelCommand.Execute(disconnected);
+            Assert.True(disconnected.Cancel);
+
+            // Channel 4 of TAI-01 is not in its package: the user is offered the hotline instead.
+            HeadlessPlatform.Answers.Enqueue(false);
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "TAI-01", 4) });
+            await Until(() => HeadlessPlatform.Answers.Count == 0);
+            Assert.Equal(CameraChannelStatus.Offline, Channel(add, "TAI-01", 4).ChannelStatus);
+
+            // Turning one off makes room again.
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { RemovedItem = Channel(add, "TAI-01", 1) });
+            var again = new ChipArgs { AddedItem = Channel(add, "KHACH-02", 6) };
+            add.SelectVehicleChannelCommand.Execute(again);
+            Assert.False(again.Cancel);
+            Assert.Equal(8, add.ListVehicleChannel.SelectMany(x => x.VehicleChannels).Count(x => x.ChannelStatus == CameraChannelStatus.Online));
+        }
+    }
+}
