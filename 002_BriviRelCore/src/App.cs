@@ -86,6 +86,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.RegisterSingleton<IScreenOrientServices, ScreenOrientServices>();
+            containerRegistry.Register<IChangeCameraChannelService, ChangeCameraChannelService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
@@ -203,6 +204,10 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MonitorVideoListPage, MonitorVideoListViewModel>();
             containerRegistry.RegisterForNavigation<MonitorVideoAddPage, MonitorVideoAddViewModel>();
             containerRegistry.RegisterForNavigation<VehicleCameraLookup, VehicleCameraLookupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeCameraChannelPage, ChangeCameraChannelViewModel>();
+            containerRegistry.RegisterForNavigation<SelectCameraChannelCategoryPage, SelectCameraChannelCategoryViewModel>();
+            containerRegistry.RegisterForNavigation<ModifyCameraChannelCategoryPage, ModifyCameraChannelCategoryViewModel>();
+            containerRegistry.RegisterForNavigation<SelectMultiVehiclePage, SelectMultiVehicleViewModel>();
         }
 
         /// <summary>

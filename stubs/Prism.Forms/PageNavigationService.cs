@@ -35,6 +35,14 @@ namespace Prism.Navigation
                 var absolute = name.StartsWith("/");
                 var segments = name.Split('/', StringSplitOptions.RemoveEmptyEntries);
 
+                // As Prism does, "NavigationPage/X" from a page already in a navigation page, when not
+                // modal, pushes X onto that navigation page rather than nesting a new one.
+                if (!absolute && useModalNavigation != true && segments.Length > 1 && Page?.Parent is NavigationPage
+                    && typeof(NavigationPage).IsAssignableFrom(PageNavigationRegistry.GetPageType(SegmentName(segments[0]))))
+                {
+                    segments = segments.Skip(1).ToArray();
+                }
+
                 // Container pages (NavigationPage, TabbedPage) take the next segment inside them.
                 var root = CreatePage(segments[0], parameters);
                 var leaf = root;

@@ -7,7 +7,6 @@ using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Service;
-using BriviRel.Core.Services;
 using BriviRel.Utilities;
 
 namespace BriviRel.Core.ViewModels

@@ -5,7 +5,6 @@ using BriviRel.Entities;
 using System.Linq;
 using BriviRel.Service;
 using BriviRel.Entities.Enums;
-using BriviRel.Core.Services;
 
 namespace BriviRel.Core.ViewModels
 {

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Prism.Commands;
 using Prism.Navigation;
-using Syncfusion.ListView.XForms;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
 using BriviRel.Entities;

@@ -1,0 +1,16 @@
+namespace BriviRel.Core.Views
+{
+    /// <summary>The channel rows' loader (piece .4) gets the page whose names and resources it looks up.</summary>
+    public partial class ChangeCameraChannelPage
+    {
+        private sealed partial class ChannelItemTemplate
+        {
+            internal object[] parentValues;
+
+            internal ChannelItemTemplate(ChangeCameraChannelPage page)
+            {
+                parentValues = new object[] { page };
+            }
+        }
+    }
+}
