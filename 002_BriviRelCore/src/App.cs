@@ -208,6 +208,10 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<SelectCameraChannelCategoryPage, SelectCameraChannelCategoryViewModel>();
             containerRegistry.RegisterForNavigation<ModifyCameraChannelCategoryPage, ModifyCameraChannelCategoryViewModel>();
             containerRegistry.RegisterForNavigation<SelectMultiVehiclePage, SelectMultiVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleCameraMultiSelect, VehicleCameraMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<StreamUserMessagePopup, StreamUserMessagePopupViewModel>();
+            containerRegistry.RegisterForNavigation<RequestMoreTimePopup, RequestMoreTimePopupViewModel>();
+            containerRegistry.RegisterForNavigation<PackageCameraPage>();
         }
 
         /// <summary>

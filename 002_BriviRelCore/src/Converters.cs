@@ -933,6 +933,26 @@ namespace BriviRel.Core
         }
     }
 
+    /// <summary>Whether the vehicle (by plate) has a camera package: its plate with "_C" among StaticSettings.ListBACameraPackage.</summary>
+    public class HasPermisstionCameraConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var plate = value as string;
+            if (string.IsNullOrEmpty(plate))
+            {
+                return false;
+            }
+            plate = plate.Contains("_C") ? plate : plate + "_C";
+            return BriviRel.Core.StaticSettings.ListBACameraPackage?.Exists(x => x.VehiclePlate == plate) == true;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
     /// <summary>A camera vehicle's signal icon: "ic_signal_off.png" when every channel is disconnected (or it has none), "ic_signal_full.png" otherwise.</summary>
     public class SignalStrengthIconConverter : IValueConverter
     {

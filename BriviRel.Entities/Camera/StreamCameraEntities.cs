@@ -130,6 +130,16 @@ namespace BriviRel.Entities
         public int Source { get; set; }
     }
 
+    /// <summary>A user watching a vehicle's camera live, as the camera server lists them.</summary>
+    public class StreamUserRequest
+    {
+        public string User { get; set; }
+
+        public string Session { get; set; }
+
+        public int Channel { get; set; }
+    }
+
     /// <summary>Asks for the devices whose vehicles are named in ConditionValues (ConditionType 2).</summary>
     public class StreamDeviceRequest
     {

@@ -128,5 +128,63 @@ namespace BriviRel.Tests
             Assert.False(again.Cancel);
             Assert.Equal(8, add.ListVehicleChannel.SelectMany(x => x.VehicleChannels).Count(x => x.ChannelStatus == CameraChannelStatus.Online));
         }
+
+        [Fact]
+        public async Task AVehicleLookedUpFromTheLiveViewPlaysItsChannels()
+        {
+            var (app, _, live) = await OpenLiveViewAsync();
+
+            live.SelectVehicleCameraCommand.Execute();
+            VehicleCameraLookupViewModel lookUp = null;
+            await Until(() => (lookUp = AppHost.Shown(app).BindingContext as VehicleCameraLookupViewModel) != null);
+            Assert.Equal(new[] { "KHACH-02", "TAI-01" }, lookUp.ListVehicle.Select(x => x.PrivateCode));
+            lookUp.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "tai"));
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single()));
+
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage && live.ItemsSource.Count == 3 && live.ItemsSource.All(x => x.IsPlaying));
+            Assert.Equal("TAI-01", live.SelectedVehicles);
+        }
+
+        [Fact]
+        public async Task TheViewersOfAStreamAreListedAndTheirStreamsStopped()
+        {
+            var (app, server) = await VehicleOnlineTests.SignInAsync();
+            using var client = new HttpClient();
+            (await client.PostAsJsonAsync($"{server}api/camera/stream/start", new { Channel = 1, Duration = 600, VehicleName = "29C-123.45", User = "office", SessionID = "phone-2" })).EnsureSuccessStatusCode();
+            var viewers = await client.GetFromJsonAsync<List<Viewer>>($"{server}api/camera/stream/viewers?vehiclePlate=29C-123.45");
+
+            // As the replay pages open it when the camera server names the users watching live.
+            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("StreamUserMessagePopup", new NavigationParameters
+            {
+                { "StreamUser", new Tuple<Vehicle, List<StreamUserRequest>>(new Vehicle { VehicleId = 1001, VehiclePlate = "29C-123.45", PrivateCode = "TAI-01" }, viewers.Select(x => new StreamUserRequest { User = x.User, Session = x.Session, Channel = x.Channel }).ToList()) }
+            });
+            var popup = Assert.IsType<StreamUserMessagePopupViewModel>(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last().BindingContext);
+            Assert.Contains("TAI-01", popup.Message);
+            popup.ViewUserCommand.Execute();
+            Assert.True(popup.IsShowUser);
+            Assert.Equal("office", popup.LstUser);
+
+            popup.StopPlaybackCommand.Execute();
+            await Until(() => !Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any());
+            Assert.Empty(await ViewersAsync(server, "29C-123.45"));
+        }
+
+        [Fact]
+        public async Task SeveralCameraVehiclesArePickedWithThoseAskedTicked()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+
+            // As the replay chart asks for its vehicles.
+            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("BaseNavigationPage/VehicleCameraMultiSelect", new NavigationParameters { { "ListVehicleSelected", "29C-123.45" } }, true, true);
+            var pick = Assert.IsType<VehicleCameraMultiSelectViewModel>(AppHost.Shown(app) is NavigationPage n ? n.CurrentPage.BindingContext : AppHost.Shown(app).BindingContext);
+            Assert.Equal(new[] { "KHACH-02", "TAI-01" }, pick.ListVehicle.Select(x => x.PrivateCode));
+            Assert.Equal(new[] { "TAI-01" }, pick.ListVehicle.Where(x => x.IsSelected).Select(x => x.PrivateCode));
+
+            pick.TapListVehicleCommand.Execute(new ItemTappedEventArgs(pick.ListVehicle[0]));
+            pick.TapListVehicleCommand.Execute(new ItemTappedEventArgs(pick.ListVehicle[1]));
+            Assert.Equal(new[] { "KHACH-02" }, pick.ListVehicle.Where(x => x.IsSelected).Select(x => x.PrivateCode));
+            pick.ConfirmCommand.Execute(null);
+            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+        }
     }
 }

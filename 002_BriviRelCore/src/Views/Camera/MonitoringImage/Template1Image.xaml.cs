@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using BriviRel.Core.Controls;
 using BriviRel.Utilities;
-using BriviRel.Core.Constant;
 
 namespace BriviRel.Core.Views.Camera.MonitoringImage
 {
