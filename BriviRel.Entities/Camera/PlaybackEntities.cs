@@ -77,70 +77,13 @@ namespace BriviRel.Entities
         public int LanguageID { get; set; }
     }
 
-    /// <summary>Asks for the channels of the vehicles' cameras.</summary>
-    public class VehicleListChannelRequest
+    /// <summary>The Wi-Fi a vehicle's camera opens to export its recordings, and whether it is on.</summary>
+    public class CameraHotspot
     {
-        public List<string> ListVehiclePlate { get; set; }
-
-        public int XNCode { get; set; }
-
-        public int LanguageID { get; set; }
-
-        public int AppID { get; set; }
-    }
-
-    /// <summary>The channels of a vehicle's camera: those of its package and their names.</summary>
-    public class VehicleListChannelResponse
-    {
-        public string VehiclePlate { get; set; }
-
-        public List<int> Channels { get; set; }
-
-        public List<VehicleChannelResponse> VehicleChannels { get; set; }
-    }
-
-    /// <summary>A channel of a camera and its name.</summary>
-    public class VehicleChannelResponse
-    {
-        public int Channel { get; set; }
-
-        public string ChannelName { get; set; }
-    }
-
-    /// <summary>Asks for the devices that match the conditions (ConditionType 2: by plate).</summary>
-    public class StreamDeviceRequest
-    {
-        public int ConditionType { get; set; }
-
-        public List<string> ConditionValues { get; set; }
-
-        public int Source { get; set; }
-
-        public string User { get; set; }
-
-        public string SessionID { get; set; }
-    }
-
-    /// <summary>A camera device; DKind 4 records only, with no streaming.</summary>
-    public class StreamDevice
-    {
-        public string VehiclePlate { get; set; }
-
-        public string IMEI { get; set; }
-
-        public int DKind { get; set; }
-
-        /// <summary>The device's network (13, 18: 4G/wifi, good enough to stream).</summary>
-        public int Net { get; set; }
-
-        public List<int> Channels { get; set; }
-
-        /// <summary>The name of the Wi-Fi the device opens to export its recordings.</summary>
         public string WifiName { get; set; }
 
         public string WifiPassword { get; set; }
 
-        /// <summary>The device's Wi-Fi is on.</summary>
         public bool IsHotspotOn { get; set; }
     }
 

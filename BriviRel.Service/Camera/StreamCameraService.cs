@@ -12,6 +12,32 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.PostAsync<PackageBACameraRequest, ResponseBaseModel<List<PackageBACameraData>>>("api/camera/packages", request));
         }
 
+        public Task<List<VehicleListChannelResponse>> GetListVehicleChannel(VehicleListChannelRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<VehicleListChannelRequest, List<VehicleListChannelResponse>>("api/camera/channels", request));
+        }
+
+        public Task<ResponseBaseModel<List<StreamStart>>> DevicesStart(CameraStartRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraStartRequest, ResponseBaseModel<List<StreamStart>>>("api/camera/stream/start", request));
+        }
+
+        public Task<bool> DevicesPing(CameraStartRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraStartRequest, bool>("api/camera/stream/ping", request));
+        }
+
+        public Task<bool> DevicesStopSession(CameraStopRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraStopRequest, bool>("api/camera/stream/stop", request));
+        }
+
+        public Task<StreamDevice> GetDevicesInfo(StreamDeviceRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/device", request));
+        }
+    
+
         public Task<List<RestreamChartData>> GetVehiclesChartDataByDate(CameraRestreamRequest request)
         {
             return TryCallAsync(() => RequestProvider.PostAsync<CameraRestreamRequest, List<RestreamChartData>>("api/camera/chart", request));
@@ -22,19 +48,14 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<RestreamVideoTimeInfo>>("api/camera/playback", request));
         }
 
-        public Task<List<VehicleListChannelResponse>> GetListVehicleChannel(VehicleListChannelRequest request)
+        public Task<CameraHotspot> GetHotspot(StreamDeviceRequest request)
         {
-            return TryCallAsync(() => RequestProvider.PostAsync<VehicleListChannelRequest, List<VehicleListChannelResponse>>("api/camera/channels", request));
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, CameraHotspot>("api/camera/hotspot", request));
         }
 
-        public Task<StreamDevice> GetDevicesInfo(StreamDeviceRequest request)
+        public Task<CameraHotspot> SetHotspot(StreamDeviceRequest request)
         {
-            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/device", request));
-        }
-
-        public Task<StreamDevice> SetHotspot(StreamDeviceRequest request)
-        {
-            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/hotspot", request));
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, CameraHotspot>("api/camera/hotspot/on", request));
         }
 
         public Task<CameraUploadVideo> UploadToCloud(CameraUploadRequest request)

@@ -12,7 +12,7 @@ using Microsoft.AspNetCore.Http;
 
 namespace ApiServer
 {
-    /// <summary>api/camera/chart, playback, channels, device, hotspot, upload, cloud, cloud/clip, image/list, image.</summary>
+    /// <summary>api/camera/chart, playback, hotspot, hotspot/on, upload, cloud, cloud/clip, image/list, image.</summary>
     public static class PlaybackRoutes
     {
         public class Span
@@ -39,8 +39,6 @@ namespace ApiServer
             public long VehicleId { get; set; }
 
             public int Channels { get; set; }
-
-            public int DKind { get; set; }
 
             public string WifiName { get; set; }
 
@@ -79,8 +77,6 @@ namespace ApiServer
         public record ChartRequest(int CustomerId, string VehicleNames, DateTime Date, int LanguageID);
 
         public record PlaybackRequest(string VehiclePlate, int Channel, int CompanyID, DateTime FromDate, DateTime ToDate, int LanguageID);
-
-        public record ChannelRequest(List<string> ListVehiclePlate, int LanguageID);
 
         public record DeviceRequest(int ConditionType, List<string> ConditionValues);
 
@@ -158,41 +154,25 @@ namespace ApiServer
                 }
             });
 
-            app.MapPost("/api/camera/channels", (ChannelRequest request) =>
+            // The Wi-Fi of the first plate's camera (ConditionType 2); no content when there is none.
+            IResult Hotspot(DeviceRequest request, bool turnOn)
             {
                 lock (store)
                 {
-                    return (request.ListVehiclePlate ?? new List<string>())
-                        .Select(plate => (plate, camera: Find(plate).Camera))
-                        .Where(x => x.camera != null)
-                        .Select(x => new
-                        {
-                            VehiclePlate = x.plate,
-                            Channels = Enumerable.Range(1, x.camera.Channels).ToList(),
-                            VehicleChannels = Enumerable.Range(1, x.camera.Channels).Select(c => new { Channel = c, ChannelName = ChannelName(c, request.LanguageID) }).ToList()
-                        }).ToList();
-                }
-            });
-
-            // The device of the first plate asked (ConditionType 2); no content when there is none.
-            IResult Device(DeviceRequest request, bool hotspotOn)
-            {
-                lock (store)
-                {
-                    var (vehicle, camera) = Find(request.ConditionValues?.FirstOrDefault());
+                    var camera = Find(request.ConditionValues?.FirstOrDefault()).Camera;
                     if (camera == null)
                     {
                         return Results.NoContent();
                     }
-                    camera.IsHotspotOn |= hotspotOn;
-                    return Results.Json(new { VehiclePlate = vehicle.VehiclePlate + "_C", IMEI = vehicle.Imei, camera.DKind, Net = 13, Channels = Enumerable.Range(1, camera.Channels).ToList(), camera.WifiName, camera.WifiPassword, camera.IsHotspotOn });
+                    camera.IsHotspotOn |= turnOn;
+                    return Results.Json(new { camera.WifiName, camera.WifiPassword, camera.IsHotspotOn });
                 }
             }
 
-            app.MapPost("/api/camera/device", (DeviceRequest request) => Device(request, false));
+            app.MapPost("/api/camera/hotspot", (DeviceRequest request) => Hotspot(request, false));
 
-            // The device opens its Wi-Fi, through which its recordings are exported.
-            app.MapPost("/api/camera/hotspot", (DeviceRequest request) => Device(request, true));
+            // The camera opens its Wi-Fi, through which its recordings are exported.
+            app.MapPost("/api/camera/hotspot/on", (DeviceRequest request) => Hotspot(request, true));
 
             // The device uploads the span to the cloud: kept as one of the videos, served as a clip.
             app.MapPost("/api/camera/upload", (UploadRequest request) =>

@@ -47,7 +47,7 @@ namespace BriviRel.Tests
             var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
             await Until(() => !chart.IsBusy && chart.ChartItemsSource.Count == 2);
 
-            Assert.Equal(new[] { "29B-333.44_C", "29C-123.45_C" }, chart.ChartItemsSource.Select(x => x.VehiclePlate));
+            Assert.Equal(new[] { "29B-333.44", "29C-123.45" }, chart.ChartItemsSource.Select(x => x.VehiclePlate));
             var tai = chart.ChartItemsSource[1];
             Assert.Equal(new[] { 2, 1, 1 }, tai.DeviceTimes.Select(x => x.Channel));
             Assert.Equal(110, tai.Height);
@@ -66,7 +66,7 @@ namespace BriviRel.Tests
         {
             var (_, device) = await OpenDeviceRecordingsAsync();
 
-            Assert.Equal(new[] { MobileResource.Camera_Lable_AllChannel, "Channel 1", "Channel 2" }, device.ChannelCamera.VehicleChannels.Select(x => x.ChannelName));
+            Assert.Equal(new[] { MobileResource.Camera_Lable_AllChannel, "Kênh 1", "Kênh 2", "Kênh 3", "Kênh 4" }, device.ChannelCamera.VehicleChannels.Select(x => x.ChannelName));
             Assert.Equal(DateTime.Today, device.DateStart);
             Assert.Equal(new[] { 1, 2, 1 }, device.VideoItemsSource.Select(x => x.Channel));
         }

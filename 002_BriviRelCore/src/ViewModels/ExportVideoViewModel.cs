@@ -54,13 +54,13 @@ namespace BriviRel.Core.ViewModels
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
-            // The vehicle the list or the camera lookup hands on; its device gives the Wi-Fi.
+            // The vehicle the list or the camera lookup hands on; its camera gives the Wi-Fi.
             if (parameters.TryGetValue("Vehicle", out CameraLookUpVehicleModel picked) && picked != null)
             {
                 Vehicle = picked;
                 WifiName = WifiPassword = null;
                 IsHotspotOn = false;
-                RunOnBackground(async () => await streamCameraService.GetDevicesInfo(DeviceRequest()), ShowDevice);
+                RunOnBackground(async () => await streamCameraService.GetHotspot(DeviceRequest()), ShowDevice);
             }
         }
 
@@ -73,7 +73,7 @@ namespace BriviRel.Core.ViewModels
             SessionID = StaticSettings.SessionID
         };
 
-        private void ShowDevice(StreamDevice device)
+        private void ShowDevice(CameraHotspot device)
         {
             WifiName = device?.WifiName;
             WifiPassword = device?.WifiPassword;
