@@ -138,6 +138,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ExportVideoPage, ExportVideoViewModel>();
             containerRegistry.RegisterForNavigation<UploadVideoPage, UploadVideoViewModel>();
             containerRegistry.RegisterForNavigation<UploadVideoProssessPage, UploadVideoProssessPageViewModel>();
+            containerRegistry.RegisterForNavigation<VideoPlaybackMediaPage, VideoPlaybackMediaViewModel>();
+            containerRegistry.RegisterForNavigation<PlaybackUserMessagePopup, PlaybackUserMessagePopupViewModel>();
             containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
             containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();
             containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();

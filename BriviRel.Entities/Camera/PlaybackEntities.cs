@@ -173,4 +173,52 @@ namespace BriviRel.Entities
 
         public string CurrentAddress { get; set; }
     }
+
+    /// <summary>Asks the device to replay a span of a channel's recording.</summary>
+    public class PlaybackStartRequest
+    {
+        public int Channel { get; set; }
+
+        public int CustomerID { get; set; }
+
+        public DateTime StartTime { get; set; }
+
+        public DateTime EndTime { get; set; }
+
+        public string VehicleName { get; set; }
+
+        public int Source { get; set; }
+
+        public string User { get; set; }
+
+        public string SessionID { get; set; }
+    }
+
+    /// <summary>Asks the device to stop the replays of the user's session.</summary>
+    public class PlaybackStopRequest
+    {
+        public int Channel { get; set; }
+
+        public int CustomerID { get; set; }
+
+        public string VehicleName { get; set; }
+
+        public int Source { get; set; }
+
+        public string User { get; set; }
+
+        public string SessionID { get; set; }
+    }
+
+    /// <summary>A started replay: its link, or the users watching the device live that keep it from starting (status 107).</summary>
+    public class PlaybackStart
+    {
+        public int Channel { get; set; }
+
+        public string Link { get; set; }
+
+        public int Audio { get; set; }
+
+        public List<StreamUserRequest> StreamingRequests { get; set; }
+    }
 }

@@ -34,6 +34,12 @@ namespace BriviRel.Service
         /// <summary>The Wi-Fi through which the device's recordings are exported; null when there is no such device.</summary>
         Task<CameraHotspot> GetHotspot(StreamDeviceRequest request);
 
+        /// <summary>Starts replaying a span of a channel's recording: its link, or status 106 (already replaying) or 107 with the users watching live.</summary>
+        Task<ResponseBaseModel<List<PlaybackStart>>> StartPlayback(PlaybackStartRequest request);
+
+        /// <summary>Stops the replays of the user's session on the vehicle; false when refused.</summary>
+        Task<bool> StopAllPlayback(PlaybackStopRequest request);
+
         /// <summary>Asks the device to open its Wi-Fi; the Wi-Fi, null when there is no such device.</summary>
         Task<CameraHotspot> SetHotspot(StreamDeviceRequest request);
 

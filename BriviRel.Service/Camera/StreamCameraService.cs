@@ -48,6 +48,16 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<RestreamVideoTimeInfo>>("api/camera/playback", request));
         }
 
+        public Task<ResponseBaseModel<List<PlaybackStart>>> StartPlayback(PlaybackStartRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<PlaybackStartRequest, ResponseBaseModel<List<PlaybackStart>>>("api/camera/playback/start", request));
+        }
+
+        public Task<bool> StopAllPlayback(PlaybackStopRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<PlaybackStopRequest, bool>("api/camera/playback/stop", request));
+        }
+
         public Task<CameraHotspot> GetHotspot(StreamDeviceRequest request)
         {
             return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, CameraHotspot>("api/camera/hotspot", request));

@@ -12,7 +12,7 @@ using Microsoft.AspNetCore.Http;
 
 namespace ApiServer
 {
-    /// <summary>api/camera/chart, playback, hotspot, hotspot/on, upload, cloud, cloud/clip, image/list, image.</summary>
+    /// <summary>api/camera/chart, playback, playback/start, stop and clip, hotspot, hotspot/on, upload, cloud, cloud/clip, image/list, image.</summary>
     public static class PlaybackRoutes
     {
         public class Span
@@ -81,6 +81,8 @@ namespace ApiServer
         public record DeviceRequest(int ConditionType, List<string> ConditionValues);
 
         public record ImageRequest(int CompanyID, string VehiclePlate, DateTime FromDate, DateTime ToDate, int LanguageID);
+
+        public record PlaybackStartRequest(int Channel, DateTime StartTime, DateTime EndTime, string VehicleName, string User, string SessionID);
 
         public record UploadRequest(DateTime FromDate, DateTime ToDate, int Channel, string VehiclePlate);
 
@@ -256,7 +258,35 @@ namespace ApiServer
                 return Results.File(bitmap.ToArray(), "image/bmp");
             });
 
-            // A clip of an uploaded span: a YUV4MPEG2 stream of grey frames, one second for each minute of the span (at most 5).
+            // The device replays the span of a channel's recording: the link of its clip; no data when no recording holds the span.
+            app.MapPost("/api/camera/playback/start", (PlaybackStartRequest request, HttpContext context) =>
+            {
+                lock (store)
+                {
+                    var (vehicle, camera) = Find(request.VehicleName);
+                    var recording = camera?.Recordings.FirstOrDefault(x => x.Channel == request.Channel && x.StartTime <= request.StartTime && x.EndTime >= request.EndTime);
+                    if (recording == null)
+                    {
+                        return new { Data = (List<object>)null, StatusCode = 404 };
+                    }
+                    var link = $"{context.Request.Scheme}://{context.Request.Host}/api/camera/playback/clip/{recording.Id}.y4m";
+                    return new { Data = new List<object> { new { request.Channel, Link = link, Audio = 0 } }, StatusCode = 200 };
+                }
+            });
+
+            app.MapPost("/api/camera/playback/stop", () => true);
+
+            app.MapGet("/api/camera/playback/clip/{id:int}.y4m", (int id) =>
+            {
+                Span span;
+                lock (store)
+                {
+                    span = cameras.SelectMany(x => x.Recordings).FirstOrDefault(x => x.Id == id);
+                }
+                return span == null ? Results.NotFound() : Results.File(Clip(span), "video/x-yuv4mpeg", $"recording-{id}.y4m");
+            });
+
+            // The clip of an uploaded span.
             app.MapGet("/api/camera/cloud/clip/{id:int}.y4m", (int id) =>
             {
                 Span span;
@@ -268,17 +298,23 @@ namespace ApiServer
                 {
                     return Results.NotFound();
                 }
-                var seconds = Math.Clamp((int)(span.EndTime - span.StartTime).TotalMinutes, 1, 5);
-                const int width = 32, height = 32, fps = 10;
-                var clip = new List<byte>(Encoding.ASCII.GetBytes($"YUV4MPEG2 W{width} H{height} F{fps}:1 Ip A1:1 C420jpeg\n"));
-                for (var frame = 0; frame < seconds * fps; frame++)
-                {
-                    clip.AddRange(Encoding.ASCII.GetBytes("FRAME\n"));
-                    clip.AddRange(Enumerable.Repeat((byte)(16 + frame * 4 % 200), width * height));
-                    clip.AddRange(Enumerable.Repeat((byte)128, width * height / 2));
-                }
-                return Results.File(clip.ToArray(), "video/x-yuv4mpeg", $"clip-{id}.y4m");
+                return Results.File(Clip(span), "video/x-yuv4mpeg", $"clip-{id}.y4m");
             });
+        }
+
+        /// <summary>A clip of a span: a YUV4MPEG2 stream of grey frames, one second for each minute of the span (at most 5).</summary>
+        private static byte[] Clip(Span span)
+        {
+            var seconds = Math.Clamp((int)(span.EndTime - span.StartTime).TotalMinutes, 1, 5);
+            const int width = 32, height = 32, fps = 10;
+            var clip = new List<byte>(Encoding.ASCII.GetBytes($"YUV4MPEG2 W{width} H{height} F{fps}:1 Ip A1:1 C420jpeg\n"));
+            for (var frame = 0; frame < seconds * fps; frame++)
+            {
+                clip.AddRange(Encoding.ASCII.GetBytes("FRAME\n"));
+                clip.AddRange(Enumerable.Repeat((byte)(16 + frame * 4 % 200), width * height));
+                clip.AddRange(Enumerable.Repeat((byte)128, width * height / 2));
+            }
+            return clip.ToArray();
         }
 
         /// <summary>An upload as the app lists it; the server has it uploaded as soon as it is asked.</summary>

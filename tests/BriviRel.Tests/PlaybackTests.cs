@@ -72,6 +72,20 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ATappedRecordingPlaysItsClip()
+        {
+            var (_, device) = await OpenDeviceRecordingsAsync();
+            var app = Application.Current;
+            device.VideoItemTapCommand.Execute(new ItemTappedEventArgs(device.VideoItemsSource.Last()));
+            await Until(() => AppHost.Shown(app) is VideoPlaybackMediaPage);
+            var media = (VideoPlaybackMediaViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => media.CameraPlayer?.IsPlaying == true);
+
+            Assert.EndsWith(".y4m", media.CameraPlayer.Link);
+            Assert.Equal(("TAI-01", 1), (media.VideoTimeInfo.PrivateCode, media.VideoTimeInfo.Channel));
+        }
+
+        [Fact]
         public async Task ASpanOfARecordingIsUploadedAndTheCloudTabListsItButNotWithNoChannelPicked()
         {
             var (page, device) = await OpenDeviceRecordingsAsync();

@@ -46,7 +46,7 @@ namespace BriviRel.Core.Views
 			var barColor = Color.FromHex("#2F3542");
 
 			root = this;
-			SetBinding(TitleProperty, "Title");
+			this.SetBinding(TitleProperty, "Title");
 			BackgroundColor = whiteColor;
 			NavigationPage.SetHasNavigationBar(this, false);
 			SizeChanged += Page_SizeChanged;

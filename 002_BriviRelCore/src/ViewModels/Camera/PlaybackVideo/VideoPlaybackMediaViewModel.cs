@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Interfaces;
 using BriviRel.Core.Models;
 using BriviRel.Core.Resources;
