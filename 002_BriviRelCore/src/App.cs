@@ -122,6 +122,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleDetailPage, VehicleDetailViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Threading.Tasks;
+using BriviRel.Core;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using Prism;
+using Prism.Ioc;
+using Prism.Navigation;
+using Rg.Plugins.Popup.Services;
+using Syncfusion.ListView.XForms;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 11: a vehicle's detail, from the vehicle popup of the list tab.</summary>
+    public class VehicleDetailTests
+    {
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        [Fact]
+        public async Task TheVehiclePopupsDetailOfAVehicleWithoutCameraOpensItsStatusAndDeviceTabs()
+        {
+            var (app, server) = await VehicleOnlineTests.SignInAsync();
+            var page = Assert.IsType<ListVehiclePage>(((MainPage)app.MainPage).CurrentPage);
+            var list = Assert.IsType<GroupListVehicleViewModel>(page.BindingContext);
+            await Until(() => list.ListVehicle.Count == 5 && !list.IsBusy);
+            var vehicle = list.ListVehicle.Single(x => x.PrivateCode == "TAI-02");
+            var view = page.Descendants().OfType<SfListView>().Single(x => x.GroupHeaderTemplate != null);
+            var row = view.Descendants().OfType<ContentView>().First(x => x.Content?.BindingContext == vehicle && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
+            await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is DetailVehiclePopup);
+            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().GoBackAsync(new NavigationParameters { { "MenuPageItem", MenuKeyType.VehicleDetail } });
+
+            await Until(() => AppHost.Shown(app) is VehicleDetailPage);
+            var detail = (VehicleDetailPage)AppHost.Shown(app);
+            var model = Assert.IsType<VehicleDetailViewModel>(detail.BindingContext);
+            var shown = detail.Descendants().OfType<Label>().Select(x => x.Text).ToList();
+            Assert.Contains("29C-678.90", shown);
+            Assert.Contains("860000000001002", shown);
+            Assert.Equal("TAI-02", model.Title);
+
+            // The title bar's refresh reads the vehicle again from the server.
+            var report = await new HttpClient().PostAsJsonAsync($"{server}api/vehicleonline/position", new { VehicleId = 1002, Lat = 21.04, Lng = 105.84, Velocity = 77, State = 1 });
+            report.EnsureSuccessStatusCode();
+            model.RefeshCommand.Execute(null);
+            await Until(() => detail.Descendants().OfType<Label>().Any(x => x.Text == "77 km/h"));
+        }
+    }
+}
