@@ -64,7 +64,13 @@ namespace BriviRel.Entities
         EndUser = 1,
 
         /// <summary>A partner that serves client companies and switches between them.</summary>
-        Partner = 2
+        Partner = 2,
+
+        /// <summary>The company administering the others.</summary>
+        Admin = 3,
+
+        /// <summary>A company following its own vehicles, with the right to see its member companies.</summary>
+        EndUserWithPermission = 4
     }
 
     /// <summary>What the server found of the password at sign-in.</summary>

@@ -87,6 +87,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
+            containerRegistry.Register<IMaintenanceService, MaintenanceService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -123,6 +124,11 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<VehicleDetailPage, VehicleDetailViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceListPage, MaintenanceListViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceDetailPage, MaintenanceDetailViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceSelectPage, MaintenanceSelectViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceCreatePage, MaintenanceCreateViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceUpdatePage, MaintenanceUpdateViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

@@ -29,5 +29,11 @@ namespace BriviRel.Core
 
         /// <summary>The version of the map data (areas, their images) the app uses.</summary>
         public static int CurrentDataVersionID { get; set; } = 1;
+
+        /// <summary>How long a report's export message stays shown.</summary>
+        public static int ConfigCountMinutesShowMessageReport { get; set; } = 5000;
+
+        /// <summary>The title an exported report's file takes until the report names it.</summary>
+        public static string ConfigTitleDefaultReport { get; set; } = "Report";
     }
 }

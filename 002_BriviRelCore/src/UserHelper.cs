@@ -10,6 +10,12 @@ namespace BriviRel.Core
 
         public static bool isCompanyPartner(LoginResponse user) => user != null && isCompanyPartner(user.CompanyType);
 
+        /// <summary>The company administering the others.</summary>
+        public static bool isCompanyAdmin(int companyType) => companyType == (int)CompanyType.Admin;
+
+        /// <summary>A company following its own vehicles, given the right to see its member companies.</summary>
+        public static bool isCompanyEndUserWithPermisstion(int companyType) => companyType == (int)CompanyType.EndUserWithPermission;
+
         /// <summary>A special user works across companies and picks the one to see.</summary>
         public static bool isSpecialUser(UserType userType) => userType == UserType.SpecialUser;
 

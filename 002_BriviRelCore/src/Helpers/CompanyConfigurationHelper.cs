@@ -15,6 +15,9 @@ namespace BriviRel.Core.Helpers
         /// <summary>A vehicle may be in several groups: the group screens let several groups be ticked.</summary>
         public static bool EnableOneVehicleInMultiGroup => IsOn(nameof(EnableOneVehicleInMultiGroup));
 
+        /// <summary>How maintenance norms are counted: 1 by km, 2 by engine hours, otherwise both.</summary>
+        public static int TypeNormMaintain => int.TryParse(StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == nameof(TypeNormMaintain))?.Value, out var type) ? type : 0;
+
         private static bool IsOn(string key)
         {
             var value = StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == key)?.Value;

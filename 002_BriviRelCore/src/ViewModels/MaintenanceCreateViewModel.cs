@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using Prism.Commands;

@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using BriviRel.Utilities;
@@ -33,17 +34,17 @@ namespace BriviRel.Core.ViewModels
             new MaintenanceStatusResponse
             {
                 StatusID = (int)MaintenanceStatusTypes.New,
-                StatusName =  ((MaintenanceStatusTypes)MaintenanceStatusTypes.New).GetDescription()
+                StatusName =  ((MaintenanceStatusTypes)MaintenanceStatusTypes.New).ToDescription()
             },
             new MaintenanceStatusResponse
             {
                 StatusID = (int)MaintenanceStatusTypes.Plannend,
-                StatusName = ((MaintenanceStatusTypes)MaintenanceStatusTypes.Plannend).GetDescription()
+                StatusName = ((MaintenanceStatusTypes)MaintenanceStatusTypes.Plannend).ToDescription()
             },
             new MaintenanceStatusResponse
             {
                 StatusID = (int)MaintenanceStatusTypes.Overdue,
-                StatusName = ((MaintenanceStatusTypes)MaintenanceStatusTypes.Overdue).GetDescription()
+                StatusName = ((MaintenanceStatusTypes)MaintenanceStatusTypes.Overdue).ToDescription()
             }
         };
 

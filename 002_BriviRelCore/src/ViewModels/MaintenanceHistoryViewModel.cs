@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Service;
 using BriviRel.Entities;
 using BriviRel.Utilities;

@@ -1,4 +1,6 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Utilities.Extensions;
@@ -26,9 +28,9 @@ namespace BriviRel.Core.ViewModels
         readonly List<MaintenanceStatusResponse> ListMaintenanceStatus = new List<MaintenanceStatusResponse>
         {
             new MaintenanceStatusResponse{ StatusID = 0, StatusName = "Tất cả" },
-            new MaintenanceStatusResponse{ StatusID = (int)MaintenanceStatusTypes.Overdue, StatusName = MaintenanceStatusTypes.Overdue.GetDescription() },
-            new MaintenanceStatusResponse{ StatusID = (int)MaintenanceStatusTypes.AlmostMaturity, StatusName = MaintenanceStatusTypes.AlmostMaturity.GetDescription() },
-            new MaintenanceStatusResponse{ StatusID = (int)MaintenanceStatusTypes.NotDueYet, StatusName = MaintenanceStatusTypes.NotDueYet.GetDescription() },
+            new MaintenanceStatusResponse{ StatusID = (int)MaintenanceStatusTypes.Overdue, StatusName = MaintenanceStatusTypes.Overdue.ToDescription() },
+            new MaintenanceStatusResponse{ StatusID = (int)MaintenanceStatusTypes.AlmostMaturity, StatusName = MaintenanceStatusTypes.AlmostMaturity.ToDescription() },
+            new MaintenanceStatusResponse{ StatusID = (int)MaintenanceStatusTypes.NotDueYet, StatusName = MaintenanceStatusTypes.NotDueYet.ToDescription() },
         };
         private MaintenanceServiceTypeResponse selectedMaintenanceServiceType = new MaintenanceServiceTypeResponse();
         private MaintenanceStatusResponse selectedMaintenanceStatus = new MaintenanceStatusResponse();
@@ -296,19 +298,19 @@ namespace BriviRel.Core.ViewModels
             {
                 ChartDataSource.Add(new MaintenanceChart
                 {
-                    MaintenanceStatus = MaintenanceStatusTypes.Overdue.GetDescription(),
+                    MaintenanceStatus = MaintenanceStatusTypes.Overdue.ToDescription(),
                     CountVehicle = ListMaintenanceVehicle.Count(x => x.MaintenanceStatus == MaintenanceStatusTypes.Overdue),
                     ColumnColor = Color.FromHex("#E63C2B")
                 });
                 ChartDataSource.Add(new MaintenanceChart
                 {
-                    MaintenanceStatus = MaintenanceStatusTypes.AlmostMaturity.GetDescription(),
+                    MaintenanceStatus = MaintenanceStatusTypes.AlmostMaturity.ToDescription(),
                     CountVehicle = ListMaintenanceVehicle.Count(x => x.MaintenanceStatus == MaintenanceStatusTypes.AlmostMaturity),
                     ColumnColor = Color.FromHex("#E38901")
                 });
                 ChartDataSource.Add(new MaintenanceChart
                 {
-                    MaintenanceStatus = MaintenanceStatusTypes.NotDueYet.GetDescription(),
+                    MaintenanceStatus = MaintenanceStatusTypes.NotDueYet.ToDescription(),
                     CountVehicle = ListMaintenanceVehicle.Count(x => x.MaintenanceStatus == MaintenanceStatusTypes.NotDueYet),
                     ColumnColor = Color.FromHex("#A9B3C3")
                 });
@@ -316,7 +318,7 @@ namespace BriviRel.Core.ViewModels
             {
                 ChartDataSource.Add(new MaintenanceChart
                 {
-                    MaintenanceStatus = MaintenanceStatusTypes.NotDueYet.GetDescription(),
+                    MaintenanceStatus = MaintenanceStatusTypes.NotDueYet.ToDescription(),
                     CountVehicle = ListMaintenanceVehicle.Count(x => x.MaintenanceStatus == MaintenanceStatusTypes.NotDueYet),
                     ColumnColor = Color.FromHex("#A9B3C3"),
                 });
@@ -324,7 +326,7 @@ namespace BriviRel.Core.ViewModels
             {
                 ChartDataSource.Add(new MaintenanceChart
                 {
-                    MaintenanceStatus = MaintenanceStatusTypes.AlmostMaturity.GetDescription(),
+                    MaintenanceStatus = MaintenanceStatusTypes.AlmostMaturity.ToDescription(),
                     CountVehicle = ListMaintenanceVehicle.Count(x => x.MaintenanceStatus == MaintenanceStatusTypes.AlmostMaturity),
                     ColumnColor = Color.FromHex("#E38901"),
                 });
@@ -333,7 +335,7 @@ namespace BriviRel.Core.ViewModels
             {
                 ChartDataSource.Add(new MaintenanceChart
                 {
-                    MaintenanceStatus = MaintenanceStatusTypes.Overdue.GetDescription(),
+                    MaintenanceStatus = MaintenanceStatusTypes.Overdue.ToDescription(),
                     CountVehicle = ListMaintenanceVehicle.Count(x => x.MaintenanceStatus == MaintenanceStatusTypes.Overdue),
                     ColumnColor = Color.FromHex("#E63C2B"),
                 });

@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using Prism.Commands;
 using Prism.Navigation;
 using System;
@@ -7,8 +8,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
-using BriviRel.Core.Utilities;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Core.Resources;
@@ -37,6 +38,7 @@ namespace BriviRel.Core.ViewModels
             SearchMaintenanceServiceTypeCommand = new DelegateCommand<TextChangedEventArgs>(SearchMaintenanceServiceType);
             SelectMaintenanceVehicleServiceTypeCommand = new DelegateCommand(SelectMaintenanceVehicleServiceType);
             SearchDataCommand = new DelegateCommand(SearchData);
+            SelectVehicleCommand = new DelegateCommand(SelectVehicle);
         }
 
         /// <summary>
@@ -96,6 +98,8 @@ namespace BriviRel.Core.ViewModels
         public DelegateCommand SelectMaintenanceVehicleServiceTypeCommand { get; set; }
 
         public DelegateCommand SearchDataCommand { get; set; }
+
+        public DelegateCommand SelectVehicleCommand { get; set; }
 
         public DelegateCommand<TextChangedEventArgs> SearchMaintenanceServiceTypeCommand { get; set; }
 
@@ -267,6 +271,18 @@ namespace BriviRel.Core.ViewModels
                 {
                     DisplayMessage.ShowMessageError("Bạn cần chọn ít nhất 1 hạng mục bảo dưỡng", 5000);
                 }
+            });
+        }
+
+        /// <summary>Picks the vehicle, as the overview's picker does: VehicleLookUp goes back with it as "Vehicle".</summary>
+        void SelectVehicle()
+        {
+            SafeExecute(async () =>
+            {
+                await NavigationService.NavigateAsync("BaseNavigationPage/VehicleLookUp", new NavigationParameters
+                {
+                    { "VehicleLookUpType", VehicleLookUpType.SearchSingle }
+                }, useModalNavigation: true, animated: true);
             });
         }
 

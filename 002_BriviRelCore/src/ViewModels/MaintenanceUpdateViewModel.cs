@@ -1,7 +1,7 @@
+using BriviRel.Core.Helpers;
 using Prism.Commands;
 using Prism.Navigation;
 using System;
-using BriviRel.Core.Utilities;
 using BriviRel.Entities;
 using BriviRel.Service;
 using BriviRel.Utilities;

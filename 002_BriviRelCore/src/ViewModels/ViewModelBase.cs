@@ -188,11 +188,12 @@ namespace BriviRel.Core.ViewModels
         /// <summary>
         /// Runs the call, then hands its result to result; a failure goes to onError, else to the
         /// debug log. A cancelled token drops the result. IsBusy is set while it runs when showLoading or
-        /// isShowHud is set.
+        /// isShowHud (or indicator) is set. runOnUI is kept for the callers: the result is always handed on
+        /// where the call was made, the UI thread.
         /// </summary>
-        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false)
+        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false, bool runOnUI = true, bool indicator = false)
         {
-            showLoading |= isShowHud;
+            showLoading |= isShowHud | indicator;
             if (showLoading)
             {
                 IsBusy = true;

@@ -8,16 +8,9 @@ using Xamarin.Forms.Xaml;
 namespace BriviRel.Core.Views {
     using System.Resources;
     using Syncfusion.SfBusyIndicator.XForms;
-    using Syncfusion.SfComboBox.XForms;
     using Syncfusion.SfDataGrid.XForms;
-    using Syncfusion.SfListView.XForms;
-    using Syncfusion.SfNumericTextBox.XForms;
-    using Syncfusion.SfTabView.XForms;
-    using BriviRel.Utilities.Controls;
     
     
-    [XamlFilePathAttribute("Views\\Maintenance\\MaintenanceDetailPage.xaml")]
-    [XamlCompilationAttribute(XamlCompilationOptions.Compile)]
     public partial class MaintenanceDetailPage : ContentPage {
         
         [GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]

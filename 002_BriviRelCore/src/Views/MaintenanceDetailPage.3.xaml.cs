@@ -6,8 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\Maintenance\\MaintenanceDetailPage.xaml")]
     public partial class MaintenanceDetailPage : ContentPage
     {
         private static readonly Color HeaderBackgroundColor = Color.FromHex("#D2F7FF");

@@ -10,6 +10,7 @@ namespace BriviRel.Core.Views
         public MaintenanceListPage()
         {
             InitializeComponent();
+            listMaintenance.ItemTemplate = new DataTemplate(CreateMaintenanceItemView);
         }
 
         /// <summary>

@@ -5,9 +5,6 @@ namespace BriviRel.Core.Views
 {
     public partial class MaintenanceSelectPage : ContentPage
     {
-        private ContentPage root;
-        private StackLayout companySelectBtn;
-        private Sharpnado.MaterialFrame.MaterialFrame btnKeySearch;
 
         /// <summary>
         /// Page resources take precedence; otherwise the application dictionary is used, whose

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MaintenanceSelectPage : ContentPage
     {
         private DataTemplate CreateServiceTypeItemTemplate()

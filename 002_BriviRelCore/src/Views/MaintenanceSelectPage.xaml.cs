@@ -13,6 +13,9 @@ namespace BriviRel.Core.Views
         {
             // Builds the layout from compiled XAML; named controls are null before this.
             InitializeComponent();
+            // The rows of the ticked items (piece .3) and of the others (piece .4).
+            BindableLayout.SetItemTemplate(checkedList, new DataTemplate(CreateServiceTypeItem));
+            BindableLayout.SetItemTemplate(uncheckedList, CreateServiceTypeItemTemplate());
         }
     }
 }

@@ -1,4 +1,3 @@
-using BriviRel.Core.Resources.Strings;
 using BriviRel.Entities;
 using BriviRel.Utilities;
 using Prism.Navigation;
