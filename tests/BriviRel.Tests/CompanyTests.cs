@@ -13,6 +13,7 @@ using BriviRel.Entities.RequestEntity.Alert;
 using BriviRel.Service;
 using Prism;
 using Prism.Ioc;
+using Prism.Navigation.TabbedPages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Headless;
 using Xunit;
@@ -76,6 +77,40 @@ namespace BriviRel.Tests
                 await Task.Delay(500);
             }
             Assert.Equal(2001, received?.VehicleId);
+        }
+
+        /// <summary>Taps the title bar's button (of the tab shown) that runs the command, as the user does.</summary>
+        private static void TapTitleBar(Application app, Func<ViewModelBase, System.Windows.Input.ICommand> command)
+        {
+            var tab = ((MainPage)app.MainPage).CurrentPage;
+            var tapped = command((ViewModelBase)tab.BindingContext);
+            var button = tab.Descendants().OfType<Core.Views.PartialView.TitleBarView>().Single().Descendants().OfType<View>()
+                .Single(x => x.IsVisible && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == tapped));
+            button.GestureRecognizers.OfType<TapGestureRecognizer>().Single(t => t.Command == tapped).SendTapped(button);
+        }
+
+        [Fact]
+        public async Task APartnersUserSwitchesCompanyFromTheTitleBarAndOpensTheMenusCompanyAndSupportFeeItems()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync("partner", "Partner@2024");
+
+            TapTitleBar(app, x => x.SelectCompanyCommand);
+            await Until(() => AppHost.Shown(app).BindingContext is CompanyLookUpKeywordViewModel);
+            var lookUp = await SearchAsync(app);
+            Assert.Equal(new[] { 100, 101, 102 }, lookUp.ListCompany.Select(x => x.FK_CompanyID).OrderBy(x => x));
+            lookUp.TapCommand.Execute(new ItemTappedEventArgs(lookUp.ListCompany.Single(x => x.FK_CompanyID == 101)));
+            await Until(() => Settings.CurrentCompany?.FK_CompanyID == 101 && app.MainPage.Navigation.ModalStack.Count == 0);
+            Assert.Contains(StaticSettings.ListVehicleOnline, x => x.VehicleId == 1001);
+
+            foreach (var (key, shown) in new[] { ("CompanyLookUpKeyword", typeof(CompanyLookUpKeyword)), ("SupportFeePage", typeof(SupportFeePage)) })
+            {
+                TapTitleBar(app, x => x.PushMenuItemLookUpPageCommand);
+                await Until(() => AppHost.Shown(app).BindingContext is MenuItemLookUpViewModel menu && menu.ListMenuItems.Any());
+                var menu = (MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext;
+                menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == key)));
+                await Until(() => AppHost.Shown(app).GetType() == shown);
+                await app.MainPage.Navigation.PopModalAsync(false);
+            }
         }
 
         [Fact]
@@ -160,9 +195,9 @@ namespace BriviRel.Tests
         }
 
         /// <summary>Signs in and opens the settings from the account tab's menu.</summary>
-        private static async Task<(Application App, SettingsViewModel Settings)> OpenSettingsAsync()
+        private static async Task<(Application App, SettingsViewModel Settings)> OpenSettingsAsync(bool keepSettings = false)
         {
-            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var (app, _) = await VehicleOnlineTests.SignInAsync(keepSettings: keepSettings);
             var account = Account(app);
             account.NavigateCommand.Execute(new ItemTappedEventArgs(account.MenuItems.Single(x => x.Url.EndsWith("/SettingsPage"))));
             await Until(() => AppHost.Shown(app).BindingContext is SettingsViewModel);
@@ -187,6 +222,49 @@ namespace BriviRel.Tests
             {
                 MobileUserSettingHelper.EnableShowCluster = false;
             }
+        }
+
+        [Fact]
+        public async Task TheDefaultOnlineTimeIsKeptAcrossAStartAndIsTheRouteTabsSpan()
+        {
+            var (app, settings) = await OpenSettingsAsync();
+            var group = AppHost.Shown(app).Descendants().OfType<Syncfusion.XForms.Buttons.SfRadioGroup>().Single();
+            Assert.False(group.IsVisible);
+
+            settings.IsEnableRouteSettingTime = true;
+            Assert.True(group.IsVisible);
+            var choices = group.Children.OfType<Syncfusion.XForms.Buttons.SfRadioButton>().ToList();
+            Assert.Equal(new[] { "1h", "2h", "4h", "8h" }, choices.Select(x => x.Text));
+            Assert.True(choices[0].IsChecked);
+            // KHACH-01 last reported 300 minutes ago: outside the last hour, inside the last eight.
+            var route = (RouteViewModel)((MainPage)app.MainPage).Children.OfType<RoutePage>().Single().BindingContext;
+            async Task<int> RouteOfKhach01()
+            {
+                route.Route = null;
+                await PrismApplicationBase.Current.Container.Resolve<Prism.Navigation.INavigationService>().SelectTabAsync("RoutePage",
+                    new Prism.Navigation.NavigationParameters { { "VehicleOnline", StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1003) } });
+                await Until(() => route.Route != null);
+                return route.Route.Count;
+            }
+            Assert.Equal(0, await RouteOfKhach01());
+            choices[3].SendClicked();
+            Assert.False(choices[0].IsChecked);
+            Assert.Equal(1, await RouteOfKhach01());
+
+            (_, settings) = await OpenSettingsAsync(keepSettings: true);
+            Assert.True(settings.IsEnableRouteSettingTime);
+            Assert.Equal("8h", settings.RouteSettingTimes.Single(x => x.IsChecked).Name);
+        }
+
+        [Fact]
+        public async Task TheMyLocationRowAsksForTheLocationPermission()
+        {
+            var (app, _) = await OpenSettingsAsync();
+            var row = AppHost.Shown(app).Descendants().OfType<Grid>().Single(x => x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == ((SettingsViewModel)x.BindingContext).PushToSettingMapCommand));
+
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(row);
+
+            await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault() is Core.Views.Permissions.LocationPermission);
         }
 
         [Fact]
