@@ -129,6 +129,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MaintenanceSelectPage, MaintenanceSelectViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceCreatePage, MaintenanceCreateViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceUpdatePage, MaintenanceUpdateViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceHistoryPage, MaintenanceHistoryViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core;
@@ -8,6 +9,7 @@ using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using ClosedXML.Excel;
 using Prism;
 using Prism.Ioc;
 using Xamarin.Forms;
@@ -121,6 +123,37 @@ namespace BriviRel.Tests
             await Until(() => update.MaintenanceDetail.NormKm == 10000);
             update.DeleteMaintenanceVehicleCommand.Execute();
             await Until(() => AppHost.Shown(app) is MaintenanceDetailPage && detail.ListMaintenanceVehicleDetail.ListMaintenanceDetail.Count == 2);
+        }
+
+        [Fact]
+        public async Task AVehiclesVisitsOfTheLast60DaysAreListedAndExportedToExcel()
+        {
+            var (app, list) = await OpenAsync();
+            list.GetMaintenanceHistoryCommand.Execute();
+            await Until(() => AppHost.Shown(app) is MaintenanceHistoryPage);
+            var history = Shown<MaintenanceHistoryViewModel>(app);
+            history.SelectVehicleCommand.Execute();
+            await Until(() => AppHost.Shown(app) is VehicleLookUp);
+            var picker = Shown<VehicleLookUpViewModel>(app);
+            await Until(() => picker.ListVehicle.Any());
+            picker.TapListVehicleCommand.Execute(new ItemTappedEventArgs(picker.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => AppHost.Shown(app) is MaintenanceHistoryPage && history.SelectedVehicle.VehicleId == 1001);
+
+            // The brake check of 20 days ago; the oil change of 170 days ago is out of the range.
+            history.SearchDataCommand.Execute();
+            await Until(() => history.ListVehicleMaintenanceHistory.Count == 1);
+            Assert.Equal("Brake check", history.ListVehicleMaintenanceHistory.Single().ServiceName);
+            Assert.Contains(AppHost.Shown(app).Descendants().OfType<Label>(), x => x.Text == "Brake check");
+
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+            var before = DateTime.Now.AddSeconds(-1);
+            history.ExportDataCommand.Execute();
+            string file = null;
+            await Until(() => (file = Directory.GetFiles(SaveAndViewService.ExportFolder, "Báo cáo lịch sử bảo dưỡng_*.xlsx").FirstOrDefault(x => File.GetLastWriteTime(x) >= before)) != null);
+            using var book = new XLWorkbook(file);
+            var sheet = book.Worksheet(1);
+            Assert.Equal("BÁO CÁO LỊCH SỬ BẢO DƯỠNG", sheet.Cell(1, 1).GetString());
+            Assert.Equal(("1", "Brake check"), (sheet.Cell(9, 1).GetString(), sheet.Cell(9, 2).GetString()));
         }
     }
 }

@@ -53,6 +53,7 @@ namespace BriviRel.Core.ViewModels
 			this.SelectToDateCommand = new DelegateCommand(this.SelectToDate);
 			this.SearchDataCommand = new DelegateCommand(this.SearchData);
 			this.ExportDataCommand = new DelegateCommand(this.ExportData);
+			this.SelectVehicleCommand = new DelegateCommand(this.SelectVehicle);
 		}
 
 		#region implement interfaces
@@ -143,6 +144,19 @@ namespace BriviRel.Core.ViewModels
 		public DelegateCommand SelectToDateCommand { get; set; }
 		public DelegateCommand SearchDataCommand { get; set; }
 		public DelegateCommand ExportDataCommand { get; set; }
+		public DelegateCommand SelectVehicleCommand { get; set; }
+
+		/// <summary>Picks the vehicle, as the overview's picker does: VehicleLookUp goes back with it as "Vehicle".</summary>
+		private void SelectVehicle()
+		{
+			this.SafeExecute(async () =>
+			{
+				await NavigationService.NavigateAsync("BaseNavigationPage/VehicleLookUp", new NavigationParameters
+				{
+					{ "VehicleLookUpType", VehicleLookUpType.SearchSingle }
+				}, useModalNavigation: true, animated: true);
+			});
+		}
 		private void SelectFromDate()
 		{
 			this.SafeExecute(async () =>

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
 using BriviRel.Entities;
-using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Core.Resources;

@@ -6,12 +6,10 @@ using Prism.Navigation;
 using Syncfusion.SfChart.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MaintenanceHistoryPage : ContentPage
 	{
 		private sealed partial class HistoryRowTemplate
