@@ -88,6 +88,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IMaintenanceService, MaintenanceService>();
+            containerRegistry.Register<IEngineControlService, EngineControlService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -130,6 +131,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MaintenanceCreatePage, MaintenanceCreateViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceUpdatePage, MaintenanceUpdateViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceHistoryPage, MaintenanceHistoryViewModel>();
+            containerRegistry.RegisterForNavigation<SendEngineControlPage, SendEngineControlViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

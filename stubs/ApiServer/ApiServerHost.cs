@@ -33,6 +33,7 @@ namespace ApiServer
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
+            EngineControlRoutes.Map(app, store, vehicles);
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());

@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion.SfPopupLayout.XForms (not served by any registry here): SfPopupLayout, a
 // ContentView whose PopupView is laid over its Content while IsOpen is true (Show/Dismiss set it);
-// the PopupView builds its content from ContentTemplate when it opens.
+// the PopupView builds its content from ContentTemplate (and its buttons from FooterTemplate) when it opens.
 using Xamarin.Forms;
 
 namespace Syncfusion.XForms.PopupLayout
@@ -92,11 +92,31 @@ namespace Syncfusion.XForms.PopupLayout
             set { SetValue(ContentTemplateProperty, value); }
         }
 
+        public static readonly BindableProperty FooterTemplateProperty =
+            BindableProperty.Create(nameof(FooterTemplate), typeof(DataTemplate), typeof(PopupView), null);
+
+        public DataTemplate FooterTemplate
+        {
+            get { return (DataTemplate)GetValue(FooterTemplateProperty); }
+            set { SetValue(FooterTemplateProperty, value); }
+        }
+
         internal void BuildContent()
         {
-            if (ContentTemplate != null)
+            var content = ContentTemplate?.CreateContent() as View;
+            if (FooterTemplate != null)
             {
-                Content = ContentTemplate.CreateContent() as View;
+                var layout = new StackLayout();
+                if (content != null)
+                {
+                    layout.Children.Add(content);
+                }
+                layout.Children.Add((View)FooterTemplate.CreateContent());
+                content = layout;
+            }
+            if (content != null)
+            {
+                Content = content;
             }
         }
     }

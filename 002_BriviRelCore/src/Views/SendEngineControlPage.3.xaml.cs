@@ -9,14 +9,8 @@ using BriviRel.Core.Models;
 
 namespace BriviRel.Core.Views
 {
-    [XamlFilePath("Views\\SendEngineControl\\SendEngineControlPage.xaml")]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendEngineControlPage : ContentPage
     {
-        public SendEngineControlPage()
-        {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof (SendEngineControlPage));
-        }
 
         /// <summary>
         /// Resolves a resource key through the same markup extension the XAML uses, so captions

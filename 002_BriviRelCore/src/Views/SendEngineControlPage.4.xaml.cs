@@ -10,7 +10,6 @@ using BriviRel.Entities;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendEngineControlPage : ContentPage
     {        
     }

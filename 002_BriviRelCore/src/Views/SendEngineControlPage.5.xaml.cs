@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendEngineControlPage : ContentPage
     {
-        public SendEngineControlPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the popup footer template. Each button's visibility is bound to a popup flag, so
         /// the footer shows the warning button alone or the close and send pair, depending on which
@@ -89,13 +83,6 @@ namespace BriviRel.Core.Views
                 return (double)value;
             }
             return (double)Application.Current.Resources[key];
-        }
-
-        private static string Translate(string key)
-        {
-            // ProvideValue is called with a null service provider, so this lookup relies only on
-            // Text.
-            return (string)new TranslateResourceExtension { Text = key }.ProvideValue(null);
         }
     }
 }

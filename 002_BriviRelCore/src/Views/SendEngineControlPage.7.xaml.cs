@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SendEngineControlPage : ContentPage
 	{
 		private DataTemplate CreateCurrentTimeHeaderTemplate()

@@ -18,18 +18,13 @@ namespace BriviRel.Core.Views
 	using global::System.Xml;
 	using global::BriviRel.Core.Helpers;
 	using global::FFImageLoading.Svg.Forms;
-	using global::FFImageLoading.Transformations;
-	using global::Syncfusion.Licensing;
 	using global::Syncfusion.SfDataGrid.XForms;
 	using global::Syncfusion.XForms.Buttons;
-	using global::Syncfusion.XForms.ComboBox;
 	using global::Syncfusion.XForms.PopupLayout;
 	using global::Syncfusion.XForms.TextInputLayout;
 	using global::Xamarin.Forms;
 	using global::Xamarin.Forms.Xaml;
 
-	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\SendEngineControl\\SendEngineControlPage.xaml")]
-	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class SendEngineControlPage : global::Xamarin.Forms.ContentPage
 	{
 		private DataTemplate CreateActionHeaderTemplate()

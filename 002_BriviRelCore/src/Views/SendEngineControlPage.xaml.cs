@@ -1,7 +1,6 @@
 namespace BriviRel.Core.Views
 {
     using BriviRel.Core.Controls;
-    using BriviRel.Core.DataGridBase;
     using BriviRel.Core.ViewModels;
     using BriviRel.Entities;
     using BriviRel.Utilities;
@@ -25,6 +24,14 @@ namespace BriviRel.Core.Views
             // Builds the controls declared in this page's XAML. Named elements stay null until it
             // runs, so it must come before any code that uses them.
             this.InitializeComponent();
+            // The password popup (piece .3) with its buttons (piece .5), and the columns of the commands sent (pieces .6-.8).
+            popupLayout.PopupView.ContentTemplate = new DataTemplate(LoadPasswordPopupTemplate);
+            popupLayout.PopupView.FooterTemplate = CreateButtonsTemplate();
+            dataGrid.Columns.Add(new DataGridTemplateColumn { MappingName = "OrderNumber", HeaderTemplate = new DataTemplate(() => new SerialHeaderTemplate { root = this }.LoadDataTemplate()), CellTemplate = new DataTemplate(() => new SerialCellTemplate { root = this }.LoadDataTemplate()) });
+            dataGrid.Columns.Add(new DataGridTemplateColumn { MappingName = "VehiclePate", HeaderTemplate = new DataTemplate(() => new VehiclePlateHeaderTemplate { root = this }.LoadDataTemplate()), CellTemplate = new DataTemplate(() => new VehiclePlateCellTemplate { root = this }.LoadDataTemplate()) });
+            dataGrid.Columns.Add(new DataGridTemplateColumn { MappingName = "TimeAction", HeaderTemplate = CreateCurrentTimeHeaderTemplate(), CellTemplate = CreateCurrentTimeCellTemplate() });
+            dataGrid.Columns.Add(new DataGridTemplateColumn { MappingName = "ActionStr", HeaderTemplate = CreateActionHeaderTemplate(), CellTemplate = CreateActionCellTemplate() });
+            dataGrid.Columns.Add(new DataGridTemplateColumn { MappingName = "StateStr", HeaderTemplate = CreateStatusHeaderTemplate(), CellTemplate = CreateStatusCellTemplate() });
         }
     }
 }
