@@ -91,6 +91,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IMaintenanceService, MaintenanceService>();
             containerRegistry.Register<IEngineControlService, EngineControlService>();
+            containerRegistry.Register<IPaperService, PaperService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -138,6 +139,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<MaintenanceUpdatePage, MaintenanceUpdateViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceHistoryPage, MaintenanceHistoryViewModel>();
             containerRegistry.RegisterForNavigation<SendEngineControlPage, SendEngineControlViewModel>();
+            containerRegistry.RegisterForNavigation<PaperHistoriesPage, PaperHistoriesViewModel>();
+            containerRegistry.RegisterForNavigation<SelectPaperTypePage, SelectPaperTypeViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

@@ -34,6 +34,7 @@ namespace ApiServer
             VehicleGroupRoutes.Map(app, store, vehicles);
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);
+            PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());

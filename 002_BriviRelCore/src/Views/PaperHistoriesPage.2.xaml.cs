@@ -229,7 +229,7 @@ namespace BriviRel.Core.Views
                 SelectionBackgroundColor = Color.Transparent,
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None,
                 SwipeOffset = 80,
-                ItemTemplate = new DataTemplate(LoadItemTemplate)
+                ItemTemplate = PaperHistoryItemTemplate
             };
             listView.SetBinding(SfListView.ItemsSourceProperty, "ListPaperDisplay", BindingMode.OneWay);
             listView.SetBinding(SfListView.LoadMoreCommandProperty, "LoadMoreItemsCommand");

@@ -9,11 +9,6 @@ namespace BriviRel.Core.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaperHistoriesPage : ContentPage
     {
-        public PaperHistoriesPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// A new DataTemplate is built on every read; each item view is created by
         /// CreatePaperHistoryItem, which runs once per realized list cell.
@@ -256,13 +251,6 @@ namespace BriviRel.Core.Views
         private object FindResource(string key)
         {
             return Resources.TryGetValue(key, out var value) ? value : Application.Current.Resources[key];
-        }
-
-        private static string Translate(string key)
-        {
-            // The translate markup extension is called directly with a null service provider, so
-            // its lookup must work without XAML context.
-            return (string)((IMarkupExtension)new TranslateResourceExtension { Text = key }).ProvideValue(null);
         }
     }
 }
