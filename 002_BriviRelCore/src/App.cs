@@ -92,6 +92,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IMaintenanceService, MaintenanceService>();
             containerRegistry.Register<IEngineControlService, EngineControlService>();
             containerRegistry.Register<IPaperService, PaperService>();
+            containerRegistry.Register<IAgencyService, AgencyService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -141,6 +142,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<SendEngineControlPage, SendEngineControlViewModel>();
             containerRegistry.RegisterForNavigation<PaperHistoriesPage, PaperHistoriesViewModel>();
             containerRegistry.RegisterForNavigation<SelectPaperTypePage, SelectPaperTypeViewModel>();
+            containerRegistry.RegisterForNavigation<BrandLookUpPage, BrandLookUpViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

@@ -35,6 +35,7 @@ namespace ApiServer
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);
             PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
+            AgencyRoutes.Map(app);
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
