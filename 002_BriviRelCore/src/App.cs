@@ -143,6 +143,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<PaperHistoriesPage, PaperHistoriesViewModel>();
             containerRegistry.RegisterForNavigation<SelectPaperTypePage, SelectPaperTypeViewModel>();
             containerRegistry.RegisterForNavigation<BrandLookUpPage, BrandLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeLicensePlate, ChangeLicensePlateViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();

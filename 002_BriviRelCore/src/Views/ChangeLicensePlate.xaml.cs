@@ -6,6 +6,9 @@ namespace BriviRel.Core.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ChangeLicensePlate : Xamarin.Forms.ContentPage
 	{
+		/// <summary>The new plate's entry, built by InitializeComponent (piece .2).</summary>
+		private Entry LicensePlateEntry;
+
 		public ChangeLicensePlate()
 		{
 			// Builds the markup-defined layout; named fields stay null until this runs.
