@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using BriviRel.Service;
 using BriviRel.Utilities;
@@ -57,7 +56,6 @@ namespace BriviRel.Core.ViewModels
         public override void Initialize(INavigationParameters parameters)
         {
             base.Initialize(parameters);
-            Title = MobileResource.Get("PaperHistory_Label_SelectPaperType");
             RunOnBackground(async () => await paperService.GetListPaperCategory(CurrentComanyID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2), papers =>
             {
                 listPapers = papers ?? new List<PaperCategoryResponse>();
