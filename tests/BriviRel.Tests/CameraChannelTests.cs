@@ -88,8 +88,9 @@ namespace BriviRel.Tests
             var rear = setup.ListVehicleCameraConfig.ListConfig.Single(x => x.Channel == 2);
             Assert.Equal("Sau xe", rear.ChannelCategoryName);
             setup.CheckVideoCommand.Execute(rear);
+            var shown = HeadlessPlatform.Shown.Count;
             setup.SaveVehicleCameraConfigCommand.Execute();
-            await Until(() => HeadlessPlatform.Shown.Any(x => x.Contains("Lưu cấu hình phương tiện thành công")));
+            await Until(() => HeadlessPlatform.Shown.Skip(shown).Any(x => x.Contains("Lưu cấu hình phương tiện thành công")));
             var saved = (await ConfigOfAsync(1004)).ListConfig.Single(x => x.Channel == 2);
             Assert.Equal(("Sau xe", true, false), (saved.ChannelCategoryName, saved.IsVideo, saved.IsImage));
 
@@ -150,8 +151,9 @@ namespace BriviRel.Tests
             Assert.DoesNotContain((await ConfigOfAsync(1001)).ListConfig, x => x.IsImage);
 
             setup.CheckImageCommand.Execute(setup.ListVehicleCameraConfig.ListConfig[2]);
+            var shown = HeadlessPlatform.Shown.Count;
             setup.SaveVehicleCameraConfigCommand.Execute();
-            await Until(() => HeadlessPlatform.Shown.Any(x => x.Contains("Lưu cấu hình phương tiện thành công")));
+            await Until(() => HeadlessPlatform.Shown.Skip(shown).Any(x => x.Contains("Lưu cấu hình phương tiện thành công")));
             Assert.Equal(2, (await ConfigOfAsync(1001)).ListConfig.Count(x => x.IsImage));
 
             HeadlessPlatform.Answers.Enqueue(true);

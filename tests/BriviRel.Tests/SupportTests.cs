@@ -21,21 +21,19 @@ namespace BriviRel.Tests
     /// <summary>Customer support: categories and requests from the title bar, the issues followed up, cancelled and rated.</summary>
     public class SupportTests
     {
-        private static async Task<SyviNex> SignInAsync()
+        private static async Task<Application> SignInAsync()
         {
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            var app = AppHost.Start();
-            var container = PrismApplicationBase.Current.Container;
-            StaticSettings.User = await container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)App.AppType });
-            await AppHost.OpenMainPageAsync();
-            StaticSettings.ListVehicleOnline = new List<VehicleOnline>
-            {
-                new VehicleOnline { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11", GPSTime = DateTime.Now, VehicleTime = DateTime.Now },
-                new VehicleOnline { VehicleId = 1002, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12", GPSTime = DateTime.Now, VehicleTime = DateTime.Now },
-                new VehicleOnline { VehicleId = 1003, PrivateCode = "KHACH-01", VehiclePlate = "29B-111.22", GroupIDs = "12", MessageId = 3, GPSTime = DateTime.Now, VehicleTime = DateTime.Now }
-            };
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
             return app;
+        }
+
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        /// <summary>Waits for the page shown to have a T as its view model and gives it.</summary>
+        private static async Task<T> ShownAsync<T>(Application app) where T : class
+        {
+            await Until(() => AppHost.Shown(app).BindingContext is T);
+            return (T)AppHost.Shown(app).BindingContext;
         }
 
         private static T Shown<T>(Application app) => Assert.IsType<T>(AppHost.Shown(app).BindingContext);
@@ -57,9 +55,9 @@ namespace BriviRel.Tests
             var result = await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/SupportIssuePage",
                 new NavigationParameters { { "Vehicle", new Vehicle { VehicleId = 1001, PrivateCode = "TAI-01" } } }, true);
             Assert.Null(result.Exception);
-            await Task.Delay(300);
-            Assert.IsType<SupportIssuePage>(AppHost.Shown(app));
-            return Shown<SupportIssueViewModel>(app);
+            var issues = await ShownAsync<SupportIssueViewModel>(app);
+            await Until(() => issues.WaitingProcessIssueCount + issues.ProcessingIssueCount > 0 && !issues.IsBusy);
+            return issues;
         }
 
         [Fact]
@@ -68,37 +66,31 @@ namespace BriviRel.Tests
             var app = await SignInAsync();
             var account = ((MainPage)AppHost.Shown(app)).Children.OfType<AccountPage>().Single().BindingContext as ViewModelBase;
             account.PushSupportPageCommand.Execute(null);
-            await Task.Delay(300);
-            Assert.IsType<SupportClientPage>(AppHost.Shown(app));
+            await Until(() => AppHost.Shown(app) is SupportClientPage);
             var support = Shown<SupportIssueViewModel>(app);
+            await Until(() => support.ListSupportCategory?.Count > 0);
             Assert.Equal(new[] { "MATGPS", "YCHT", "DOIBIEN", "CODIEUKIEN", "HOTLINE" }, support.ListSupportCategory.Select(x => x.Code));
 
             support.PushSupportDetailPageCommand.Execute(support.ListSupportCategory.Single(x => x.Code == "MATGPS"));
-            await Task.Delay(300);
-            var detail = Shown<SupportDetailViewModel>(app);
+            var detail = await ShownAsync<SupportDetailViewModel>(app);
+            await Until(() => detail.ListSupportDetail?.Count > 0);
             Assert.Equal(new[] { 1, 2 }, detail.ListSupportDetail.Select(x => x.OrderNo));
             var indoors = detail.ListSupportDetail[0].OptionsDes.Single(x => x.ReasonName == "Yes");
             detail.SelectAnswerCommand.Execute(indoors);
             Assert.True(detail.ListSupportDetail[0].IsShowGuides);
             detail.PushSupportRequestPageCommand.Execute();
-            await Task.Delay(300);
-
-            var request = Shown<SupportRequestViewModel>(app);
+            var request = await ShownAsync<SupportRequestViewModel>(app);
             Assert.Equal("Nguyễn Văn An", request.FullName);
             request.SelectSupportVehicleCommand.Execute();
-            await Task.Delay(300);
-            var vehicles = Shown<SupportSelectMultiVehicleViewModel>(app);
-            Assert.Equal(new[] { "TAI-01", "TAI-02" }, vehicles.ListVehicle.Select(x => x.PrivateCode));
+            var vehicles = await ShownAsync<SupportSelectMultiVehicleViewModel>(app);
+            Assert.Equal(new[] { "KHACH-01", "KHACH-02", "TAI-01", "TAI-02" }, vehicles.ListVehicle.Select(x => x.PrivateCode));
             vehicles.CheckListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "TAI-02")));
             vehicles.SelectListVehicleCommand.Execute();
-            await Task.Delay(300);
-            Assert.Same(request, AppHost.Shown(app).BindingContext);
+            await Until(() => AppHost.Shown(app).BindingContext == request);
             Assert.Equal("TAI-02", request.ListSelectedVehiclePrivateCode);
             request.Description = "Mất GPS";
             request.SendSupportRequestCommand.Execute();
-            await Task.Delay(500);
-
-            Assert.Same(support, AppHost.Shown(app).BindingContext);
+            await Until(() => AppHost.Shown(app).BindingContext == support);
             var kept = (await IssuesAsync("MATGPS")).Single(x => x.VehiclePlate == "29C-678.90");
             Assert.Equal(IssueStatusType.WaitingProcess, kept.TicketStatus);
             Assert.Equal("Mất GPS (Is the vehicle parked underground or indoors?: Yes )", kept.ContentRequest);
@@ -114,19 +106,23 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { "29C-678.90" }, issues.ListIssue.Select(x => x.VehiclePlate));
 
             issues.PushIssueFilterPageCommand.Execute();
-            await Task.Delay(300);
-            var filter = Shown<IssueFilterViewModel>(app);
-            filter.SelectSupportCategoryCommand.Execute();
-            await Task.Delay(300);
-            var categories = Shown<ComboboxSingleSelectViewModel>(app);
-            categories.SelectedValueCommand.Execute(new ItemTappedEventArgs(categories.DataSearch.Single(x => x.Value == "Support request")));
-            await Task.Delay(300);
-            Assert.Equal("YCHT", filter.SelectedSupportCategory.Code);
+            var filter = await ShownAsync<IssueFilterViewModel>(app);
+            // The categories come from the server once the filter opens; until then the picker offers "All" alone, and the user opens it again.
+            ComboboxSingleSelectViewModel categories = null;
+            for (var i = 0; i < 50 && !(categories?.DataSearch.Count > 1); i++)
+            {
+                if (categories != null)
+                {
+                    await app.MainPage.Navigation.PopModalAsync(false);
+                    await Task.Delay(200);
+                }
+                filter.SelectSupportCategoryCommand.Execute();
+                categories = await ShownAsync<ComboboxSingleSelectViewModel>(app);
+            }
+            categories.SelectedValueCommand.Execute(new ItemTappedEventArgs(categories.DataSearch.Single(x => Equals(x.Key, "YCHT"))));
+            await Until(() => filter.SelectedSupportCategory?.Code == "YCHT");
             filter.ApplyFilterCommand.Execute();
-            await Task.Delay(500);
-
-            Assert.Same(issues, AppHost.Shown(app).BindingContext);
-            Assert.Equal((0, 1), (issues.WaitingProcessIssueCount, issues.ProcessingIssueCount));
+            await Until(() => AppHost.Shown(app).BindingContext == issues && (issues.WaitingProcessIssueCount, issues.ProcessingIssueCount) == (0, 1));
             issues.PushIssueTypeTabCommand.Execute("2");
             Assert.Equal("29B-111.22", Assert.Single(issues.ListIssue).VehiclePlate);
         }
@@ -138,31 +134,25 @@ namespace BriviRel.Tests
             var issues = await OpenIssuesAsync(app);
             var waiting = Assert.Single(issues.ListIssue);
             issues.PushIssueDetailPageCommand.Execute(new ItemTappedEventArgs(waiting));
-            await Task.Delay(300);
-            var detail = Shown<IssueDetailViewModel>(app);
-            Assert.True(detail.IsShowCancelRequestButton);
+            var detail = await ShownAsync<IssueDetailViewModel>(app);
+            await Until(() => detail.IsShowCancelRequestButton);
             Assert.Equal("Chưa có lịch hẹn", detail.DueDateText);
             detail.DeleteIssueCommand.Execute();
-            await Task.Delay(500);
-            Assert.Same(issues, AppHost.Shown(app).BindingContext);
+            await Until(() => AppHost.Shown(app).BindingContext == issues);
             Assert.DoesNotContain(await IssuesAsync(), x => x.Id == waiting.Id);
 
             issues.PushIssueTypeTabCommand.Execute("3");
             var done = Assert.Single(issues.ListIssue);
             issues.PushIssueDetailPageCommand.Execute(new ItemTappedEventArgs(done));
-            await Task.Delay(300);
-            detail = Shown<IssueDetailViewModel>(app);
-            Assert.True(detail.IsShowFeedbackButton);
+            detail = await ShownAsync<IssueDetailViewModel>(app);
+            await Until(() => detail.IsShowFeedbackButton);
             Assert.False(detail.IsShowFeedbackText);
             detail.PushIssueFeedbackPageCommand.Execute();
-            await Task.Delay(300);
-            var feedback = Shown<IssueFeedbackViewModel>(app);
+            var feedback = await ShownAsync<IssueFeedbackViewModel>(app);
             feedback.SelectRatingPointCommand.Execute(feedback.ListRatingPoint[3]);
             feedback.IssueDetail.ReviewDetail.Feedback = "Xử lý nhanh";
             feedback.SendFeedbackCommand.Execute();
-            await Task.Delay(500);
-
-            Assert.Same(detail, AppHost.Shown(app).BindingContext);
+            await Until(() => AppHost.Shown(app).BindingContext == detail);
             Assert.True(detail.IsShowFeedbackText);
             Assert.Equal((4, "Xử lý nhanh"), (detail.IssueDetail.ReviewDetail.RatingPoint, detail.IssueDetail.ReviewDetail.Feedback));
         }
@@ -175,14 +165,13 @@ namespace BriviRel.Tests
             var result = await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/SupportFeePage",
                 new NavigationParameters { { "Support", gps } }, true);
             Assert.Null(result.Exception);
-            await Task.Delay(300);
-            var fee = Shown<SupportFeePageViewModel>(app);
+            var fee = await ShownAsync<SupportFeePageViewModel>(app);
+            await Until(() => fee.SupportContent != null);
             Assert.False(fee.MessageData);
             Assert.Equal("Is the vehicle parked underground or indoors?", fee.SupportContent.Questions);
 
             fee.PushMessageSuportPageCommand.Execute();
-            await Task.Delay(300);
-            var request = Shown<SupportRequestViewModel>(app);
+            var request = await ShownAsync<SupportRequestViewModel>(app);
             Assert.True(request.IsFromMainPage);
             Assert.Equal("MATGPS", request.SelectedSupportCategory.Code);
         }
@@ -200,43 +189,34 @@ namespace BriviRel.Tests
 
                 // A request with no vehicle is not sent.
                 issues.PushSupportDetailPageCommand.Execute(issues.ListSupportCategory.Single(x => x.Code == "YCHT"));
-                await Task.Delay(300);
-                var request = Shown<SupportRequestViewModel>(app);
+                var request = await ShownAsync<SupportRequestViewModel>(app);
                 request.Description = "Cần hỗ trợ";
                 request.SendSupportRequestCommand.Execute();
-                await Task.Delay(200);
-                Assert.Equal("Error: Vui lòng chọn phương tiện", toasts.Last());
+                await Until(() => toasts.LastOrDefault() == "Error: Vui lòng chọn phương tiện");
 
                 // A plate change needs a new plate for each vehicle.
                 await app.MainPage.Navigation.ModalStack[^1].Navigation.PopAsync(false);
                 issues.PushSupportDetailPageCommand.Execute(issues.ListSupportCategory.Single(x => x.Code == "DOIBIEN"));
-                await Task.Delay(300);
-                Shown<SupportDetailViewModel>(app).PushSupportRequestPageCommand.Execute();
-                await Task.Delay(300);
-                request = Shown<SupportRequestViewModel>(app);
+                (await ShownAsync<SupportDetailViewModel>(app)).PushSupportRequestPageCommand.Execute();
+                request = await ShownAsync<SupportRequestViewModel>(app);
                 request.SelectSupportVehicleCommand.Execute();
-                await Task.Delay(300);
-                var single = Shown<SupportSelectVehicleViewModel>(app);
+                var single = await ShownAsync<SupportSelectVehicleViewModel>(app);
                 single.SelectVehicleCommand.Execute(new ItemTappedEventArgs(single.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
-                await Task.Delay(300);
+                await Until(() => AppHost.Shown(app).BindingContext == request);
                 request.Description = "Đổi biển";
                 request.SendSupportRequestCommand.Execute();
-                await Task.Delay(200);
-                Assert.Equal("Error: Vui lòng nhập biển kiểm soát mới", toasts.Last());
+                await Until(() => toasts.LastOrDefault() == "Error: Vui lòng nhập biển kiểm soát mới");
                 Assert.Equal(before, (await IssuesAsync()).Count);
 
                 // A done issue is rated only with stars.
                 await app.MainPage.Navigation.ModalStack[^1].Navigation.PopToRootAsync(false);
                 issues.PushIssueTypeTabCommand.Execute("3");
                 issues.PushIssueDetailPageCommand.Execute(new ItemTappedEventArgs(issues.ListIssue.Single()));
-                await Task.Delay(300);
-                Shown<IssueDetailViewModel>(app).PushIssueFeedbackPageCommand.Execute();
-                await Task.Delay(300);
-                var feedback = Shown<IssueFeedbackViewModel>(app);
+                (await ShownAsync<IssueDetailViewModel>(app)).PushIssueFeedbackPageCommand.Execute();
+                var feedback = await ShownAsync<IssueFeedbackViewModel>(app);
                 feedback.IssueDetail.ReviewDetail.Feedback = "Tốt";
                 feedback.SendFeedbackCommand.Execute();
-                await Task.Delay(200);
-                Assert.Equal("Error: Vui lòng chọn từ 1-5 sao để đánh giá chất lượng hỗ trợ", toasts.Last());
+                await Until(() => toasts.LastOrDefault() == "Error: Vui lòng chọn từ 1-5 sao để đánh giá chất lượng hỗ trợ");
                 Assert.Same(feedback, AppHost.Shown(app).BindingContext);
             }
             finally
