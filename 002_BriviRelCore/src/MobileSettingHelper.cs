@@ -44,5 +44,10 @@ namespace BriviRel.Core
 
         /// <summary>How many camera channels may be watched at once.</summary>
         public static int ChannelCameraMaxCount { get; set; } = 8;
+        /// <summary>How long a report's export message stays shown.</summary>
+        public static int ConfigCountMinutesShowMessageReport { get; set; } = 5000;
+
+        /// <summary>The title an exported report's file takes until the report names it.</summary>
+        public static string ConfigTitleDefaultReport { get; set; } = "Report";
     }
 }
