@@ -77,6 +77,9 @@ namespace Syncfusion.SfDataGrid.XForms
             }
         }
 
+        /// <summary>The app theme's grid style, held.</summary>
+        public DataGridStyle Theme { get; set; }
+
         public SortingMode SortingMode { get; set; }
 
         /// <summary>When true a third tap on a sorted header removes that column's sort.</summary>

@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
+using BriviRel.Core.ViewModels.Report.Machine;
+using BriviRel.Core.ViewModels.Report.SignalLoss;
+using BriviRel.Core.ViewModels.Report.SpeedOvers;
 using BriviRel.Core.Views;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
@@ -39,6 +42,65 @@ namespace BriviRel.Tests
             Assert.Equal("29C-123.45", sheet.Cell(5, 2).GetString());
             Assert.Equal("06:40 - 07:40", sheet.Cell(5, 4).GetString());
             Assert.Equal(3, sheet.RangeUsed().RowsUsed().Count() - 3);
+        }
+
+        /// <summary>Opens the report by its menu key, picks the truck and yesterday, searches, and waits for the rows.</summary>
+        private static async Task<(ReportHost Host, TPage Page, TViewModel ViewModel)> SearchYesterdayAsync<TPage, TViewModel>(string menuKey)
+            where TPage : Page
+            where TViewModel : BriviRel.Core.ViewModels.ViewModelBase
+        {
+            var (host, page, vm) = await ReportHost.OpenAsync<TPage, TViewModel>(menuKey);
+            dynamic report = vm;
+            await host.PickVehicleAsync(report.SelectVehicleCommand, ReportHost.Truck);
+            await host.PickDateTimeAsync(report.SelectFromDateCommand, Yesterday);
+            await host.PickDateTimeAsync(report.SelectToDateCommand, Yesterday.AddHours(23).AddMinutes(59));
+            report.SearchDataCommand.Execute();
+            await ReportHost.Until(() => report.ListDataSearch.Count > 0);
+            return (host, page, vm);
+        }
+
+        [Fact]
+        public async Task SpeedOversListTheRunsAboveTheLimitAndOpenOne()
+        {
+            var (host, page, vm) = await SearchYesterdayAsync<SpeedOversReportPage, SpeedOversReportViewModel>("SpeedOversReportPage");
+
+            Assert.Equal(new[] { "07:00", "08:40", "10:40" }, vm.ListDataSearch.Select(x => x.StartTime.ToString("HH:mm")));
+            Assert.Equal(new[] { 92, 88, 95 }, vm.ListDataSearch.Select(x => x.Vmax));
+            Assert.Equal("00:20", vm.ListDataSearch[2].SpeedOverTotalTime);
+            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 3);
+
+            taps[2].Command.Execute(taps[2].Parameter);
+            await ReportHost.Until(() => host.Shown is SpeedOversDetailReportPage);
+            Assert.Same(vm.ListDataSearch[2], ((SpeedOversDetailReportViewModel)host.Shown.BindingContext).SelectedSpeedOvers);
+        }
+
+        [Fact]
+        public async Task SignalLossListTheGapsOfTheDeviceAndOpenOne()
+        {
+            var (host, page, vm) = await SearchYesterdayAsync<SignalLossReportPage, SignalLossReportViewModel>("SignalLossReportPage");
+
+            var gap = Assert.Single(vm.ListDataSearch);
+            Assert.Equal("08:50", gap.StartTime.ToString("HH:mm"));
+            Assert.Equal(TimeSpan.FromMinutes(40), gap.TotalTimes);
+            var taps = await ReportHost.CellTapsAsync(page, 1);
+
+            taps[0].Command.Execute(taps[0].Parameter);
+            await ReportHost.Until(() => host.Shown is SignalLossReportDetailPage);
+            Assert.Same(gap, ((SignalLossReportDetailViewModel)host.Shown.BindingContext).SelectedSignalLoss);
+        }
+
+        [Fact]
+        public async Task MachineListTheRunsWithTheEngineOnAndOpenOne()
+        {
+            var (host, page, vm) = await SearchYesterdayAsync<MachineVehicleReport, MachineVehicleReportViewModel>("MachineVehicleReport");
+
+            Assert.Equal(new[] { "06:30", "08:20" }, vm.ListDataSearch.Select(x => x.StartTime.ToString("HH:mm")));
+            Assert.Equal(new[] { "01:20", "03:20" }, vm.ListDataSearch.Select(x => x.NumberMinutesTurn));
+            var taps = await ReportHost.CellTapsAsync(page, 2);
+
+            taps[1].Command.Execute(taps[1].Parameter);
+            await ReportHost.Until(() => host.Shown is MachineDetailVehicleReport);
+            Assert.Same(vm.ListDataSearch[1], ((MachineDetailVehicleReportViewModel)host.Shown.BindingContext).SelectMachineDetail);
         }
     }
 }

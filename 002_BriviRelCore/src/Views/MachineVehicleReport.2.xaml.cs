@@ -1,4 +1,3 @@
-using BriviRel.Core.Collections;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
@@ -7,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MachineVehicleReport : ContentPage
     {
         private DataTemplate CreateStartTimeTemplate()

@@ -2,10 +2,7 @@ using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BriviRel.Core.Controls;
-using BriviRel.DependencyServices;
-using FFImageLoading.Forms.Platform;
 using BriviRel.Entities;
-using BriviRel.Core.Services;
 using DateTimeConverter = BriviRel.Core.DateTimeConverter;
 using Syncfusion.ListView.XForms;
 using System.ComponentModel;
@@ -14,14 +11,9 @@ using BriviRel.Core.Helpers;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 
     public partial class MachineVehicleReport : ContentPage
     {
-        public MachineVehicleReport()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the header for the "to date" column: a bold caption, centred both ways, that

@@ -5,17 +5,12 @@ using BriviRel.Core.Helpers;
 using BriviRel.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using SkiaSharp;
 using BriviRel.Entities;
 
 namespace BriviRel.Core.Views
 {
     public partial class MachineVehicleReport : ContentPage
     {
-        public MachineVehicleReport()
-        {
-            InitializeComponent();        
-        }
         protected override void OnAppearing()
         {
             base.OnAppearing();
@@ -47,33 +42,6 @@ namespace BriviRel.Core.Views
         private DataTemplate CreateFuelHeaderTemplate()
         {
             return new DataTemplate(() => CreateHeaderLabel("ReportMachine_Label_Grid_Fuel"));
-        }
-
-        /// <summary>
-        /// Each call builds a new label, since every header instance needs its own view.
-        /// </summary>
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = Translate(textKey),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // Dynamic so the colour follows later changes to the "WhiteColor" resource.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
-        private static string Translate(string key)
-        {
-            var extension = new TranslateResourceExtension { Text = key };
-            // ProvideValue gets a null service provider, so the extension must not need one; the
-            // cast assumes it returns a string.
-            return (string)((IMarkupExtension)extension).ProvideValue(null);
         }
 
         private object FindStaticResource(string key)

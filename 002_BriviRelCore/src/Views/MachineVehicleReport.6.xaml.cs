@@ -1,12 +1,9 @@
-using BriviRel.Core.Models.Report;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using System.ComponentModel;
-using BriviRel.Core.Interfaces.Services;
 using Prism.Navigation;
 using Rg.Plugins.Popup.Extensions;
 using Prism.Services;
-using Component = BriviRel.Entities.Component;
 using BriviRel.Utilities;
 using BriviRel.Core.ViewModels.Report;
 using BriviRel.Core.Resources;
@@ -14,7 +11,6 @@ using BriviRel.Core.Helpers;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 
     public partial class MachineVehicleReport : ContentPage
     {

@@ -1,5 +1,4 @@
 using BriviRel.Core.Helpers;
-using BriviRel.Core.ViewModels.Device;
 using BriviRel.Entities;
 using BriviRel.Utilities;
 using Syncfusion.SfDataGrid.XForms;
@@ -22,17 +21,6 @@ namespace BriviRel.Core.Views
             if(GlobalSettings.MainTheme != null)
                 gridControl.Theme = GlobalSettings.MainTheme.DataGridStyle;
             gridControl.GridStyle = new MasterMachineReportCellStyle();
-        }
-
-        private object FindResource(string key)
-        {
-            // Looks in the page's own resources first, so a page-level entry overrides an
-            // application-wide one with the same key.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            // If the key is missing here too, the application dictionary indexer throws rather
-            // than returning null.
-            return Application.Current.Resources[key];
         }
 
         private DataTemplate CreateEndAddressHeaderTemplate()

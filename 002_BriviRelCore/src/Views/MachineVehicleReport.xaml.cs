@@ -2,7 +2,6 @@ using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Entities;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfNumericTextBox.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

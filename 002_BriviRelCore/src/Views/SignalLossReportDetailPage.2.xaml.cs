@@ -5,14 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SignalLossReportDetailPage : ContentPage
     {
-        public SignalLossReportDetailPage()
-        {
-            // Builds the XAML layout; its bindings stay empty until a BindingContext supplies
-            // Title and SelectedSignalLoss.
-            InitializeComponent();
-        }
     }
 }

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SignalLossReportPage : ContentPage
     {
         /// <summary>
@@ -37,17 +36,6 @@ namespace BriviRel.Core.Views
             };
             label.SetBinding(Label.TextProperty, bindingPath);
             return label;
-        }
-
-        private object FindStaticResource(string key)
-        {
-            // Page-level resources win over application-level ones; if neither holds the key, the
-            // Application indexer throws instead of returning null.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
         }
 
         private static string Translate(string key)

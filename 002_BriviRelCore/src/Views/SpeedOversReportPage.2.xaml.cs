@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SpeedOversReportPage : ContentPage
     {
         private View CreatePrivateCodeCell()

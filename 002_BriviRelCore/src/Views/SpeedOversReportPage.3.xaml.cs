@@ -3,13 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SpeedOversReportPage : ContentPage
 	{
-		public SpeedOversReportPage ()
-		{
-			InitializeComponent ();
-		}
 
 		/// <summary>
 		/// Builds the grid cell for an event's start: the time above and the date below, both bound

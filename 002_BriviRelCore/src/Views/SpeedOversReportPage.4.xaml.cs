@@ -1,6 +1,4 @@
-using BriviRel.ViewModel.Report;
 using BriviRel.Utilities;
-using BriviRel.Core.Views.Report;
 using BriviRel.Core.Helpers;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
@@ -9,13 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SpeedOversReportPage : ContentPage
     {
-        public SpeedOversReportPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateTimeHeaderTemplate()
         {
@@ -46,32 +39,5 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("SpeedOversReport_Table_Distance"));
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var translation = new TranslateResourceExtension { Text = textKey };
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)translation).ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource, so the header colour follows any later change to "WhiteColor".
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            // Falls back to the application-wide dictionary when the page has no such key; the
-            // indexer there throws if the key is missing in both places.
-            return Application.Current?.Resources[key];
-        }
     }
 }

@@ -6,13 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SpeedOversReportPage : ContentPage
     {
-        public SpeedOversReportPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateSpeedOverDistanceCellTemplate()
         {
@@ -70,18 +65,5 @@ namespace BriviRel.Core.Views
             });
         }
 
-        /// <summary>
-        /// Looks up the page's own dictionary first, then falls back to the application dictionary.
-        /// The fallback indexer throws KeyNotFoundException when the key exists in neither, so a
-        /// missing font-size key fails when a cell is built, not at page load.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

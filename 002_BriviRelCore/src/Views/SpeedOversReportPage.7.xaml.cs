@@ -1,17 +1,11 @@
 using BriviRel.Core.ViewModels;
-using FormsAnimations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SpeedOversReportPage : ContentPage
     {
-        public SpeedOversReportPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Page resources are searched first, then application resources. A key found in neither

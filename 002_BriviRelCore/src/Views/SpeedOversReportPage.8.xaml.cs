@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using BriviRel.Core.Helpers;
 using BriviRel.Entities;
-using BriviRel.Entities.Constant;
 using BriviRel.Utilities;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
@@ -29,6 +28,14 @@ namespace BriviRel.Core.Views
             Disappearing += OnDisappearing;
             dataGrid.GridLongPressing += DataGrid_GridLongPressing;
         }
+        /// <summary>The date format of the pickers, in the phone's culture.</summary>
+        public string DateFormat { get; }
+
+        /// <summary>Hooked by the constructor; the page holds nothing to release when it is left.</summary>
+        private void OnDisappearing(object sender, EventArgs e)
+        {
+        }
+
         #region DATA GRID
         private object GetDataGridRecordAt(in int rowindex)
         {
@@ -44,8 +51,8 @@ namespace BriviRel.Core.Views
                 if (string.IsNullOrEmpty(dataText)) return;
                 var menuItems = new[] { i18n.Copy };
 
-                // Assumes MainPage is a MasterDetailPage; the sheet is shown on its Detail page.
-                var result = await ((MasterDetailPage)Application.Current.MainPage).Detail?.DisplayActionSheet(column.HeaderText, i18n.Cancel, null, menuItems);
+                // The sheet is shown on this page (the app's main page is tabbed, not a MasterDetailPage).
+                var result = await DisplayActionSheet(column.HeaderText, i18n.Cancel, null, menuItems);
 
                 // Only the exact returned label copies; Cancel or a tap outside yields no match
                 // and does nothing.
@@ -60,7 +67,7 @@ namespace BriviRel.Core.Views
             }
             catch (Exception ex)
             {
-                TelemetryHelper.TrackError(Title, ex);
+                LoggerHelper.WriteError(Title, ex);
             }
         }
 
@@ -84,15 +91,6 @@ namespace BriviRel.Core.Views
             if (column == null) return;
 
             ShowCopyMenu(recordIndex, column);
-        }
-
-        /// <summary>
-        /// Page resources take precedence over application resources with the same key.
-        /// </summary>
-        private object GetStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value)) return value;
-            return Application.Current.Resources[key];
         }
 
         /// <summary>
