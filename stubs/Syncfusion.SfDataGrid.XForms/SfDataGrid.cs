@@ -141,6 +141,13 @@ namespace Syncfusion.SfDataGrid.XForms
             return FormatValue(GetValue(records[(int)recordIndex], mappingName));
         }
 
+        /// <summary>Lets go of the rows shown.</summary>
+        public void Dispose()
+        {
+            records.Clear();
+            scrollView.Content = null;
+        }
+
         /// <summary>Raises GridLongPressing for a cell; a platform's long-press gesture calls this.</summary>
         protected virtual void OnGridLongPressing(GridLongPressingEventArgs e)
         {

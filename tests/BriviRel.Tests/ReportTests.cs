@@ -3,8 +3,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Report.Machine;
+using BriviRel.Core.ViewModels.Report.QCVN31Speed;
 using BriviRel.Core.ViewModels.Report.SignalLoss;
 using BriviRel.Core.ViewModels.Report.SpeedOvers;
+using BriviRel.Core.ViewModels.Report.StopParking;
 using BriviRel.Core.Views;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
@@ -101,6 +103,30 @@ namespace BriviRel.Tests
             taps[1].Command.Execute(taps[1].Parameter);
             await ReportHost.Until(() => host.Shown is MachineDetailVehicleReport);
             Assert.Same(vm.ListDataSearch[1], ((MachineDetailVehicleReportViewModel)host.Shown.BindingContext).SelectMachineDetail);
+        }
+
+        [Fact]
+        public async Task StopParkingListTheStopsWithTheEngineMinutesAndOpenOne()
+        {
+            var (host, page, vm) = await SearchYesterdayAsync<StopParkingVehicleReportPage, StopParkingVehicleReportViewModel>("StopParkingVehicleReportPage");
+
+            Assert.Equal(new[] { "06:00", "07:40", "09:30", "11:40" }, vm.ListDataSearch.Select(x => x.StartTime.ToString("HH:mm")));
+            Assert.Equal("00:50:00", vm.ListDataSearch[1].StopParkingTime);
+            Assert.Equal(20, vm.ListDataSearch[1].MinutesOfManchineOn);
+            var taps = await ReportHost.CellTapsAsync(page, 4);
+
+            taps[1].Command.Execute(taps[1].Parameter);
+            await ReportHost.Until(() => host.Shown is StopParkingVehicleDetailReportPage);
+            Assert.Same(vm.ListDataSearch[1], ((StopParkingVehicleDetailReportViewModel)host.Shown.BindingContext).SelectedStopParking);
+        }
+
+        [Fact]
+        public async Task Qcvn31SpeedListTheSpeedOfEveryPositionSent()
+        {
+            var (_, _, vm) = await SearchYesterdayAsync<QCVN31SpeedReportPage, QCVN31SpeedReportViewModel>("QCVN31SpeedReportPage");
+
+            Assert.Equal(34, vm.ListDataSearch.Count);
+            Assert.Equal((Yesterday.AddHours(7), 85), (vm.ListDataSearch[6].DT, vm.ListDataSearch[6].Velocities));
         }
     }
 }

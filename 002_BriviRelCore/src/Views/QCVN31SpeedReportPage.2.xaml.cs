@@ -52,23 +52,5 @@ namespace BriviRel.Core.Views
             });
         }
 
-        /// <summary>
-        /// Looks up the page's own resources first, then the application's, so a page-level entry
-        /// with the same key overrides the app-wide one. Returns null when neither has the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            return null;
-        }
     }
 }

@@ -9,6 +9,11 @@ namespace BriviRel.Core.Views
 {
     public partial class QCVN31SpeedReportPage : ContentPage
     {
+        public QCVN31SpeedReportPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Expression-bodied, so every read builds a new template; the label text is looked up only
         /// when the grid creates the header.

@@ -3,7 +3,6 @@ namespace BriviRel.Core.Views {
     using Xamarin.Forms.Xaml;
     
     
-    [Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\Report\\QCVN31Speed\\QCVN31SpeedReportPage.xaml")]
     public partial class QCVN31SpeedReportPage : ContentPage {
         
         private Label CreateVelocityLabel() {

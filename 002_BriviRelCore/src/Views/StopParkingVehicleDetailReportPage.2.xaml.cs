@@ -6,12 +6,10 @@ using Syncfusion.XlsIO;
 using Rg.Plugins.Popup.Extensions;
 using Syncfusion.SfPicker.XForms;
 using Syncfusion.DataSource;
-using Syncfusion.DataSource.Extensions;
 using Plugin.FirebasePushNotification;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StopParkingVehicleDetailReportPage : ContentPage
     {
     }

@@ -33,17 +33,5 @@ namespace BriviRel.Core.Views
 			});
 		}
 
-		/// <summary>
-		/// Looks up the page's own resources first, then falls back to the application resources;
-		/// the application indexer throws if neither holds the key.
-		/// </summary>
-		private object FindStaticResource(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-			{
-				return value;
-			}
-			return Application.Current.Resources[key];
-		}
 	}
 }

@@ -16,8 +16,6 @@ namespace BriviRel.Core.Views
     using Xamarin.Forms.Internals;
     using Xamarin.Forms.Xaml;
 
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\Report\\StopParking\\StopParkingVehicleReportPage.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class StopParkingVehicleReportPage : global::Xamarin.Forms.ContentPage
     {
         private sealed partial class va

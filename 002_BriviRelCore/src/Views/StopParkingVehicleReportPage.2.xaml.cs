@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using BriviRel.Core.BindingModel;
 using BriviRel.Core.Helpers;
 using BriviRel.Entities;
 using BriviRel.Service;
-using BriviRel.Service.FindOptionModel;
-using DryIoc;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

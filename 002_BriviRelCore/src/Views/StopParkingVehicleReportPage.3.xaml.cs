@@ -252,7 +252,7 @@ namespace BriviRel.Core.Views {
                 _XamlServiceProvider_43.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(476, 45)));
                 // Only the key is taken from the result. SetDynamicResource then subscribes the
                 // label to that key rather than copying a colour.
-                global::Xamarin.Forms.Internals.DynamicResource _Label_9_Tuple = _DynamicResourceExtension_8.ProvideValue(_XamlServiceProvider_43);
+                global::Xamarin.Forms.Internals.DynamicResource _Label_9_Tuple = (global::Xamarin.Forms.Internals.DynamicResource)_DynamicResourceExtension_8.ProvideValue(_XamlServiceProvider_43);
                 _Label_9.SetDynamicResource(global::Xamarin.Forms.Label.TextColorProperty, _Label_9_Tuple.Key);
                 // Vertical fill lets the End alignment below push the time text to the bottom of
                 // its half, toward the date label.
@@ -387,7 +387,7 @@ namespace BriviRel.Core.Views {
                 // The position here belongs to the date label's colour lookup.
                 _XamlServiceProvider_70.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(484, 45)));
                 // Only the key is kept, so the label tracks later changes to the resource.
-                global::Xamarin.Forms.Internals.DynamicResource _Label_14_Tuple = _DynamicResourceExtension_13.ProvideValue(_XamlServiceProvider_70);
+                global::Xamarin.Forms.Internals.DynamicResource _Label_14_Tuple = (global::Xamarin.Forms.Internals.DynamicResource)_DynamicResourceExtension_13.ProvideValue(_XamlServiceProvider_70);
                 _Label_14.SetDynamicResource(global::Xamarin.Forms.Label.TextColorProperty, _Label_14_Tuple.Key);
                 _Label_14.VerticalOptions = global::Xamarin.Forms.LayoutOptions.FillAndExpand;
                 _Label_14.XAlign = (global::Xamarin.Forms.TextAlignment)new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center");

@@ -1,14 +1,11 @@
-using BriviRel.Core.Converters;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BriviRel.Core.Constants;
 using BriviRel.Core.Models;
 using BriviRel.Entities;
 using BriviRel.Core.ViewModels;
 using BriviRel.Utilities;
-using BriviRel.Models;
 using BriviRel.Service;
 using Xamarin.Essentials;
 
@@ -16,16 +13,6 @@ namespace BriviRel.Core.Views
 {
     public partial class StopParkingVehicleReportPage : ContentPage
     {
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-            {
-                return value;
-            }
-            // The page's own dictionary wins. A key found in neither dictionary makes this indexer
-            // throw.
-            return Application.Current.Resources[key];
-        }
 
         private Label CreateStopParkingTimeCell()
         {

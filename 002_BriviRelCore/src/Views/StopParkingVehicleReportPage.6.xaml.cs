@@ -1,9 +1,7 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Entities;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Licensing;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

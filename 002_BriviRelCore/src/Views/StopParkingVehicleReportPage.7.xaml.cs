@@ -6,22 +6,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class StopParkingVehicleReportPage : ContentPage
     {
-        /// <summary>
-        /// Looks up a StaticResource-style key in code: the page's own dictionary first, then the
-        /// application's. The fallback indexer throws when the key is in neither.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            // Resources can be null on a page with no dictionary, so it is checked before lookup.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
 
         private DataTemplate CreateTemperatureCellTemplate()
         {

@@ -35,31 +35,6 @@ namespace BriviRel.Core.Views
             return new DataTemplate(() => CreateHeaderLabel("StopParkingReport_Table_Phone"));
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = Translate(textKey),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource, unlike a fixed colour, lets the header text follow a later
-            // change to "WhiteColor".
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
-        private static string Translate(string key)
-        {
-            IMarkupExtension extension = new TranslateResourceExtension { Text = key };
-            // ProvideValue is passed a null service provider, so this only works while
-            // TranslateResourceExtension never reads it.
-            return (string)extension.ProvideValue(null);
-        }
-
         private object FindPageResource(string key)
         {
             if (Resources != null && Resources.TryGetValue(key, out var value))

@@ -4,10 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StopParkingVehicleReportPage : ContentPage
     {
-        public StopParkingVehicleReportPage() => InitializeComponent();
 
         private DataTemplate CreatePhoneCellTemplate() => new DataTemplate(() => CreateCellLabel("Phone"));
 
@@ -29,38 +27,5 @@ namespace BriviRel.Core.Views
             return label;
         }
 
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)new TranslateResourceExtension { Text = textKey }).ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource, so the header colour updates if "WhiteColor" is replaced at run
-            // time.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
-        /// <summary>
-        /// Looks in this page's resources first, then the application's, so a page-level key
-        /// overrides an app-wide one; returns null when neither has it.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
-        }
     }
 }

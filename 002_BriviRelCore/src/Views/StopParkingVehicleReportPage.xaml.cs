@@ -6,6 +6,9 @@ namespace BriviRel.Core.Views
 {
     public partial class StopParkingVehicleReportPage : ContentPage
     {
+        /// <summary>The report's grid, as the page leaving it names it.</summary>
+        private Syncfusion.SfDataGrid.XForms.SfDataGrid StopParkingVehicleReportGrid => dataGrid;
+
         /// <summary>
         /// Uses the same translate extension as the XAML, so headers built in code get matching
         /// text. No service provider is passed to ProvideValue.

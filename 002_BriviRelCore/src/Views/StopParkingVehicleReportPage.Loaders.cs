@@ -1,0 +1,26 @@
+namespace BriviRel.Core.Views
+{
+    public partial class StopParkingVehicleReportPage
+    {
+        // The fields of the compiled-XAML template loaders whose methods the other pieces hold:
+        // the elements above the template (searched for resources and names) and the page.
+
+        private sealed partial class _Views_Report_StopParking_StopParkingVehicleReportPage_xaml
+        {
+            internal object[] parentValues;
+            internal StopParkingVehicleReportPage root;
+        }
+
+        private sealed partial class SummaryMinutesTemplate
+        {
+            internal object[] parentValues;
+            internal StopParkingVehicleReportPage root;
+        }
+
+        private sealed partial class va
+        {
+            internal object[] parentValues;
+            internal StopParkingVehicleReportPage root;
+        }
+    }
+}
