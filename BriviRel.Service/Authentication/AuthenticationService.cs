@@ -6,9 +6,14 @@ namespace BriviRel.Service
     /// <summary>Sign-in and the password changes through the API.</summary>
     public class AuthenticationService : ServiceBase, IAuthenticationService
     {
-        public Task<LoginResponse> Login(LoginRequest request)
+        public async Task<LoginResponse> Login(LoginRequest request)
         {
-            return TryCallAsync(() => RequestProvider.PostAsync<LoginRequest, LoginResponse>("api/authentication/login", request));
+            var user = await TryCallAsync(() => RequestProvider.PostAsync<LoginRequest, LoginResponse>("api/authentication/login", request));
+            if (user != null)
+            {
+                GlobalMobile.Instance.UserGuid = user.UserId;
+            }
+            return user;
         }
 
         public Task<bool> ChangePassword(ChangePassRequest request)

@@ -45,4 +45,9 @@ namespace Syncfusion.SfDataGrid.XForms
     public class GridRecordClickEventArgs : EventArgs
     {
     }
+
+    /// <summary>A scroll of the grid's rows.</summary>
+    public class ScrollEventArgs : EventArgs
+    {
+    }
 }

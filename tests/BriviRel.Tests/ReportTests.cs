@@ -6,7 +6,13 @@ using BriviRel.Core.ViewModels.Report.Machine;
 using BriviRel.Core.ViewModels.Report.QCVN31Speed;
 using BriviRel.Core.ViewModels.Report.SignalLoss;
 using BriviRel.Core.ViewModels.Report.SpeedOvers;
+using BriviRel.Core.ViewModels.Report.StationDetails;
 using BriviRel.Core.ViewModels.Report.StopParking;
+using BriviRel.Core.ViewModels.Report.TransportBusiness;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views.Report.StationDetails;
+using BriviRel.Core.Views.Report.TransportBusiness;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 using BriviRel.Core.Views;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
@@ -127,6 +133,61 @@ namespace BriviRel.Tests
 
             Assert.Equal(34, vm.ListDataSearch.Count);
             Assert.Equal((Yesterday.AddHours(7), 85), (vm.ListDataSearch[6].DT, vm.ListDataSearch[6].Velocities));
+        }
+
+        /// <summary>Opens the report by its menu key and searches all the company's vehicles yesterday.</summary>
+        private static async Task<(ReportHost Host, TPage Page, TViewModel ViewModel)> SearchAllYesterdayAsync<TPage, TViewModel>(string menuKey)
+            where TPage : Page
+            where TViewModel : ViewModelBase
+        {
+            var (host, page, vm) = await ReportHost.OpenAsync<TPage, TViewModel>(menuKey);
+            dynamic report = vm;
+            await host.PickDateTimeAsync(report.SelectFromDateCommand, Yesterday);
+            await host.PickDateTimeAsync(report.SelectToDateCommand, Yesterday.AddHours(23).AddMinutes(59));
+            report.SearchDataCommand.Execute();
+            await ReportHost.Until(() => report.ListDataSearch.Count > 0);
+            return (host, page, vm);
+        }
+
+        [Fact]
+        public async Task StationDetailsListTheStaysAtTheStationsAndOpenTheRoute()
+        {
+            var (host, page, vm) = await SearchAllYesterdayAsync<StationDetailsPage, StationDetailsViewModel>("StationDetailsPage");
+
+            Assert.Equal(7, vm.ListDataSearch.Count);
+            Assert.Equal(("Bến xe Mỹ Đình", "07:40", "08:40"), (vm.ListDataSearch[1].Name, vm.ListDataSearch[1].TimeInStation.ToString("HH:mm"), vm.ListDataSearch[1].TimeOutStation.ToString("HH:mm")));
+            Assert.Equal(new[] { "29H-678.90" }, vm.ListDataSearch.Where(x => !x.IsVideoCam).Select(x => x.PrivateCode).Distinct());
+            var taps = await ReportHost.CellTapsAsync(page, 14);
+
+            var route = taps.First(t => t.Command == vm.PushToViewRouteCommand && Equals(t.Parameter, 2));
+            route.Command.Execute(route.Parameter);
+            await ReportHost.Until(() => host.Shown is RoutePage);
+            Assert.Equal(1001, ((RouteViewModel)host.Shown.BindingContext).Vehicle.VehicleId);
+        }
+
+        [Fact]
+        public async Task TransportBusinessListTheTripsNarrowedByTheDetailedFilterAndExportThem()
+        {
+            var (host, _, vm) = await SearchAllYesterdayAsync<TransportBusinessPage, TransportBusinessViewModel>("TransportBusinessPage");
+            Assert.Equal(5, vm.ListDataSearch.Count);
+
+            vm.PushDetailedFilterCommand.Execute();
+            await ReportHost.Until(() => host.Shown is DetailedFilterPage);
+            var filter = (DetailedFilterViewModel)host.Shown.BindingContext;
+            filter.PushLandmarkCommandStart.Execute();
+            await ReportHost.Until(() => host.Shown is ComboboxPage);
+            var stations = (ComboboxSingleSelectViewModel)host.Shown.BindingContext;
+            stations.SelectedValueCommand.Execute(new ItemTappedEventArgs(stations.DataSearch.Single(x => x.Value == "Bến xe Mỹ Đình")));
+            await ReportHost.Until(() => filter.SelectedLocationStart != null && host.Shown is DetailedFilterPage);
+            filter.ISCheckAddress = true;
+            filter.ExcuteFilterCommand.Execute();
+            await ReportHost.Until(() => host.Shown is TransportBusinessPage && vm.ListDataSearch.Count == 1);
+
+            Assert.Equal("Bến xe Mỹ Đình - KCN Thăng Long", vm.ListDataSearch[0].Router);
+            var sheet = await ReportHost.ExportAsync(vm.ExportExcelCommand);
+            Assert.Equal(vm.Title, sheet.Cell(1, 1).GetString());
+            Assert.Equal("Bến xe Mỹ Đình - KCN Thăng Long", sheet.Cell(5, 3).GetString());
+            Assert.Equal(1, sheet.RangeUsed().RowsUsed().Count() - 3);
         }
     }
 }

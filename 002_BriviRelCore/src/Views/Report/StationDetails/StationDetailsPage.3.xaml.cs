@@ -8,13 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.StationDetails
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StationDetailsPage : ContentPage
     {       
-        public StationDetailsPage()
-        {
-            InitializeComponent();            
-        }
 
         private DataTemplate CreateTimeOutStationHeaderTemplate()
         {

@@ -1,12 +1,10 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Views.Report.StationDetails;
-using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.StationDetails
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StationDetailsPage : ContentPage
     {
         private DataTemplate CreateVideoLinkHeaderTemplate()

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.StationDetails
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StationDetailsPage : ContentPage
     {
         private DataTemplate CreateVideoCamCellTemplate()

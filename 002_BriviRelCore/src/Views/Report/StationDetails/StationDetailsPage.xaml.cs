@@ -4,8 +4,6 @@ using BriviRel.Core.Helpers;
 using BriviRel.Entities;
 using BriviRel.Utilities;
 using FFImageLoading.Forms;
-using FFImageLoading.Transformations;
-using FontAwesome;
 using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json;
 using Prism.Commands;
@@ -15,15 +13,11 @@ using Prism.Navigation;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.SfCalendar.XForms;
-using Syncfusion.XForms.ComboBox;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.SfPicker.XForms;
-using Syncfusion.Showcase.Forms.HelperClasses;
-using Syncfusion.XForms.Core;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.TizenSpecific;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace BriviRel.Core.Views.Report.StationDetails
@@ -32,14 +26,6 @@ namespace BriviRel.Core.Views.Report.StationDetails
     {
         ObservableCollection<VehicleDataModel> vehicle;
         List<object> selection = new List<object>();
-        public StationDetailsPage()
-        {
-            InitializeComponent();
-            dataGrid.TableSummaryRows = MainPageHelpers.GetTableSummary();
-            // Indexing [1] requires GetTableSummary to return at least two summary rows, or this
-            // throws when the page is built.
-            dataGrid.TableSummaryRows[1].ShowSummaryInRow = true;
-        }
 
         /// <summary>
         /// Only additions are recorded here, so the selection list grows with each pick.

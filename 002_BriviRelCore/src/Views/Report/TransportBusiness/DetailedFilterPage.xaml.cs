@@ -12,6 +12,14 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
 {
     public partial class DetailedFilterPage : ContentPage
     {
+        private Frame cmbStartAddress, cmbEndAddress, inputMinimum, inputMaximum;
+        private SfButton sfButtonAddExpense;
+
+        public DetailedFilterPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the page in code; bindings use the auto-wired view model, and dynamic resource
         /// keys resolve from app-level resources.

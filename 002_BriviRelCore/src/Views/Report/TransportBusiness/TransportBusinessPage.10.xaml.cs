@@ -39,15 +39,5 @@ namespace BriviRel.Core.Views.Report.TransportBusiness {
             });
         }
 
-        /// <summary>
-        /// Page resources take precedence; a key missing from both dictionaries throws from the
-        /// application lookup.
-        /// </summary>
-        private object FindResource(string key) {
-            if (Resources != null && Resources.TryGetValue(key, out var value)) {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

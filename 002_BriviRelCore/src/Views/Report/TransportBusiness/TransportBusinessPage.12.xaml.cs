@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 namespace BriviRel.Core.Views.Report.TransportBusiness
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\Report\\TransportBusiness\\TransportBusinessPage.xaml")]
     public partial class TransportBusinessPage : ContentPage
     {
         public TransportBusinessPage()
@@ -115,20 +114,5 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
             });
         }
 
-        private object FindResource(string key)
-        {
-            // A page-level resource takes precedence; otherwise the application dictionary indexer
-            // is used, which throws if the key exists in neither.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
-        }
-
-        private static string Translate(string key)
-        {
-            // The markup extension is called with a null service provider, so it can only rely on
-            // its Text key.
-            return (string)((IMarkupExtension)new TranslateResourceExtension { Text = key }).ProvideValue(null);
-        }
     }
 }

@@ -2,25 +2,17 @@ using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
-using BriviRel.Entities.ObjectCustoms;
 using Prism.Navigation;
-using Stream.Services;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfPopupLayout.XForms;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.TransportBusiness
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TransportBusinessPage : ContentPage
     {
-        public TransportBusinessPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Start and end cells share CreateAddressCell so both columns stay styled alike.

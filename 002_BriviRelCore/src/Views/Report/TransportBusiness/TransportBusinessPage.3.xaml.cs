@@ -4,13 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.TransportBusiness
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TransportBusinessPage : ContentPage
     {		
-		public TransportBusinessPage ()
-		{
-			InitializeComponent ();
-		}
 
         private DataTemplate CreateStartTimeHeaderTemplate()
         {

@@ -60,21 +60,5 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
             return label;
         }
 
-        /// <summary>
-        /// Page resources are searched before application resources, so a page-level key overrides
-        /// an app-wide one. Returns null when neither has the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
-        }
     }
 }

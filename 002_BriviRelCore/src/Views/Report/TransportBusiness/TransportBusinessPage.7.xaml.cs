@@ -6,13 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.TransportBusiness
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TransportBusinessPage : ContentPage
     {
-        public TransportBusinessPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateFuelConsumeHeaderTemplate()
         {
@@ -45,23 +40,6 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
             return new DataTemplate(() => CreateHeaderLabel("ReportBusiness_Header_QuotaFuel"));
         }
 
-        private Label CreateHeaderLabel(string textKey)
-        {
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = Translate(textKey),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource keeps the header colour in step if the "WhiteColor" entry is
-            // replaced at runtime, which a one-time lookup would not.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
-        }
-
         private static string Translate(string key)
         {
             // ProvideValue gets a null service provider, so the extension is only usable here if
@@ -69,17 +47,5 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
             return (string)((IMarkupExtension)new TranslateResourceExtension { Text = key }).ProvideValue(null);
         }
 
-        /// <summary>
-        /// Page resources win over application resources; a key missing from both makes the
-        /// application dictionary indexer throw.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

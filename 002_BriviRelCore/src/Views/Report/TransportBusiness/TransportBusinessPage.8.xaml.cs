@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views.Report.TransportBusiness
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TransportBusinessPage : ContentPage
     {
         private DataTemplate CreateConstantNormsCellTemplate()
@@ -59,21 +58,5 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
             return label;
         }
 
-        /// <summary>
-        /// Page resources are checked before application resources, so a page-level key overrides
-        /// the application one. Returns null when neither has the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
-        }
     }
 }

@@ -6,7 +6,6 @@ using Syncfusion.XForms;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using static Xamarin.Forms.DataTemplate;
-using static BriviRel.Core.Constant;
 
 namespace BriviRel.Core.Views.Report.TransportBusiness
 {
@@ -42,24 +41,6 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
         private DataTemplate CreateStartAddressHeaderTemplate()
         {
             return new DataTemplate(() => CreateHeaderLabel("ReportBusiness_Header_TitleStartAddress"));
-        }
-
-        private Label CreateHeaderLabel(string textKey)
-        {
-            // The header text is resolved once, when the template builds the label. A language
-            // change shows only in headers built afterwards.
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)new TranslateResourceExtension { Text = textKey }.ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // A dynamic resource, unlike the text, follows later replacement of WhiteColor.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
         }
 
         /// <summary>
