@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ApiServer;
 using BriviRel.Core;
+using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -25,17 +26,6 @@ namespace BriviRel.Tests
     /// </summary>
     public class ReportHost
     {
-        /// <summary>The vehicle look-up (written in another area), stood in for under its name until it is in the build.</summary>
-        private class VehicleLookUpAsked : ContentPage { }
-
-        private class LaterPages : IPlatformInitializer
-        {
-            public void RegisterTypes(IContainerRegistry containerRegistry)
-            {
-                containerRegistry.RegisterForNavigation<VehicleLookUpAsked>("VehicleLookUp");
-            }
-        }
-
         public static readonly Vehicle Truck = new Vehicle { VehicleId = 1001, PrivateCode = "29C-123.45", VehiclePlate = "29C12345" };
 
         public Application App { get; private set; }
@@ -50,7 +40,7 @@ namespace BriviRel.Tests
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
             AppHost.ClearSettings();
             StaticSettings.ListVehicleOnline = null;
-            var host = new ReportHost { App = HeadlessPlatform.Invoke(() => new SyviNex(new LaterPages())) };
+            var host = new ReportHost { App = HeadlessPlatform.Invoke(() => new SyviNex(null)) };
             StaticSettings.User = await host.Container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)BriviRel.Core.App.AppType });
             var navigation = host.Container.Resolve<INavigationService>();
             await navigation.NavigateAsync("/MainPage");
@@ -64,14 +54,15 @@ namespace BriviRel.Tests
         /// <summary>The page shown: the top popup, else the top modal page.</summary>
         public Page Shown => HeadlessPlatform.Invoke(() => PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(App));
 
-        /// <summary>Runs the command, then the vehicle look-up it opens gives the vehicle back, as "Vehicle".</summary>
+        /// <summary>Runs the command, then taps the vehicle in the vehicle look-up it opens (the company's vehicles online, once loaded).</summary>
         public async Task PickVehicleAsync(System.Windows.Input.ICommand selectVehicle, Vehicle vehicle)
         {
+            await Until(() => StaticSettings.ListVehicleOnline != null);
             selectVehicle.Execute(null);
-            await Until(() => Shown.GetType().Name.StartsWith("VehicleLookUp"));
-            var lookUp = (PageNavigationService)Container.Resolve<INavigationService>();
-            lookUp.Page = Shown;
-            await lookUp.GoBackAsync(new NavigationParameters { { "Vehicle", vehicle } });
+            await Until(() => Shown is VehicleLookUp);
+            var lookUp = (VehicleLookUpViewModel)Shown.BindingContext;
+            lookUp.TapListVehicleCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.VehicleId == vehicle.VehicleId)));
+            await Until(() => !(Shown is VehicleLookUp));
         }
 
         /// <summary>Runs the command, then picks the day and time in the date-time popup it opens.</summary>
