@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using BriviRel.Core.Helpers;
+using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Report.Machine;
 using BriviRel.Core.ViewModels.Report.QCVN31Speed;
@@ -12,11 +14,11 @@ using BriviRel.Core.ViewModels.Report.TransportBusiness;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views.Report.StationDetails;
 using BriviRel.Core.Views.Report.TransportBusiness;
-using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 using BriviRel.Core.Views;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace BriviRel.Tests
 {
@@ -188,6 +190,33 @@ namespace BriviRel.Tests
             Assert.Equal(vm.Title, sheet.Cell(1, 1).GetString());
             Assert.Equal("Bến xe Mỹ Đình - KCN Thăng Long", sheet.Cell(5, 3).GetString());
             Assert.Equal(1, sheet.RangeUsed().RowsUsed().Count() - 3);
+        }
+
+        [Fact]
+        public async Task ASearchWithoutVehicleIsRefusedAndAPeriodWithoutDataSaysSo()
+        {
+            var toasts = new System.Collections.Generic.List<string>();
+            MessagingCenter.Subscribe<object, string>(this, DisplayMessage.ToastMessage, (sender, message) => toasts.Add(message));
+            try
+            {
+                var (host, _, vm) = await ReportHost.OpenAsync<SignalLossReportPage, SignalLossReportViewModel>("SignalLossReportPage");
+
+                vm.SearchDataCommand.Execute();
+                await ReportHost.Until(() => toasts.Count == 1);
+                Assert.Equal("Error: " + MobileResource.Common_Message_PleaseSelectVehicle, toasts[0]);
+
+                await host.PickVehicleAsync(vm.SelectVehicleCommand, ReportHost.Truck);
+                await host.PickDateTimeAsync(vm.SelectFromDateCommand, Yesterday.AddDays(-10));
+                await host.PickDateTimeAsync(vm.SelectToDateCommand, Yesterday.AddDays(-9));
+                vm.SearchDataCommand.Execute();
+                await ReportHost.Until(() => toasts.Count == 2);
+                Assert.Equal("Info: " + MobileResource.Common_Message_NoData, toasts[1]);
+                Assert.Empty(vm.ListDataSearch);
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<object, string>(this, DisplayMessage.ToastMessage);
+            }
         }
     }
 }
