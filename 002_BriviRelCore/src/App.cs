@@ -96,6 +96,8 @@ namespace BriviRel.Core
             containerRegistry.Register<IRouteService, RouteService>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
+            containerRegistry.RegisterSingleton<IScreenOrientServices, ScreenOrientServices>();
+            containerRegistry.Register<IChangeCameraChannelService, ChangeCameraChannelService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
@@ -233,6 +235,17 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<CompanyLookUpKeyword, CompanyLookUpKeywordViewModel>();
             containerRegistry.RegisterForNavigation<SOSPage, SOSViewModel>();
             containerRegistry.RegisterForNavigation<SettingsPage, SettingsViewModel>();
+            containerRegistry.RegisterForNavigation<MonitorVideoListPage, MonitorVideoListViewModel>();
+            containerRegistry.RegisterForNavigation<MonitorVideoAddPage, MonitorVideoAddViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleCameraLookup, VehicleCameraLookupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeCameraChannelPage, ChangeCameraChannelViewModel>();
+            containerRegistry.RegisterForNavigation<SelectCameraChannelCategoryPage, SelectCameraChannelCategoryViewModel>();
+            containerRegistry.RegisterForNavigation<ModifyCameraChannelCategoryPage, ModifyCameraChannelCategoryViewModel>();
+            containerRegistry.RegisterForNavigation<SelectMultiVehiclePage, SelectMultiVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleCameraMultiSelect, VehicleCameraMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<StreamUserMessagePopup, StreamUserMessagePopupViewModel>();
+            containerRegistry.RegisterForNavigation<RequestMoreTimePopup, RequestMoreTimePopupViewModel>();
+            containerRegistry.RegisterForNavigation<PackageCameraPage>();
         }
 
         /// <summary>
@@ -252,6 +265,10 @@ namespace BriviRel.Core
             if (DependencyService.Get<IFireBaseHelperService>() == null)
             {
                 DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
+            if (DependencyService.Get<ICameraSnapShotServices>() == null)
+            {
+                DependencyService.Register<ICameraSnapShotServices, CameraSnapShotServices>();
             }
         }
     }
