@@ -83,6 +83,8 @@ namespace BriviRel.Core
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
             containerRegistry.Register<IRouteService, RouteService>();
+            containerRegistry.Register<IDirectionService, DirectionService>();
+            containerRegistry.Register<IRealmBaseService<RecentLocationRealm, RecentLocationResponse>, RealmBaseService<RecentLocationRealm, RecentLocationResponse>>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
@@ -141,6 +143,15 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<SelectVehicleTypePage, SelectVehicleTypeViewModel>();
+            containerRegistry.RegisterForNavigation<DirectionPage, DirectionViewModel>();
+            containerRegistry.RegisterForNavigation<SelectLocationPage, SelectLocationViewModel>();
+            containerRegistry.RegisterForNavigation<FindLocationPage, FindLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectOnMapLocationPage, SelectOnMapLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectLandmarkLocationPage, SelectLandmarkLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectVehicleLocationPage, SelectVehicleLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDeliveryOnMapPage, SelectDeliveryOnMapViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDeliveryOnCompanyPointPage, SelectDeliveryOnCompanyPointViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideListPage, VehicleHideViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideAddVehiclePage, VehiceHideAddVehicleViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideAddPage, VehicleHideAddViewModel>();

@@ -241,9 +241,10 @@ namespace BriviRel.Core
             return ConverterValue.FormatDate(value, parameter, "dd/MM/yyyy HH:mm:ss");
         }
 
+        /// <summary>The text shown (an Entry's, two-way) leaves the date as it is.</summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return Binding.DoNothing;
         }
     }
 

@@ -27,6 +27,9 @@ namespace BriviRel.Core
         /// <summary>The map zoom from which moving markers are animated.</summary>
         public static double MinZoomLevelGoogleMapToAnimation { get; set; } = 14;
 
+        /// <summary>The zoom a map shows a chosen point at.</summary>
+        public static double Mapzoom { get; set; } = 15;
+
         /// <summary>The version of the map data (areas, their images) the app uses.</summary>
         public static int CurrentDataVersionID { get; set; } = 1;
     }

@@ -115,6 +115,13 @@ namespace BriviRel.Core
             get => Preferences.Get(nameof(Longitude), 105.8342);
             set => Preferences.Set(nameof(Longitude), value);
         }
+
+        /// <summary>The map type last chosen (Xamarin.Forms.GoogleMaps.MapType).</summary>
+        public static int MapType
+        {
+            get => Preferences.Get(nameof(MapType), 0);
+            set => Preferences.Set(nameof(MapType), value);
+        }
     
         /// <summary>How the vehicle list is sorted (0/1: by code up/down, 2/3: by status, 4/5: by time, as its sort button steps).</summary>
         public static int SortOrder

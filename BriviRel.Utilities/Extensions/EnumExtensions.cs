@@ -12,5 +12,8 @@ namespace BriviRel.Utilities.Extensions
             var field = value.GetType().GetField(value.ToString());
             return field?.GetCustomAttribute<DescriptionAttribute>()?.Description ?? value.ToString();
         }
+
+        /// <summary>The same as ToDescription, under the name the directions call.</summary>
+        public static string GetDescription(this Enum value) => value.ToDescription();
     }
 }

@@ -35,6 +35,7 @@ namespace ApiServer
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
+            DirectionRoutes.Map(app, store, vehicles, DirectionRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);

@@ -64,6 +64,8 @@ namespace Xamarin.Forms.GoogleMaps
 
         public PinType Type { get; set; }
 
+        public int ZIndex { get; set; }
+
         internal Map Map { get; set; }
 
         public void ShowInfoWindow()

@@ -29,21 +29,13 @@ namespace BriviRel.Tests
         /// <summary>Signs in and taps the map tab, until it shows the vehicles.</summary>
         private static async Task<(OnlinePageNoCluster Page, OnlinePageViewModel Vm, Map Map, string Server)> OpenMapAsync()
         {
-            var (app, server) = await VehicleOnlineTests.SignInAsync(register: LaterPages);
+            var (app, server) = await VehicleOnlineTests.SignInAsync();
             var main = (MainPage)app.MainPage;
             var page = main.Children.OfType<OnlinePageNoCluster>().Single();
             main.CurrentPage = page;
             var map = page.FindByName<Map>("googleMap");
             await Until(() => map.Pins.Count > 0);
             return (page, (OnlinePageViewModel)page.BindingContext, map, server);
-        }
-
-        private class DirectionAsked : ContentPage { }
-
-        /// <summary>The pages of later areas that the map's buttons open, stood in under their names.</summary>
-        private static void LaterPages(IContainerRegistry containerRegistry)
-        {
-            containerRegistry.RegisterForNavigation<DirectionAsked>("DirectionPage");
         }
 
         private static string[] Plates(Map map) => map.Pins.Select(x => x.Label).Distinct().OrderBy(x => x).ToArray();
@@ -136,8 +128,9 @@ namespace BriviRel.Tests
         {
             var (_, vm, _, _) = await OpenMapAsync();
 
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
             vm.PushDirectionPageCommand.Execute(null);
-            await Until(() => Modal() == nameof(DirectionAsked));
+            await Until(() => Modal() == nameof(DirectionPage));
             await Application.Current.MainPage.Navigation.PopModalAsync();
             vm.NavigateToSettingsCommand.Execute(null);
             await Until(() => Modal() == nameof(SettingsPage));

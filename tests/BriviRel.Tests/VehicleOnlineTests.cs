@@ -25,9 +25,9 @@ namespace BriviRel.Tests
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in on the sign-in page as the user does, until the main page has loaded the vehicles and told the tabs.</summary>
-        internal static async Task<(Application App, string Server)> SignInAsync(string userName = "demo", string password = "Fleet@2024", Action<IContainerRegistry> register = null)
+        internal static async Task<(Application App, string Server)> SignInAsync(string userName = "demo", string password = "Fleet@2024", Action<IContainerRegistry> register = null, string server = null)
         {
-            var server = await ApiServerHost.StartAsync();
+            server ??= await ApiServerHost.StartAsync();
             Environment.SetEnvironmentVariable("BRIVIREL_API_URL", server);
             AppHost.ClearSettings();
             StaticSettings.ClearStaticSettings();

@@ -12,7 +12,7 @@ namespace BriviRel.Core.Helpers
         private const double SamePlaceDegrees = 0.0001;
 
         /// <summary>The smallest bounds holding every position.</summary>
-        public static Bounds FromPositions(IEnumerable<Position> positions)
+        public static Bounds FromPositions(this IEnumerable<Position> positions)
         {
             var list = positions.ToList();
             return new Bounds(new Position(list.Min(x => x.Latitude), list.Min(x => x.Longitude)), new Position(list.Max(x => x.Latitude), list.Max(x => x.Longitude)));

@@ -1,4 +1,5 @@
 using BriviRel.Core.GoogleMap.Behaviors;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Entities;
 using BriviRel.Service;
@@ -15,6 +16,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.GoogleMaps;
+using Pin = Xamarin.Forms.GoogleMaps.Pin;
+using Position = Xamarin.Forms.GoogleMaps.Position;
+using Granularity = BriviRel.Core.Models.Granularity;
 
 namespace BriviRel.Core.ViewModels
 {

@@ -11,6 +11,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
 using System.Collections.ObjectModel;
 using BriviRel.Core.Models;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace BriviRel.Core.ViewModels
 {

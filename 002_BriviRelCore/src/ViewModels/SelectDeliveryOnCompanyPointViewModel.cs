@@ -9,12 +9,10 @@ using BriviRel.Core.Models;
 using BriviRel.Entities;
 using BriviRel.Service;
 using Prism.Commands;
-using Prism.Logging;
 using Prism.Navigation;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
-using CollectionExtension = Xamarin.Forms.Extensions.CollectionExtension;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace BriviRel.Core.ViewModels

@@ -3,10 +3,10 @@ using BriviRel.Core.GoogleMap.Behaviors;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using Prism.Commands;
-using Prism.Logging;
 using Prism.Navigation;
 using Xamarin.Forms.Extensions;
 using Xamarin.Essentials;
+using Xamarin.Forms.GoogleMaps;
 
 namespace BriviRel.Core.ViewModels
 {

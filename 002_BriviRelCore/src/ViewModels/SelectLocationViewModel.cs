@@ -1,6 +1,6 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
+using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
 using BriviRel.Utilities;

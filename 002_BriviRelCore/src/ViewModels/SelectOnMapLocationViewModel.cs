@@ -1,4 +1,3 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Entities;
@@ -6,6 +5,7 @@ using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
 using Prism.Navigation;
+using Xamarin.Forms.GoogleMaps;
 using System.Collections.Generic;
 using System.Linq;
 

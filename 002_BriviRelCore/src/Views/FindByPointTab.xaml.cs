@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
 using Prism;
 using Prism.Events;

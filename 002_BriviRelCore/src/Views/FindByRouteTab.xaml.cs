@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using Prism.Events;
 using Prism.Ioc;
 using Xamarin.Forms;

@@ -1,6 +1,4 @@
 using BriviRel.Utilities.Constant;
-using Plugin.SimpleAudioPlayer;
-using Prism.AppModel;
 using Prism.Services;
 using System.Timers;
 using Xamarin.Forms;

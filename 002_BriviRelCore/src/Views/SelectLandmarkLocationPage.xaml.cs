@@ -1,4 +1,3 @@
-using BriviRel.Core.Constant;
 using BriviRel.Entities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,0 +1,27 @@
+using System.ComponentModel;
+
+namespace BriviRel.Utilities.Enums
+{
+    /// <summary>How finely the directions give the route's roads.</summary>
+    public enum GranularityEnums
+    {
+        [Description("Theo ngày")]
+        Day = 1,
+
+        [Description("Chi tiết")]
+        Detail = 2
+    }
+
+    /// <summary>The kinds of pins the directions draw: the start, the destination, a toll station.</summary>
+    public enum PinTagType
+    {
+        [Description("Orginal")]
+        Orginal,
+
+        [Description("Destination")]
+        Destination,
+
+        [Description("BOT")]
+        BOT
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using BriviRel.Core.Models;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using BriviRel.Entities;
+using Xamarin.Forms;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+using Map = BriviRel.Core.Map;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 9: directions from the map tab's button, and the places they go from and to.</summary>
+    public class DirectionTests
+    {
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        /// <summary>Signs in (against the server given, else a new one) and taps the map tab's direction button, until the directions show.</summary>
+        private static async Task<(DirectionPage Page, DirectionViewModel Vm, string Server)> OpenDirectionsAsync(string server = null)
+        {
+            var (app, started) = await VehicleOnlineTests.SignInAsync(server: server);
+            // The user has let the app at the phone's position, which the directions' maps show.
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
+            var main = (MainPage)app.MainPage;
+            var map = (OnlinePageViewModel)main.Children.OfType<OnlinePageNoCluster>().Single().BindingContext;
+            map.PushDirectionPageCommand.Execute(null);
+            var page = await Shown<DirectionPage>();
+            return (page, (DirectionViewModel)page.BindingContext, started);
+        }
+
+        private static async Task<T> Shown<T>() where T : Page
+        {
+            T shown = null;
+            await Until(() => (shown = (Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() as NavigationPage)?.CurrentPage as T) != null);
+            return shown;
+        }
+
+        private static async Task<T> ShownModel<T>() where T : class => (T)(await ShownPage<T>()).BindingContext;
+
+        private static async Task<Page> ShownPage<T>() where T : class
+        {
+            Page shown = null;
+            await Until(() => ((shown = (Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() as NavigationPage)?.CurrentPage)?.BindingContext as T) != null);
+            return shown;
+        }
+
+        [Fact]
+        public async Task APlaceFoundBySearchAndALandmarkGiveTheRouteBetweenThemWithItsCost()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
+            var (page, vm, _) = await OpenDirectionsAsync();
+            var points = vm.FindByPointViewModel;
+
+            points.SelectStartLocationCommand.Execute();
+            var select = await ShownModel<SelectLocationViewModel>();
+            select.FindLocationCommand.Execute();
+            var find = await ShownModel<FindLocationViewModel>();
+            find.FindLocationCommand.Execute(new TextChangedEventArgs("x", ""));
+            await Task.Delay(1500);
+            Assert.Empty(find.ListLocations);
+            find.FindLocationCommand.Execute(new TextChangedEventArgs("", "hoan kiem"));
+            await Until(() => find.ListLocations.Count == 1);
+            find.SelectLocationCommand.Execute(new ItemTappedEventArgs(find.ListLocations[0]));
+            await Until(() => points.SelectedStartLocation.Address == "Hoàn Kiếm, Hà Nội");
+
+            points.SelectEndLocationCommand.Execute();
+            select = await ShownModel<SelectLocationViewModel>();
+            select.SelectLandmarkLocationCommand.Execute();
+            var landmarks = await ShownModel<SelectLandmarkLocationViewModel>();
+            await Until(() => landmarks.ListLandmarkLocations.Count == 3);
+            landmarks.SelectLandmarkLocationCommand.Execute(new ItemTappedEventArgs(landmarks.ListLandmarkLocations.Single(x => x.Name == "Kho Long Biên")));
+            await Until(() => points.SelectedEndLocation.Address == "Kho Long Biên");
+
+            points.GetDirectionRouteByPointCommand.Execute();
+            await Until(() => points.DirectionDetail != null);
+            // About 2.66 km at 0.08 l/km and 23,000 a litre; no toll station on the way.
+            Assert.InRange(points.DirectionDetail.TotalDistance, 2.6, 2.7);
+            Assert.Equal(0, points.DirectionDetail.TotalToll);
+            Assert.Equal(Math.Round(0.08 * points.DirectionDetail.TotalDistance, 2) * 23000, points.DirectionDetail.TotalFee, 3);
+            var map = page.Descendants().OfType<FindByPointTab>().Single().FindByName<Map>("map");
+            Assert.Single(map.Polylines);
+            Assert.Equal(21.0285, map.Polylines[0].Positions.First().Latitude, 0.0001);
+            Assert.Equal(21.0455, map.Polylines[0].Positions.Last().Latitude, 0.0001);
+        }
+
+        [Fact]
+        public async Task AVehiclesPositionBookmarkedIsOfferedAgainAfterANewStartAmongTheBookmarksAndRecentPlaces()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
+            var (_, vm, server) = await OpenDirectionsAsync();
+            var points = vm.FindByPointViewModel;
+            points.SelectStartLocationCommand.Execute();
+            var select = await ShownModel<SelectLocationViewModel>();
+            select.SelectVehicleLocationCommand.Execute();
+            var vehicles = await ShownModel<SelectVehicleLocationViewModel>();
+            vehicles.SearchCommand.Execute(new TextChangedEventArgs("", "tai-01"));
+            var vehicle = Assert.Single(vehicles.ListVehicleLocations);
+            vehicles.SelectVehicleLocationCommand.Execute(new ItemTappedEventArgs(vehicle));
+            await Until(() => points.SelectedStartLocation.Address == "Hoàn Kiếm, Hà Nội");
+            Assert.False(points.IsBookmarkStartLocation);
+            points.ChangeBookmarkStartLocationStatusCommand.Execute();
+            await Until(() => points.IsBookmarkStartLocation);
+
+            (_, vm, _) = await OpenDirectionsAsync(server);
+            vm.FindByPointViewModel.SelectEndLocationCommand.Execute();
+            select = await ShownModel<SelectLocationViewModel>();
+            await Until(() => select.ListBookmarkLocations.Count == 1);
+            Assert.Equal("Hoàn Kiếm, Hà Nội", select.ListBookmarkLocations[0].AddressName);
+            var recent = Assert.Single(select.ListRecentLocations);
+            Assert.Equal("Hoàn Kiếm, Hà Nội", recent.AddressName);
+            select.SelectRecentLocationCommand.Execute(recent);
+            await Until(() => vm.FindByPointViewModel.SelectedEndLocation.Address == "Hoàn Kiếm, Hà Nội");
+            Assert.True(vm.FindByPointViewModel.IsBookmarkEndLocation);
+        }
+
+        [Fact]
+        public async Task AVehiclesRouteOfTheDayIsDrawnThroughThePositionsItReported()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
+            var (page, vm, _) = await OpenDirectionsAsync();
+            var route = vm.FindByRouteViewModel;
+            route.SelectedStartDate = DateTime.Now.AddMinutes(-30);
+            route.SelectedEndDate = DateTime.Now.AddMinutes(1);
+            route.SelectVehicleCommand.Execute();
+            var lookUp = await ShownModel<VehicleLookUpViewModel>();
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => route.SelectedVehicle.VehicleId == 1001);
+
+            route.GetDirectionRouteByRouteCommand.Execute();
+            await Until(() => route.DirectionDetail != null);
+            // The four positions reported before, then the last one.
+            var map = page.Descendants().OfType<FindByRouteTab>().Single().FindByName<Map>("map");
+            await Until(() => map.Polylines.Count == 1);
+            Assert.Equal(5, route.DirectionDetail.Points.Count);
+            Assert.True(route.DirectionDetail.TotalDistance > 0);
+        }
+    }
+}
