@@ -86,6 +86,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
             containerRegistry.Register<IRouteService, RouteService>();
             containerRegistry.Register<IDirectionService, DirectionService>();
+            containerRegistry.Register<DirectionService, DirectionService>();
             containerRegistry.Register<IRealmBaseService<RecentLocationRealm, RecentLocationResponse>, RealmBaseService<RecentLocationRealm, RecentLocationResponse>>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
@@ -151,6 +152,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehicleTypePage, SelectVehicleTypeViewModel>();
             containerRegistry.RegisterForNavigation<DirectionPage, DirectionViewModel>();
+            containerRegistry.RegisterForNavigation<DirectionDetailForPointPage, BriviRel.Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
+            containerRegistry.RegisterForNavigation<DirectionDetailForRoutePage, DirectionDetailForRouteViewModel>();
             containerRegistry.RegisterForNavigation<SelectLocationPage, SelectLocationViewModel>();
             containerRegistry.RegisterForNavigation<FindLocationPage, FindLocationViewModel>();
             containerRegistry.RegisterForNavigation<SelectOnMapLocationPage, SelectOnMapLocationViewModel>();

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace BriviRel.Utilities.Enums
+namespace BriviRel.Utilities
 {
     /// <summary>How finely the directions give the route's roads.</summary>
     public enum GranularityEnums
@@ -11,7 +11,10 @@ namespace BriviRel.Utilities.Enums
         [Description("Chi tiết")]
         Detail = 2
     }
+}
 
+namespace BriviRel.Utilities.Enums
+{
     /// <summary>The kinds of pins the directions draw: the start, the destination, a toll station.</summary>
     public enum PinTagType
     {

@@ -137,5 +137,45 @@ namespace BriviRel.Tests
             Assert.Equal(5, route.DirectionDetail.Points.Count);
             Assert.True(route.DirectionDetail.TotalDistance > 0);
         }
+
+        [Fact]
+        public async Task APointChosenOnTheMapPastATollStationIsChargedByTheVehicleTypeChosenInTheDetail()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
+            var (_, vm, _) = await OpenDirectionsAsync();
+            var points = vm.FindByPointViewModel;
+            points.SelectStartLocationCommand.Execute();
+            var select = await ShownModel<SelectLocationViewModel>();
+            select.FindLocationCommand.Execute();
+            var find = await ShownModel<FindLocationViewModel>();
+            find.FindLocationCommand.Execute(new TextChangedEventArgs("", "Hoàn Kiếm"));
+            await Until(() => find.ListLocations.Count == 1);
+            find.SelectLocationCommand.Execute(new ItemTappedEventArgs(find.ListLocations[0]));
+            await Until(() => points.SelectedStartLocation.Address != null);
+
+            // South of Pháp Vân's toll station: the map is moved there, then the point confirmed.
+            points.SelectEndLocationCommand.Execute();
+            select = await ShownModel<SelectLocationViewModel>();
+            select.SelectOnMapLocationCommand.Execute();
+            var onMap = await ShownPage<SelectOnMapLocationViewModel>();
+            onMap.FindByName<Map>("map").MoveCamera(Xamarin.Forms.GoogleMaps.CameraUpdateFactory.NewPosition(new Xamarin.Forms.GoogleMaps.Position(20.93, 105.846)));
+            ((SelectOnMapLocationViewModel)onMap.BindingContext).SelectOnMapLocationCommand.Execute();
+            await Until(() => points.SelectedEndLocation.Address == "20.93, 105.846");
+
+            points.GetDirectionRouteByPointCommand.Execute();
+            await Until(() => points.DirectionDetail != null);
+            Assert.Equal(1, points.DirectionDetail.TotalToll);
+            Assert.Equal(35000, points.DirectionDetail.TotalTollFee);
+
+            points.PushDirectionDetailCommand.Execute();
+            var detail = await ShownModel<Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
+            Assert.NotEmpty(detail.ListDirectionRouteDetail);
+            detail.SelectVehicleTypeCommand.Execute();
+            var types = await ShownModel<SelectVehicleTypeViewModel>();
+            await Until(() => types.ListVehicleTypes.Count == 3);
+            types.SelectVehicleTypeCommand.Execute(new ItemTappedEventArgs(types.ListVehicleTypes.Single(x => x.Name == "Xe tải từ 4 đến 10 tấn")));
+            await Until(() => detail.DirectionDetail.TotalTollFee == 75000);
+            Assert.Equal(detail.DirectionDetail.TotalFuelFee + 75000, detail.DirectionDetail.TotalFee);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using BriviRel.Core.GoogleMap.Behaviors;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Utilities;
 using BriviRel.Utilities.Enums;
 using BriviRel.Utilities.Extensions;
 using Prism.Commands;

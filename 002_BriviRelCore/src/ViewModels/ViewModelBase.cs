@@ -188,11 +188,11 @@ namespace BriviRel.Core.ViewModels
         /// <summary>
         /// Runs the call, then hands its result to result; a failure goes to onError, else to the
         /// debug log. A cancelled token drops the result. IsBusy is set while it runs when showLoading,
-        /// isShowHud or fullScreenLoading is set.
+        /// isShowHud, fullScreenLoading or showLoadingOverlay is set.
         /// </summary>
-        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false, bool fullScreenLoading = false)
+        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false, bool fullScreenLoading = false, bool showLoadingOverlay = false)
         {
-            showLoading |= isShowHud | fullScreenLoading;
+            showLoading |= isShowHud | fullScreenLoading | showLoadingOverlay;
             if (showLoading)
             {
                 IsBusy = true;

@@ -11,7 +11,6 @@ using BriviRel.Core.ViewModels;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DirectionDetailForPointPage : ContentPage
     {
     }

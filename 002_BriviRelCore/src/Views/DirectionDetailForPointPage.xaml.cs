@@ -10,6 +10,7 @@ namespace BriviRel.Core.Views
         {
             // Must run before touching listview, which this call creates from the XAML.
             InitializeComponent();
+            listview.ItemTemplate = new DataTemplate(LoadDataTemplate);
         }
     }
 }

@@ -1,4 +1,5 @@
 using BriviRel.Core.Views;
+using BriviRel.Core.Models;
 using BriviRel.Entities;
 using Prism.Navigation;
 using Syncfusion.ListView.XForms;
@@ -14,13 +15,12 @@ using Prism.Services;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DirectionDetailForRoutePage : ContentPage
     {
         /// <summary>
         /// Only routeDirection is used; input and DirectionName are accepted but never read here.
         /// </summary>
-        public DirectionDetailForRoutePage(List<RouteDirectionApi> routeDirection, string input, string DirectionName)
+        public DirectionDetailForRoutePage(List<DirectionRouteDetail> routeDirection, string input, string DirectionName)
         {
             InitializeComponent();
 

@@ -3,8 +3,6 @@ namespace BriviRel.Core.Views
     using FFImageLoading.Forms;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\Direction\\FindByRoute\\DirectionDetailForRoutePage.xaml")]
     public partial class DirectionDetailForRoutePage : global::Xamarin.Forms.ContentPage {
         
         

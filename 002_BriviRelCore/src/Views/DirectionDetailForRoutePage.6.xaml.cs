@@ -5,7 +5,6 @@ using BriviRel.Utilities;
 using FFImageLoading.Forms;
 using Prism.Navigation;
 using Syncfusion.DataSource;
-using Syncfusion.DataSource.Extensions;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -6,7 +6,6 @@ using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.SfDataGrid.XForms;
-using BriviRel.Core.Custom;
 using Xamarin.Forms.PlatformConfiguration;
 using Device = Xamarin.Forms.Device;
 
@@ -20,6 +19,7 @@ namespace BriviRel.Core.Views
             // Builds the controls declared in the XAML; named elements stay null until this call
             // returns.
             InitializeComponent();
+            listview.ItemTemplate = CreateRouteSummaryTemplate();
         }
     }
 }
