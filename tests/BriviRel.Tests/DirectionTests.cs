@@ -18,15 +18,25 @@ namespace BriviRel.Tests
     {
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
-        /// <summary>Signs in (against the server given, else a new one) and taps the map tab's direction button, until the directions show.</summary>
-        private static async Task<(DirectionPage Page, DirectionViewModel Vm, string Server)> OpenDirectionsAsync(string server = null)
+        /// <summary>Signs in (against the server given, else a new one) and taps the map tab's direction button (or the home menu's item), until the directions show.</summary>
+        private static async Task<(DirectionPage Page, DirectionViewModel Vm, string Server)> OpenDirectionsAsync(string server = null, bool fromMenu = false)
         {
             var (app, started) = await VehicleOnlineTests.SignInAsync(server: server);
             // The user has let the app at the phone's position, which the directions' maps show.
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
             var main = (MainPage)app.MainPage;
             var map = (OnlinePageViewModel)main.Children.OfType<OnlinePageNoCluster>().Single().BindingContext;
-            map.PushDirectionPageCommand.Execute(null);
+            if (fromMenu)
+            {
+                ((ViewModelBase)main.CurrentPage.BindingContext).PushMenuItemLookUpPageCommand.Execute(null);
+                var menu = await ShownModel<MenuItemLookUpViewModel>();
+                await Until(() => menu.ListMenuItems.Any());
+                menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "DirectionPage")));
+            }
+            else
+            {
+                map.PushDirectionPageCommand.Execute(null);
+            }
             var page = await Shown<DirectionPage>();
             return (page, (DirectionViewModel)page.BindingContext, started);
         }
@@ -120,7 +130,7 @@ namespace BriviRel.Tests
         public async Task AVehiclesRouteOfTheDayIsDrawnThroughThePositionsItReported()
         {
             Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
-            var (page, vm, _) = await OpenDirectionsAsync();
+            var (page, vm, _) = await OpenDirectionsAsync(fromMenu: true);
             var route = vm.FindByRouteViewModel;
             route.SelectedStartDate = DateTime.Now.AddMinutes(-30);
             route.SelectedEndDate = DateTime.Now.AddMinutes(1);
@@ -144,18 +154,23 @@ namespace BriviRel.Tests
             Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
             var (_, vm, _) = await OpenDirectionsAsync();
             var points = vm.FindByPointViewModel;
-            points.SelectStartLocationCommand.Execute();
-            var select = await ShownModel<SelectLocationViewModel>();
-            select.FindLocationCommand.Execute();
-            var find = await ShownModel<FindLocationViewModel>();
-            find.FindLocationCommand.Execute(new TextChangedEventArgs("", "Hoàn Kiếm"));
-            await Until(() => find.ListLocations.Count == 1);
-            find.SelectLocationCommand.Execute(new ItemTappedEventArgs(find.ListLocations[0]));
-            await Until(() => points.SelectedStartLocation.Address != null);
+            // The phone is in Hoàn Kiếm: "my location" is the start.
+            Environment.SetEnvironmentVariable("BRIVIREL_LOCATION", "21.0285,105.8542");
+            try
+            {
+                points.SelectStartLocationCommand.Execute();
+                var current = await ShownModel<SelectLocationViewModel>();
+                current.SelectCurrentLocationCommand.Execute();
+                await Until(() => points.SelectedStartLocation.Address == "Hoàn Kiếm, Hà Nội");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BRIVIREL_LOCATION", null);
+            }
 
             // South of Pháp Vân's toll station: the map is moved there, then the point confirmed.
             points.SelectEndLocationCommand.Execute();
-            select = await ShownModel<SelectLocationViewModel>();
+            var select = await ShownModel<SelectLocationViewModel>();
             select.SelectOnMapLocationCommand.Execute();
             var onMap = await ShownPage<SelectOnMapLocationViewModel>();
             onMap.FindByName<Map>("map").MoveCamera(Xamarin.Forms.GoogleMaps.CameraUpdateFactory.NewPosition(new Xamarin.Forms.GoogleMaps.Position(20.93, 105.846)));
