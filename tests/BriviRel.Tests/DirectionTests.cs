@@ -6,6 +6,7 @@ using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
+using Prism.Ioc;
 using Xamarin.Forms;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
@@ -191,6 +192,48 @@ namespace BriviRel.Tests
             types.SelectVehicleTypeCommand.Execute(new ItemTappedEventArgs(types.ListVehicleTypes.Single(x => x.Name == "Xe tải từ 4 đến 10 tấn")));
             await Until(() => detail.DirectionDetail.TotalTollFee == 75000);
             Assert.Equal(detail.DirectionDetail.TotalFuelFee + 75000, detail.DirectionDetail.TotalFee);
+        }
+
+        /// <summary>A page asking for a delivery location as the delivery photo's form does, keeping the one given back.</summary>
+        private class DeliveryAsker : ContentPage { }
+
+        private class DeliveryAskerViewModel : ViewModelBase
+        {
+            public DeliveryAskerViewModel(Prism.Navigation.INavigationService navigationService) : base(navigationService) { }
+
+            public DeliveryLocationModel Location { get; private set; }
+
+            public override void OnNavigatedTo(Prism.Navigation.INavigationParameters parameters)
+            {
+                base.OnNavigatedTo(parameters);
+                Location = parameters.GetValue<DeliveryLocationModel>("Location") ?? Location;
+            }
+        }
+
+        [Fact]
+        public async Task ADeliveryLocationIsPickedOnTheMapOrAmongTheCompanysPoints()
+        {
+            await VehicleOnlineTests.SignInAsync(register: r => r.RegisterForNavigation<DeliveryAsker, DeliveryAskerViewModel>(nameof(DeliveryAsker)));
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
+            await Prism.PrismApplicationBase.Current.Container.Resolve<Prism.Navigation.INavigationService>().NavigateAsync("NavigationPage/" + nameof(DeliveryAsker), null, true);
+            var asker = await ShownModel<DeliveryAskerViewModel>();
+
+            await asker.NavigationService.NavigateAsync("NavigationPage/SelectDeliveryOnCompanyPointPage", null, useModalNavigation: true);
+            var points = await ShownModel<SelectDeliveryOnCompanyPointViewModel>();
+            await Until(() => points.ListDeliveryOnCompanyPoint.Count == 3);
+            points.SearchDeliveryOnCompanyPointCommand.Execute(new TextChangedEventArgs("", "long bien"));
+            await Until(() => points.ListDeliveryOnCompanyPoint.Count == 1);
+            points.SelectDeliveryOnCompanyPointCommand.Execute(new ItemTappedEventArgs(points.ListDeliveryOnCompanyPoint[0]));
+            await Until(() => asker.Location?.PK_LandmarkID == 501);
+            Assert.Equal(200, asker.Location.Radius);
+
+            await asker.NavigationService.NavigateAsync("NavigationPage/SelectDeliveryOnMapPage", null, useModalNavigation: true);
+            var onMap = await ShownPage<SelectDeliveryOnMapViewModel>();
+            onMap.FindByName<Map>("map").MoveCamera(Xamarin.Forms.GoogleMaps.CameraUpdateFactory.NewPosition(new Xamarin.Forms.GoogleMaps.Position(21.01, 105.82)));
+            ((SelectDeliveryOnMapViewModel)onMap.BindingContext).SelectDeliveryOnMapCommand.Execute();
+            await Until(() => asker.Location?.PK_LandmarkID == null);
+            Assert.Equal(21.01, asker.Location.Lat, 0.0001);
+            Assert.Equal(100, asker.Location.Radius);
         }
     }
 }
