@@ -51,11 +51,6 @@ namespace Realms
             return item;
         }
 
-        public void Remove(RealmObject item)
-        {
-            opened[item.GetType().Name].Remove(item);
-        }
-
         /// <summary>Runs the changes, then writes every class opened to the file.</summary>
         public void Write(Action action)
         {

@@ -114,7 +114,8 @@ namespace BriviRel.Core.ViewModels
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
-            if (parameters.ContainsKey("DirectionDetail"))
+            // The point detail gives a vehicle type back; the vehicle route's detail gives none.
+            if (parameters.ContainsKey("DirectionDetail") && parameters.ContainsKey("VehicleType"))
             {
                 DirectionDetail = parameters.GetValue<DirectionRouteResponse>("DirectionDetail") ?? DirectionDetail;
                 ListSelectedExpensesTypes = parameters.GetValue<List<ExpensesTypeResponse>>("ExpensesType") ?? ListSelectedExpensesTypes;
