@@ -150,6 +150,41 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task TheVehicleRouteRefusesASpanOverTwoDaysAndDrawsAVehiclesSinglePosition()
+        {
+            string toast = null;
+            MessagingCenter.Subscribe<object, string>(this, Core.Helpers.DisplayMessage.ToastMessage, (sender, message) => toast = message);
+            try
+            {
+                var (page, vm, _) = await OpenDirectionsAsync();
+                var route = vm.FindByRouteViewModel;
+                route.SelectVehicleCommand.Execute();
+                var lookUp = await ShownModel<VehicleLookUpViewModel>();
+                lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "KHACH-02")));
+                await Until(() => route.SelectedVehicle.VehicleId == 1004);
+
+                route.SelectedStartDate = DateTime.Today.AddMinutes(-30);
+                route.SelectedEndDate = DateTime.Now;
+                route.GetDirectionRouteByRouteCommand.Execute();
+                Assert.Equal("Error: Hệ thống chỉ hỗ trợ tìm kiếm trong cùng 1 ngày", toast);
+
+                // KHACH-02 reported nothing before its last position: the route is that one point.
+                route.SelectedStartDate = DateTime.Today;
+                route.SelectedEndDate = DateTime.Now.AddMinutes(1);
+                route.GetDirectionRouteByRouteCommand.Execute();
+                await Until(() => route.DirectionDetail != null);
+                Assert.Single(route.DirectionDetail.Points);
+                Assert.Equal(0, route.DirectionDetail.TotalDistance);
+                var map = page.Descendants().OfType<FindByRouteTab>().Single().FindByName<Map>("map");
+                await Until(() => map.Polylines.Count == 1);
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<object, string>(this, Core.Helpers.DisplayMessage.ToastMessage);
+            }
+        }
+
+        [Fact]
         public async Task APointChosenOnTheMapPastATollStationIsChargedByTheVehicleTypeChosenInTheDetail()
         {
             Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
