@@ -125,6 +125,12 @@ namespace BriviRel.Tests
             select.SelectRecentLocationCommand.Execute(recent);
             await Until(() => vm.FindByPointViewModel.SelectedEndLocation.Address == "Hoàn Kiếm, Hà Nội");
             Assert.True(vm.FindByPointViewModel.IsBookmarkEndLocation);
+
+            // Tapped again, the bookmark is taken away: the server holds it no more.
+            vm.FindByPointViewModel.ChangeBookmarkEndLocationStatusCommand.Execute();
+            await Until(() => !vm.FindByPointViewModel.IsBookmarkEndLocation);
+            using var client = new System.Net.Http.HttpClient();
+            Assert.Equal("[]", await client.GetStringAsync($"{server}api/direction/bookmarks?userId={Core.StaticSettings.User.UserId}"));
         }
 
         [Fact]
