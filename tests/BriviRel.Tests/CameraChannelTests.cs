@@ -88,6 +88,8 @@ namespace BriviRel.Tests
             var rear = setup.ListVehicleCameraConfig.ListConfig.Single(x => x.Channel == 2);
             Assert.Equal("Sau xe", rear.ChannelCategoryName);
             setup.CheckVideoCommand.Execute(rear);
+            // The success toast of an earlier save must not end the wait.
+            HeadlessPlatform.Shown.Clear();
             setup.SaveVehicleCameraConfigCommand.Execute();
             await Until(() => HeadlessPlatform.Shown.Any(x => x.Contains("Lưu cấu hình phương tiện thành công")));
             var saved = (await ConfigOfAsync(1004)).ListConfig.Single(x => x.Channel == 2);
@@ -150,6 +152,8 @@ namespace BriviRel.Tests
             Assert.DoesNotContain((await ConfigOfAsync(1001)).ListConfig, x => x.IsImage);
 
             setup.CheckImageCommand.Execute(setup.ListVehicleCameraConfig.ListConfig[2]);
+            // The success toast of an earlier save must not end the wait.
+            HeadlessPlatform.Shown.Clear();
             setup.SaveVehicleCameraConfigCommand.Execute();
             await Until(() => HeadlessPlatform.Shown.Any(x => x.Contains("Lưu cấu hình phương tiện thành công")));
             Assert.Equal(2, (await ConfigOfAsync(1001)).ListConfig.Count(x => x.IsImage));
