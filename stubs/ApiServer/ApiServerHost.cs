@@ -32,6 +32,10 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
+            MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
+            EngineControlRoutes.Map(app, store, vehicles);
+            PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
+            AgencyRoutes.Map(app);
             VehicleOnlineRoutes.Map(app, vehicles);
             CameraRoutes.Map(app, vehicles, CameraStore.Load());
             CompanyRoutes.Map(app, store);
