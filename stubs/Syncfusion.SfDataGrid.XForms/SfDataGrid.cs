@@ -77,6 +77,9 @@ namespace Syncfusion.SfDataGrid.XForms
             }
         }
 
+        /// <summary>The app theme's grid style, held.</summary>
+        public DataGridStyle Theme { get; set; }
+
         public SortingMode SortingMode { get; set; }
 
         /// <summary>When true a third tap on a sorted header removes that column's sort.</summary>
@@ -136,6 +139,13 @@ namespace Syncfusion.SfDataGrid.XForms
                 return null;
             }
             return FormatValue(GetValue(records[(int)recordIndex], mappingName));
+        }
+
+        /// <summary>Lets go of the rows shown.</summary>
+        public void Dispose()
+        {
+            records.Clear();
+            scrollView.Content = null;
         }
 
         /// <summary>Raises GridLongPressing for a cell; a platform's long-press gesture calls this.</summary>
