@@ -63,10 +63,8 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { "TAI-01", "TAI-02" }, picker.ListVehicle.Select(x => x.PrivateCode));
             picker.SearchVehicleCommand.Execute(new TextChangedEventArgs("", "678"));
             picker.TapListVehicleCommand.Execute(new ItemTappedEventArgs(Assert.Single(picker.ListVehicle)));
-            await Task.Delay(50);
 
-            Assert.Same(asking, AppHost.Shown(app));
-            Assert.Equal(1, asking.Answer.GetValue<Vehicle>("Vehicle").VehicleId);
+            await AppHost.Until(() => AppHost.Shown(app) == asking && asking.Answer?.GetValue<Vehicle>("Vehicle")?.VehicleId == 1, 10000);
         }
 
         [Fact]
@@ -79,9 +77,8 @@ namespace BriviRel.Tests
 
             Assert.Contains(picker.ListVehicle, x => x.PrivateCode == "AN-01");
             ((VehicleLookUp)AppHost.Shown(app)).FindByName<Label>("selectedAll").GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(null);
-            await Task.Delay(50);
 
-            Assert.Equal(0, asking.Answer.GetValue<Vehicle>("Vehicle").VehicleId);
+            await AppHost.Until(() => asking.Answer?.GetValue<Vehicle>("Vehicle")?.VehicleId == 0, 10000);
         }
     
         [Fact]
@@ -98,11 +95,10 @@ namespace BriviRel.Tests
 
             Assert.Equal(new[] { "KHACH-01", "TAI-01", "TAI-02" }, picker.ListVehicle.Select(x => x.PrivateCode));
             picker.SearchCommand.Execute(new TextChangedEventArgs("", "khach"));
-            await Task.Delay(700);
+            await AppHost.Until(() => picker.ListVehicle.Count == 1, 10000);
             picker.SelectVehicleCommand.Execute(new ItemTappedEventArgs(Assert.Single(picker.ListVehicle)));
-            await Task.Delay(50);
 
-            Assert.Equal(3, asking.Answer.GetValue<VehicleOnline>("Vehicle").VehicleId);
+            await AppHost.Until(() => asking.Answer?.GetValue<VehicleOnline>("Vehicle")?.VehicleId == 3, 10000);
         }
     }
 }
