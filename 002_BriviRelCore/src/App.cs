@@ -88,6 +88,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
+            containerRegistry.Register<IContractService, ContractService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -135,6 +136,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ListIssuePage, ListIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportFeePage, SupportFeePageViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<ContractPage, ContractViewModel>();
+            containerRegistry.RegisterForNavigation<ContractDetailPage, ContractDetailViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

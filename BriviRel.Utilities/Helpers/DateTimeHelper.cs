@@ -1,0 +1,11 @@
+using System;
+
+namespace BriviRel.Utilities
+{
+    /// <summary>Dates as the app shows them.</summary>
+    public static class DateTimeHelper
+    {
+        /// <summary>A date and time as "dd/MM/yyyy HH:mm:ss", the format of the app's DateTimeConverter.</summary>
+        public static string FormatDateTime(DateTime value) => value.ToString("dd/MM/yyyy HH:mm:ss");
+    }
+}

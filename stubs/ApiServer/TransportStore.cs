@@ -1,0 +1,60 @@
+// Stand-in of the fleet server: what the transport screens keep (contracts, drivers, driver-card
+// swipes, transport orders, delivery photos, vehicles' forwarding types), seeded from
+// transport-seed.json.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace ApiServer
+{
+    /// <summary>The transport data; routes lock it while they read or change it.</summary>
+    public class TransportStore
+    {
+        public List<Contract> Contracts { get; set; } = new List<Contract>();
+
+        /// <summary>A store holding the seed data, its times counted back from now.</summary>
+        public static TransportStore Load()
+        {
+            using var stream = typeof(TransportStore).Assembly.GetManifestResourceStream("ApiServer.transport-seed.json");
+            var store = JsonSerializer.Deserialize<TransportStore>(stream, new JsonSerializerOptions(JsonSerializerDefaults.Web));
+            foreach (var contract in store.Contracts)
+            {
+                contract.ContractDate = DateTime.Now.AddMinutes(-contract.MinutesAgo);
+            }
+            return store;
+        }
+    }
+
+    public class Contract
+    {
+        public Guid Id { get; set; }
+
+        public string Serial { get; set; }
+
+        public string Name { get; set; }
+
+        public long VehicleId { get; set; }
+
+        public string EmployeeName { get; set; }
+
+        public int MinutesAgo { get; set; }
+
+        public DateTime ContractDate { get; set; }
+
+        public string HeadTitle { get; set; }
+
+        public string ArticleTitle { get; set; }
+
+        public string Term { get; set; }
+
+        public ContractParty CompanyA { get; set; }
+
+        public ContractParty CompanyB { get; set; }
+
+        public List<ContractItem> Items { get; set; } = new List<ContractItem>();
+    }
+
+    public record ContractParty(string CompanyName, string TaxCode, string PhoneNumber, string Email, string Address);
+
+    public record ContractItem(string Description, string DataType, string Value);
+}
