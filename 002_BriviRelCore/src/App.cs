@@ -89,6 +89,8 @@ namespace BriviRel.Core
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IContractService, ContractService>();
+            containerRegistry.Register<IDriverInforService, DriverInforService>();
+            containerRegistry.Register<ISwipeCardService, SwipeCardService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -138,6 +140,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
             containerRegistry.RegisterForNavigation<ContractPage, ContractViewModel>();
             containerRegistry.RegisterForNavigation<ContractDetailPage, ContractDetailViewModel>();
+            containerRegistry.RegisterForNavigation<SwipeCardPage, SwipeCardViewModel>();
+            containerRegistry.RegisterForNavigation<HistorySwipeCardPage, GPSMobile.Core.Features.HistorySwipeCardViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

@@ -12,6 +12,11 @@ namespace ApiServer
     {
         public List<Contract> Contracts { get; set; } = new List<Contract>();
 
+        public List<Driver> Drivers { get; set; } = new List<Driver>();
+
+        /// <summary>The drivers' cards swiped from the phones, oldest first.</summary>
+        public List<CardSwipe> CardSwipes { get; set; } = new List<CardSwipe>();
+
         /// <summary>A store holding the seed data, its times counted back from now.</summary>
         public static TransportStore Load()
         {
@@ -52,6 +57,34 @@ namespace ApiServer
         public ContractParty CompanyB { get; set; }
 
         public List<ContractItem> Items { get; set; } = new List<ContractItem>();
+    }
+
+    public class Driver
+    {
+        public int Id { get; set; }
+
+        public int CompanyId { get; set; }
+
+        public string DisplayName { get; set; }
+
+        public string DriverLicense { get; set; }
+    }
+
+    public class CardSwipe
+    {
+        public Guid UserId { get; set; }
+
+        public DateTime SendDate { get; set; }
+
+        public long VehicleId { get; set; }
+
+        public string VehiclePlate { get; set; }
+
+        public int? DriverId { get; set; }
+
+        public string DriverLicense { get; set; }
+
+        public string DriverName { get; set; }
     }
 
     public record ContractParty(string CompanyName, string TaxCode, string PhoneNumber, string Email, string Address);

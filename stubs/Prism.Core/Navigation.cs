@@ -114,6 +114,15 @@ namespace Prism.Navigation
         Task<INavigationResult> GoBackToRootAsync(INavigationParameters parameters = null);
     }
 
+    public static class INavigationServiceExtensions
+    {
+        /// <summary>The navigation with its options named, as Prism's own extension offers it.</summary>
+        public static Task<INavigationResult> NavigateAsync(this INavigationService navigationService, string name, INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
+        {
+            return navigationService.NavigateAsync(name, parameters, useModalNavigation, animated);
+        }
+    }
+
     public interface IInitialize
     {
         void Initialize(INavigationParameters parameters);

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -9,6 +10,7 @@ using Prism;
 using Prism.Ioc;
 using Prism.Navigation;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
@@ -51,6 +53,64 @@ namespace BriviRel.Tests
             Assert.Equal("Công ty Du lịch Hồng Hà", detail.ContractDetail.CompanyBModel.CompanyName);
             Assert.Equal(string.Format("{0:N0}", 1500000m) + " VNĐ", detail.ContractDetail.ItemCategoriesModel[0].Value);
             Assert.Equal("Hà Nội", detail.ContractDetail.ItemCategoriesModel[1].Value);
+        }
+
+        [Fact]
+        public async Task ADriversCardSwipedInAPickedVehicleIsKeptAndListedInTheHistory()
+        {
+            var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
+            await Until(() => swipe.ListDriver?.Count == 3);
+
+            swipe.SelectVehicleCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is VehicleLookUp);
+            var lookUp = Shown<VehicleLookUpViewModel>(app);
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "TAI-02")));
+            await Until(() => swipe.SelectedVehicle.VehicleId == 1002);
+
+            swipe.SelectDriverCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ComboboxPage);
+            var drivers = Shown<ComboboxSingleSelectViewModel>(app);
+            drivers.SelectedValueCommand.Execute(new ItemTappedEventArgs(drivers.DataSearch.Single(x => x.Value == "Lê Văn Cường - C0005678")));
+            await Until(() => swipe.SelectedDriver.Id == 502);
+            Assert.Equal("C0005678", swipe.SwipeCard.DriverLicense.Value);
+
+            swipe.SendSwipeCardCommand.Execute();
+            await Until(() => swipe.IsSendSuccess);
+
+            swipe.PushHistorySwipeCardPageCommand.Execute();
+            await Until(() => AppHost.Shown(app) is HistorySwipeCardPage);
+            var history = Shown<GPSMobile.Core.Features.HistorySwipeCardViewModel>(app);
+            await Until(() => history.ListHistorySwipeCard?.Count == 1);
+            Assert.Equal(("Lê Văn Cường", "C0005678", "29C-678.90"), (history.ListHistorySwipeCard[0].DriverName, history.ListHistorySwipeCard[0].DriverLicense, history.ListHistorySwipeCard[0].VehiclePlate));
+        }
+
+        [Fact]
+        public async Task ADriverTheCompanyDoesNotListIsTypedInWithoutAccentsAndSwipedWithNoId()
+        {
+            var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
+            await Until(() => swipe.ListDriver?.Count == 3);
+            swipe.SelectVehicleCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is VehicleLookUp);
+            var lookUp = Shown<VehicleLookUpViewModel>(app);
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "KHACH-01")));
+            await Until(() => swipe.SelectedVehicle.VehicleId == 1003);
+
+            swipe.IsEnterNotYetDriver = true;
+            swipe.SwipeCard.DriverName.Value = "Đỗ Văn Hùng";
+            swipe.SwipeCard.DriverLicense.Value = "E0001111";
+            swipe.SendSwipeCardCommand.Execute();
+            Assert.False(swipe.IsSendSuccess);
+            Assert.Equal(MobileResource.SWIPECARD_MESSAGE_DRIVERNAME_ACCENTED, swipe.SwipeCard.DriverName.ErrorFirst);
+
+            swipe.SwipeCard.DriverName.Value = "Do Van Hung";
+            swipe.SwipeCard.DriverLicense.Value = "";
+            swipe.SendSwipeCardCommand.Execute();
+            Assert.Equal(MobileResource.SWIPECARD_MESSAGE_LICENSENUMBER_REQUIRED, swipe.SwipeCard.DriverLicense.ErrorFirst);
+
+            swipe.SwipeCard.DriverLicense.Value = "E0001111";
+            swipe.SendSwipeCardCommand.Execute();
+            await Until(() => swipe.IsSendSuccess);
+            Assert.Equal("Success: " + MobileResource.SWIPECARD_MESSAGE_SUCCESS, HeadlessPlatform.Shown.Last());
         }
     }
 }

@@ -229,7 +229,7 @@ namespace BriviRel.Core.ViewModels
                     { "dataCombobox", comboboxRequests },
                     { "ComboboxType", ComboboxType.Driver },
                     { "Title", Resources.MobileResource.SWIPECARD_LABEL_DRIVERNAME_TITLE }
-                }, useModal: true);
+                }, useModalNavigation: true);
             });
         }
 
@@ -335,7 +335,7 @@ namespace BriviRel.Core.ViewModels
         {
             SafeExecute(async () =>
             {
-                await NavigationService.NavigateAsync($"{PageNames.BaseNavigationPage}/{PageNames.HistorySwipeCardPage}", useModal: true);
+                await NavigationService.NavigateAsync($"{PageNames.BaseNavigationPage}/{PageNames.HistorySwipeCardPage}", useModalNavigation: true);
             });
         }
         #endregion

@@ -42,6 +42,8 @@ namespace BriviRel.Core.ViewModels
             PushSupportPageCommand = new DelegateCommand(() => OpenPage("NavigationPage/SupportClientPage"));
             SelectVehicleGroupCommand = new DelegateCommand(() => OpenPage("BaseNavigationPage/VehicleGroupLookUp",
                 new NavigationParameters { { "VehicleGroupsSelected", VehicleGroups ?? new int[0] } }));
+            SelectVehicleCommand = new DelegateCommand(() => OpenPage("BaseNavigationPage/VehicleLookUp",
+                new NavigationParameters { { nameof(VehicleLookUpType), VehicleLookUpType.SearchSingle } }));
         }
 
         public INavigationService NavigationService { get; }
@@ -73,6 +75,9 @@ namespace BriviRel.Core.ViewModels
 
         /// <summary>Opens the choice of vehicle groups; the groups chosen come back as "VehicleGroups".</summary>
         public ICommand SelectVehicleGroupCommand { get; }
+
+        /// <summary>Opens the choice of one vehicle; the vehicle chosen comes back as "Vehicle".</summary>
+        public ICommand SelectVehicleCommand { get; }
 
         private int[] vehicleGroups;
         /// <summary>The vehicle groups chosen to filter the vehicles by; none means all.</summary>

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BriviRel.Service;
 using BriviRel.Utilities;
-using PanCardView.Processors;
-using PanCardView.EventArgs;
 using Xamarin.Essentials;
 using BriviRel.Entities;
 using Prism.Navigation;
