@@ -142,6 +142,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ContractDetailPage, ContractDetailViewModel>();
             containerRegistry.RegisterForNavigation<SwipeCardPage, SwipeCardViewModel>();
             containerRegistry.RegisterForNavigation<HistorySwipeCardPage, GPSMobile.Core.Features.HistorySwipeCardViewModel>();
+            containerRegistry.RegisterForNavigation<BGTForwardPage, BGTForwardViewModel>();
+            containerRegistry.RegisterForNavigation<AddBGTForwardPage, AddBGTForwardViewModel>();
+            containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

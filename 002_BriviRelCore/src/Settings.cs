@@ -24,6 +24,13 @@ namespace BriviRel.Core
             set => Preferences.Set(nameof(IsChangeDataLocalDB), value);
         }
 
+        /// <summary>Whether the forwarding screen's notice to turn forwarding on is shown.</summary>
+        public static bool IsShowPageBGTForward
+        {
+            get => Preferences.Get(nameof(IsShowPageBGTForward), true);
+            set => Preferences.Set(nameof(IsShowPageBGTForward), value);
+        }
+
         /// <summary>The user name kept by "remember me", or empty.</summary>
         public static string UserName
         {

@@ -10,6 +10,17 @@ namespace BriviRel.Entities
         public string DisplayName { get; set; }
 
         public string DriverLicense { get; set; }
+
+        public string AvartarDisplay { get; set; }
+
+        public string Mobile { get; set; }
+
+        public string LicenseTypeName { get; set; }
+
+        public DateTime? ExpireLicenseDate { get; set; }
+
+        /// <summary>The plate of the vehicle the driver drives, if any.</summary>
+        public string VehiclePlate { get; set; }
     }
 
     /// <summary>A driver's card swiped in a vehicle from the phone; DriverID null for a driver the company does not list.</summary>

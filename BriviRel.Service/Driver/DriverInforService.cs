@@ -11,5 +11,10 @@ namespace BriviRel.Service
         {
             return TryCallAsync(() => RequestProvider.GetAsync<List<DriverInfor>>($"api/driver/list?companyId={companyId}&pageSize={pageSize}&pageIndex={pageIndex}"));
         }
+
+        public Task<bool> DeleteDriver(int companyId, int driverId)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<object, bool>("api/driver/delete", new { CompanyId = companyId, DriverId = driverId }));
+        }
     }
 }

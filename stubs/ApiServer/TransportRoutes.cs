@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Builder;
 
 namespace ApiServer
 {
-    /// <summary>api/contract/*, api/driver/list, api/swipecard/*.</summary>
+    /// <summary>api/contract/*, api/driver/*, api/swipecard/*, api/vehicletransporttype/* (the forwarding's types; the forwarding status itself is VehicleManagementStore's).</summary>
     public static class TransportRoutes
     {
         public record ContractRequest(DateTime FromDate, DateTime ToDate, List<long> VehicleIDs);
@@ -16,10 +16,14 @@ namespace ApiServer
 
         public record SwipeCardRequest(int CompanyID, int XNCode, long VehicleID, string VehiclePlate, int? DriverID, string DriverLicense, string DriverName, Guid UserID);
 
+        public record DeleteDriverRequest(int CompanyId, int DriverId);
+
         public record HistorySwipeCardRequest(DateTime DayStart, DateTime DayEnd, Guid UserID);
 
         /// <summary>The answers to a card swipe (the app's ReturnCodeDriverCard).</summary>
         private const int SwipeSuccess = 1, SwipeInputInvalid = 4;
+
+        public record BgtTransportTypeRequest(DateTime BGTForwardAllowedDate, string VehicleIDs, bool IsBGTForward, double Payload, int Seat, int PK_ProvinceID, int PK_TransportTypeID, Guid UserID, int CompanyID);
 
         public static void Map(WebApplication app, FleetStore fleet, VehicleManagementStore vehicles, TransportStore store)
         {
@@ -44,6 +48,7 @@ namespace ApiServer
             });
 
             MapDrivers(app, fleet, vehicles, store);
+            MapTransportTypes(app, fleet, vehicles, store);
 
             app.MapPost("/api/contract/detail", (ContractDetailRequest request) =>
             {
@@ -76,6 +81,14 @@ namespace ApiServer
                 {
                     var drivers = store.Drivers.Where(x => x.CompanyId == companyId).OrderBy(x => x.DisplayName);
                     return (pageSize > 0 ? drivers.Skip(pageIndex * pageSize).Take(pageSize) : drivers).ToList();
+                }
+            });
+
+            app.MapPost("/api/driver/delete", (DeleteDriverRequest request) =>
+            {
+                lock (store)
+                {
+                    return store.Drivers.RemoveAll(x => x.Id == request.DriverId && x.CompanyId == request.CompanyId) > 0;
                 }
             });
 
@@ -118,6 +131,88 @@ namespace ApiServer
                         .OrderByDescending(x => x.SendDate)
                         .Select(x => new { x.SendDate, x.VehiclePlate, x.DriverLicense, x.DriverName })
                         .ToList();
+                }
+            });
+        }
+
+        private static void MapTransportTypes(WebApplication app, FleetStore fleet, VehicleManagementStore vehicles, TransportStore store)
+        {
+            app.MapGet("/api/vehicletransporttype/provinces", () =>
+            {
+                lock (store)
+                {
+                    return store.Provinces.ToList();
+                }
+            });
+
+            app.MapGet("/api/vehicletransporttype/transporttypes", () =>
+            {
+                lock (store)
+                {
+                    return store.TransportTypes.ToList();
+                }
+            });
+
+            app.MapGet("/api/vehicletransporttype/list", (int companyId) =>
+            {
+                lock (vehicles)
+                {
+                    lock (store)
+                    {
+                        return vehicles.Vehicles.Where(x => x.CompanyId == companyId).OrderBy(x => x.PrivateCode).Select(x =>
+                        {
+                            var type = store.VehicleTransportTypes.FirstOrDefault(t => t.VehicleId == x.VehicleId) ?? new VehicleTransportType();
+                            return new
+                            {
+                                FK_VehicleID = x.VehicleId,
+                                x.PrivateCode,
+                                x.VehiclePlate,
+                                IsBGTForward = !vehicles.NotForwardedVehicleIds.Contains(x.VehicleId),
+                                PK_ProvinceID = type.ProvinceId,
+                                ProvinceName = store.Provinces.FirstOrDefault(p => p.Key == type.ProvinceId)?.Value,
+                                PK_TransportTypeID = type.TransportTypeId,
+                                TranportTypeName = store.TransportTypes.FirstOrDefault(p => p.Key == type.TransportTypeId)?.Value,
+                                type.Seat,
+                                type.Payload
+                            };
+                        }).ToList();
+                    }
+                }
+            });
+
+            // Saved for every vehicle named when the user is known, the vehicles are the company's
+            // and the province and type exist; the forwarding status goes with them.
+            app.MapPost("/api/vehicletransporttype/save", (BgtTransportTypeRequest request) =>
+            {
+                lock (fleet)
+                {
+                    if (!fleet.Users.Any(x => x.UserId == request.UserID))
+                    {
+                        return false;
+                    }
+                }
+                var ids = (request.VehicleIDs ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => long.TryParse(x, out var id) ? id : 0).ToList();
+                lock (vehicles)
+                {
+                    lock (store)
+                    {
+                        if (ids.Count == 0 || ids.Any(id => !vehicles.Vehicles.Any(x => x.VehicleId == id && x.CompanyId == request.CompanyID))
+                            || !store.Provinces.Any(x => x.Key == request.PK_ProvinceID) || !store.TransportTypes.Any(x => x.Key == request.PK_TransportTypeID))
+                        {
+                            return false;
+                        }
+                        foreach (var id in ids)
+                        {
+                            store.VehicleTransportTypes.RemoveAll(x => x.VehicleId == id);
+                            store.VehicleTransportTypes.Add(new VehicleTransportType { VehicleId = id, ProvinceId = request.PK_ProvinceID, TransportTypeId = request.PK_TransportTypeID, Seat = request.Seat, Payload = request.Payload });
+                            vehicles.NotForwardedVehicleIds.Remove(id);
+                            if (!request.IsBGTForward)
+                            {
+                                vehicles.NotForwardedVehicleIds.Add(id);
+                            }
+                        }
+                        return true;
+                    }
                 }
             });
         }

@@ -14,6 +14,15 @@ namespace ApiServer
 
         public List<Driver> Drivers { get; set; } = new List<Driver>();
 
+        /// <summary>The provinces whose department may manage a vehicle (Key: id, Value: name).</summary>
+        public List<NamedItem> Provinces { get; set; } = new List<NamedItem>();
+
+        /// <summary>The ministry's transport types (Key: id, Value: name).</summary>
+        public List<NamedItem> TransportTypes { get; set; } = new List<NamedItem>();
+
+        /// <summary>The vehicles' transport type, province and seats/payload, as set.</summary>
+        public List<VehicleTransportType> VehicleTransportTypes { get; set; } = new List<VehicleTransportType>();
+
         /// <summary>The drivers' cards swiped from the phones, oldest first.</summary>
         public List<CardSwipe> CardSwipes { get; set; } = new List<CardSwipe>();
 
@@ -25,6 +34,10 @@ namespace ApiServer
             foreach (var contract in store.Contracts)
             {
                 contract.ContractDate = DateTime.Now.AddMinutes(-contract.MinutesAgo);
+            }
+            foreach (var driver in store.Drivers)
+            {
+                driver.ExpireLicenseDate = driver.ExpireLicenseDaysAhead.HasValue ? DateTime.Today.AddDays(driver.ExpireLicenseDaysAhead.Value) : null;
             }
             return store;
         }
@@ -68,6 +81,18 @@ namespace ApiServer
         public string DisplayName { get; set; }
 
         public string DriverLicense { get; set; }
+
+        public string AvartarDisplay { get; set; }
+
+        public string Mobile { get; set; }
+
+        public string LicenseTypeName { get; set; }
+
+        public int? ExpireLicenseDaysAhead { get; set; }
+
+        public DateTime? ExpireLicenseDate { get; set; }
+
+        public string VehiclePlate { get; set; }
     }
 
     public class CardSwipe
@@ -85,6 +110,21 @@ namespace ApiServer
         public string DriverLicense { get; set; }
 
         public string DriverName { get; set; }
+    }
+
+    public record NamedItem(int Key, string Value);
+
+    public class VehicleTransportType
+    {
+        public long VehicleId { get; set; }
+
+        public int ProvinceId { get; set; }
+
+        public int TransportTypeId { get; set; }
+
+        public int Seat { get; set; }
+
+        public double Payload { get; set; }
     }
 
     public record ContractParty(string CompanyName, string TaxCode, string PhoneNumber, string Email, string Address);

@@ -28,7 +28,8 @@ namespace BriviRel.Tests
             var container = PrismApplicationBase.Current.Container;
             var menu = await container.Resolve<IHomeService>().GetHomeMenuAsync((int)BriviRel.Core.App.AppType, "en");
             Assert.Contains(menu, x => x.MenuKey == menuKey);
-            await container.Resolve<INavigationService>().NavigateAsync($"NavigationPage/{menuKey}", null, true);
+            var opened = await container.Resolve<INavigationService>().NavigateAsync($"NavigationPage/{menuKey}", null, true);
+            Assert.Null(opened.Exception);
             return (app, Shown<T>(app));
         }
 
@@ -59,7 +60,7 @@ namespace BriviRel.Tests
         public async Task ADriversCardSwipedInAPickedVehicleIsKeptAndListedInTheHistory()
         {
             var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
-            await Until(() => swipe.ListDriver?.Count == 3);
+            await Until(() => swipe.ListDriver?.Count == 12);
 
             swipe.SelectVehicleCommand.Execute(null);
             await Until(() => AppHost.Shown(app) is VehicleLookUp);
@@ -88,7 +89,7 @@ namespace BriviRel.Tests
         public async Task ADriverTheCompanyDoesNotListIsTypedInWithoutAccentsAndSwipedWithNoId()
         {
             var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
-            await Until(() => swipe.ListDriver?.Count == 3);
+            await Until(() => swipe.ListDriver?.Count == 12);
             swipe.SelectVehicleCommand.Execute(null);
             await Until(() => AppHost.Shown(app) is VehicleLookUp);
             var lookUp = Shown<VehicleLookUpViewModel>(app);
@@ -111,6 +112,65 @@ namespace BriviRel.Tests
             swipe.SendSwipeCardCommand.Execute();
             await Until(() => swipe.IsSendSuccess);
             Assert.Equal("Success: " + MobileResource.SWIPECARD_MESSAGE_SUCCESS, HeadlessPlatform.Shown.Last());
+        }
+
+        [Fact]
+        public async Task AVehiclesTransportTypeIsSetWithItsSeatsAndCopiedToAnotherAndTheListShowsBoth()
+        {
+            var (app, forward) = await OpenAsync<BGTForwardViewModel>("BGTForwardPage");
+            await Until(() => forward.ListBGTForward.Count == 6);
+            forward.SelectedBGTForwardType = forward.ListBGTForwardType[2];
+            Assert.Equal("AN-01", Assert.Single(forward.ListBGTForward).PrivateCode);
+            forward.SelectedBGTForwardType = forward.ListBGTForwardType[0];
+            forward.SearchedText = "khach";
+            forward.SearchVehicleCommand.Execute(null);
+            Assert.Equal(new[] { "KHACH-01", "KHACH-02" }, forward.ListBGTForward.Select(x => x.PrivateCode));
+
+            forward.SelectItemCommand.Execute(new ItemTappedEventArgs(forward.ListBGTForward[1]));
+            await Until(() => AppHost.Shown(app) is AddBGTForwardPage);
+            var edit = Shown<AddBGTForwardViewModel>(app);
+            Assert.DoesNotContain(edit.ListVehicle, x => x.PrivateCode == "KHACH-02");
+            edit.AgreeCommand.Execute(null);
+            Assert.Equal("Info: " + MobileResource.BGTForward_Message_Not_Enough_Info, HeadlessPlatform.Shown.Last());
+
+            edit.SelectedProvince = edit.ListProvinces.Single(x => x.Value == "Sở GTVT Hà Nội");
+            edit.SelectedTransportType = edit.ListTransportTypes.Single(x => x.Value == "Xe hợp đồng");
+            edit.AgreeCommand.Execute(null);
+            Assert.Equal("Info: " + string.Format(MobileResource.BGTForward_Message_Input_Seat, "Xe hợp đồng"), HeadlessPlatform.Shown.Last());
+            Assert.Same(edit, AppHost.Shown(app).BindingContext);
+
+            edit.VehicleTransportType.Seat = 29;
+            edit.TapListVehicleCommand.Execute(new ItemTappedEventArgs(edit.ListVehicle.Single(x => x.PrivateCode == "KHACH-01")));
+            edit.AgreeCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is BGTForwardPage && forward.ListBGTForward.Count(x => x.Seat == 29) == 2);
+            Assert.All(forward.ListBGTForward, x => Assert.Equal(("Xe hợp đồng", "Sở GTVT Hà Nội"), (x.TranportTypeName, x.ProvinceName)));
+        }
+
+        [Fact]
+        public async Task TheCompanysDriversLoadTenAtATimeAndADriverDeletedWhenTheUserAgreesIsGone()
+        {
+            var (_, drivers) = await OpenAsync<ListDriverViewModel>("ListDriverPage");
+            await Until(() => drivers.ListDriverSearch.Count == 12);
+            Assert.Equal(10, drivers.ListDriverDisplay.Count);
+            drivers.LoadMoreItemsCommand.Execute(null);
+            Assert.Equal(12, drivers.ListDriverDisplay.Count);
+
+            drivers.SearchedText = "cuong";
+            drivers.SearchDriverCommand.Execute(null);
+            var driver = Assert.Single(drivers.ListDriverDisplay);
+            Assert.Equal("29B-333.44", driver.VehiclePlate);
+
+            HeadlessPlatform.Answers.Enqueue(false);
+            drivers.DeleteDriverCommand.Execute(driver);
+            await Task.Delay(300);
+            Assert.Single(drivers.ListDriverDisplay);
+
+            HeadlessPlatform.Answers.Enqueue(true);
+            drivers.DeleteDriverCommand.Execute(driver);
+            await Until(() => drivers.ListDriverDisplay.Count == 0);
+            var left = await PrismApplicationBase.Current.Container.Resolve<IDriverInforService>().GetListDriverByCompanyId(101);
+            Assert.Equal(11, left.Count);
+            Assert.DoesNotContain(left, x => x.Id == driver.Id);
         }
     }
 }

@@ -273,6 +273,22 @@ namespace BriviRel.Core.Resources
             }
         }
 
+        public static string BGTForward_Label_Forwarded
+        {
+            get
+            {
+                return Get("BGTForward_Label_Forwarded");
+            }
+        }
+
+        public static string BGTForward_Label_Not_Forwarded
+        {
+            get
+            {
+                return Get("BGTForward_Label_Not_Forwarded");
+            }
+        }
+
         public static string BGTForward_Message_Tonnage_Or_Seat
         {
             get

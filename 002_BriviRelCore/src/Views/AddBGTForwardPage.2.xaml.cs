@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddBGTForwardPage : ContentPage
     {
-        public AddBGTForwardPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateVehicleItemTemplate()
         {
             // Runs once per item, so each row gets its own checkbox.
@@ -23,7 +17,7 @@ namespace BriviRel.Core.Views
                 {
                     CornerRadius = 5d,
                     InputTransparent = true,
-                    LineBreakMode = Syncfusion.XForms.Buttons.LineBreakMode.WordWrap
+                    LineBreakMode = Xamarin.Forms.LineBreakMode.WordWrap
                 };
                 // Dynamic, so the tick recolours if PrimaryColor changes later.
                 checkBox.SetDynamicResource(ToggleButton.CheckedColorProperty, "PrimaryColor");

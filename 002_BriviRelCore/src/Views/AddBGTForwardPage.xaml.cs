@@ -13,6 +13,7 @@ namespace BriviRel.Core.Views
         {
             // Builds the XAML layout; named elements are null before this call.
             InitializeComponent();
+            listVehicle.ItemTemplate = CreateVehicleItemTemplate();
         }
     }
 }

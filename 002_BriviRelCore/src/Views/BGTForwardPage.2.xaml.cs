@@ -1,5 +1,4 @@
 using BriviRel.Core.Behaviors;
-using BriviRel.Core.Constants;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Converters;
 using BriviRel.Core.Effects;
@@ -7,13 +6,10 @@ using BriviRel.Core.Extensions;
 using BriviRel.Entities;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
-using PanCardView.Processors;
 using Prism.Behaviors;
-using Prism.Logging;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Syncfusion.ListView.XForms;
-using Syncfusion.ListView.XForms.Control;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
 using System;
@@ -38,14 +34,6 @@ namespace BriviRel.Core.Views
 
         private SfListView listView;
 
-        #region Contructors
-        public BGTForwardPage ()
-		{
-			// This page builds its whole view tree in code with the private InitializeComponent
-			// below.
-			InitializeComponent ();
-		}
-        #endregion
 
         /// <summary>
         /// Khởi tạo giao diện trang
@@ -309,9 +297,9 @@ namespace BriviRel.Core.Views
                 Margin = new Thickness(10, 0),
                 BorderWidth = 1,
                 CornerRadius = 0,
-                FontFamily = (string)Application.Current.Resources["myFontFamily"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["myFontFamily"],
                 FontSize = 12,
-                LineBreakMode = Syncfusion.XForms.Buttons.LineBreakMode.WordWrap,
+                LineBreakMode = Xamarin.Forms.LineBreakMode.WordWrap,
                 Text = Resource.BGTForward_Label_Enable_Alert,
                 TextColor = (Color)Application.Current.Resources["PrimaryColor"]
             };
@@ -351,39 +339,6 @@ namespace BriviRel.Core.Views
 
         #region Event handler
 
-        /// <summary>
-        /// Sự kiện check thay đổi
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private async void SfCheckBox_StateChanged(object sender, Syncfusion.XForms.Buttons.StateChangedEventArgs e)
-        {
-            if(e.NewValue != null)
-            {
-                // NewValue is a nullable bool; null means the indeterminate state, which the check
-                // above skips, so only a definite true or false reaches this parse.
-                var isChecked = bool.Parse(e.NewValue.ToString());
-
-                if(isChecked)
-                {
-                    // Only turning the alert on needs confirmation; unchecking applies at once
-                    // without a dialog.
-                    var result = await UserDialogs.Instance.ConfirmAsync(Resource.BGTForward_Label_Alert_Content, 
-                        Resource.Common_Button_Confirm, Resource.Common_Button_CloseForm);
-
-                    if(!result)
-                    {
-                        if (sender is SfCheckBox checkBox)
-                        {
-                            // Declining the dialog unchecks the box again, which also pushes false
-                            // back to IsShowPageBGTForward through the binding. This change raises
-                            // StateChanged again with false, which ends without a second prompt.
-                            checkBox.IsChecked = false;
-                        }
-                    }
-                }
-            }
-        }
         #endregion
 
         #endregion

@@ -6,7 +6,6 @@ using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Buttons;
-using Syncfusion.XForms.Pickers;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
@@ -74,7 +73,7 @@ namespace BriviRel.Core.Views
                 var bgtForwardFrame = new Frame();
                 bgtForwardFrame.SetValue(Grid.RowProperty, 1);
                 bgtForwardFrame.SetValue(Grid.ColumnProperty, 1);
-                bgtForwardFrame.SetValue(Layout.PaddingProperty, new Thickness(5.0, 0.0, 5.0, 0.0));
+                bgtForwardFrame.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(5.0, 0.0, 5.0, 0.0));
                 // The badge colour is fixed here rather than taken from a dynamic resource, so it
                 // does not follow theme changes the way the arrow and separator do.
                 bgtForwardFrame.SetValue(VisualElement.BackgroundColorProperty, new Color(1, 0.7058823704719543, 0.6745098233222961, 1));
