@@ -57,6 +57,25 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ContractsAreNotSearchedOverMoreThanSixtyDaysNorFromAStartAfterToday()
+        {
+            var (_, contracts) = await OpenAsync<ContractViewModel>("ContractPage");
+            await Until(() => contracts.ListContract != null);
+            var shown = contracts.ListContract;
+
+            contracts.DateStart = contracts.DateEnd.AddDays(-61);
+            contracts.DateSelectedCommand.Execute(null);
+            var overSixty = "Info: " + string.Format(MobileResource.Common_Message_ErrorOverDateSearch, 60);
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == overSixty);
+            Assert.Same(shown, contracts.ListContract);
+
+            contracts.DateStart = DateTime.Today.AddDays(1);
+            contracts.DateSelectedCommand.Execute(null);
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Info: " + MobileResource.Common_Message_ErrorIsNotRuleFromDate);
+            Assert.Same(shown, contracts.ListContract);
+        }
+
+        [Fact]
         public async Task ADriversCardSwipedInAPickedVehicleIsKeptAndListedInTheHistory()
         {
             var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
