@@ -21,15 +21,16 @@ namespace BriviRel.Tests
     {
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
-        /// <summary>Signs "demo" in until the vehicles are loaded, then opens the page by its home menu key as the menu does.</summary>
+        /// <summary>Signs "demo" in on the sign-in page, then opens the page as the user does: the list tab's title bar opens the home menu, whose item of the key is chosen.</summary>
         private static async Task<(Application App, T ViewModel)> OpenAsync<T>(string menuKey)
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
-            var container = PrismApplicationBase.Current.Container;
-            var menu = await container.Resolve<IHomeService>().GetHomeMenuAsync((int)BriviRel.Core.App.AppType, "en");
-            Assert.Contains(menu, x => x.MenuKey == menuKey);
-            var opened = await container.Resolve<INavigationService>().NavigateAsync($"NavigationPage/{menuKey}", null, true);
-            Assert.Null(opened.Exception);
+            var list = (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext;
+            list.PushMenuItemLookUpPageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app).BindingContext is MenuItemLookUpViewModel menu && menu.ListMenuItems.Any());
+            var items = ((MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext).ListMenuItems;
+            ((MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext).SelectMenuItemCommand.Execute(new ItemTappedEventArgs(items.Single(x => x.MenuKey == menuKey)));
+            await Until(() => AppHost.Shown(app).BindingContext is T);
             return (app, Shown<T>(app));
         }
 
