@@ -33,7 +33,12 @@ namespace ApiServer
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
             TransportRoutes.Map(app, store, vehicles, TransportStore.Load());
+            MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
+            EngineControlRoutes.Map(app, store, vehicles);
+            PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
+            AgencyRoutes.Map(app);
             VehicleOnlineRoutes.Map(app, vehicles);
+            CameraRoutes.Map(app, vehicles, CameraStore.Load());
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
