@@ -94,6 +94,9 @@ namespace BriviRel.Core
             containerRegistry.Register<IHomeService, HomeService>();
             containerRegistry.Register<IVehicleOnlineService, VehicleOnlineService>();
             containerRegistry.Register<IRouteService, RouteService>();
+            containerRegistry.Register<IDirectionService, DirectionService>();
+            containerRegistry.Register<DirectionService, DirectionService>();
+            containerRegistry.Register<IRealmBaseService<RecentLocationRealm, RecentLocationResponse>, RealmBaseService<RecentLocationRealm, RecentLocationResponse>>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.RegisterSingleton<IScreenOrientServices, ScreenOrientServices>();
@@ -191,6 +194,17 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<SelectVehicleTypePage, SelectVehicleTypeViewModel>();
+            containerRegistry.RegisterForNavigation<DirectionPage, DirectionViewModel>();
+            containerRegistry.RegisterForNavigation<DirectionDetailForPointPage, BriviRel.Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
+            containerRegistry.RegisterForNavigation<DirectionDetailForRoutePage, DirectionDetailForRouteViewModel>();
+            containerRegistry.RegisterForNavigation<SelectLocationPage, SelectLocationViewModel>();
+            containerRegistry.RegisterForNavigation<FindLocationPage, FindLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectOnMapLocationPage, SelectOnMapLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectLandmarkLocationPage, SelectLandmarkLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectVehicleLocationPage, SelectVehicleLocationViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDeliveryOnMapPage, SelectDeliveryOnMapViewModel>();
+            containerRegistry.RegisterForNavigation<SelectDeliveryOnCompanyPointPage, SelectDeliveryOnCompanyPointViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideListPage, VehicleHideViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideAddVehiclePage, VehiceHideAddVehicleViewModel>();
             containerRegistry.RegisterForNavigation<VehicleHideAddPage, VehicleHideAddViewModel>();

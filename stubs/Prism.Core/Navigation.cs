@@ -116,7 +116,7 @@ namespace Prism.Navigation
 
     public static class INavigationServiceExtensions
     {
-        /// <summary>The navigation with its options named, as Prism's own extension offers it.</summary>
+        /// <summary>Navigation with its parameters named: those left out are none, the navigation's own way, animated.</summary>
         public static Task<INavigationResult> NavigateAsync(this INavigationService navigationService, string name, INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
         {
             return navigationService.NavigateAsync(name, parameters, useModalNavigation, animated);
