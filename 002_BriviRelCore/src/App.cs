@@ -16,6 +16,7 @@ using BriviRel.Core.ViewModels.Report.TransportBusiness;
 using BriviRel.Core.Views.Report.StationDetails;
 using BriviRel.Core.Views.Report.TransportBusiness;
 using BriviRel.Core.ViewModels.Authentication;
+using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.ViewModels.Issue;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -48,9 +49,10 @@ namespace BriviRel.Core
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
             var fonts = new Styles.Fonts();
-            // The pages built in code read this font as a string, (string)Resources["myFontLatoBold"]:
+            // The pages built in code read these fonts as strings, (string)Resources["myFontLatoBold"]:
             // it is kept as the platform's value of its OnPlatform.
             fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
+            fonts["myFontRobotoItalic"] = (string)(OnPlatform<string>)fonts["myFontRobotoItalic"];
             Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
             FollowVehicleOnlineHub();
@@ -155,6 +157,18 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
+            containerRegistry.RegisterForNavigation<PlaybackVideoPage>();
+            containerRegistry.RegisterForNavigation<CameraTimeChartPage, CameraChartTimeViewModel>();
+            containerRegistry.RegisterForNavigation<DevicePlaybackPage, DevicePlaybackVideoModel>();
+            containerRegistry.RegisterForNavigation<VideoCloudPage, VideoCloudPageViewModel>();
+            containerRegistry.RegisterForNavigation<ExportVideoPage, ExportVideoViewModel>();
+            containerRegistry.RegisterForNavigation<UploadVideoPage, UploadVideoViewModel>();
+            containerRegistry.RegisterForNavigation<UploadVideoProssessPage, UploadVideoProssessPageViewModel>();
+            containerRegistry.RegisterForNavigation<VideoPlaybackMediaPage, VideoPlaybackMediaViewModel>();
+            containerRegistry.RegisterForNavigation<PlaybackUserMessagePopup, PlaybackUserMessagePopupViewModel>();
+            containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
+            containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();
+            containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<VehicleDetailPage, VehicleDetailViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceListPage, MaintenanceListViewModel>();

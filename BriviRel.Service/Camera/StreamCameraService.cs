@@ -36,5 +36,56 @@ namespace BriviRel.Service
         {
             return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, StreamDevice>("api/camera/device", request));
         }
+    
+
+        public Task<List<RestreamChartData>> GetVehiclesChartDataByDate(CameraRestreamRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraRestreamRequest, List<RestreamChartData>>("api/camera/chart", request));
+        }
+
+        public Task<List<RestreamVideoTimeInfo>> GetListVideoPlayback(CameraPlaybackInfoRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<RestreamVideoTimeInfo>>("api/camera/playback", request));
+        }
+
+        public Task<ResponseBaseModel<List<PlaybackStart>>> StartPlayback(PlaybackStartRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<PlaybackStartRequest, ResponseBaseModel<List<PlaybackStart>>>("api/camera/playback/start", request));
+        }
+
+        public Task<bool> StopAllPlayback(PlaybackStopRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<PlaybackStopRequest, bool>("api/camera/playback/stop", request));
+        }
+
+        public Task<CameraHotspot> GetHotspot(StreamDeviceRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, CameraHotspot>("api/camera/hotspot", request));
+        }
+
+        public Task<CameraHotspot> SetHotspot(StreamDeviceRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<StreamDeviceRequest, CameraHotspot>("api/camera/hotspot/on", request));
+        }
+
+        public Task<CameraUploadVideo> UploadToCloud(CameraUploadRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraUploadRequest, CameraUploadVideo>("api/camera/upload", request));
+        }
+
+        public Task<List<CameraUploadVideo>> GetListVideoCloud(CameraPlaybackInfoRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraPlaybackInfoRequest, List<CameraUploadVideo>>("api/camera/cloud", request));
+        }
+
+        public Task<List<CameraImage>> GetListImage(CameraImageRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<CameraImageRequest, List<CameraImage>>("api/camera/image/list", request));
+        }
+
+        public Task<byte[]> DownloadFile(string link)
+        {
+            return TryCallAsync(() => RequestProvider.GetBytesAsync(link));
+        }
     }
 }
