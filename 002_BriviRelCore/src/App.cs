@@ -110,6 +110,9 @@ namespace BriviRel.Core
             containerRegistry.Register<IPaperService, PaperService>();
             containerRegistry.Register<IAgencyService, AgencyService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
+            containerRegistry.Register<IContractService, ContractService>();
+            containerRegistry.Register<IDriverInforService, DriverInforService>();
+            containerRegistry.Register<ISwipeCardService, SwipeCardService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -192,6 +195,13 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ListIssuePage, ListIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportFeePage, SupportFeePageViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxMultiSelectPage, ComboboxPageMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<ContractPage, ContractViewModel>();
+            containerRegistry.RegisterForNavigation<ContractDetailPage, ContractDetailViewModel>();
+            containerRegistry.RegisterForNavigation<SwipeCardPage, SwipeCardViewModel>();
+            containerRegistry.RegisterForNavigation<HistorySwipeCardPage, GPSMobile.Core.Features.HistorySwipeCardViewModel>();
+            containerRegistry.RegisterForNavigation<BGTForwardPage, BGTForwardViewModel>();
+            containerRegistry.RegisterForNavigation<AddBGTForwardPage, AddBGTForwardViewModel>();
+            containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

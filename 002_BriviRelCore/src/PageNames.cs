@@ -12,5 +12,7 @@ namespace BriviRel.Core
         public const string MaintenanceSelectPage = "MaintenanceSelectPage";
 
         public const string MaintenanceUpdatePage = "MaintenanceUpdatePage";
+
+        public const string HistorySwipeCardPage = "HistorySwipeCardPage";
     }
 }

@@ -32,6 +32,7 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
+            TransportRoutes.Map(app, store, vehicles, TransportStore.Load());
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);
             PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
