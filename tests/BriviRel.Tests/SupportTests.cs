@@ -152,8 +152,8 @@ namespace BriviRel.Tests
             feedback.SelectRatingPointCommand.Execute(feedback.ListRatingPoint[3]);
             feedback.IssueDetail.ReviewDetail.Feedback = "Xử lý nhanh";
             feedback.SendFeedbackCommand.Execute();
-            await Until(() => AppHost.Shown(app).BindingContext == detail);
-            Assert.True(detail.IsShowFeedbackText);
+            // The detail shows the feedback once it has loaded the issue again.
+            await Until(() => AppHost.Shown(app).BindingContext == detail && detail.IsShowFeedbackText);
             Assert.Equal((4, "Xử lý nhanh"), (detail.IssueDetail.ReviewDetail.RatingPoint, detail.IssueDetail.ReviewDetail.Feedback));
         }
 
