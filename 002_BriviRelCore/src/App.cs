@@ -6,7 +6,17 @@ using BriviRel.Core.Themes;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Archives.ActivityDetails;
 using BriviRel.Core.ViewModels.Archives.ActivitySummary;
+using BriviRel.Core.ViewModels.Report.Machine;
+using BriviRel.Core.ViewModels.Report.QCVN31Speed;
+using BriviRel.Core.ViewModels.Report.SignalLoss;
+using BriviRel.Core.ViewModels.Report.SpeedOvers;
+using BriviRel.Core.ViewModels.Report.StationDetails;
+using BriviRel.Core.ViewModels.Report.StopParking;
+using BriviRel.Core.ViewModels.Report.TransportBusiness;
+using BriviRel.Core.Views.Report.StationDetails;
+using BriviRel.Core.Views.Report.TransportBusiness;
 using BriviRel.Core.ViewModels.Authentication;
+using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.ViewModels.Issue;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
@@ -39,9 +49,10 @@ namespace BriviRel.Core
         {
             Resources.MergedDictionaries.Add(new Styles.Converters());
             var fonts = new Styles.Fonts();
-            // The pages built in code read this font as a string, (string)Resources["myFontLatoBold"]:
+            // The pages built in code read these fonts as strings, (string)Resources["myFontLatoBold"]:
             // it is kept as the platform's value of its OnPlatform.
             fonts["myFontLatoBold"] = (string)(OnPlatform<string>)fonts["myFontLatoBold"];
+            fonts["myFontRobotoItalic"] = (string)(OnPlatform<string>)fonts["myFontRobotoItalic"];
             Resources.MergedDictionaries.Add(fonts);
             Settings.ApplyLanguage();
             FollowVehicleOnlineHub();
@@ -103,6 +114,13 @@ namespace BriviRel.Core
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
             containerRegistry.Register<IActivitySummariesService, ActivitySummariesService>();
+            containerRegistry.Register<ISpeedOversService, SpeedOversService>();
+            containerRegistry.Register<ISignalLossService, SignalLossService>();
+            containerRegistry.Register<IMachineVehicleService, MachineVehicleService>();
+            containerRegistry.Register<IStopParkingService, StopParkingService>();
+            containerRegistry.Register<IQCVN31SpeedService, QCVN31SpeedService>();
+            containerRegistry.Register<IStationDetailsService, StationDetailsService>();
+            containerRegistry.Register<ITransportBusinessService, TransportBusinessService>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -136,6 +154,18 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<OnlinePageNoCluster, OnlinePageViewModel>();
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
+            containerRegistry.RegisterForNavigation<PlaybackVideoPage>();
+            containerRegistry.RegisterForNavigation<CameraTimeChartPage, CameraChartTimeViewModel>();
+            containerRegistry.RegisterForNavigation<DevicePlaybackPage, DevicePlaybackVideoModel>();
+            containerRegistry.RegisterForNavigation<VideoCloudPage, VideoCloudPageViewModel>();
+            containerRegistry.RegisterForNavigation<ExportVideoPage, ExportVideoViewModel>();
+            containerRegistry.RegisterForNavigation<UploadVideoPage, UploadVideoViewModel>();
+            containerRegistry.RegisterForNavigation<UploadVideoProssessPage, UploadVideoProssessPageViewModel>();
+            containerRegistry.RegisterForNavigation<VideoPlaybackMediaPage, VideoPlaybackMediaViewModel>();
+            containerRegistry.RegisterForNavigation<PlaybackUserMessagePopup, PlaybackUserMessagePopupViewModel>();
+            containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
+            containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();
+            containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<VehicleDetailPage, VehicleDetailViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceListPage, MaintenanceListViewModel>();
@@ -201,6 +231,18 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ActivityDetailsDetailReportPage, ActivityDetailsDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<ActivitySummariesReportPage, ActivitySummariesReportViewModel>();
             containerRegistry.RegisterForNavigation<ActivitySummariesDetailReportPage, ActivitySummariesDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<SpeedOversReportPage, SpeedOversReportViewModel>();
+            containerRegistry.RegisterForNavigation<SpeedOversDetailReportPage, SpeedOversDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<SignalLossReportPage, SignalLossReportViewModel>();
+            containerRegistry.RegisterForNavigation<SignalLossReportDetailPage, SignalLossReportDetailViewModel>();
+            containerRegistry.RegisterForNavigation<MachineVehicleReport, MachineVehicleReportViewModel>();
+            containerRegistry.RegisterForNavigation<MachineDetailVehicleReport, MachineDetailVehicleReportViewModel>();
+            containerRegistry.RegisterForNavigation<StopParkingVehicleReportPage, StopParkingVehicleReportViewModel>();
+            containerRegistry.RegisterForNavigation<StopParkingVehicleDetailReportPage, StopParkingVehicleDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<QCVN31SpeedReportPage, QCVN31SpeedReportViewModel>();
+            containerRegistry.RegisterForNavigation<StationDetailsPage, StationDetailsViewModel>();
+            containerRegistry.RegisterForNavigation<TransportBusinessPage, TransportBusinessViewModel>();
+            containerRegistry.RegisterForNavigation<DetailedFilterPage, DetailedFilterViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

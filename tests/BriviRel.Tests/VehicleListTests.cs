@@ -62,7 +62,7 @@ namespace BriviRel.Tests
         }
 
         /// <summary>The popup closes with its answer, which goes to the list as the popup's navigation does.</summary>
-        private static Task CloseVehiclePopupAsync(string key, object value)
+        internal static Task CloseVehiclePopupAsync(string key, object value)
         {
             return PrismApplicationBase.Current.Container.Resolve<INavigationService>().GoBackAsync(new NavigationParameters { { key, value } });
         }
@@ -178,8 +178,6 @@ namespace BriviRel.Tests
         }
 
         private class VehicleDetailCameraAsked : ContentPage { }
-        private class ImageManagingAsked : ContentPage { }
-        private class PlaybackVideoAsked : ContentPage { }
 
         [Fact]
         public async Task EachEntryOfTheVehiclesPopupMenuReachesItsPage()
@@ -187,8 +185,6 @@ namespace BriviRel.Tests
             var (app, _, page, list) = await OpenListAsync(x =>
             {
                 x.RegisterForNavigation<VehicleDetailCameraAsked>("VehicleDetailCameraPage");
-                x.RegisterForNavigation<ImageManagingAsked>("ImageManagingPage");
-                x.RegisterForNavigation<PlaybackVideoAsked>("PlaybackVideoPage");
             });
             var main = (MainPage)app.MainPage;
             async Task Choose(MenuKeyType entry)
@@ -205,7 +201,7 @@ namespace BriviRel.Tests
             main.CurrentPage = page;
             // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage,
             // through the grant buttons of the popups that the first camera page asks.
-            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingAsked)), (MenuKeyType.Video, typeof(MonitorVideoListPage)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoAsked)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingPage)), (MenuKeyType.Video, typeof(MonitorVideoListPage)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoPage)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
                 if (entry == MenuKeyType.Video)
