@@ -87,6 +87,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
+            containerRegistry.Register<IKPIDriverService, KPIDriverService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -138,6 +139,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();
+            containerRegistry.RegisterForNavigation<RankDriverPage, RankDriverPageViewModel>();
+            containerRegistry.RegisterForNavigation<RankNotDriverPage, RankNotDriverPageViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();

@@ -32,6 +32,7 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
+            KpiRoutes.Map(app, store, KpiStore.Load());
             VehicleOnlineRoutes.Map(app, vehicles);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());

@@ -1,4 +1,3 @@
-using BriviRel.Core.AppConstant;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
 using BriviRel.Entities;

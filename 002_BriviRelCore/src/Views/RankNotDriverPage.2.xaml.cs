@@ -1,4 +1,3 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
@@ -11,7 +10,6 @@ using Prism.Navigation;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.Data.Extensions;
 using Syncfusion.ListView.XForms;
-using Syncfusion.Licensing;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
@@ -25,6 +23,7 @@ namespace BriviRel.Core.Views
         public RankNotDriverPage()
         {
             InitializeComponent();
+            listViewUser.ItemTemplate = CreateUserRankTemplate();
         }
 
         private DataTemplate CreateUserRankTemplate()

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+
+namespace BriviRel.Entities
+{
+    /// <summary>A driver's scores of each day of a period (the month screens), asked for the signed-in user's driver or another driver.</summary>
+    public class KpiDriverPointMeDataByMonthRequest
+    {
+        /// <summary>dd/MM/yyyy.</summary>
+        public string FromDate { get; set; }
+
+        /// <summary>dd/MM/yyyy.</summary>
+        public string ToDate { get; set; }
+
+        /// <summary>1 Vietnamese, 2 English.</summary>
+        public int LanguageId { get; set; }
+
+        /// <summary>The signed-in user; the server answers for its driver unless DriverID is given.</summary>
+        public Guid UserID { get; set; }
+
+        /// <summary>0: the signed-in user's driver.</summary>
+        public int DriverID { get; set; }
+    }
+
+    /// <summary>A driver's scores over a period: the whole period's, and one ChartData per day with trips.</summary>
+    public class KpiDriverPointMeDataByMonthResponse
+    {
+        public int DriverId { get; set; }
+
+        public string DriverName { get; set; }
+
+        public double RankScore { get; set; }
+
+        public string SummaryRankName { get; set; }
+
+        public double SafeScore { get; set; }
+
+        public string SafeRankName { get; set; }
+
+        public double EcoScore { get; set; }
+
+        public string EcoRankName { get; set; }
+
+        public List<ChartData> Datas { get; set; } = new List<ChartData>();
+    }
+
+    /// <summary>A driver's scores of one day.</summary>
+    public class ChartData
+    {
+        public DateTime Date { get; set; }
+
+        public int DayInMonth => Date.Day;
+
+        public double RankScore { get; set; }
+
+        public string SummaryRankName { get; set; }
+
+        public double SafeScore { get; set; }
+
+        public double EcoScore { get; set; }
+    }
+
+    /// <summary>The ranking of a company's drivers over a period.</summary>
+    public class KpiDriverRankDataByMonthRequest
+    {
+        public int CompanyID { get; set; }
+
+        public DateTime FromDate { get; set; }
+
+        public DateTime ToDate { get; set; }
+
+        /// <summary>Empty: every driver of the company.</summary>
+        public string[] UserIDs { get; set; }
+    }
+
+    /// <summary>One driver's place in the ranking, best score first.</summary>
+    public class KpiDriverRankDataByMonthResponse
+    {
+        public int DriverId { get; set; }
+
+        public string DriverName { get; set; }
+
+        public double AverageScore { get; set; }
+
+        public string AverageRank { get; set; }
+
+        /// <summary>The place in the list, set by the app.</summary>
+        public int STT { get; set; }
+
+        /// <summary>Whether the row offers to open the driver's scores, set by the app.</summary>
+        public bool IsVisibleViewButton { get; set; }
+    }
+}

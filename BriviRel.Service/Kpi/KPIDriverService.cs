@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BriviRel.Entities;
+
+namespace BriviRel.Service
+{
+    /// <summary>The drivers' KPI through the API.</summary>
+    public class KPIDriverService : ServiceBase, IKPIDriverService
+    {
+        public Task<KpiDriverPointMeDataByMonthResponse> GetKpiDriverPointMeDataByMonth(KpiDriverPointMeDataByMonthRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<KpiDriverPointMeDataByMonthRequest, KpiDriverPointMeDataByMonthResponse>("api/kpidriver/pointme", request));
+        }
+
+        public Task<List<KpiDriverRankDataByMonthResponse>> GetKpiDriverRankDataByMonth(KpiDriverRankDataByMonthRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<KpiDriverRankDataByMonthRequest, List<KpiDriverRankDataByMonthResponse>>("api/kpidriver/rank", request));
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using ApiServer;
+using BriviRel.Core;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using Xamarin.Forms;
+using Rg.Plugins.Popup.Services;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>The drivers' KPI, signed in at the stand-in server, whose scores come from its drivers' seeded trips and behaviour events.</summary>
+    public class KpiDriverTests
+    {
+        private static T Shown<T>(Application app) => Assert.IsType<T>(AppHost.Shown(app).BindingContext);
+
+        /// <summary>
+        /// Signs the user in as the login page does (reading the notices the driver gets at sign-in),
+        /// opens the menu from the main page's vehicle tab and picks the item, which comes back to the tab.
+        /// </summary>
+        private static async Task<Application> OpenFromMenuAsync(string userName, string password, string menuKey)
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
+            AppHost.ClearSettings();
+            StaticSettings.ClearStaticSettings();
+            await PopupNavigation.Instance.PopAllAsync();
+            var app = AppHost.Start();
+            var login = (LoginPageViewModel)AppHost.Shown(app).BindingContext;
+            login.UserName.Value = userName;
+            login.Password.Value = password;
+            login.LoginCommand.Execute(null);
+            if (userName == "driver")
+            {
+                await AppHost.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is NotificationPopupWhenLogin, 5000);
+                ((NotificationPopupWhenLoginViewModel)PopupNavigation.Instance.PopupStack.Last().BindingContext).SaveCacheCommand.Execute(null);
+                await AppHost.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is NotificationPopupAfterLogin, 5000);
+                ((ViewModelBase)PopupNavigation.Instance.PopupStack.Last().BindingContext).ClosePageCommand.Execute(null);
+            }
+            await AppHost.Until(() => app.MainPage is MainPage && PopupNavigation.Instance.PopupStack.Count == 0, 5000);
+            var tab = (ViewModelBase)((MainPage)app.MainPage).Children.OfType<ListVehiclePage>().Single().BindingContext;
+            tab.PushMenuItemLookUpPageCommand.Execute(null);
+            await AppHost.Until(() => AppHost.Shown(app) is MenuItemLookUpPage, 5000);
+            var menu = Shown<MenuItemLookUpViewModel>(app);
+            await AppHost.Until(() => menu.ListMenuItems.Any(), 5000);
+            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+            return app;
+        }
+
+        [Fact]
+        public async Task ADriversRankingMenuShowsTheDriversDaysAndMonthsScoredFromTheirTrips()
+        {
+            var app = await OpenFromMenuAsync("driver", "Driver@2024", "RankDriverPage");
+            await AppHost.Until(() => AppHost.Shown(app) is RankDriverPage, 5000);
+            var rank = Shown<RankDriverPageViewModel>(app);
+            await AppHost.Until(() => rank.ListMonth.Count > 0, 5000);
+
+            // Today: 3 speedings and 2 harsh brakings on 120 km, 1 idling: 40, 80, 100, 100, 100.
+            Assert.Equal("Hoàng Văn Em", rank.DriverName);
+            var today = rank.ListDay.Single(x => x.Date == DateTime.Today);
+            Assert.Equal(84, today.Score);
+            Assert.Equal("Very good", today.Rank);
+            Assert.Equal(DateTime.Today.AddDays(-1).Month == DateTime.Today.Month ? 2 : 1, rank.ListDay.Count);
+            var month = rank.ListMonth.Last();
+            Assert.Equal(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1), month.Date);
+            Assert.Equal(Math.Round(rank.ListDay.Average(x => x.Score), 1), month.Score);
+        }
+
+        [Fact]
+        public async Task AManagerSeesTheCompanysDriversRankedAndOpensOnesScores()
+        {
+            var app = await OpenFromMenuAsync("demo", "Fleet@2024", "RankDriverPage");
+            await AppHost.Until(() => AppHost.Shown(app) is RankNotDriverPage, 5000);
+            var ranking = Shown<RankNotDriverPageViewModel>(app);
+            await AppHost.Until(() => ranking.ListRank.Count > 0, 5000);
+
+            Assert.Equal(new[] { "Phạm Văn Đức", "Hoàng Văn Em", "Vũ Thị Giang" }, ranking.ListRank.Select(x => x.DriverName));
+            Assert.Equal(new[] { 1, 2, 3 }, ranking.ListRank.Select(x => x.STT));
+            var last = ranking.ListRank.Last();
+            Assert.Equal(48, last.AverageScore);
+            Assert.Equal("Trung bình", last.AverageRank);
+
+            ranking.NavigateRankUserCommand.Execute(last);
+            await AppHost.Until(() => AppHost.Shown(app) is RankDriverPage, 5000);
+            var rank = Shown<RankDriverPageViewModel>(app);
+            await AppHost.Until(() => rank.ListMonth.Count > 0, 5000);
+            Assert.Equal("Vũ Thị Giang", rank.DriverName);
+            Assert.Equal(48, rank.ListDay.Single().Score);
+        }
+    }
+}
