@@ -141,6 +141,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();
             containerRegistry.RegisterForNavigation<RankDriverPage, RankDriverPageViewModel>();
             containerRegistry.RegisterForNavigation<RankNotDriverPage, RankNotDriverPageViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverChartPage, BriviRel.Core.ViewModels.Kpi.KpiDriverChartViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();

@@ -91,3 +91,61 @@ namespace BriviRel.Entities
         public bool IsVisibleViewButton { get; set; }
     }
 }
+
+namespace BriviRel.Entities
+{
+    /// <summary>A driver's scores of a day, criterion by criterion.</summary>
+    public class KpiDriverDataByDayRequest
+    {
+        public int DriverID { get; set; }
+
+        /// <summary>dd/MM/yyyy.</summary>
+        public string FromDate { get; set; }
+
+        /// <summary>dd/MM/yyyy.</summary>
+        public string ToDate { get; set; }
+
+        /// <summary>1 Vietnamese, 2 English.</summary>
+        public int LanguageID { get; set; }
+    }
+
+    /// <summary>The day's score and rank (empty on a day with no trips), and the criteria of each type.</summary>
+    public class KpiDriverDataByDayResponse
+    {
+        public string TotalScore { get; set; }
+
+        public string TotalRank { get; set; }
+
+        public List<EvaluationsByType> EvaluationsByType { get; set; } = new List<EvaluationsByType>();
+    }
+
+    /// <summary>The criteria of a type (EvaluationType: safe or economical driving), with the type's score and rank.</summary>
+    public class EvaluationsByType
+    {
+        public int TypeId { get; set; }
+
+        public string TotalScore { get; set; }
+
+        public string TotalRank { get; set; }
+
+        public List<Evaluation> Evaluations { get; set; } = new List<Evaluation>();
+    }
+
+    /// <summary>A criterion's score, its rank and what the driver did (Comment).</summary>
+    public class Evaluation
+    {
+        public string Name { get; set; }
+
+        public string Score { get; set; }
+
+        public string NameRank { get; set; }
+
+        public string Comment { get; set; }
+
+        /// <summary>The rank order (0 best to 5) the company sets as its standard.</summary>
+        public int OrderDisPlay { get; set; }
+
+        /// <summary>The rank order the driver reached.</summary>
+        public int? OrderDisPlayActual { get; set; }
+    }
+}

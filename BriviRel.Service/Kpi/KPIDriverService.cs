@@ -7,6 +7,11 @@ namespace BriviRel.Service
     /// <summary>The drivers' KPI through the API.</summary>
     public class KPIDriverService : ServiceBase, IKPIDriverService
     {
+        public Task<KpiDriverDataByDayResponse> GetKpiDriverDataByDay(KpiDriverDataByDayRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<KpiDriverDataByDayRequest, KpiDriverDataByDayResponse>("api/kpidriver/byday", request));
+        }
+
         public Task<KpiDriverPointMeDataByMonthResponse> GetKpiDriverPointMeDataByMonth(KpiDriverPointMeDataByMonthRequest request)
         {
             return TryCallAsync(() => RequestProvider.PostAsync<KpiDriverPointMeDataByMonthRequest, KpiDriverPointMeDataByMonthResponse>("api/kpidriver/pointme", request));

@@ -80,6 +80,8 @@ namespace ApiServer
     {
         public record PointMeRequest(string FromDate, string ToDate, int LanguageId, Guid UserID, int DriverID);
 
+        public record DayRequest(int DriverID, string FromDate, string ToDate, int LanguageID);
+
         public record RankRequest(int CompanyID, DateTime FromDate, DateTime ToDate);
 
         private static readonly string[][] RankNames =
@@ -135,6 +137,46 @@ namespace ApiServer
                     response["EcoRankName"] = RankName(eco, language);
                 }
                 return response;
+            });
+
+            // The driver's scores of the days asked, by criterion and by type; with no trips, no
+            // score, no rank and no criteria.
+            app.MapPost("/api/kpidriver/byday", (DayRequest request) =>
+            {
+                var language = request.LanguageID == 1 ? 0 : 1;
+                var from = ParseDay(request.FromDate);
+                var to = ParseDay(request.ToDate);
+                if (!Days(store, request.DriverID, today, from, to).Any())
+                {
+                    return (object)new { TotalScore = (string)null, TotalRank = (string)null, EvaluationsByType = new List<object>() };
+                }
+                var km = store.Trips.Where(x => x.DriverId == request.DriverID && today.AddDays(-x.DaysAgo) >= from && today.AddDays(-x.DaysAgo) <= to).Sum(x => x.Km);
+                var score = Score(store, request.DriverID, today, from, to, null);
+                return (object)new
+                {
+                    TotalScore = score.ToString(CultureInfo.InvariantCulture),
+                    TotalRank = RankName(score, language),
+                    EvaluationsByType = store.Criteria.GroupBy(x => x.TypeId).Select(type => (object)new
+                    {
+                        TypeId = type.Key,
+                        TotalScore = Score(store, request.DriverID, today, from, to, type.Key).ToString(CultureInfo.InvariantCulture),
+                        TotalRank = RankName(Score(store, request.DriverID, today, from, to, type.Key), language),
+                        Evaluations = type.Select(criterion =>
+                        {
+                            var order = Order(store, criterion, request.DriverID, today, from, to);
+                            var count = store.Events.Where(x => x.DriverId == request.DriverID && x.CriterionId == criterion.Id && today.AddDays(-x.DaysAgo) >= from && today.AddDays(-x.DaysAgo) <= to).Sum(x => x.Count);
+                            return new
+                            {
+                                Name = criterion.Names[language == 0 ? "vi" : "en"],
+                                Score = (100 - 20 * order).ToString(CultureInfo.InvariantCulture),
+                                NameRank = RankNames[order][language],
+                                Comment = language == 0 ? $"{count} lần trên {km} km" : $"{count} times in {km} km",
+                                OrderDisPlay = criterion.StandardOrder,
+                                OrderDisPlayActual = order
+                            };
+                        }).ToList()
+                    }).ToList()
+                };
             });
 
             // The company's drivers with trips in the period, by the average of their days' scores, best first.

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ApiServer;
 using BriviRel.Core;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Kpi;
 using BriviRel.Core.Views;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Services;
@@ -66,6 +67,23 @@ namespace BriviRel.Tests
             var month = rank.ListMonth.Last();
             Assert.Equal(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1), month.Date);
             Assert.Equal(Math.Round(rank.ListDay.Average(x => x.Score), 1), month.Score);
+
+            // A row's "View" opens the day's criteria; the month's first day, with no trips, has none.
+            rank.NavigateCommand.Execute(today);
+            await AppHost.Until(() => AppHost.Shown(app) is KpiDriverChartPage, 5000);
+            var day = Shown<KpiDriverChartViewModel>(app);
+            await AppHost.Until(() => day.Evaluations.Count > 0, 5000);
+            Assert.Equal("84", day.KpiDriverDataByDay.TotalScore);
+            var speeding = day.Evaluations.Single(x => x.Name == "Speeding");
+            Assert.Equal(("40", "Average", "3 times in 120 km"), (speeding.Score, speeding.NameRank, speeding.Comment));
+            if (DateTime.Today.Day > 2)
+            {
+                await day.NavigationService.GoBackAsync();
+                rank.NavigateCommand.Execute(month);
+                await AppHost.Until(() => AppHost.Shown(app).BindingContext is KpiDriverChartViewModel other && other != day && !other.IsBusy && other.Title != null, 5000);
+                Assert.Null(Shown<KpiDriverChartViewModel>(app).KpiDriverDataByDay);
+                Assert.Empty(Shown<KpiDriverChartViewModel>(app).Evaluations);
+            }
         }
 
         [Fact]

@@ -24,7 +24,11 @@ namespace BriviRel.Core.ViewModels
         public RankDriverPageViewModel(INavigationService navigationService, IKPIDriverService kPIDriverService) : base(navigationService)
         {
             _kPIDriverService = kPIDriverService;
+            NavigateCommand = new DelegateCommand<RankDriverItem>(Navigate);
         }
+
+        /// <summary>A row's "View": the scores of that day, or of the month's first day, criterion by criterion.</summary>
+        public DelegateCommand<RankDriverItem> NavigateCommand { get; }
 
         private List<RankDriverItem> listDay = new List<RankDriverItem>();
         public List<RankDriverItem> ListDay
@@ -81,9 +85,23 @@ namespace BriviRel.Core.ViewModels
             }, response =>
             {
                 DriverName = response.Item1?.DriverName;
+                driverId = response.Item1?.DriverId ?? driverId;
                 ListDay = response.Item1?.Datas?.Select(x => new RankDriverItem { Date = x.Date, Score = x.RankScore, Rank = x.SummaryRankName }).ToList() ?? new List<RankDriverItem>();
                 ListMonth = response.Item2;
             }, showLoading: true);
+        }
+
+        private void Navigate(RankDriverItem item)
+        {
+            if (item == null)
+            {
+                return;
+            }
+            SafeExecute(async () => await NavigationService.NavigateAsync("KpiDriverChartPage", new NavigationParameters
+            {
+                { "Driver", driverId },
+                { "Date", item.Date }
+            }));
         }
 
         private Task<KpiDriverPointMeDataByMonthResponse> GetPointMe(DateTime fromDate, DateTime toDate)

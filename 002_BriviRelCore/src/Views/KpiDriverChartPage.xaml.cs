@@ -1,7 +1,6 @@
-using BriviRel.Core.ViewModels.Dashboards;
 using BriviRel.Core.ViewModels.Kpi;
 using BriviRel.Entities;
-using Syncfusion.XForms.ListView;
+using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -10,6 +9,7 @@ namespace BriviRel.Core.Views {
     public partial class KpiDriverChartPage : ContentPage {
         public KpiDriverChartPage() {
             InitializeComponent();
+            listView.ItemTemplate = CreateDriverItemTemplate();
         }
 
         /// <summary>
