@@ -142,6 +142,12 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<RankDriverPage, RankDriverPageViewModel>();
             containerRegistry.RegisterForNavigation<RankNotDriverPage, RankNotDriverPageViewModel>();
             containerRegistry.RegisterForNavigation<KpiDriverChartPage, BriviRel.Core.ViewModels.Kpi.KpiDriverChartViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverMainPage, GPSMobile.Core.Features.KpiDriverMainViewModel>();
+            containerRegistry.RegisterForNavigation<Home, BriviRel.Core.ViewModels.Base.TabbedPageChildVMBase>();
+            containerRegistry.RegisterForNavigation<KpiDriverDayPage, GPSMobile.Core.Features.KpiDriverDayViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverGeneralPage, GPSMobile.Core.Features.KpiDriverGeneralViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverMonthPage, GPSMobile.Core.Features.KpiDriverMonthViewModel>();
+            containerRegistry.RegisterForNavigation<Account, AccountViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();

@@ -1,6 +1,5 @@
-using BriviRel.Utilities.Cache;
 using System;
-using static BriviRel.Entities.Enums;
+using BriviRel.Entities.Enums;
 using BriviRel.Utilities.Extensions;
 using Xamarin.Forms;
 using System.Globalization;

@@ -6,6 +6,9 @@ namespace BriviRel.Core
         /// <summary>The support hotline.</summary>
         public static string HotlineGps { get; set; } = "19001234";
 
+        /// <summary>How often (ms) the KPI overview asks for the driver's newest alert.</summary>
+        public static double KpiDriverAlertRequestTime { get; set; } = 60000;
+
         /// <summary>The support mail address.</summary>
         public static string EmailSupport { get; set; } = "support@brivirel.example";
 

@@ -8,6 +8,9 @@ namespace BriviRel.Core
     {
         public static string SystemName { get; set; }
 
+        /// <summary>The signed-in user's driver, as the KPI overview finds it; the KPI screens show its scores.</summary>
+        public static int DriverId { get; set; }
+
         /// <summary>The signed-in user.</summary>
         public static LoginResponse User { get; set; }
 

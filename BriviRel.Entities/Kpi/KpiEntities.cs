@@ -149,3 +149,105 @@ namespace BriviRel.Entities
         public int? OrderDisPlayActual { get; set; }
     }
 }
+
+namespace BriviRel.Entities
+{
+    /// <summary>The KPI overview of the signed-in user's driver on a day or a month.</summary>
+    public class KpiDriverPointDataByGeneralRequest
+    {
+        /// <summary>dd/MM/yyyy.</summary>
+        public string FromDate { get; set; }
+
+        /// <summary>dd/MM/yyyy.</summary>
+        public string ToDate { get; set; }
+
+        /// <summary>1 Vietnamese, 2 English.</summary>
+        public int LanguageID { get; set; }
+
+        /// <summary>The signed-in user, whose driver the server answers for.</summary>
+        public Guid UserID { get; set; }
+    }
+
+    /// <summary>The driver's score and rank of the period and the behaviours counted, most first.</summary>
+    public class KpiDriverPointDataByGeneralResponse
+    {
+        public int DriverId { get; set; }
+
+        public string DriverName { get; set; }
+
+        public string TotalScore { get; set; }
+
+        public string TotalRank { get; set; }
+
+        public List<ViolateInfo> ViolateInfos { get; set; } = new List<ViolateInfo>();
+    }
+
+    /// <summary>A behaviour and how many times the driver did it; Width is its bar's, set by the app.</summary>
+    public class ViolateInfo : System.ComponentModel.INotifyPropertyChanged
+    {
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string Name { get; set; }
+
+        public int Value { get; set; }
+
+        public double ValueDisplay { get; set; }
+
+        private double width;
+        public double Width
+        {
+            get => width;
+            set
+            {
+                width = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Width)));
+            }
+        }
+    }
+
+    /// <summary>The driver's newest alerts, shown on the KPI overview.</summary>
+    public class KpiDriverAlertDataByGeneralRequest
+    {
+        public Guid UserID { get; set; }
+
+        public int CompanyID { get; set; }
+
+        public int DriverId { get; set; }
+    }
+
+    /// <summary>A driving tip with its recording; STT, IsPlaying and IsEnabled are set by the app.</summary>
+    public class KpiDriverTutorialDataByGeneralResponse : System.ComponentModel.INotifyPropertyChanged
+    {
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public int STT { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public string SoundPath { get; set; }
+
+        private bool isPlaying;
+        public bool IsPlaying
+        {
+            get => isPlaying;
+            set
+            {
+                isPlaying = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(IsPlaying)));
+            }
+        }
+
+        private bool isEnabled = true;
+        public bool IsEnabled
+        {
+            get => isEnabled;
+            set
+            {
+                isEnabled = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(IsEnabled)));
+            }
+        }
+    }
+}

@@ -55,6 +55,11 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.GetAsync<List<AlertUserConfigurationsRespone>>($"api/alert/userconfigs?userId={userId}"));
         }
 
+        public Task<int> GetAlertCountDriver(AlertCountDriverRequest request)
+        {
+            return TryCallAsync(() => RequestProvider.PostAsync<AlertCountDriverRequest, int>("api/alert/countdriver", request));
+        }
+
         public Task<ResponseBaseModel<AlertUserConfigResult>> SendAlertUserConfig(AlertUserConfigurationsRequest request)
         {
             return TryCallAsync(() => RequestProvider.PostAsync<AlertUserConfigurationsRequest, ResponseBaseModel<AlertUserConfigResult>>("api/alert/userconfig/save", request));

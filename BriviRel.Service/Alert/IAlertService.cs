@@ -29,6 +29,9 @@ namespace BriviRel.Service
 
         Task<List<AlertTypeModel>> GetAlertTypeAsync(int companyId);
 
+        /// <summary>The count of the driver's unread alerts; 0 when the server gave no answer.</summary>
+        Task<int> GetAlertCountDriver(AlertCountDriverRequest request);
+
         Task<List<AlertUserConfigurationsRespone>> GetAllAlertUserConfigurations(Guid userId);
 
         /// <summary>Adds or changes a rule; null when the server gave no answer.</summary>

@@ -10,6 +10,15 @@ namespace BriviRel.Service
         /// <summary>A driver's scores of a day by criterion; null when the server gave no answer.</summary>
         Task<KpiDriverDataByDayResponse> GetKpiDriverDataByDay(KpiDriverDataByDayRequest request);
 
+        /// <summary>The signed-in user's driver's score of a period and the behaviours counted; null when the user is no driver or the server gave no answer.</summary>
+        Task<KpiDriverPointDataByGeneralResponse> GetKpiDriverPointDataByGeneral(KpiDriverPointDataByGeneralRequest request);
+
+        /// <summary>The driver's newest alerts, newest first; null when the server gave no answer.</summary>
+        Task<List<AlertOnlineDetailModel>> GetKpiDriverAlertDataByGeneral(KpiDriverAlertDataByGeneralRequest request);
+
+        /// <summary>The driving tips in the language (1 Vietnamese, 2 English); null when the server gave no answer.</summary>
+        Task<List<KpiDriverTutorialDataByGeneralResponse>> GetKpiDriverTutorialDataByGeneral(int languageId);
+
         /// <summary>A driver's scores of a period, with one entry per day with trips; null when the server gave no answer.</summary>
         Task<KpiDriverPointMeDataByMonthResponse> GetKpiDriverPointMeDataByMonth(KpiDriverPointMeDataByMonthRequest request);
 

@@ -219,7 +219,7 @@ namespace ApiServer
                 .Select(x => long.TryParse(x, out var id) ? id : -1).Where(x => x >= 0);
         }
 
-        private static object ToDetail(FleetStore store, Alert alert)
+        internal static object ToDetail(FleetStore store, Alert alert)
         {
             var type = store.AlertTypes.FirstOrDefault(x => x.Id == alert.AlertTypeId);
             return new

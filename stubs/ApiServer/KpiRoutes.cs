@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 
 namespace ApiServer
 {
@@ -15,6 +16,8 @@ namespace ApiServer
         public List<KpiDriver> Drivers { get; set; } = new List<KpiDriver>();
 
         public List<KpiCriterion> Criteria { get; set; } = new List<KpiCriterion>();
+
+        public List<KpiTutorial> Tutorials { get; set; } = new List<KpiTutorial>();
 
         public List<KpiTrip> Trips { get; set; } = new List<KpiTrip>();
 
@@ -37,6 +40,17 @@ namespace ApiServer
 
         /// <summary>The user signed in as this driver, if any.</summary>
         public string UserName { get; set; }
+
+        /// <summary>The vehicle the driver drives, whose alerts are the driver's.</summary>
+        public long VehicleId { get; set; }
+    }
+
+    /// <summary>A driving tip; its recording is served at api/kpidriver/sound.</summary>
+    public class KpiTutorial
+    {
+        public Dictionary<string, string> Names { get; set; } = new Dictionary<string, string>();
+
+        public Dictionary<string, string> Descriptions { get; set; } = new Dictionary<string, string>();
     }
 
     /// <summary>A behaviour scored per 100 km: reaching limits[i] events per 100 km drops the rank order to i + 1 (0 best, 5 worst).</summary>
@@ -81,6 +95,12 @@ namespace ApiServer
         public record PointMeRequest(string FromDate, string ToDate, int LanguageId, Guid UserID, int DriverID);
 
         public record DayRequest(int DriverID, string FromDate, string ToDate, int LanguageID);
+
+        public record GeneralRequest(string FromDate, string ToDate, int LanguageID, Guid UserID);
+
+        public record AlertRequest(Guid UserID, int CompanyID, int DriverId);
+
+        public record AlertCountRequest(Guid UserID, int CompanyID, int DriverID);
 
         public record RankRequest(int CompanyID, DateTime FromDate, DateTime ToDate);
 
@@ -179,6 +199,78 @@ namespace ApiServer
                 };
             });
 
+            // The signed-in user's driver's score of the period and its behaviours counted, most
+            // first; a user who is no driver gets no answer, a period with no trips no score.
+            app.MapPost("/api/kpidriver/general", (GeneralRequest request) =>
+            {
+                var driver = FindDriver(fleet, store, 0, request.UserID);
+                if (driver == null)
+                {
+                    return null;
+                }
+                var language = request.LanguageID == 1 ? 0 : 1;
+                var from = ParseDay(request.FromDate);
+                var to = ParseDay(request.ToDate);
+                bool InPeriod(int daysAgo) => today.AddDays(-daysAgo) >= from && today.AddDays(-daysAgo) <= to;
+                var hasTrips = Days(store, driver.DriverId, today, from, to).Any();
+                var score = hasTrips ? Score(store, driver.DriverId, today, from, to, null) : 0;
+                return new
+                {
+                    DriverId = driver.DriverId,
+                    DriverName = driver.Name,
+                    TotalScore = hasTrips ? score.ToString(CultureInfo.InvariantCulture) : null,
+                    TotalRank = hasTrips ? RankName(score, language) : null,
+                    ViolateInfos = store.Criteria
+                        .Select(x => new { Criterion = x, Count = store.Events.Where(e => e.DriverId == driver.DriverId && e.CriterionId == x.Id && InPeriod(e.DaysAgo)).Sum(e => e.Count) })
+                        .Where(x => x.Count > 0)
+                        .OrderByDescending(x => x.Count)
+                        .Select(x => new { Name = x.Criterion.Names[language == 0 ? "vi" : "en"], Value = x.Count, ValueDisplay = (double)x.Count })
+                        .ToList()
+                };
+            });
+
+            // The newest alerts of the vehicle the driver drives.
+            app.MapPost("/api/kpidriver/alert", (AlertRequest request) =>
+            {
+                var driver = store.Drivers.FirstOrDefault(x => x.DriverId == request.DriverId && x.CompanyId == request.CompanyID);
+                lock (fleet)
+                {
+                    return fleet.Alerts.Where(x => driver != null && x.VehicleId == driver.VehicleId)
+                        .OrderByDescending(x => x.StartTime)
+                        .Take(1)
+                        .Select(x => AlertRoutes.ToDetail(fleet, x))
+                        .ToList();
+                }
+            });
+
+            // The unread alerts of the vehicle the driver drives.
+            app.MapPost("/api/alert/countdriver", (AlertCountRequest request) =>
+            {
+                var driver = store.Drivers.FirstOrDefault(x => x.DriverId == request.DriverID && x.CompanyId == request.CompanyID);
+                lock (fleet)
+                {
+                    return fleet.Alerts.Count(x => driver != null && x.VehicleId == driver.VehicleId && !x.IsRead);
+                }
+            });
+
+            // The driving tips, each with the address of its recording on this server.
+            app.MapGet("/api/kpidriver/tutorial", (int languageId, HttpRequest http) =>
+            {
+                var language = languageId == 1 ? "vi" : "en";
+                return store.Tutorials.Select((x, i) => new
+                {
+                    Name = x.Names[language],
+                    Description = x.Descriptions[language],
+                    SoundPath = $"{http.Scheme}://{http.Host}/api/kpidriver/sound?index={i}&languageId={languageId}"
+                }).ToList();
+            });
+
+            // A tip's recording: a short WAV.
+            app.MapGet("/api/kpidriver/sound", (int index) =>
+            {
+                return index < 0 || index >= store.Tutorials.Count ? Results.NotFound() : Results.File(Wav(), "audio/wav");
+            });
+
             // The company's drivers with trips in the period, by the average of their days' scores, best first.
             app.MapPost("/api/kpidriver/rank", (RankRequest request) =>
             {
@@ -193,6 +285,29 @@ namespace ApiServer
                     .OrderByDescending(x => x.AverageScore)
                     .ToList();
             });
+        }
+
+        /// <summary>Half a second of silence, 8 kHz, 8 bits, mono.</summary>
+        private static byte[] Wav()
+        {
+            const int samples = 4000;
+            using var stream = new System.IO.MemoryStream();
+            using var writer = new System.IO.BinaryWriter(stream);
+            writer.Write(System.Text.Encoding.ASCII.GetBytes("RIFF"));
+            writer.Write(36 + samples);
+            writer.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt "));
+            writer.Write(16);
+            writer.Write((short)1);
+            writer.Write((short)1);
+            writer.Write(8000);
+            writer.Write(8000);
+            writer.Write((short)1);
+            writer.Write((short)8);
+            writer.Write(System.Text.Encoding.ASCII.GetBytes("data"));
+            writer.Write(samples);
+            writer.Write(Enumerable.Repeat((byte)128, samples).ToArray());
+            writer.Flush();
+            return stream.ToArray();
         }
 
         private static KpiDriver FindDriver(FleetStore fleet, KpiStore store, int driverId, Guid userId)

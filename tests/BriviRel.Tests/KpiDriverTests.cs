@@ -6,6 +6,7 @@ using BriviRel.Core;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Kpi;
 using BriviRel.Core.Views;
+using GPSMobile.Core.Features;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Services;
 using Xunit;
@@ -68,22 +69,37 @@ namespace BriviRel.Tests
             Assert.Equal(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1), month.Date);
             Assert.Equal(Math.Round(rank.ListDay.Average(x => x.Score), 1), month.Score);
 
-            // A row's "View" opens the day's criteria; the month's first day, with no trips, has none.
+            // A row's "View" opens the driver's KPI page on its overview, scored on today.
             rank.NavigateCommand.Execute(today);
-            await AppHost.Until(() => AppHost.Shown(app) is KpiDriverChartPage, 5000);
-            var day = Shown<KpiDriverChartViewModel>(app);
-            await AppHost.Until(() => day.Evaluations.Count > 0, 5000);
+            await AppHost.Until(() => AppHost.Shown(app) is KpiDriverMainPage, 5000);
+            var main = (KpiDriverMainPage)AppHost.Shown(app);
+            var general = Assert.IsType<KpiDriverGeneralViewModel>(main.CurrentPage.BindingContext);
+            await AppHost.Until(() => general.Point != null && general.Tutorial?.Count > 0 && general.Alert != null, 5000);
+            Assert.Equal(("84", "Very good"), (general.Point.TotalScore, general.Point.TotalRank));
+            Assert.Equal(new[] { "Speeding", "Harsh braking", "Idling" }, general.Point.ViolateInfos.Select(x => x.Name).Prepend(general.VioletInfoMaxValue?.Name).Where(x => x != null).Distinct());
+            Assert.Equal(5001, StaticSettings.DriverId);
+            Assert.Equal(new[] { 1, 2, 3 }, general.Tutorial.Select(x => x.STT));
+            Assert.StartsWith("Xe 29C-123.45", general.Alert.Content);
+
+            // The day tab: the safe criteria 40, 80, 100 and the economical ones 100, 100.
+            main.CurrentPage = main.Children.OfType<KpiDriverDayPage>().Single();
+            var day = Assert.IsType<KpiDriverDayViewModel>(main.CurrentPage.BindingContext);
+            await AppHost.Until(() => day.KpiDriverDataByDay != null, 5000);
+            Assert.Equal(("73.3", "100"), (day.EvaluationTypeSafe.TotalScore, day.EvaluationTypeSave.TotalScore));
+            Assert.Equal(2, day.ChartSeriesSafe.Count);
+            Assert.Equal(3, day.EvaluationTypeSafe.Evaluations.Count);
+
+            // The month tab ranks the company's drivers on today; the driver's own row opens his day.
+            main.CurrentPage = main.Children.OfType<KpiDriverMonthPage>().Single();
+            var monthTab = Assert.IsType<KpiDriverMonthViewModel>(main.CurrentPage.BindingContext);
+            await AppHost.Until(() => monthTab.ListRank.Count > 0 && monthTab.PointMe != null, 5000);
+            Assert.Equal(new[] { "Phạm Văn Đức", "Hoàng Văn Em", "Vũ Thị Giang" }, monthTab.ListRank.Select(x => x.DriverName));
+            Assert.Equal("Phạm Văn Đức", monthTab.UserRank1.DriverName);
+            Assert.Equal(new[] { false, true, false }, monthTab.ListRank.Select(x => x.IsVisibleViewButton));
+            day.KpiDriverDataByDay = null;
+            monthTab.PushDetailRankCommand.Execute(monthTab.ListRank[1]);
+            await AppHost.Until(() => main.CurrentPage is KpiDriverDayPage && day.KpiDriverDataByDay != null, 5000);
             Assert.Equal("84", day.KpiDriverDataByDay.TotalScore);
-            var speeding = day.Evaluations.Single(x => x.Name == "Speeding");
-            Assert.Equal(("40", "Average", "3 times in 120 km"), (speeding.Score, speeding.NameRank, speeding.Comment));
-            if (DateTime.Today.Day > 2)
-            {
-                await day.NavigationService.GoBackAsync();
-                rank.NavigateCommand.Execute(month);
-                await AppHost.Until(() => AppHost.Shown(app).BindingContext is KpiDriverChartViewModel other && other != day && !other.IsBusy && other.Title != null, 5000);
-                Assert.Null(Shown<KpiDriverChartViewModel>(app).KpiDriverDataByDay);
-                Assert.Empty(Shown<KpiDriverChartViewModel>(app).Evaluations);
-            }
         }
 
         [Fact]
@@ -106,6 +122,23 @@ namespace BriviRel.Tests
             await AppHost.Until(() => rank.ListMonth.Count > 0, 5000);
             Assert.Equal("Vũ Thị Giang", rank.DriverName);
             Assert.Equal(48, rank.ListDay.Single().Score);
+
+            // Another driver's "View" opens the day's criteria; the month's first day, with no trips, has none.
+            rank.NavigateCommand.Execute(rank.ListDay.Single());
+            await AppHost.Until(() => AppHost.Shown(app) is KpiDriverChartPage, 5000);
+            var day = Shown<KpiDriverChartViewModel>(app);
+            await AppHost.Until(() => day.Evaluations.Count > 0, 5000);
+            Assert.Equal("48", day.KpiDriverDataByDay.TotalScore);
+            var speeding = day.Evaluations.Single(x => x.Name == "Speeding");
+            Assert.Equal(("0", "Out of scale", "6 times in 50 km"), (speeding.Score, speeding.NameRank, speeding.Comment));
+            if (DateTime.Today.Day > 1)
+            {
+                await day.NavigationService.GoBackAsync();
+                rank.NavigateCommand.Execute(rank.ListMonth.Last());
+                await AppHost.Until(() => AppHost.Shown(app).BindingContext is KpiDriverChartViewModel other && other != day && !other.IsBusy && other.Title != null, 5000);
+                Assert.Null(Shown<KpiDriverChartViewModel>(app).KpiDriverDataByDay);
+                Assert.Empty(Shown<KpiDriverChartViewModel>(app).Evaluations);
+            }
         }
     }
 }

@@ -20,6 +20,7 @@ namespace BriviRel.Core.ViewModels
     {
         private readonly IKPIDriverService _kPIDriverService;
         private int driverId;
+        private bool isOtherDriver;
 
         public RankDriverPageViewModel(INavigationService navigationService, IKPIDriverService kPIDriverService) : base(navigationService)
         {
@@ -27,7 +28,11 @@ namespace BriviRel.Core.ViewModels
             NavigateCommand = new DelegateCommand<RankDriverItem>(Navigate);
         }
 
-        /// <summary>A row's "View": the scores of that day, or of the month's first day, criterion by criterion.</summary>
+        /// <summary>
+        /// A row's "View": for the signed-in user's own driver, its KPI page (KpiDriverMainPage, whose
+        /// tabs show the signed-in driver); for another driver, the scores of that day (or of the
+        /// month's first day) criterion by criterion.
+        /// </summary>
         public DelegateCommand<RankDriverItem> NavigateCommand { get; }
 
         private List<RankDriverItem> listDay = new List<RankDriverItem>();
@@ -56,6 +61,7 @@ namespace BriviRel.Core.ViewModels
             if (parameters != null && parameters.TryGetValue("Driver", out int driver))
             {
                 driverId = driver;
+                isOtherDriver = true;
             }
             base.OnNavigatedTo(parameters);
         }
@@ -97,7 +103,7 @@ namespace BriviRel.Core.ViewModels
             {
                 return;
             }
-            SafeExecute(async () => await NavigationService.NavigateAsync("KpiDriverChartPage", new NavigationParameters
+            SafeExecute(async () => await NavigationService.NavigateAsync(isOtherDriver ? "KpiDriverChartPage" : "KpiDriverMainPage", new NavigationParameters
             {
                 { "Driver", driverId },
                 { "Date", item.Date }

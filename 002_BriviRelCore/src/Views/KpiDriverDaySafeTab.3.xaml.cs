@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class KpiDriverDaySafeTab : ContentView
     {
-        public KpiDriverDaySafeTab()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Row template expecting items with Name, Score, NameRank and Comment.
         /// </summary>

@@ -15,6 +15,7 @@ namespace BriviRel.Core.Views
         public KpiDriverDaySafeTab()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(evaluations, CreateRankItemTemplate());
             // On iOS only, the primary axis labels are shrunk to fit the descriptive text.
             if (Device.RuntimePlatform == "iOS")
             {

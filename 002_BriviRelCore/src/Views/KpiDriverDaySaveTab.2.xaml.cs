@@ -10,15 +10,9 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class KpiDriverDaySaveTab : ContentView
     {
         private SfChart chart;
-
-        public KpiDriverDaySaveTab()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// The same two-color collection feeds both the resources and the chart palette, so series
@@ -473,10 +467,7 @@ namespace BriviRel.Core.Views
                 Content = mainGrid
             };
 
-            var evaluationTemplateLoader = new EvaluationTemplateLoader { root = this };
-            var evaluationTemplate = new DataTemplate(evaluationTemplateLoader.LoadDataTemplate);
-            evaluationTemplateLoader.parentValues = new object[] { evaluationTemplate, evaluationsLayout, tableGrid, contentLayout, mainGrid, scrollView, this };
-            BindableLayout.SetItemTemplate(evaluationsLayout, evaluationTemplate);
+            BindableLayout.SetItemTemplate(evaluationsLayout, new DataTemplate(CreateRankItemView));
 
             Content = scrollView;
         }
@@ -503,14 +494,6 @@ namespace BriviRel.Core.Views
         {
             // Runs the XAML translate extension from code, with no service provider.
             return (string)((IMarkupExtension)new TranslateResourceExtension { Text = key }).ProvideValue(null);
-        }
-
-        void NumericalAxis_LabelCreated(object sender, ChartAxisLabelEventArgs e)
-        {
-            if (Convert.ToInt32(e.Label.Content) % 1 != 0)
-            {
-                e.Label.Content = null;
-            }
         }
     }
 }

@@ -6,11 +6,6 @@ namespace BriviRel.Core.Views
 
     public partial class KpiDriverDaySaveTab : ContentView
     {
-        public KpiDriverDaySaveTab()
-        {
-            InitializeComponent();
-        }
-
         private View CreateRankItemView()
         {
             var itemLayout = new StackLayout { Spacing = 10 };

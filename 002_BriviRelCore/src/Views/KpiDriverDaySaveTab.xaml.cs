@@ -1,6 +1,6 @@
 using Syncfusion.SfChart.XForms;
 using BriviRel.Core.Models;
-using static BriviRel.Utilities.Extensions.Extensions;
+using BriviRel.Utilities.Extensions;
 
 namespace BriviRel.Core.Views
 {

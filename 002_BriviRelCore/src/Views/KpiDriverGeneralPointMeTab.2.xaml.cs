@@ -14,6 +14,7 @@ namespace BriviRel.Core.Views
         public KpiDriverGeneralPointMeTab()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(violateInfos, PointItemTemplate);
         }
 
         #endregion

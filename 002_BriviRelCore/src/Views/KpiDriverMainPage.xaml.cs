@@ -1,7 +1,5 @@
-using BriviRel.Core.Constant;
 using BriviRel.Core.Controls;
 using BriviRel.Core.ViewModels;
-using BriviRel.Core.Views.Telsalia.Pickup;
 using BriviRel.Utilities;
 using Prism.Common;
 using Prism.Mvvm;
@@ -11,6 +9,7 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Page = Xamarin.Forms.Page;
 
 namespace BriviRel.Core.Views
 {

@@ -6,23 +6,6 @@ namespace BriviRel.Core.Views
 {
     public partial class KpiDriverMonthPointMeTab : ContentView
     {
-        public KpiDriverMonthPointMeTab ()
-        {
-			InitializeComponent ();
-        }
-
-        /// <summary>
-        /// Loads the XAML and resolves the named elements by hand; root must be set here before any
-        /// row template binds to it.
-        /// </summary>
-        void InitializeComponent()
-        {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(KpiDriverMonthPointMeTab));
-            root = this.FindByName<global::Xamarin.Forms.ContentView>("root");
-            chart = this.FindByName<global::Syncfusion.SfChart.XForms.SfChart>("chart");
-            trackball = this.FindByName<global::BriviRel.Core.Behaviors.Trackball.ChartTrackballBehaviorExt>("trackball");
-        }
-
         private object FindStaticResource(string key)
         {
             // Lookup order is root's resources, then this view's, then the application's; the

@@ -13,6 +13,7 @@ namespace BriviRel.Core.Views
         public KpiDriverMonthPointMeTab()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(days, new DataTemplate(CreatePointMeRowTemplate));
             // Placing the trackball at a fixed point on load shows the driver's values without a
             // tap.
             trackball.Show(10, 20);

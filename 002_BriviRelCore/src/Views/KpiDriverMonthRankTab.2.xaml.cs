@@ -10,6 +10,7 @@ namespace BriviRel.Core.Views
         public KpiDriverMonthRankTab()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(ranks, CreateRankItemTemplate());
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 using Syncfusion.XForms.TabView;
 using Prism.Mvvm;
-using BriviRel.Service.Helpers;
 
 namespace BriviRel.Core.Views
 {

@@ -46,7 +46,7 @@ namespace GPSMobile.Core.Features
         /// The starting driver comes from the shared settings and is replaced by navigation
         /// parameters or a reload event.
         /// </summary>
-        private int DriverId = BriviRel.Entities.StaticSettings.DriverId;
+        private int DriverId = StaticSettings.DriverId;
 
         public KpiDriverDayViewModel(INavigationService navigationService,
                                      IKPIDriverService kPIDriverService)
@@ -154,7 +154,7 @@ namespace GPSMobile.Core.Features
         {
             // The driver is re-read from the shared settings on each reload event, and the bool
             // argument is not used.
-            DriverId = BriviRel.Entities.StaticSettings.DriverId;
+            DriverId = StaticSettings.DriverId;
             GetData();
         }
 
@@ -191,7 +191,7 @@ namespace GPSMobile.Core.Features
                                         else
                                             KpiDriverDataByDay = null;
                                     },
-                                    isShowLoading: true);
+                                    showLoading: true);
         }
 
         private void GenEvaluationTypeSafeChart(List<EvaluationsByType> list)

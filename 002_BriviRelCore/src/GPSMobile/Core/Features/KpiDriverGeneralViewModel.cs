@@ -1,5 +1,4 @@
 using BriviRel.Core;
-using BriviRel.Core.Constant;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
 using BriviRel.Entities;
@@ -129,6 +128,7 @@ namespace GPSMobile.Core.Features
                     FromDate = fromDate.ToString("dd/MM/yyyy"),
                     ToDate = toDate.ToString("dd/MM/yyyy"),
                     LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    UserID = UserInfo.UserId,
                 };
 
                 return await _kPIDriverService.GetKpiDriverPointDataByGeneral(request);

@@ -1,7 +1,4 @@
-using BriviRel.Core.Constant;
-using BriviRel.Core.Resources.Localization;
 using BriviRel.Core.ViewModels;
-using BriviRel.Entities.Constant;
 using BriviRel.Service;
 using Prism.Commands;
 using Prism.Navigation;

@@ -211,6 +211,7 @@ namespace GPSMobile.Core.Features
                 request.ToDate = SelectedDatePointMe.AddMonths(1).AddMinutes(-1).ToString("dd/MM/yyyy");
                 // The service takes a numeric language: 1 for Vietnamese, 2 for any other culture.
                 request.LanguageId = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2;
+                request.UserID = UserInfo.UserId;
                 return await _kPIDriverService.GetKpiDriverPointMeDataByMonth(request);
             }, response =>
             {
