@@ -81,6 +81,12 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { 1, 2, 3 }, general.Tutorial.Select(x => x.STT));
             Assert.StartsWith("Xe 29C-123.45", general.Alert.Content);
 
+            // A tip plays its recording, the others wait until it ends.
+            general.PlaySoundCommand.Execute(general.Tutorial[0]);
+            await AppHost.Until(() => general.Tutorial[0].IsPlaying, 5000);
+            Assert.False(general.Tutorial[1].IsEnabled);
+            await AppHost.Until(() => !general.Tutorial[0].IsPlaying && general.Tutorial.All(x => x.IsEnabled), 5000);
+
             // The day tab: the safe criteria 40, 80, 100 and the economical ones 100, 100.
             main.CurrentPage = main.Children.OfType<KpiDriverDayPage>().Single();
             var day = Assert.IsType<KpiDriverDayViewModel>(main.CurrentPage.BindingContext);
@@ -88,6 +94,13 @@ namespace BriviRel.Tests
             Assert.Equal(("73.3", "100"), (day.EvaluationTypeSafe.TotalScore, day.EvaluationTypeSave.TotalScore));
             Assert.Equal(2, day.ChartSeriesSafe.Count);
             Assert.Equal(3, day.EvaluationTypeSafe.Evaluations.Count);
+
+            // No day after today; the day before: 5 harsh accelerations on 200 km.
+            day.SelectNextDateCommand.Execute();
+            Assert.Equal(DateTime.Today, day.SelectedDate);
+            day.SelectPreviousDateCommand.Execute();
+            await AppHost.Until(() => day.KpiDriverDataByDay?.TotalScore == "92", 5000);
+            Assert.Equal(("100", "80"), (day.EvaluationTypeSafe.TotalScore, day.EvaluationTypeSave.TotalScore));
 
             // The month tab ranks the company's drivers on today; the driver's own row opens his day.
             main.CurrentPage = main.Children.OfType<KpiDriverMonthPage>().Single();
