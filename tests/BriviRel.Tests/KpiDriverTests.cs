@@ -108,6 +108,8 @@ namespace BriviRel.Tests
             await AppHost.Until(() => monthTab.ListRank.Count > 0 && monthTab.PointMe != null, 5000);
             Assert.Equal(new[] { "Phạm Văn Đức", "Hoàng Văn Em", "Vũ Thị Giang" }, monthTab.ListRank.Select(x => x.DriverName));
             Assert.Equal("Phạm Văn Đức", monthTab.UserRank1.DriverName);
+            Assert.Equal(3, monthTab.ChartSeries.Count);
+            Assert.Equal(84, monthTab.CurrentChartInfo.RankScore);
             Assert.Equal(new[] { false, true, false }, monthTab.ListRank.Select(x => x.IsVisibleViewButton));
             day.KpiDriverDataByDay = null;
             monthTab.PushDetailRankCommand.Execute(monthTab.ListRank[1]);
