@@ -34,6 +34,7 @@ namespace ApiServer
             VehicleGroupRoutes.Map(app, store, vehicles);
             KpiRoutes.Map(app, store, KpiStore.Load());
             VehicleOnlineRoutes.Map(app, vehicles);
+            CameraRoutes.Map(app, vehicles, CameraStore.Load());
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
