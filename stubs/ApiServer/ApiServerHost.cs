@@ -33,6 +33,10 @@ namespace ApiServer
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
             KpiRoutes.Map(app, store, KpiStore.Load());
+            MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
+            EngineControlRoutes.Map(app, store, vehicles);
+            PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
+            AgencyRoutes.Map(app);
             VehicleOnlineRoutes.Map(app, vehicles);
             CameraRoutes.Map(app, vehicles, CameraStore.Load());
             CompanyRoutes.Map(app, store);
