@@ -41,6 +41,7 @@ namespace ApiServer
             CameraRoutes.Map(app, vehicles, CameraStore.Load());
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
+            DirectionRoutes.Map(app, store, vehicles, DirectionRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);
             GeocodeRoutes.Map(app, store);
