@@ -105,6 +105,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IChangeCameraChannelService, ChangeCameraChannelService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
+            containerRegistry.Register<IKPIDriverService, KPIDriverService>();
             containerRegistry.Register<IMaintenanceService, MaintenanceService>();
             containerRegistry.Register<IEngineControlService, EngineControlService>();
             containerRegistry.Register<IPaperService, PaperService>();
@@ -205,6 +206,15 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();
+            containerRegistry.RegisterForNavigation<RankDriverPage, RankDriverPageViewModel>();
+            containerRegistry.RegisterForNavigation<RankNotDriverPage, RankNotDriverPageViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverChartPage, BriviRel.Core.ViewModels.Kpi.KpiDriverChartViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverMainPage, GPSMobile.Core.Features.KpiDriverMainViewModel>();
+            containerRegistry.RegisterForNavigation<Home, BriviRel.Core.ViewModels.Base.TabbedPageChildVMBase>();
+            containerRegistry.RegisterForNavigation<KpiDriverDayPage, GPSMobile.Core.Features.KpiDriverDayViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverGeneralPage, GPSMobile.Core.Features.KpiDriverGeneralViewModel>();
+            containerRegistry.RegisterForNavigation<KpiDriverMonthPage, GPSMobile.Core.Features.KpiDriverMonthViewModel>();
+            containerRegistry.RegisterForNavigation<Account, AccountViewModel>();
             containerRegistry.RegisterForNavigation<VehicleLookUp, VehicleLookUpViewModel>();
             containerRegistry.RegisterForNavigation<VehicleGroupLookUp, VehicleGroupLookUpViewModel>();
             containerRegistry.RegisterForNavigation<SelectVehiclePage, SelectVehicleViewModel>();

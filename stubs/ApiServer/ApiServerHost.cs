@@ -33,6 +33,7 @@ namespace ApiServer
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
             TransportRoutes.Map(app, store, vehicles, TransportStore.Load());
+            KpiRoutes.Map(app, store, KpiStore.Load());
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);
             PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
