@@ -92,6 +92,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
             containerRegistry.Register<IActivitySummariesService, ActivitySummariesService>();
+            containerRegistry.Register<FuelsSummariesService, FuelsSummariesService>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -163,6 +164,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ActivityDetailsDetailReportPage, ActivityDetailsDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<ActivitySummariesReportPage, ActivitySummariesReportViewModel>();
             containerRegistry.RegisterForNavigation<ActivitySummariesDetailReportPage, ActivitySummariesDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<FuelsSummariesReportPage, FuelsSummariesReportPageViewModel>();
+            containerRegistry.RegisterForNavigation<FuelsSummariesDetailReportPage, FuelsSummariesDetailViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

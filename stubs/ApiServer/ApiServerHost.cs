@@ -40,6 +40,7 @@ namespace ApiServer
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
             ReportRoutes.Map(app);
+            FuelRoutes.Map(app);
             SupportRoutes.Map(app, store, SupportStore.Load());
 
             await app.StartAsync();

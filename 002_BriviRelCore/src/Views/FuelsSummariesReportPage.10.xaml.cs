@@ -34,22 +34,5 @@ namespace BriviRel.Core.Views
 				return layout;
 			});
 		}
-
-		/// <summary>
-		/// Looks up the key in the page's own resources first, then the application's, so a page
-		/// entry shadows an app-wide one. A key missing from both throws instead of returning null.
-		/// </summary>
-		private object FindStaticResource(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-			{
-				return value;
-			}
-			if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-			{
-				return value;
-			}
-			throw new KeyNotFoundException($"StaticResource not found for key {key}");
-		}
 	}
 }

@@ -36,22 +36,5 @@ namespace BriviRel.Core.Views
                 return layout;
             });
         }
-
-        /// <summary>
-        /// Looks up the page's own resources first, then the application's, so a page-level key
-        /// overrides an app-level one; returns null when neither has the key.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
-        }
     }
 }

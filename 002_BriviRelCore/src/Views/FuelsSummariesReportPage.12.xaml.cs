@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesReportPage : ContentPage
     {
         private DataTemplate CreateLiterConsumableTemplate()
@@ -40,19 +39,6 @@ namespace BriviRel.Core.Views
                 layout.Children.Add(label);
                 return layout;
             });
-        }
-
-        /// <summary>
-        /// Looks in the page's own resources first, then falls back to the application resources. A
-        /// key found in neither throws KeyNotFoundException from the application dictionary.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
         }
     }
 }

@@ -4,13 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesReportPage : ContentPage
     {
-        public FuelsSummariesReportPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateSummaryNormsOfGasolineTemplate()
         {
@@ -40,25 +35,6 @@ namespace BriviRel.Core.Views
                 layout.Children.Add(label);
                 return layout;
             });
-        }
-
-        /// <summary>
-        /// Page resources win over application resources with the same key. Returns null when
-        /// neither has the key.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            return null;
         }
     }
 }

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesReportPage : ContentPage
     {
         private DataTemplate CreateRealNormsTemplate()
@@ -36,23 +35,6 @@ namespace BriviRel.Core.Views
                 layout.Children.Add(label);
                 return layout;
             });
-        }
-
-        /// <summary>
-        /// Looks in the page's own resources first, then the application's, so a page key overrides
-        /// an app-wide one. Throws KeyNotFoundException when neither has the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            throw new KeyNotFoundException("Static resource not found: " + key);
         }
     }
 }

@@ -9,7 +9,6 @@ using BriviRel.Core.Helpers;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesReportPage : ContentPage
     {
         /// <summary>

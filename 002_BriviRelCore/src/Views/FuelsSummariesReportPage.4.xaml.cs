@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Helpers;
-using BriviRel.Core.Helpers.UICommon;
-using BriviRel.Core.Models.Reports.FuelsSummaries;
 using BriviRel.Core.ViewModels;
 using BriviRel.Entities;
 using Syncfusion.Data;
@@ -12,28 +10,23 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesReportPage : ContentPage
     {
-        public FuelsSummariesReportPage()
-        {
-            InitializeComponent();
-        }
         /// <summary>
         /// Resets the grid to an empty list before the new view model is wired, so rows from a
         /// previous context are never shown while waiting for data.
         /// </summary>
         protected override void OnBindingContextChanged()
         {
-            dataGrid.ItemsSource = new List<FuelsSummariesReportModel> { };
+            dataGrid.ItemsSource = new List<FuelsSummariesModel> { };
             base.OnBindingContextChanged();
-            (BindingContext as FuelsSummariesReportPageViewModel).OnRefreshView += OnRefreshView;
+            (BindingContext as FuelsSummariesReportPageViewModel)?.OnRefreshView += OnRefreshView;
         }
         /// <summary>
         /// Replaces the whole items source instead of updating it, so the grid rebuilds its rows
         /// and summaries from the new list.
         /// </summary>
-        private void OnRefreshView(List<FuelsSummariesReportModel> deviceSummariesReportModel)
+        private void OnRefreshView(List<FuelsSummariesModel> deviceSummariesReportModel)
         {
             dataGrid.ItemsSource = deviceSummariesReportModel;
 

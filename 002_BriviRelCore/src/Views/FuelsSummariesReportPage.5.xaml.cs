@@ -5,13 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-  [XamlCompilation(XamlCompilationOptions.Compile)]
   public partial class FuelsSummariesReportPage : ContentPage
   {
-    public FuelsSummariesReportPage()
-    {
-      InitializeComponent();
-    }
 
     /// <summary>
     /// The factory runs once per cell, so each total gets its own label.

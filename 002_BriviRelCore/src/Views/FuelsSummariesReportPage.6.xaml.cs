@@ -9,13 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesReportPage : ContentPage
     {
-        public FuelsSummariesReportPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreatePourCountSummaryTemplate()
         {
@@ -47,28 +42,6 @@ namespace BriviRel.Core.Views
                 layout.Children.Add(label);
                 return layout;
             });
-        }
-
-        /// <summary>
-        /// Looks up the page's own resources first, so a page-level key overrides an app-wide key
-        /// of the same name.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            if (Application.Current != null && Application.Current.Resources != null
-                && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            // Returns null when neither dictionary has the key, so the cast to double in the label
-            // setup then throws.
-            return null;
         }
     }
 }

@@ -30,22 +30,5 @@ namespace BriviRel.Core.Views
             layout.Children.Add(label);
             return layout;
         }
-
-        /// <summary>
-        /// Looks in the page's own resources first, then the application's, so a page-level key
-        /// overrides an app-wide one; throws rather than returning null when neither has the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            throw new KeyNotFoundException("StaticResource not found for key " + key);
-        }
     }
 }

@@ -1,4 +1,3 @@
-using BriviRel.Core.Views.Handler;
 using BriviRel.Entities;
 using BriviRel.Utilities;
 using Syncfusion.SfDataGrid.XForms;

@@ -3,7 +3,7 @@ namespace BriviRel.Core.Views
     using System.Collections.ObjectModel;
     using Syncfusion.SfDataGrid.XForms;
     using Syncfusion.XlsIO;
-    using Syncfusion.XlsIO.Implementation;
+    using Syncfusion.XForms.PopupLayout;
     using Xamarin.Forms.Xaml;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
