@@ -93,6 +93,9 @@ namespace BriviRel.Core
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
             containerRegistry.Register<IActivitySummariesService, ActivitySummariesService>();
             containerRegistry.Register<FuelsSummariesService, FuelsSummariesService>();
+            containerRegistry.Register<FuelsSummariesTotalService, FuelsSummariesTotalService>();
+            containerRegistry.Register<PourFuelService, PourFuelService>();
+            containerRegistry.Register<ChartFuelService, ChartFuelService>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -166,6 +169,11 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ActivitySummariesDetailReportPage, ActivitySummariesDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<FuelsSummariesReportPage, FuelsSummariesReportPageViewModel>();
             containerRegistry.RegisterForNavigation<FuelsSummariesDetailReportPage, FuelsSummariesDetailViewModel>();
+            containerRegistry.RegisterForNavigation<FuelsSummariesTotalReportPage, FuelsSummariesTotalReportViewModel>();
+            containerRegistry.RegisterForNavigation<FuelsSummariesTotalDetailReportPage, FuelsSummariesTotalDetailViewModel>();
+            containerRegistry.RegisterForNavigation<PourFuelReportPage, PourFuelReportPageViewModel>();
+            containerRegistry.RegisterForNavigation<PourFuelDetailReportPage, PourFuelDetailReportPageViewModel>();
+            containerRegistry.RegisterForNavigation<ChartFuelReportPage, ChartFuelReportViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

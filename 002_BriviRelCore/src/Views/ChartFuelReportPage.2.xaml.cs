@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChartFuelReportPage : ContentPage
     {
         public ChartFuelReportPage()

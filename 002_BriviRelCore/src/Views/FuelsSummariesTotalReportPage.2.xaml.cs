@@ -7,6 +7,8 @@ namespace BriviRel.Core.Views
     {
         private sealed partial class oo
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 // A fresh name scope per row keeps names registered inside one template instance

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesTotalReportPage : ContentPage
     {
         private static DataTemplate CreateLitsConsumableHeaderTemplate()

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesTotalReportPage : ContentPage
     {
         private DataTemplate CreateMinuteOfMachineOnStopHeaderTemplate()
@@ -34,24 +33,6 @@ namespace BriviRel.Core.Views
         private DataTemplate CreateQuotaRegulationsHeaderTemplate()
         {
             return new DataTemplate(() => CreateHeaderLabel("FuelsSummariesReport_Table_QuotaRegulations"));
-        }
-
-        private static Label CreateHeaderLabel(string textKey)
-        {
-            var translate = new TranslateResourceExtension { Text = textKey };
-            var label = new Label
-            {
-                FontAttributes = FontAttributes.Bold,
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)((IMarkupExtension)translate).ProvideValue(null),
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                HorizontalTextAlignment = TextAlignment.Center,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            // Dynamic rather than static, so the header colour follows a later change to the
-            // WhiteColor resource.
-            label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-            return label;
         }
 
         private object FindStaticResource(string key)

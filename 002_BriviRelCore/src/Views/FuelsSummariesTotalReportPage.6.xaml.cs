@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesTotalReportPage : ContentPage
     {
         public FuelsSummariesTotalReportPage()

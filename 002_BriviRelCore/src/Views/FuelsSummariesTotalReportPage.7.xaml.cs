@@ -1,18 +1,12 @@
 using BriviRel.Core.Helpers;
-using BriviRel.Core.ViewModels.Report;
 using BriviRel.Core.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelsSummariesTotalReportPage : ContentPage
     {
-        public FuelsSummariesTotalReportPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateDetailHeaderTemplate()
         {

@@ -1,6 +1,5 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Entities;
-using Plugin.Media;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PourFuelReportPage : ContentPage
     {
         /// <summary>

@@ -11,7 +11,6 @@ using GridLength = Xamarin.Forms.GridLength;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PourFuelReportPage : ContentPage
     {
         public PourFuelReportPage()
