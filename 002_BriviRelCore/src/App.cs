@@ -96,6 +96,7 @@ namespace BriviRel.Core
             containerRegistry.Register<FuelsSummariesTotalService, FuelsSummariesTotalService>();
             containerRegistry.Register<PourFuelService, PourFuelService>();
             containerRegistry.Register<ChartFuelService, ChartFuelService>();
+            containerRegistry.Register<IReportTemperatureService, ReportTemperatureService>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -174,6 +175,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<PourFuelReportPage, PourFuelReportPageViewModel>();
             containerRegistry.RegisterForNavigation<PourFuelDetailReportPage, PourFuelDetailReportPageViewModel>();
             containerRegistry.RegisterForNavigation<ChartFuelReportPage, ChartFuelReportViewModel>();
+            containerRegistry.RegisterForNavigation<TemperatureChartPage, TemperatureChartViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

@@ -13,6 +13,18 @@ namespace ApiServer
         /// <summary>A step between two positions that changes the tank by this many litres or more is a pour (up) or a drain (down).</summary>
         public const double PourLitres = 5;
 
+        /// <summary>The temperature chart asks for one vehicle by its plate.</summary>
+        public class TemperatureChartRequest
+        {
+            public int CompanyID { get; set; }
+
+            public DateTime FromDate { get; set; }
+
+            public DateTime ToDate { get; set; }
+
+            public string VehiclePlate { get; set; }
+        }
+
         public static void Map(WebApplication app)
         {
             var store = ReportStore.Load();
@@ -33,7 +45,18 @@ namespace ApiServer
             Post("pourfuel", PourFuel);
             Post("chartfuel", tracks => tracks.SelectMany(t => t.Points).Select(p => (object)new { Time = p.At, NumberOfLiters = p.Fuel, Velocity = p.Speed }));
             Post("temperature", Temperature);
-            Post("temperaturechart", tracks => tracks.SelectMany(t => t.Points).Where(p => p.Temperature != null).Select(p => (object)new { Time = p.At, Temperature = p.Temperature, Velocity = p.Speed }));
+
+            app.MapPost("/api/report/temperaturechart", (TemperatureChartRequest request) =>
+            {
+                lock (store)
+                {
+                    var vehicle = store.Vehicles.FirstOrDefault(v => v.CompanyId == request.CompanyID && v.VehiclePlate == request.VehiclePlate);
+                    return vehicle == null ? new List<object>() : store.Tracks(request.CompanyID, new[] { vehicle.VehicleId }, request.FromDate, request.ToDate)
+                        .SelectMany(t => t.Points).Where(p => p.Temperature != null)
+                        .Select(p => (object)new { Time = p.At, Temperatures = new[] { p.Temperature }, VelocityGPS = p.Speed, p.Km, MachineStatus = p.EngineOn })
+                        .ToList();
+                }
+            });
         }
 
         private static IEnumerable<object> Numbered(IEnumerable<Track> tracks, Func<Track, int, object> row)

@@ -20,6 +20,9 @@ namespace BriviRel.Core.Extensions
 
         public static bool IsHiddenAllFeature(this int flags) => (flags & HiddenAllFeatureFlag) != 0;
 
+        /// <summary>The engine's state in words.</summary>
+        public static string EngineStateConverter(this bool machineOn) => MobileResource.Get(machineOn ? "Online_Label_EngineOn" : "Online_Label_EngineOff");
+
         /// <summary>Minutes without a fix after which the vehicle counts as having lost GPS.</summary>
         public const int LostGpsMinutes = 5;
 

@@ -10,7 +10,6 @@ using Syncfusion.XForms.Buttons;
 using System.Threading;
 using BriviRel.Entities.Enums;
 using BriviRel.Utilities.Extensions;
-using DryIoc;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -103,6 +102,12 @@ namespace BriviRel.Core.ViewModels
         /// <summary>
         /// Starts as true, so the first chart is an area chart. The toggle handlers change it.
         /// </summary>
+        /// <summary>The colours of the sensors' series, in order.</summary>
+        public Color[] ColorChart { get; set; }
+
+        /// <summary>The chart's view model last made, whose point the page's trackball lines read.</summary>
+        public static TemperatureChartViewModel Instance { get; private set; }
+
         bool IsAreaChart = true;
         private bool isTowBottle;
         public bool IsTowBottle { get => isTowBottle; set => SetProperty(ref isTowBottle, value); }
@@ -116,6 +121,7 @@ namespace BriviRel.Core.ViewModels
             ColorChart = new Color[] { Color.FromHex("#4080FF"), Color.FromHex("#008F0E") };
             Title = Resources.MobileResource.ReportTemperature_Chart_Title_TitlePageDetail;
             _reportTemperatureService = reportTemperatureService;
+            Instance = this;
             TrackballCreatedCommand = new Command<ChartTrackballCreatedEventArgs>(TrackballCreated);
             SplineAreaCommand = new Command<StateChangedEventArgs>(SplineAreaChanged);
             SplineCommand = new Command<StateChangedEventArgs>(SplineChanged);
@@ -135,7 +141,7 @@ namespace BriviRel.Core.ViewModels
 
         public override void OnDestroy()
         {
-            base.Dispose();
+            base.OnDestroy();
         }
 
         public override void OnNavigatedTo(INavigationParameters parameters)
@@ -145,9 +151,9 @@ namespace BriviRel.Core.ViewModels
             // A vehicle passed from another screen is taken only when CheckVehcleHasIsQcvn31
             // accepts its plate. Otherwise the current vehicle stays and an alert offers to call
             // the hotline.
-            if (parameters.ContainsKey("VehicleRoute"))
+            if (parameters.ContainsKey("VehicleRoute") || parameters.ContainsKey("Vehicle"))
             {
-                var vehiclePlate = parameters.GetValue<Vehicle>("VehicleRoute");
+                var vehiclePlate = parameters.GetValue<Vehicle>("VehicleRoute") ?? parameters.GetValue<Vehicle>("Vehicle");
 
                 if (vehiclePlate != null)
                 {

@@ -28,6 +28,17 @@ namespace BriviRel.Core.Views
         public static readonly BindableProperty PickerModeProperty =
             BindableProperty.Create(nameof(PickerMode), typeof(PickerMode), typeof(DateTimePickerView), PickerMode.Popup);
 
+        public static readonly BindableProperty BorderColorProperty =
+            BindableProperty.Create("BorderColor", typeof(Color), typeof(DateTimePickerView), Color.Default,
+                propertyChanged: (bindable, oldValue, newValue) => ((DateTimePickerView)bindable).frame.BorderColor = (Color)newValue);
+
+        public static readonly BindableProperty FontSizeProperty =
+            BindableProperty.Create("FontSize", typeof(double), typeof(DateTimePickerView), -1d,
+                propertyChanged: (bindable, oldValue, newValue) => ((DateTimePickerView)bindable).SetFontSize((double)newValue));
+
+        public static readonly BindableProperty IconSizeProperty =
+            BindableProperty.Create("IconSize", typeof(double), typeof(DateTimePickerView), -1d);
+
         private readonly Frame frame;
         private readonly DatePicker datePicker = new DatePicker { Format = "dd/MM/yyyy" };
         private readonly TimePicker timePicker = new TimePicker { Format = "HH:mm" };
@@ -82,6 +93,12 @@ namespace BriviRel.Core.Views
         {
             get => (PickerMode)GetValue(PickerModeProperty);
             set => SetValue(PickerModeProperty, value);
+        }
+
+        private void SetFontSize(double size)
+        {
+            datePicker.FontSize = size;
+            timePicker.FontSize = size;
         }
 
         private void ShowValue()

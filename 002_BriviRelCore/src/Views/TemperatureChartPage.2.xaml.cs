@@ -2,7 +2,7 @@ using BriviRel.Core.Behaviors.Trackball;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Effects;
 using BriviRel.Core.Models.Trackball;
-using BriviRel.ViewModels.Report.TemperatureChart;
+using BriviRel.Core.ViewModels;
 using FFImageLoading.Forms;
 using Prism.Behaviors;
 using Syncfusion.SfChart.XForms;
@@ -12,22 +12,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TemperatureChartPage : ContentPage
     {
-        private SfChart Chart;
-        private ChartTrackballBehaviorExt trackball;
-        private ChartLegend chartLegend;
-        private SfRadioGroup radioGroup;
-
-        public TemperatureChartPage()
-        {
-            // SetBindingColor must run after InitializeComponent, because the trackball it fills
-            // in is only created inside CreateChart.
-            InitializeComponent();
-
-            SetBindingColor();
-        }
 
         /// <summary>
         /// Builds the whole page in code in place of a XAML-generated method. The body's children
@@ -239,7 +225,7 @@ namespace BriviRel.Core.Views
             temperatureLayout.SetBinding(BindableLayout.ItemsSourceProperty, "ListTemperature");
             // Each entry in ListTemperature is rendered by LoadDataTemplate. Wrap lets several
             // sensors share the fixed 60-unit height in more than one row.
-            BindableLayout.SetItemTemplate(temperatureLayout, new DataTemplate(LoadDataTemplate));
+            BindableLayout.SetItemTemplate(temperatureLayout, new DataTemplate(CreateTemperatureItemView));
 
             var divider = new BoxView
             {
@@ -485,27 +471,27 @@ namespace BriviRel.Core.Views
             // These values are read once from the shared view-model instance when the page is
             // built. They are plain strings, not bindings, so later changes to CurrentChartDisplay
             // do not reach them through this method.
-            trackball.Header = ReportTemperatureViewModel.Instance.CurrentChartDisplay.Time;
+            trackball.Header = TemperatureChartViewModel.Instance.CurrentChartDisplay.Time;
 
             var differenceKmTrackball = new TrackballInfo()
             {
                 Label = "ReportTemperature_Label_Chart_Km".Translate(),
                 LineColor = new Color(119, 130, 143), // "#77828F",
-                Valuey = $"{ReportTemperatureViewModel.Instance.CurrentChartDisplay?.Km:0.#} km",
+                Valuey = $"{TemperatureChartViewModel.Instance.CurrentChartDisplay?.Km:0.#} km",
             };
 
             var userStatusOnTipTrackball = new TrackballInfo()
             {
                 Label = "ReportTemperature_Label_Chart_DriveTemperature".Translate(),
                 LineColor = new Color(0, 135, 237), // "#0087ED",
-                Valuey = $"{ReportTemperatureViewModel.Instance.CurrentChartDisplay?.VelocityGPS:0.#} km/h",
+                Valuey = $"{TemperatureChartViewModel.Instance.CurrentChartDisplay?.VelocityGPS:0.#} km/h",
             };
 
             var machineStatusOnTipTrackball = new TrackballInfo()
             {
                 Label = "ReportTemperature_Label_Chart_EngineSpeed".Translate(),
                 LineColor = new Color(76, 76, 76), // "#4C4C4C",
-                Valuey = ReportTemperatureViewModel.Instance.CurrentChartDisplay?.MachineStatus,
+                Valuey = TemperatureChartViewModel.Instance.CurrentChartDisplay?.MachineStatus,
             };
 
             trackball.TrackballInfoList.Add(differenceKmTrackball);
