@@ -11,6 +11,7 @@ using BriviRel.Core.ViewModels.Issue;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Service.IService;
 using BriviRel.Service.Utilities;
 using Prism;
 using Prism.DryIoc;
@@ -99,6 +100,8 @@ namespace BriviRel.Core
             containerRegistry.Register<PourFuelService, PourFuelService>();
             containerRegistry.Register<ChartFuelService, ChartFuelService>();
             containerRegistry.Register<IReportTemperatureService, ReportTemperatureService>();
+            containerRegistry.Register<IDriverBehaviorReportService, DriverBehaviorReportService>();
+            containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -182,6 +185,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<PourFuelDetailReportPage, PourFuelDetailReportPageViewModel>();
             containerRegistry.RegisterForNavigation<ChartFuelReportPage, ChartFuelReportViewModel>();
             containerRegistry.RegisterForNavigation<TemperatureChartPage, TemperatureChartViewModel>();
+            containerRegistry.RegisterForNavigation<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

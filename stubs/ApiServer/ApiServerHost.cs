@@ -41,6 +41,7 @@ namespace ApiServer
             SignInRoutes.Map(app, store);
             ReportRoutes.Map(app);
             FuelRoutes.Map(app);
+            BehaviorRoutes.Map(app, store);
             SupportRoutes.Map(app, store, SupportStore.Load());
 
             await app.StartAsync();

@@ -16,7 +16,6 @@ using System.Linq;
 using BriviRel.Utilities.Extensions;
 
 using BriviRel.Service;
-using Rg.Plugins.Popup.Events;
 using Rg.Plugins.Popup.Services;
 
 using BriviRel.Service.IService;
