@@ -186,6 +186,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ChartFuelReportPage, ChartFuelReportViewModel>();
             containerRegistry.RegisterForNavigation<TemperatureChartPage, TemperatureChartViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>();
+            containerRegistry.RegisterForNavigation<DriverBehaviorDetailReportPage, DriverBehaviorDetailReportViewModel>();
+            containerRegistry.RegisterForNavigation<DriverBehaviorFilterPage, DriverBehaviorFilterViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

@@ -1,9 +1,12 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using BriviRel.Core;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities.Enums;
+using Syncfusion.SfDataGrid.XForms;
+using Xamarin.Forms;
 using Xunit;
 
 namespace BriviRel.Tests
@@ -26,6 +29,34 @@ namespace BriviRel.Tests
                 vm.ListDataSearch.Select(x => (x.VehicleName, x.BehaviorType, x.CountViolation)));
             Assert.Equal(DateTime.Today.AddDays(-2), vm.ListDataSearch[3].Date);
             Assert.Equal((5, 2), (vm.TotalViolate, vm.TotalDoze));
+        }
+
+        [Fact]
+        public async Task ARowOpensTheImagesOfItsDayVehicleAndBehaviourWhichTheFilterNarrowsBySpeed()
+        {
+            var (host, page, vm) = await ReportHost.OpenAsync<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>("DriverBehaviorSummaryReportPage");
+            vm.DateStart = DateTime.Today.AddDays(-2);
+            vm.DateEnd = DateTime.Today.AddDays(1).AddSeconds(-1);
+            vm.SearchDataCommand.Execute();
+            await ReportHost.Until(() => vm.ListDataSearch.Count == 4 && StaticSettings.ListVehicleOnline != null);
+            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 4);
+            Assert.False(vm.IsHideBehaviorDetail);
+
+            taps[0].Command.Execute(taps[0].Parameter);
+            await ReportHost.Until(() => host.Shown is DriverBehaviorDetailReportPage);
+            var detail = (DriverBehaviorDetailReportViewModel)host.Shown.BindingContext;
+            await ReportHost.Until(() => detail.ListVehiceBehaviorImage.Count == 2);
+            Assert.Equal(new[] { 85, 92 }, detail.ListVehiceBehaviorImage.Select(x => x.Speed));
+            Assert.Equal(AICAMEventType.TiredDriving, detail.Filter.BehaviorType);
+
+            detail.OpenFilterPageCommand.Execute();
+            await ReportHost.Until(() => host.Shown is DriverBehaviorFilterPage);
+            var filter = (DriverBehaviorFilterViewModel)host.Shown.BindingContext;
+            await ReportHost.Until(() => filter.Filter != null);
+            filter.MinSpeed = 90;
+            filter.SetFilterCommand.Execute();
+            await ReportHost.Until(() => host.Shown is DriverBehaviorDetailReportPage && detail.ListVehiceBehaviorImage.Count == 1);
+            Assert.Equal(92, detail.ListVehiceBehaviorImage[0].Speed);
         }
     }
 }

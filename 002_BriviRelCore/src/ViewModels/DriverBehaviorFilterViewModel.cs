@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BriviRel.Core.Constant;
 using BriviRel.Core.Extensions;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
@@ -59,6 +58,8 @@ namespace BriviRel.Core.ViewModels
                 SelectedBehaviorName = Filter.SelectedBehaviorName;
                 SelectedVehicleGroupName = Filter.SelectedVehicleGroupName;
                 SelectedVehicleName = Filter.SelectedVehicleName;
+                MinSpeed = Filter.MinSpeed;
+                MaxSpeed = Filter.MaxSpeed;
             }
         }
         public override void OnNavigatedTo(INavigationParameters parameters)
@@ -216,6 +217,8 @@ namespace BriviRel.Core.ViewModels
         {
             SafeExecute(async () =>
             {
+                Filter.MinSpeed = MinSpeed;
+                Filter.MaxSpeed = MaxSpeed;
                 // The filter is returned as is; all changes were already written to it by the
                 // combobox handlers.
                 await NavigationService.GoBackAsync(new NavigationParameters

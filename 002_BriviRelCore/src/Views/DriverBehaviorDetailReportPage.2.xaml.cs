@@ -11,17 +11,13 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DriverBehaviorDetailReportPage : ContentPage
     {
-        /// <summary>
-        /// Builds the driver-behaviour report page; all bindings resolve against the BindingContext
-        /// set by whoever shows the page.
-        /// </summary>
-        public DriverBehaviorDetailReportPage()
-        {
-            InitializeComponent();
-        }
+        private DriverBehaviorDetailReportPage root;
+        private DateTimePickerView dtStart;
+        private DateTimePickerView dtEnd;
+        private PancakeView btnLayout;
+        private SfListView listview;
 
         /// <summary>
         /// Registers each named view in the page's name scope so lookups by name find the same
@@ -307,7 +303,7 @@ namespace BriviRel.Core.Views
             listview.SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None;
             listview.SetBinding(SfListView.TapCommandProperty, "DetailRowSelectedCommand");
 
-            var itemTemplateLoader = new BehaviorItemTemplateLoader { root = this };
+            var itemTemplateLoader = new BehaviorItemTemplate { root = this };
             var itemTemplate = new DataTemplate(itemTemplateLoader.LoadDataTemplate);
             itemTemplateLoader.parentValues = new object[] { itemTemplate, listview, listGrid, mainGrid, this };
             listview.ItemTemplate = itemTemplate;

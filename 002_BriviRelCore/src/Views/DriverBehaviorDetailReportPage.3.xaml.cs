@@ -6,11 +6,14 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DriverBehaviorDetailReportPage : ContentPage
     {
         private sealed partial class BehaviorItemTemplate
         {
+            internal object[] parentValues;
+
+            internal DriverBehaviorDetailReportPage root;
+
             internal object LoadDataTemplate()
             {
                 // Aspect.Fill stretches the photo to the cell, so its proportions are not kept.

@@ -10,5 +10,14 @@ namespace Xamarin.Forms.Extensions
         {
             return source == null ? new ObservableCollection<T>() : new ObservableCollection<T>(source);
         }
+
+        /// <summary>Adds the items at the end, one by one (each add is announced).</summary>
+        public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+            {
+                collection.Add(item);
+            }
+        }
     }
 }
