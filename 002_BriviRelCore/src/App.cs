@@ -88,8 +88,14 @@ namespace BriviRel.Core
             containerRegistry.Register<IRouteService, RouteService>();
             containerRegistry.RegisterSingleton<IVehicleOnlineHubService, VehicleOnlineHubService>();
             containerRegistry.Register<IStreamCameraService, StreamCameraService>();
+            containerRegistry.RegisterSingleton<IScreenOrientServices, ScreenOrientServices>();
+            containerRegistry.Register<IChangeCameraChannelService, ChangeCameraChannelService>();
             containerRegistry.Register<IVehicleHideService, VehicleHideService>();
             containerRegistry.Register<IVehicleGroupService, VehicleGroupService>();
+            containerRegistry.Register<IMaintenanceService, MaintenanceService>();
+            containerRegistry.Register<IEngineControlService, EngineControlService>();
+            containerRegistry.Register<IPaperService, PaperService>();
+            containerRegistry.Register<IAgencyService, AgencyService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
@@ -136,6 +142,18 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<AccountPage, AccountViewModel>();
             containerRegistry.RegisterForNavigation<DetailVehiclePopup, VehicleInfoViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleDetailPage, VehicleDetailViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceListPage, MaintenanceListViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceDetailPage, MaintenanceDetailViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceSelectPage, MaintenanceSelectViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceCreatePage, MaintenanceCreateViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceUpdatePage, MaintenanceUpdateViewModel>();
+            containerRegistry.RegisterForNavigation<MaintenanceHistoryPage, MaintenanceHistoryViewModel>();
+            containerRegistry.RegisterForNavigation<SendEngineControlPage, SendEngineControlViewModel>();
+            containerRegistry.RegisterForNavigation<PaperHistoriesPage, PaperHistoriesViewModel>();
+            containerRegistry.RegisterForNavigation<SelectPaperTypePage, SelectPaperTypeViewModel>();
+            containerRegistry.RegisterForNavigation<BrandLookUpPage, BrandLookUpViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeLicensePlate, ChangeLicensePlateViewModel>();
             containerRegistry.RegisterForNavigation<ComboboxPage, ComboboxSingleSelectViewModel>();
             containerRegistry.RegisterForNavigation<SupportClientPage, SupportIssueViewModel>();
             containerRegistry.RegisterForNavigation<SupportIssuePage, SupportIssueViewModel>();
@@ -224,6 +242,17 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<CompanyLookUpKeyword, CompanyLookUpKeywordViewModel>();
             containerRegistry.RegisterForNavigation<SOSPage, SOSViewModel>();
             containerRegistry.RegisterForNavigation<SettingsPage, SettingsViewModel>();
+            containerRegistry.RegisterForNavigation<MonitorVideoListPage, MonitorVideoListViewModel>();
+            containerRegistry.RegisterForNavigation<MonitorVideoAddPage, MonitorVideoAddViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleCameraLookup, VehicleCameraLookupViewModel>();
+            containerRegistry.RegisterForNavigation<ChangeCameraChannelPage, ChangeCameraChannelViewModel>();
+            containerRegistry.RegisterForNavigation<SelectCameraChannelCategoryPage, SelectCameraChannelCategoryViewModel>();
+            containerRegistry.RegisterForNavigation<ModifyCameraChannelCategoryPage, ModifyCameraChannelCategoryViewModel>();
+            containerRegistry.RegisterForNavigation<SelectMultiVehiclePage, SelectMultiVehicleViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleCameraMultiSelect, VehicleCameraMultiSelectViewModel>();
+            containerRegistry.RegisterForNavigation<StreamUserMessagePopup, StreamUserMessagePopupViewModel>();
+            containerRegistry.RegisterForNavigation<RequestMoreTimePopup, RequestMoreTimePopupViewModel>();
+            containerRegistry.RegisterForNavigation<PackageCameraPage>();
         }
 
         /// <summary>
@@ -243,6 +272,10 @@ namespace BriviRel.Core
             if (DependencyService.Get<IFireBaseHelperService>() == null)
             {
                 DependencyService.Register<IFireBaseHelperService, FireBaseHelperService>();
+            }
+            if (DependencyService.Get<ICameraSnapShotServices>() == null)
+            {
+                DependencyService.Register<ICameraSnapShotServices, CameraSnapShotServices>();
             }
         }
     }
