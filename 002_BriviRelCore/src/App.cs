@@ -108,6 +108,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IReportTemperatureService, ReportTemperatureService>();
             containerRegistry.Register<IDriverBehaviorReportService, DriverBehaviorReportService>();
             containerRegistry.Register<IDriverInforService, DriverInforService>();
+            containerRegistry.Register<IDownloader, Downloader>();
             containerRegistry.Register<IVerifyCodeService, VerifyCodeService>();
             containerRegistry.Register<ILanguageService, LanguageService>();
             containerRegistry.Register<IRegisterConsultService, RegisterConsultService>();
@@ -206,6 +207,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorDetailReportPage, DriverBehaviorDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorFilterPage, DriverBehaviorFilterViewModel>();
+            containerRegistry.RegisterForNavigation<DriverBehaviorImagePage, DriverBehaviorImageViewModel>();
             containerRegistry.RegisterForNavigation<MenuItemLookUpPage, MenuItemLookUpViewModel>();
             containerRegistry.RegisterForNavigation<AlertOnlinePage, AlertOnlineViewModel>();
             containerRegistry.RegisterForNavigation<SelectAlertTypePage, SelectAlertTypePageViewModel>();

@@ -28,6 +28,9 @@ namespace BriviRel.Entities
 
         public int Channel { get; set; }
 
+        /// <summary>The camera channel's name, from the vehicle's channels.</summary>
+        public string ChannelName { get; set; }
+
         public int HeartRate { get; set; }
 
         /// <summary>1: the driver's face was recognised.</summary>

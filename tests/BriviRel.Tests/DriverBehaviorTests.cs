@@ -32,7 +32,7 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task ARowOpensTheImagesOfItsDayVehicleAndBehaviourWhichTheFilterNarrowsBySpeed()
+        public async Task ARowOpensTheImagesOfItsDayVehicleAndBehaviourWhichTheFilterNarrowsBySpeedAndAnImageOpensItsPage()
         {
             var (host, page, vm) = await ReportHost.OpenAsync<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>("DriverBehaviorSummaryReportPage");
             vm.DateStart = DateTime.Today.AddDays(-2);
@@ -57,6 +57,14 @@ namespace BriviRel.Tests
             filter.SetFilterCommand.Execute();
             await ReportHost.Until(() => host.Shown is DriverBehaviorDetailReportPage && detail.ListVehiceBehaviorImage.Count == 1);
             Assert.Equal(92, detail.ListVehiceBehaviorImage[0].Speed);
+
+            var list = host.Shown.Descendants().OfType<Syncfusion.ListView.XForms.SfListView>().Single();
+            list.TapCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(detail.ListVehiceBehaviorImage[0]));
+            await ReportHost.Until(() => host.Shown is DriverBehaviorImagePage);
+            var image = (DriverBehaviorImageViewModel)host.Shown.BindingContext;
+            Assert.Equal(("29C12345", 92, "Ngủ gật", "Phạm Văn Đức"), (image.VehicleName, image.Speed, image.BehaviorName, image.DriverName));
+            image.NextImageCommand.Execute();
+            Assert.Equal(0, image.Index);
         }
     }
 }

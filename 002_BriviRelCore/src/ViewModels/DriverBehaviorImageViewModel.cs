@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Entities;
 using BriviRel.Entities.Enums;
 using BriviRel.Service;

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BriviRel.Entities.Resources;
 using BriviRel.Entities;
 using BriviRel.Core.Resources;
 
