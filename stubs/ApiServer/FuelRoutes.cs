@@ -50,7 +50,7 @@ namespace ApiServer
             {
                 lock (store)
                 {
-                    var vehicle = store.Vehicles.FirstOrDefault(v => v.CompanyId == request.CompanyID && v.VehiclePlate == request.VehiclePlate);
+                    var vehicle = store.Vehicles.FirstOrDefault(v => v.CompanyId == request.CompanyID && Plate(v.VehiclePlate) == Plate(request.VehiclePlate));
                     return vehicle == null ? new List<object>() : store.Tracks(request.CompanyID, new[] { vehicle.VehicleId }, request.FromDate, request.ToDate)
                         .SelectMany(t => t.Points).Where(p => p.Temperature != null)
                         .Select(p => (object)new { Time = p.At, Temperatures = new[] { p.Temperature }, VelocityGPS = p.Speed, p.Km, MachineStatus = p.EngineOn })
@@ -58,6 +58,9 @@ namespace ApiServer
                 }
             });
         }
+
+        /// <summary>A plate as written with or without its separators ("29C-123.45", "29C12345").</summary>
+        private static string Plate(string plate) => new string((plate ?? string.Empty).Where(char.IsLetterOrDigit).ToArray());
 
         private static IEnumerable<object> Numbered(IEnumerable<Track> tracks, Func<Track, int, object> row)
         {

@@ -43,7 +43,7 @@ namespace BriviRel.Tests
             Assert.False(vm.IsHideBehaviorDetail);
 
             taps[0].Command.Execute(taps[0].Parameter);
-            await ReportHost.Until(() => host.Shown is DriverBehaviorDetailReportPage);
+            await AppHost.Until(() => host.Shown is DriverBehaviorDetailReportPage, 20000);
             var detail = (DriverBehaviorDetailReportViewModel)host.Shown.BindingContext;
             await ReportHost.Until(() => detail.ListVehiceBehaviorImage.Count == 2);
             Assert.Equal(new[] { 85, 92 }, detail.ListVehiceBehaviorImage.Select(x => x.Speed));

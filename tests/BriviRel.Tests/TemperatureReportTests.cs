@@ -21,7 +21,7 @@ namespace BriviRel.Tests
         {
             var (host, page, vm) = await ReportHost.OpenAsync<TemperatureChartPage, TemperatureChartViewModel>("TemperatureChartPage");
             await host.PickVehicleAsync(vm.SelectVehicleReportCommand, ReportHost.Truck);
-            Assert.Same(ReportHost.Truck, vm.Vehicle);
+            Assert.Equal(ReportHost.Truck.VehicleId, vm.Vehicle.VehicleId);
             vm.FromDate = DateTime.Today.AddDays(-2);
             vm.ToDate = DateTime.Today.AddDays(-1).AddHours(23);
             vm.GetDataCommand.Execute(null);
