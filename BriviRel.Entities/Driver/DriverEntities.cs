@@ -7,6 +7,8 @@ namespace BriviRel.Entities
     {
         public int Id { get; set; }
 
+        public string EmployeeCode { get; set; }
+
         public string DisplayName { get; set; }
 
         public string DriverLicense { get; set; }

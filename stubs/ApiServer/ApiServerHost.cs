@@ -32,7 +32,8 @@ namespace ApiServer
             HomeRoutes.Map(app, store);
             VehicleHideRoutes.Map(app, store, vehicles);
             VehicleGroupRoutes.Map(app, store, vehicles);
-            TransportRoutes.Map(app, store, vehicles, TransportStore.Load());
+            var transport = TransportStore.Load();
+            TransportRoutes.Map(app, store, vehicles, transport);
             KpiRoutes.Map(app, store, KpiStore.Load());
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);
@@ -49,6 +50,8 @@ namespace ApiServer
             GeocodeRoutes.Map(app, store);
             SignInRoutes.Map(app, store);
             ReportRoutes.Map(app);
+            FuelRoutes.Map(app);
+            BehaviorRoutes.Map(app, store, transport);
             SupportRoutes.Map(app, store, SupportStore.Load());
 
             await app.StartAsync();

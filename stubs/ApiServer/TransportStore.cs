@@ -88,6 +88,8 @@ namespace ApiServer
 
         public string LicenseTypeName { get; set; }
 
+        public string EmployeeCode { get; set; }
+
         public int? ExpireLicenseDaysAhead { get; set; }
 
         public DateTime? ExpireLicenseDate { get; set; }

@@ -80,7 +80,7 @@ namespace BriviRel.Tests
         public async Task ADriversCardSwipedInAPickedVehicleIsKeptAndListedInTheHistory()
         {
             var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
-            await Until(() => swipe.ListDriver?.Count == 12);
+            await Until(() => swipe.ListDriver?.Count == 15);
 
             swipe.SelectVehicleCommand.Execute(null);
             await Until(() => AppHost.Shown(app) is VehicleLookUp);
@@ -109,7 +109,7 @@ namespace BriviRel.Tests
         public async Task ADriverTheCompanyDoesNotListIsTypedInWithoutAccentsAndSwipedWithNoId()
         {
             var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
-            await Until(() => swipe.ListDriver?.Count == 12);
+            await Until(() => swipe.ListDriver?.Count == 15);
             swipe.SelectVehicleCommand.Execute(null);
             await Until(() => AppHost.Shown(app) is VehicleLookUp);
             var lookUp = Shown<VehicleLookUpViewModel>(app);
@@ -170,10 +170,10 @@ namespace BriviRel.Tests
         public async Task TheCompanysDriversLoadTenAtATimeAndADriverDeletedWhenTheUserAgreesIsGone()
         {
             var (_, drivers) = await OpenAsync<ListDriverViewModel>("ListDriverPage");
-            await Until(() => drivers.ListDriverSearch.Count == 12);
+            await Until(() => drivers.ListDriverSearch.Count == 15);
             Assert.Equal(10, drivers.ListDriverDisplay.Count);
             drivers.LoadMoreItemsCommand.Execute(null);
-            Assert.Equal(12, drivers.ListDriverDisplay.Count);
+            Assert.Equal(15, drivers.ListDriverDisplay.Count);
 
             drivers.SearchedText = "cuong";
             drivers.SearchDriverCommand.Execute(null);
@@ -189,7 +189,7 @@ namespace BriviRel.Tests
             drivers.DeleteDriverCommand.Execute(driver);
             await Until(() => drivers.ListDriverDisplay.Count == 0);
             var left = await PrismApplicationBase.Current.Container.Resolve<IDriverInforService>().GetListDriverByCompanyId(101);
-            Assert.Equal(11, left.Count);
+            Assert.Equal(14, left.Count);
             Assert.DoesNotContain(left, x => x.Id == driver.Id);
         }
     }

@@ -40,6 +40,9 @@ namespace BriviRel.Core.Views
         public static readonly BindableProperty PickerModeProperty =
             BindableProperty.Create(nameof(PickerMode), typeof(PickerMode), typeof(DateTimePickerView), PickerMode.Popup);
 
+        public static readonly BindableProperty IconSizeProperty =
+            BindableProperty.Create("IconSize", typeof(double), typeof(DateTimePickerView), -1d);
+
         private readonly Frame frame;
         private readonly DatePicker datePicker = new DatePicker { Format = "dd/MM/yyyy" };
         private readonly TimePicker timePicker = new TimePicker { Format = "HH:mm" };
