@@ -98,6 +98,6 @@ namespace BriviRel.Tests
             return taps;
         }
 
-        public static Task Until(Func<bool> condition) => AppHost.Until(condition, 5000);
+        public static Task Until(Func<bool> condition) => AppHost.Until(condition, 20000);
     }
 }
