@@ -2,16 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using ApiServer;
 using BriviRel.Core;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
-using BriviRel.Service;
 using ClosedXML.Excel;
 using Prism;
 using Prism.Ioc;
-using Prism.Navigation;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Forms;
@@ -32,22 +29,19 @@ namespace BriviRel.Tests
 
         public IContainerProvider Container => PrismApplicationBase.Current.Container;
 
-        /// <summary>Signs "demo" in, shows the main page and opens the report by its menu key, which the home menu serves.</summary>
+        /// <summary>Signs "demo" in on the sign-in page and opens the report from the home menu's item of its menu key.</summary>
         public static async Task<(ReportHost Host, TPage Page, TViewModel ViewModel)> OpenAsync<TPage, TViewModel>(string menuKey)
             where TPage : Page
         {
-            await PopupNavigation.Instance.PopAllAsync(false);
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            StaticSettings.ListVehicleOnline = null;
-            var host = new ReportHost { App = HeadlessPlatform.Invoke(() => new SyviNex(null)) };
-            StaticSettings.User = await host.Container.Resolve<IAuthenticationService>().Login(new LoginRequest { UserName = "demo", Password = "Fleet@2024", AppID = (int)BriviRel.Core.App.AppType });
-            var navigation = host.Container.Resolve<INavigationService>();
-            await navigation.NavigateAsync("/MainPage");
-            var menu = await host.Container.Resolve<IHomeService>().GetHomeMenuAsync((int)BriviRel.Core.App.AppType, "en");
-            Assert.Contains(menu, x => x.MenuKey == menuKey);
-            await navigation.NavigateAsync($"NavigationPage/{menuKey}", null, true);
-            var page = Assert.IsType<TPage>(host.Shown);
+            var host = new ReportHost { App = (await VehicleOnlineTests.SignInAsync()).App };
+            var tab = (ViewModelBase)((MainPage)host.App.MainPage).CurrentPage.BindingContext;
+            tab.PushMenuItemLookUpPageCommand.Execute(null);
+            await Until(() => host.Shown is MenuItemLookUpPage);
+            var menu = (MenuItemLookUpViewModel)host.Shown.BindingContext;
+            await Until(() => menu.ListMenuItems.Any());
+            menu.SelectMenuItemCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+            await Until(() => host.Shown is TPage);
+            var page = (TPage)host.Shown;
             return (host, page, Assert.IsType<TViewModel>(page.BindingContext));
         }
 

@@ -10,7 +10,7 @@ using Xamarin.Forms.Xaml;
 namespace BriviRel.Core.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class StopParkingVehicleReportPage : ContentPage
+    public partial class StopParkingVehicleReportPage : ContentPage, Prism.Navigation.IDestructible
     {
         public StopParkingVehicleReportPage()
         {
@@ -20,14 +20,14 @@ namespace BriviRel.Core.Views
             SyncNotificationHelper.StopParking = 0;
         }
 
-        protected override void OnDisappearing()
+        // Once the page is closed: the vehicle look-up covering it must not empty its grid.
+        public void Destroy()
         {
             // The source and columns are detached before Dispose, so after this the grid cannot be
             // shown again by this page instance.
             StopParkingVehicleReportGrid.ItemsSource = null;
             StopParkingVehicleReportGrid.Columns.Clear();
             StopParkingVehicleReportGrid.Dispose();
-            base.OnDisappearing();
         }
 
         private static DataTemplate CreateAirConditionerHeaderTemplate()
