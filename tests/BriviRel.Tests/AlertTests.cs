@@ -145,7 +145,7 @@ namespace BriviRel.Tests
         public async Task TheMenusAlertSettingsListTheUsersRulesFilterThemAndDeleteOne()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
-            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            await AppHost.OpenMenuItemAsync(app, "AlertSettingListingPage");
             var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
             await Until(() => settings.ListUserAlertConfig.Count == 2);
             Assert.Equal(new[] { "07H-09H", "17H-18H" }, settings.ListUserAlertConfig.Single(x => x.Id == 1).ListReceiveTimes);
@@ -195,7 +195,7 @@ namespace BriviRel.Tests
         public async Task ANewRuleIsMadeInThreeStepsAndKeptByTheServer()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
-            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            await AppHost.OpenMenuItemAsync(app, "AlertSettingListingPage");
             var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
             await Until(() => settings.ListUserAlertConfig.Count == 2);
 
@@ -226,7 +226,7 @@ namespace BriviRel.Tests
         public async Task ARuleNeedsTypesAndVehiclesAndMayNotRepeatAVehiclesAlertAtAnHour()
         {
             var (app, account) = await SignInAsync("demo", "Fleet@2024");
-            await account.NavigationService.NavigateAsync("NavigationPage/AlertSettingListingPage", null, true);
+            await AppHost.OpenMenuItemAsync(app, "AlertSettingListingPage");
             var settings = await ShownAsync<AlertSettingListingPage, AlertSettingListingViewModel>(app);
             await Until(() => settings.ListUserAlertConfig.Count == 2);
             settings.AddNewCommand.Execute(null);

@@ -66,6 +66,15 @@ namespace BriviRel.Tests
             return page;
         });
 
+        /// <summary>Taps the title bar's menu on the main page's tab shown, then the item of the menu key, as the user does.</summary>
+        public static async Task OpenMenuItemAsync(Application app, string menuKey)
+        {
+            ((BriviRel.Core.ViewModels.ViewModelBase)((TabbedPage)app.MainPage).CurrentPage.BindingContext).PushMenuItemLookUpPageCommand.Execute(null);
+            BriviRel.Core.ViewModels.MenuItemLookUpViewModel menu = null;
+            await Until(() => (menu = Shown(app).BindingContext as BriviRel.Core.ViewModels.MenuItemLookUpViewModel)?.ListMenuItems.Any() == true, 10000);
+            menu.SelectMenuItemCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+        }
+
         /// <summary>Opens "/MainPage" as the app does after sign-in and waits until it has loaded the vehicles online.</summary>
         public static async Task OpenMainPageAsync()
         {

@@ -21,12 +21,7 @@ namespace BriviRel.Tests
         public async Task TheAgenciesAreSearchedWithoutAccentsAndOneGivesTheRouteToIt()
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
-            var tab = (ViewModelBase)((MainPage)app.MainPage).CurrentPage.BindingContext;
-            tab.PushMenuItemLookUpPageCommand.Execute(null);
-            await Until(() => AppHost.Shown(app) is MenuItemLookUpPage);
-            var menu = Shown<MenuItemLookUpViewModel>(app);
-            await Until(() => menu.ListMenuItems.Any());
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "BrandLookUpPage")));
+            await AppHost.OpenMenuItemAsync(app, "BrandLookUpPage");
             await Until(() => AppHost.Shown(app) is BrandLookUpPage);
             var lookUp = Shown<BrandLookUpViewModel>(app);
             await Until(() => lookUp.ListBrandLookUp.Count == 4);

@@ -104,10 +104,7 @@ namespace BriviRel.Tests
 
             foreach (var (key, shown) in new[] { ("CompanyLookUpKeyword", typeof(CompanyLookUpKeyword)), ("SupportFeePage", typeof(SupportFeePage)) })
             {
-                TapTitleBar(app, x => x.PushMenuItemLookUpPageCommand);
-                await Until(() => AppHost.Shown(app).BindingContext is MenuItemLookUpViewModel menu && menu.ListMenuItems.Any());
-                var menu = (MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext;
-                menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == key)));
+                await AppHost.OpenMenuItemAsync(app, key);
                 await Until(() => AppHost.Shown(app).GetType() == shown);
                 await app.MainPage.Navigation.PopModalAsync(false);
             }

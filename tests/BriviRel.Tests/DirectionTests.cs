@@ -29,10 +29,7 @@ namespace BriviRel.Tests
             var map = (OnlinePageViewModel)main.Children.OfType<OnlinePageNoCluster>().Single().BindingContext;
             if (fromMenu)
             {
-                ((ViewModelBase)main.CurrentPage.BindingContext).PushMenuItemLookUpPageCommand.Execute(null);
-                var menu = await ShownModel<MenuItemLookUpViewModel>();
-                await Until(() => menu.ListMenuItems.Any());
-                menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "DirectionPage")));
+                await AppHost.OpenMenuItemAsync(app, "DirectionPage");
             }
             else
             {

@@ -25,12 +25,7 @@ namespace BriviRel.Tests
         private static async Task<(Application App, SendEngineControlViewModel Page)> OpenAsync(string code)
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
-            var tab = (ViewModelBase)((MainPage)app.MainPage).CurrentPage.BindingContext;
-            tab.PushMenuItemLookUpPageCommand.Execute(null);
-            await Until(() => AppHost.Shown(app) is MenuItemLookUpPage);
-            var menu = Shown<MenuItemLookUpViewModel>(app);
-            await Until(() => menu.ListMenuItems.Any());
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "SendEngineControlPage")));
+            await AppHost.OpenMenuItemAsync(app, "SendEngineControlPage");
             await Until(() => AppHost.Shown(app) is SendEngineControlPage);
             var page = Shown<SendEngineControlViewModel>(app);
             page.SelectVehicleCommand.Execute(null);

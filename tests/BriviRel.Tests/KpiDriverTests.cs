@@ -42,12 +42,7 @@ namespace BriviRel.Tests
                 ((ViewModelBase)PopupNavigation.Instance.PopupStack.Last().BindingContext).ClosePageCommand.Execute(null);
             }
             await AppHost.Until(() => app.MainPage is MainPage && PopupNavigation.Instance.PopupStack.Count == 0, 5000);
-            var tab = (ViewModelBase)((MainPage)app.MainPage).Children.OfType<ListVehiclePage>().Single().BindingContext;
-            tab.PushMenuItemLookUpPageCommand.Execute(null);
-            await AppHost.Until(() => AppHost.Shown(app) is MenuItemLookUpPage, 5000);
-            var menu = Shown<MenuItemLookUpViewModel>(app);
-            await AppHost.Until(() => menu.ListMenuItems.Any(), 5000);
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+            await AppHost.OpenMenuItemAsync(app, menuKey);
             return app;
         }
 

@@ -29,12 +29,7 @@ namespace BriviRel.Tests
         private static async Task<(Application App, MaintenanceListViewModel List)> OpenAsync()
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
-            var tab = (ViewModelBase)((MainPage)app.MainPage).CurrentPage.BindingContext;
-            tab.PushMenuItemLookUpPageCommand.Execute(null);
-            await Until(() => AppHost.Shown(app) is MenuItemLookUpPage);
-            var menu = Shown<MenuItemLookUpViewModel>(app);
-            await Until(() => menu.ListMenuItems.Any());
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "MaintenanceListPage")));
+            await AppHost.OpenMenuItemAsync(app, "MaintenanceListPage");
             await Until(() => AppHost.Shown(app) is MaintenanceListPage);
             var list = Shown<MaintenanceListViewModel>(app);
             await Until(() => list.ListMaintenanceVehicle.Count == 3 && list.ChartDataSource.Count == 3);

@@ -34,12 +34,7 @@ namespace BriviRel.Tests
             where TPage : Page
         {
             var host = new ReportHost { App = (await VehicleOnlineTests.SignInAsync()).App };
-            var tab = (ViewModelBase)((MainPage)host.App.MainPage).CurrentPage.BindingContext;
-            tab.PushMenuItemLookUpPageCommand.Execute(null);
-            await Until(() => host.Shown is MenuItemLookUpPage);
-            var menu = (MenuItemLookUpViewModel)host.Shown.BindingContext;
-            await Until(() => menu.ListMenuItems.Any());
-            menu.SelectMenuItemCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+            await AppHost.OpenMenuItemAsync(host.App, menuKey);
             await Until(() => host.Shown is TPage);
             var page = (TPage)host.Shown;
             return (host, page, Assert.IsType<TViewModel>(page.BindingContext));

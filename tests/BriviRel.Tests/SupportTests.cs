@@ -49,12 +49,14 @@ namespace BriviRel.Tests
             LanguageID = 2
         });
 
-        /// <summary>Opens the issue follow-up as the vehicle list's support button does.</summary>
+        /// <summary>Opens the issue follow-up of TAI-01 from the "Help" entry of its sheet in the vehicle list.</summary>
         private static async Task<SupportIssueViewModel> OpenIssuesAsync(Application app)
         {
-            var result = await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/SupportIssuePage",
-                new NavigationParameters { { "Vehicle", new Vehicle { VehicleId = 1001, PrivateCode = "TAI-01" } } }, true);
-            Assert.Null(result.Exception);
+            var page = (ListVehiclePage)((MainPage)app.MainPage).CurrentPage;
+            var list = (GroupListVehicleViewModel)page.BindingContext;
+            await Until(() => list.ListVehicle.Any(x => x.PrivateCode == "TAI-01"));
+            await VehicleListTests.TapVehicleAsync(page, list, "TAI-01");
+            await VehicleListTests.CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.HelpCustomer);
             var issues = await ShownAsync<SupportIssueViewModel>(app);
             await Until(() => issues.WaitingProcessIssueCount + issues.ProcessingIssueCount > 0 && !issues.IsBusy);
             return issues;

@@ -37,18 +37,11 @@ namespace BriviRel.Tests
             return (T)AppHost.Shown(app).BindingContext;
         }
 
-        /// <summary>Opens the page as the menu does, modally in a navigation page.</summary>
-        private static async Task OpenAsync(string page)
-        {
-            var result = await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/" + page, null, true);
-            Assert.Null(result.Exception);
-        }
-
         [Fact]
         public async Task HidingAVehicleListsItWithItsHistoryAndUnhidingTakesItOff()
         {
             var app = await SignInAsync();
-            await OpenAsync("VehicleHideListPage");
+            await AppHost.OpenMenuItemAsync(app, "VehicleHideListPage");
             var list = await ShownAsync<VehicleHideViewModel>(app);
             await Until(() => list.ListVehicleHide?.Count > 0);
             var hidden = Assert.Single(list.ListVehicleHide);
@@ -96,7 +89,7 @@ namespace BriviRel.Tests
         public async Task TheHiddenListExportsToExcel()
         {
             var app = await SignInAsync();
-            await OpenAsync("VehicleHideListPage");
+            await AppHost.OpenMenuItemAsync(app, "VehicleHideListPage");
             var list = await ShownAsync<VehicleHideViewModel>(app);
             await Until(() => list.ListVehicleHide?.Count > 0);
 
@@ -115,7 +108,7 @@ namespace BriviRel.Tests
         {
             var app = await SignInAsync();
             StaticSettings.ListVehicleOnline.Single(x => x.VehicleId == 1002).Flags = 1;
-            await OpenAsync("VehicleHideListPage");
+            await AppHost.OpenMenuItemAsync(app, "VehicleHideListPage");
             var list = await ShownAsync<VehicleHideViewModel>(app);
             await Until(() => list.ListVehicleHide?.Count == 2);
 

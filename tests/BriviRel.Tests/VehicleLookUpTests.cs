@@ -1,104 +1,81 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core;
+using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
-using BriviRel.Entities;
-using Prism;
-using Prism.Ioc;
-using Prism.Navigation;
 using Xamarin.Forms;
 using Xunit;
 using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace BriviRel.Tests
 {
-    /// <summary>The vehicle pickers: what they offer and what they hand back to the asking page.</summary>
+    /// <summary>The vehicle pickers, as the screens open them: what they offer and what they hand back.</summary>
     public class VehicleLookUpTests
     {
-        /// <summary>Receives what a picker hands back, as the asking page does in OnNavigatedTo.</summary>
-        private class AskingPage : ContentPage, INavigationAware
+        private static async Task<T> ShownAsync<T>(Application app) where T : class
         {
-            public INavigationParameters Answer { get; private set; }
-
-            public void OnNavigatedFrom(INavigationParameters parameters) { }
-
-            public void OnNavigatedTo(INavigationParameters parameters) => Answer = parameters;
-        }
-
-        private class Asking : IPlatformInitializer
-        {
-            public void RegisterTypes(IContainerRegistry containerRegistry) => containerRegistry.RegisterForNavigation<AskingPage>();
-        }
-
-        private static List<VehicleOnline> Fleet() => new List<VehicleOnline>
-        {
-            new VehicleOnline { VehicleId = 1, PrivateCode = "TAI-02", VehiclePlate = "29C-678.90", GroupIDs = "11,12" },
-            new VehicleOnline { VehicleId = 2, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45", GroupIDs = "11" },
-            new VehicleOnline { VehicleId = 3, PrivateCode = "KHACH-01", VehiclePlate = "30E-111.22", GroupIDs = "12" },
-            new VehicleOnline { VehicleId = 4, PrivateCode = "AN-01", VehiclePlate = "30E-999.99", GroupIDs = "11", Flags = 2 }
-        };
-
-        private static async Task<(Application App, AskingPage Asking, T Picker)> OpenAsync<T>(string page, NavigationParameters parameters)
-        {
-            AppHost.ClearSettings();
-            var app = new SyviNex(new Asking());
-            StaticSettings.ListVehicleOnline = Fleet();
-            var navigation = PrismApplicationBase.Current.Container.Resolve<INavigationService>();
-            await navigation.NavigateAsync("/NavigationPage/AskingPage");
-            var asking = (AskingPage)AppHost.Shown(app);
-            await navigation.NavigateAsync("BaseNavigationPage/" + page, parameters, true, true);
-            return (app, asking, Assert.IsType<T>(AppHost.Shown(app).BindingContext));
+            T viewModel = null;
+            await AppHost.Until(() => (viewModel = AppHost.Shown(app).BindingContext as T) != null, 10000);
+            return viewModel;
         }
 
         [Fact]
-        public async Task VehicleLookUpOffersTheGroupsVehiclesAndHandsBackTheTappedOne()
+        public async Task TheMapsLookUpOffersTheChosenGroupsVehiclesAndHandsBackTheSearchedOne()
         {
-            var (app, asking, picker) = await OpenAsync<VehicleLookUpViewModel>("VehicleLookUp", new NavigationParameters
-            {
-                { "VehicleLookUpType", VehicleLookUpType.SearchSingle }, { "VehicleGroupsSelected", new[] { 11 } }, { "IsShowSelectedAll", true }
-            });
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var main = (MainPage)app.MainPage;
+            main.CurrentPage = main.Children.OfType<OnlinePageNoCluster>().Single();
+            var map = (OnlinePageViewModel)main.CurrentPage.BindingContext;
+            map.SelectVehicleGroupCommand.Execute(null);
+            var groups = await ShownAsync<VehicleGroupLookUpViewModel>(app);
+            await AppHost.Until(() => groups.ListVehicleGroup.Count > 0, 10000);
+            groups.SelectedTapGroupCommand.Execute(new ItemTappedEventArgs(groups.ListVehicleGroup.Single(x => x.Group.PK_VehicleGroupID == 11)));
+            groups.ConfirmCommand.Execute(null);
+            await AppHost.Until(() => map.VehicleGroups?.Length == 1, 10000);
 
+            map.SelectVehicleCommand.Execute(null);
+            var picker = await ShownAsync<VehicleLookUpViewModel>(app);
             Assert.Equal(new[] { "TAI-01", "TAI-02" }, picker.ListVehicle.Select(x => x.PrivateCode));
             picker.SearchVehicleCommand.Execute(new TextChangedEventArgs("", "678"));
             picker.TapListVehicleCommand.Execute(new ItemTappedEventArgs(Assert.Single(picker.ListVehicle)));
 
-            await AppHost.Until(() => AppHost.Shown(app) == asking && asking.Answer?.GetValue<Vehicle>("Vehicle")?.VehicleId == 1, 10000);
+            await AppHost.Until(() => map.CarSearch == "TAI-02", 10000);
         }
 
         [Fact]
-        public async Task VehicleLookUpForHidingOffersHiddenVehiclesAndAllComesBackAsVehicleZero()
+        public async Task TheHiddenListsLookUpOffersHiddenVehiclesAndAllComesBackAsEveryVehicle()
         {
-            var (app, asking, picker) = await OpenAsync<VehicleLookUpViewModel>("VehicleLookUp", new NavigationParameters
-            {
-                { "VehicleLookUpType", VehicleLookUpType.NonHidden }, { "IsShowAllVehicle", true }
-            });
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            await AppHost.OpenMenuItemAsync(app, "VehicleHideListPage");
+            var hidden = await ShownAsync<VehicleHideViewModel>(app);
+            hidden.SelectVehicleNoHideCommand.Execute();
+            var picker = await ShownAsync<VehicleLookUpViewModel>(app);
 
             Assert.Contains(picker.ListVehicle, x => x.PrivateCode == "AN-01");
             ((VehicleLookUp)AppHost.Shown(app)).FindByName<Label>("selectedAll").GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(null);
 
-            await AppHost.Until(() => asking.Answer?.GetValue<Vehicle>("Vehicle")?.VehicleId == 0, 10000);
+            await AppHost.Until(() => hidden.SelectedVehicle == MobileResource.Common_Label_All && hidden.ListVehicleHide?.Any(x => x.PrivateCode == "AN-01") == true, 10000);
         }
-    
+
         [Fact]
-        public async Task SelectVehiclePageOffersTheVisibleVehiclesAndHandsBackTheTappedOne()
+        public async Task SelectVehiclePageOffersTheVisibleVehiclesAndHandsBackTheSearchedOne()
         {
-            AppHost.ClearSettings();
-            var app = new SyviNex(new Asking());
-            StaticSettings.ListVehicleOnline = Fleet();
-            var navigation = PrismApplicationBase.Current.Container.Resolve<INavigationService>();
-            await navigation.NavigateAsync("/NavigationPage/AskingPage");
-            var asking = (AskingPage)AppHost.Shown(app);
-            await navigation.NavigateAsync("NavigationPage/SelectVehiclePage");
-            var picker = Assert.IsType<SelectVehicleViewModel>(AppHost.Shown(app).BindingContext);
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var account = (ViewModelBase)((MainPage)app.MainPage).Children.OfType<AccountPage>().Single().BindingContext;
+            account.PushSupportPageCommand.Execute(null);
+            (await ShownAsync<SupportIssueViewModel>(app)).PushChangeCameraChannelPageCommand.Execute();
+            var setup = await ShownAsync<ChangeCameraChannelViewModel>(app);
+            setup.SelectSupportVehicleCommand.Execute();
+            var picker = await ShownAsync<SelectVehicleViewModel>(app);
+            await AppHost.Until(() => picker.ListVehicle.Count > 0, 10000);
 
-            Assert.Equal(new[] { "KHACH-01", "TAI-01", "TAI-02" }, picker.ListVehicle.Select(x => x.PrivateCode));
-            picker.SearchCommand.Execute(new TextChangedEventArgs("", "khach"));
+            Assert.Equal(new[] { "CON-01", "KHACH-01", "KHACH-02", "TAI-01", "TAI-02" }, picker.ListVehicle.Select(x => x.PrivateCode));
+            picker.SearchCommand.Execute(new TextChangedEventArgs("", "khach-02"));
             await AppHost.Until(() => picker.ListVehicle.Count == 1, 10000);
-            picker.SelectVehicleCommand.Execute(new ItemTappedEventArgs(Assert.Single(picker.ListVehicle)));
+            picker.SelectVehicleCommand.Execute(new ItemTappedEventArgs(picker.ListVehicle.Single()));
 
-            await AppHost.Until(() => asking.Answer?.GetValue<VehicleOnline>("Vehicle")?.VehicleId == 3, 10000);
+            await AppHost.Until(() => AppHost.Shown(app).BindingContext == setup && setup.SelectedVehicle?.VehicleId == 1004, 10000);
         }
     }
 }
