@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlFilePath("Views\\SupportIssue\\Support\\SupportDetailPage.xaml")]
     public partial class SupportDetailPage : global::Xamarin.Forms.ContentPage
     {
     	

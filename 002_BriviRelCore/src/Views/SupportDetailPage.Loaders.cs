@@ -3,14 +3,11 @@ using Xamarin.Forms;
 namespace BriviRel.Core.Views
 {
     /// <summary>
-    /// The name InitializeComponent fills (the page as "root") and the loaders of its two lists'
-    /// rows: the guidance questions (CreateQuestionTemplate) and the lock-vehicle reasons
+    /// The loaders of its two lists' rows: the guidance questions (CreateQuestionTemplate) and the lock-vehicle reasons
     /// (CreateQuestionItemView), whose options are built by CreateReasonItemTemplate.
     /// </summary>
     public partial class SupportDetailPage
     {
-        private SupportDetailPage root;
-
         /// <summary>One option of a question: its tick box and text.</summary>
         private object CreateOptionItemView() => CreateReasonItemTemplate().CreateContent();
 
