@@ -268,6 +268,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<PourFuelDetailReportPage, PourFuelDetailReportPageViewModel>();
             containerRegistry.RegisterForNavigation<ChartFuelReportPage, ChartFuelReportViewModel>();
             containerRegistry.RegisterForNavigation<TemperatureChartPage, TemperatureChartViewModel>();
+            containerRegistry.RegisterForNavigation<ReportDetailTemperaturePage, ReportDetailTemperaturePageViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorDetailReportPage, DriverBehaviorDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorFilterPage, DriverBehaviorFilterViewModel>();

@@ -15,9 +15,14 @@ namespace BriviRel.Entities.ResponeEntity
 
         public DateTime EndTime { get; set; }
 
+        /// <summary>The start and end, as the row's detail shows them.</summary>
+        public string ShowDateDetailSTR { get; set; }
+
         public double Kilometer { get; set; }
 
         public double? Temperature { get; set; }
+
+        public int NumberOfSensors { get; set; }
 
         public string NumberOfSensorsSTR { get; set; }
 

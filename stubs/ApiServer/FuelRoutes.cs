@@ -149,11 +149,12 @@ namespace ApiServer
             return runs.Select((x, i) => (object)new
             {
                 OrderNumber = i + 1,
-                x.Track.Vehicle.VehicleId,
+                FK_VehicleID = x.Track.Vehicle.VehicleId,
                 x.Track.Vehicle.PrivateCode,
                 x.Track.Vehicle.VehiclePlate,
                 StartTime = x.Start.At,
                 EndTime = x.End.At,
+                ShowDateDetailSTR = $"{x.Start.At:HH:mm dd/MM/yyyy} - {x.End.At:HH:mm dd/MM/yyyy}",
                 Kilometer = Math.Round(x.Track.GpsKm(x.Start, x.End), 2),
                 x.Start.Temperature,
                 NumberOfSensors = 1,

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace BriviRel.Core.Views;
 
 /// <seealso cref="ContentPage" />
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ReportDetailTemperaturePage : ContentPage
 {
 }

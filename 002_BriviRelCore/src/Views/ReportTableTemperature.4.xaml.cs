@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReportTableTemperature : ContentPage
     {
         private DataTemplate CreateTemperatureCellTemplate()
@@ -49,23 +48,6 @@ namespace BriviRel.Core.Views
                 label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
                 return label;
             });
-        }
-
-        /// <summary>
-        /// Looks in the page's resources first, then the application's, so a page-level key
-        /// overrides an application-wide one with the same name.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
         }
     }
 }

@@ -2,7 +2,6 @@ using BriviRel.Core.Helpers;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
 using BriviRel.Service;
-using BriviRel.Service.GraphFigures;
 using BriviRel.Utilities;
 using Prism.Navigation;
 using Syncfusion.SfDataGrid.XForms;
@@ -65,19 +64,6 @@ namespace BriviRel.Core.Views
 			var stackLayout = new StackLayout();
 			stackLayout.Children.Add(label);
 			return stackLayout;
-		}
-
-		/// <summary>
-		/// Looks in this page's own resources first, then falls back to the application resources.
-		/// The fallback indexer throws if the key is missing there too.
-		/// </summary>
-		private object FindStaticResource(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out object value))
-			{
-				return value;
-			}
-			return Application.Current.Resources[key];
 		}
 	}
 }

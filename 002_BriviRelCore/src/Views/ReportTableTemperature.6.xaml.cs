@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BriviRel.Core.Helpers;
 using BriviRel.Core.ViewModels;
+using BriviRel.Entities.ResponeEntity;
 using Microsoft.AppCenter.Analytics;
 using Prism.Navigation;
 using Syncfusion.SfChart.XForms;
@@ -21,7 +22,7 @@ namespace BriviRel.Core.Views
         /// Builds the XAML first through this(), so vm and TxtDataTemplate exist before the view
         /// model is set up below.
         /// </summary>
-        public ReportTableTemperature(INavigationService navigation, List<ReportUnknown> data) : this()
+        public ReportTableTemperature(INavigationService navigation, List<TemperatureVehicleResponse> data) : this()
         {
             try
             {
@@ -81,13 +82,6 @@ namespace BriviRel.Core.Views
             };
             label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
             return label;
-        }
-
-        private object FindResource(string key)
-        {
-            // Page resources take precedence; a key missing there is looked up in the application
-            // resources.
-            return Resources != null && Resources.TryGetValue(key, out var value) ? value : Application.Current.Resources[key];
         }
     }
 }

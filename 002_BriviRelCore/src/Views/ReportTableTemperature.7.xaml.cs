@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReportTableTemperature : ContentPage
     {
         private DataTemplate CreateChartCellTemplate()
