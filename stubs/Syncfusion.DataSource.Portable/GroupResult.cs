@@ -30,7 +30,7 @@ namespace Syncfusion.DataSource
             get { return Items.Count; }
         }
 
-        public bool IsExpanded
+        public bool IsExpand
         {
             get { return isExpanded; }
             set
@@ -40,7 +40,7 @@ namespace Syncfusion.DataSource
                     return;
                 }
                 isExpanded = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsExpanded)));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsExpand)));
             }
         }
     }

@@ -584,7 +584,7 @@ namespace Syncfusion.ListView.XForms
                     {
                         continue;
                     }
-                    collapsedLevel = group.IsExpanded ? int.MaxValue : group.Level;
+                    collapsedLevel = group.IsExpand ? int.MaxValue : group.Level;
                     rows.Add(new Row(entry, true, CreateGroupHeader(group), null));
                     continue;
                 }
@@ -672,7 +672,7 @@ namespace Syncfusion.ListView.XForms
             {
                 if (AllowGroupExpandCollapse)
                 {
-                    group.IsExpanded = !group.IsExpanded;
+                    group.IsExpand = !group.IsExpand;
                     Rebuild();
                 }
             };
