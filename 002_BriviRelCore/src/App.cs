@@ -175,6 +175,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<UploadVideoPage, UploadVideoViewModel>();
             containerRegistry.RegisterForNavigation<UploadVideoProssessPage, UploadVideoProssessPageViewModel>();
             containerRegistry.RegisterForNavigation<VideoPlaybackMediaPage, VideoPlaybackMediaViewModel>();
+            containerRegistry.RegisterForNavigation<VideoPlaybackMediaMutipleChannelPage, VideoPlaybackMediaMutipleChannelViewModel>();
             containerRegistry.RegisterForNavigation<PlaybackUserMessagePopup, PlaybackUserMessagePopupViewModel>();
             containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
             containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();

@@ -47,6 +47,12 @@ namespace BriviRel.Entities
         public short ComboboxType { get; set; }
     }
 
+    /// <summary>The pickers' tags of the playback pages: the channels of a multi-channel playback (ComboboxMultiSelectPage).</summary>
+    public enum ComboboxView
+    {
+        MultiSelect = 33
+    }
+
     /// <summary>The items chosen in ComboboxMultiSelectPage, with the tag of the question.</summary>
     public class ComboboxMultiResponse
     {

@@ -85,6 +85,69 @@ namespace BriviRel.Tests
             Assert.Equal(("TAI-01", 1), (media.VideoTimeInfo.PrivateCode, media.VideoTimeInfo.Channel));
         }
 
+        /// <summary>The device's tab's "several channels" button, as the user taps it: the page of one player per channel.</summary>
+        private static async Task<VideoPlaybackMediaMutipleChannelViewModel> WatchChannelsAsync(DevicePlaybackVideoModel device)
+        {
+            var app = Application.Current;
+            device.WatchMutipleChannelPlaybackCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is VideoPlaybackMediaMutipleChannelPage);
+            return (VideoPlaybackMediaMutipleChannelViewModel)AppHost.Shown(app).BindingContext;
+        }
+
+        [Fact]
+        public async Task TheDaysRecordingsPlayOnTheirChannelsSideBySideThenTheNextOnesAndThePickedChannels()
+        {
+            var (_, device) = await OpenDeviceRecordingsAsync();
+            var app = Application.Current;
+            var media = await WatchChannelsAsync(device);
+            await Until(() => media.CameraPlayers?.Count == 2 && media.CameraPlayers.All(x => x.IsPlaying));
+
+            Assert.Equal(new[] { (1, "Kênh 1"), (2, "Kênh 2") }, media.CameraPlayers.Select(x => (x.Channel, x.ChannelName)));
+            Assert.All(media.CameraPlayers, x => Assert.EndsWith(".y4m", x.Link));
+            Assert.Equal($"00:00:00 - {DateTime.Today:dd/MM/yyyy} 00:30:00", media.CurrentTime);
+            // Both clips played to their end: channel 1 goes on with its next recording, channel 2 has none.
+            await AppHost.Until(() => media.CameraPlayers.Count == 1 && media.CameraPlayers[0].IsPlaying, 20000);
+            Assert.Equal($"07:00:00 - {DateTime.Today:dd/MM/yyyy} 07:45:00", media.CurrentTime);
+
+            media.IsAutoViewNextVideo = false;
+            media.SelectVehicleChannelCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ComboboxMultiSelectPage page && ((ComboboxPageMultiSelectViewModel)page.BindingContext).DataSearch?.Count == 4);
+            var picker = (ComboboxPageMultiSelectViewModel)AppHost.Shown(app).BindingContext;
+            Assert.Equal(new[] { true, false, false, false }, picker.DataSearch.Select(x => x.IsSelected));
+            picker.SelectedValueCommand.Execute(new ItemTappedEventArgs(picker.DataSearch[1]));
+            picker.ConfirmCommand.Execute(null);
+            await Until(() => media.CameraPlayers.Count == 2 && media.CameraPlayers.All(x => x.IsPlaying));
+
+            Assert.Equal(new[] { (1, DateTime.Today.AddHours(7)), (2, DateTime.Today) }, media.CameraPlayers.Select(x => (x.Channel, x.DayStart)));
+        }
+
+        [Fact]
+        public async Task ASpanPlaysOnlyTheChannelsThatRecordedInItAndASpanOverTwoDaysOpensNothing()
+        {
+            var (_, device) = await OpenDeviceRecordingsAsync();
+            var app = Application.Current;
+            (device.DateStart, device.DateEnd) = (DateTime.Today.AddHours(7), DateTime.Today.AddHours(8));
+            var media = await WatchChannelsAsync(device);
+            await Until(() => media.CameraPlayers?.Count == 1 && media.CameraPlayers[0].IsPlaying);
+
+            Assert.Equal((1, DateTime.Today.AddHours(7)), (media.CameraPlayers[0].Channel, media.CameraPlayers[0].DayStart));
+            media.ClosePageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
+
+            (device.DateStart, device.DateEnd) = (DateTime.Today.AddHours(12), DateTime.Today.AddHours(13));
+            media = await WatchChannelsAsync(device);
+            await Until(() => media.VehicleChannelInfo.VehicleChannels?.Count == 4);
+            await Task.Delay(500);
+            Assert.Null(media.CameraPlayers);
+            media.ClosePageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
+
+            device.DateStart = DateTime.Today.AddDays(-1).AddHours(23);
+            device.WatchMutipleChannelPlaybackCommand.Execute(null);
+            Assert.Equal("Info: " + MobileResource.Common_Message_RequiredDateTimeOver, HeadlessPlatform.Shown.Last());
+            Assert.IsType<PlaybackVideoPage>(AppHost.Shown(app));
+        }
+
         [Fact]
         public async Task ASpanOfARecordingIsUploadedAndTheCloudTabListsItButNotWithNoChannelPicked()
         {

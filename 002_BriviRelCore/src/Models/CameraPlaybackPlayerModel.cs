@@ -875,7 +875,7 @@ namespace BriviRel.Core.Models
                         IsLoading = false;
                     }
                 }
-                else
+                else if (!IsPlaying)
                 {
                     SetUrlMedia();
                     IsLoading = true;

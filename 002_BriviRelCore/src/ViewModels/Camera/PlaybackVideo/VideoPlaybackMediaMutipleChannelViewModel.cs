@@ -12,6 +12,7 @@ using BriviRel.Core.Resources;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using BriviRel.Service;
+using BriviRel.Utilities;
 using LibVLCSharp.Shared;
 using Prism.Commands;
 using Prism.Navigation;
@@ -105,7 +106,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
             // These subscriptions live until OnDestroy removes them.
             EventAggregator.GetEvent<Helpers.ReceiveSendCarEvent>().Subscribe(OnReceiveSendCarSignalR);
             EventAggregator.GetEvent<Helpers.UserMessageCameraEvent>().Subscribe(UserMessageCamera);
-            EventAggregator.GetEvent<Helpers.SelectMultiComboboxEvent>().Subscribe(UpdateMultiCombobox);
+            EventAggregator.GetEvent<SelectMultiComboboxEvent>().Subscribe(UpdateMultiCombobox);
 
 
             ReLoadCameraCommand = new DelegateCommand<object>(ReLoadCamera);
@@ -155,7 +156,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
             // Unregister the event when muster page is destroyed
             EventAggregator.GetEvent<Helpers.ReceiveSendCarEvent>().Unsubscribe(OnReceiveSendCarSignalR);
             EventAggregator.GetEvent<Helpers.UserMessageCameraEvent>().Unsubscribe(UserMessageCamera);
-            EventAggregator.GetEvent<Helpers.SelectMultiComboboxEvent>().Unsubscribe(UpdateMultiCombobox);
+            EventAggregator.GetEvent<SelectMultiComboboxEvent>().Unsubscribe(UpdateMultiCombobox);
             ClearAllMediaPlayer();
         }
         #endregion
