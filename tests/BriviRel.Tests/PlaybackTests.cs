@@ -136,8 +136,8 @@ namespace BriviRel.Tests
 
             (device.DateStart, device.DateEnd) = (DateTime.Today.AddHours(12), DateTime.Today.AddHours(13));
             media = await WatchChannelsAsync(device);
-            await Until(() => media.VehicleChannelInfo.VehicleChannels?.Count == 4);
-            await Task.Delay(500);
+            // The address of the vehicle comes once the recordings of the span have been asked for.
+            await Until(() => media.CurrentAddress != null);
             Assert.Null(media.CameraPlayers);
             media.ClosePageCommand.Execute(null);
             await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
