@@ -18,6 +18,8 @@ namespace BriviRel.Tests
         public async Task TheSummaryCountsEachBehaviourPerDayAndVehicleOfThePeriod()
         {
             var (host, page, vm) = await ReportHost.OpenAsync<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>("DriverBehaviorSummaryReportPage");
+            // The page searches its default period as it opens: that answer comes first.
+            await ReportHost.Until(() => vm.ChartData.Count == 4);
             Assert.Empty(vm.ListDataSearch);
             vm.DateStart = DateTime.Today.AddDays(-2);
             vm.DateEnd = DateTime.Today.AddDays(1).AddSeconds(-1);
@@ -35,6 +37,7 @@ namespace BriviRel.Tests
         public async Task ARowOpensTheImagesOfItsDayVehicleAndBehaviourWhichTheFilterNarrowsBySpeedAndAnImageOpensItsPage()
         {
             var (host, page, vm) = await ReportHost.OpenAsync<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>("DriverBehaviorSummaryReportPage");
+            await ReportHost.Until(() => vm.ChartData.Count == 4);
             vm.DateStart = DateTime.Today.AddDays(-2);
             vm.DateEnd = DateTime.Today.AddDays(1).AddSeconds(-1);
             vm.SearchDataCommand.Execute();
