@@ -181,6 +181,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();
             containerRegistry.RegisterForNavigation<VehicleDetailPage, VehicleDetailViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleDetailCameraPage, VehicleDetailViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceListPage, MaintenanceListViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceDetailPage, MaintenanceDetailViewModel>();
             containerRegistry.RegisterForNavigation<MaintenanceSelectPage, MaintenanceSelectViewModel>();

@@ -49,5 +49,26 @@ namespace BriviRel.Tests
             model.RefeshCommand.Execute(null);
             await Until(() => detail.Descendants().OfType<Label>().Any(x => x.Text == "77 km/h"));
         }
+
+        [Fact]
+        public async Task TheVehiclePopupsDetailOfACameraVehicleAddsTheCameraTab()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var page = Assert.IsType<ListVehiclePage>(((MainPage)app.MainPage).CurrentPage);
+            var list = Assert.IsType<GroupListVehicleViewModel>(page.BindingContext);
+            await Until(() => list.ListVehicle.Count == 5 && !list.IsBusy);
+            var vehicle = list.ListVehicle.Single(x => x.PrivateCode == "TAI-01");
+            var view = page.Descendants().OfType<SfListView>().Single(x => x.GroupHeaderTemplate != null);
+            var row = view.Descendants().OfType<ContentView>().First(x => x.Content?.BindingContext == vehicle && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
+            await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is DetailVehiclePopup);
+            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().GoBackAsync(new NavigationParameters { { "MenuPageItem", MenuKeyType.VehicleDetail } });
+
+            await Until(() => AppHost.Shown(app) is VehicleDetailCameraPage);
+            var camera = AppHost.Shown(app).Descendants().OfType<JalraVanDetailTab>().Single();
+            var shown = camera.Descendants().OfType<Label>().Select(x => x.Text).ToList();
+            Assert.Contains("29C-123.45_C", shown);
+            Assert.Contains("860000000001001", shown);
+        }
     }
 }

@@ -177,15 +177,10 @@ namespace BriviRel.Tests
             }
         }
 
-        private class VehicleDetailCameraAsked : ContentPage { }
-
         [Fact]
         public async Task EachEntryOfTheVehiclesPopupMenuReachesItsPage()
         {
-            var (app, _, page, list) = await OpenListAsync(x =>
-            {
-                x.RegisterForNavigation<VehicleDetailCameraAsked>("VehicleDetailCameraPage");
-            });
+            var (app, _, page, list) = await OpenListAsync();
             var main = (MainPage)app.MainPage;
             async Task Choose(MenuKeyType entry)
             {
@@ -201,7 +196,7 @@ namespace BriviRel.Tests
             main.CurrentPage = page;
             // TAI-01 has a camera: its detail is the camera's; the camera pages open once the user has let the app at the photos and the storage,
             // through the grant buttons of the popups that the first camera page asks.
-            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraAsked)), (MenuKeyType.Images, typeof(ImageManagingPage)), (MenuKeyType.Video, typeof(MonitorVideoListPage)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoPage)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
+            foreach (var (entry, shown) in new (MenuKeyType, Type)[] { (MenuKeyType.VehicleDetail, typeof(VehicleDetailCameraPage)), (MenuKeyType.Images, typeof(ImageManagingPage)), (MenuKeyType.Video, typeof(MonitorVideoListPage)), (MenuKeyType.VideoPlayback, typeof(PlaybackVideoPage)), (MenuKeyType.HelpCustomer, typeof(SupportIssuePage)) })
             {
                 await Choose(entry);
                 if (entry == MenuKeyType.Video)

@@ -10,7 +10,7 @@ using Prism.Navigation;
 namespace BriviRel.Core.ViewModels
 {
     /// <summary>
-    /// VehicleDetailPage's view model: the vehicle the list hands on as "CarDetail", shown by the
+    /// VehicleDetailPage's and VehicleDetailCameraPage's view model: the vehicle the list hands on as "CarDetail", shown by the
     /// status tab (VehicleDetailTab) and the device tab (VehicleDetailDeviceTab); the title bar's
     /// refresh reads the vehicle again from the company's vehicles online.
     /// </summary>
@@ -23,6 +23,14 @@ namespace BriviRel.Core.ViewModels
         {
             get => vehicle;
             set => SetProperty(ref vehicle, value);
+        }
+
+        private PackageBACameraDataCompact cameraPackage;
+        /// <summary>The camera package of the vehicle (its plate ending "_C"), shown by VehicleDetailCameraPage's camera tab (JalraVanDetailTab).</summary>
+        public PackageBACameraDataCompact CameraPackage
+        {
+            get => cameraPackage;
+            set => SetProperty(ref cameraPackage, value);
         }
 
         public ICommand RefeshCommand { get; }
@@ -40,6 +48,8 @@ namespace BriviRel.Core.ViewModels
             {
                 Vehicle = car;
                 Title = car.PrivateCode;
+                var plate = car.VehiclePlate.Contains("_C") ? car.VehiclePlate : car.VehiclePlate + "_C";
+                CameraPackage = StaticSettings.ListBACameraPackage?.FirstOrDefault(x => x.VehiclePlate == plate);
             }
         }
 
