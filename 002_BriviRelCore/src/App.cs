@@ -16,6 +16,7 @@ using BriviRel.Core.ViewModels.Report.TransportBusiness;
 using BriviRel.Core.Views.Report.StationDetails;
 using BriviRel.Core.Views.Report.TransportBusiness;
 using BriviRel.Core.ViewModels.Authentication;
+using BriviRel.Core.ViewModels.Camera;
 using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.ViewModels.Issue;
 using BriviRel.Core.Views;
@@ -177,6 +178,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<VideoPlaybackMediaPage, VideoPlaybackMediaViewModel>();
             containerRegistry.RegisterForNavigation<PlaybackUserMessagePopup, PlaybackUserMessagePopupViewModel>();
             containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
+            containerRegistry.RegisterForNavigation<ListCameraVehicle, ListCameraVehicleViewModel>();
             containerRegistry.RegisterForNavigation<ImageDetailPage, CameraDetailViewModel>();
             containerRegistry.RegisterForNavigation<ImageEditorPage, ImageEditorViewModel>();
             containerRegistry.RegisterForNavigation<ListVehiclePage, GroupListVehicleViewModel>();

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using BriviRel.Core;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
+using BriviRel.Core.ViewModels.Camera;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using Prism;
@@ -185,6 +186,54 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { "KHACH-02" }, pick.ListVehicle.Where(x => x.IsSelected).Select(x => x.PrivateCode));
             pick.ConfirmCommand.Execute(null);
             await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+        }
+
+        /// <summary>Opens the home menu's camera vehicles ("ListCameraVehicle") and picks the vehicle in the camera lookup, as the page's vehicle box does.</summary>
+        private static async Task<(Application App, ListCameraVehicleViewModel Images)> OpenCameraImagesAsync(string code)
+        {
+            var app = await PlaybackTests.OpenFromHomeMenuAsync("ListCameraVehicle");
+            await Until(() => AppHost.Shown(app) is ListCameraVehicle);
+            var images = (ListCameraVehicleViewModel)AppHost.Shown(app).BindingContext;
+            Assert.False(images.IsEnableButtonExcell);
+            images.SelectVehicleImageCommand.Execute(null);
+            VehicleCameraLookupViewModel lookUp = null;
+            await Until(() => (lookUp = AppHost.Shown(app).BindingContext as VehicleCameraLookupViewModel) != null);
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == code)));
+            await Until(() => AppHost.Shown(app) is ListCameraVehicle && images.ListCameraImage.Count > 0 && !images.IsBusy);
+            return (app, images);
+        }
+
+        [Fact]
+        public async Task TheHomeMenusCameraVehiclesListAPickedVehiclesImagesAndATappedOneOpensItsDetail()
+        {
+            var (app, images) = await OpenCameraImagesAsync("TAI-01");
+
+            Assert.Equal(4, images.Total);
+            Assert.Equal(new[] { 1, 2, 1, 2 }, images.ListCameraImage.Select(x => x.Channel));
+            Assert.All(images.ListCameraImage, x => Assert.False(string.IsNullOrEmpty(x.CurrentAddress)));
+            var card = AppHost.Shown(app).Descendants().OfType<StackLayout>().First(x => x.BindingContext == images.ListCameraImage[1] && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            card.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(card);
+
+            await Until(() => AppHost.Shown(app) is ImageDetailPage);
+            var detail = (CameraDetailViewModel)AppHost.Shown(app).BindingContext;
+            Assert.Equal(("Channel 2", "2/2"), (detail.ImageCamera.ChannelName, detail.PositionString));
+        }
+
+        [Fact]
+        public async Task ImagesAreSearchedBetweenTheTimesAndListedAPageAtATime()
+        {
+            var (_, images) = await OpenCameraImagesAsync("KHACH-02");
+            Assert.Equal((12, 10), (images.Total, images.ListCameraImage.Count));
+
+            images.LoadMoreItemsCommand.Execute(null);
+            await Until(() => images.ListCameraImage.Count == 12);
+            Assert.False(images.LoadMoreItemsCommand.CanExecute(null));
+
+            images.TimeFrom = new TimeSpan(0, 10, 0);
+            images.TimeEnd = new TimeSpan(0, 20, 0);
+            images.SearchCameraCommand.Execute(null);
+            await Until(() => images.Total == 4 && images.ListCameraImage.Count == 4);
+            Assert.All(images.ListCameraImage, x => Assert.Equal(DateTime.Today.AddMinutes(15), x.Time));
         }
     }
 }

@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 
 namespace BriviRel.Core.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListCameraVehicle : ContentPage {
     }
 }

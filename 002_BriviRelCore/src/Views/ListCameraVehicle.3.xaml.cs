@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListCameraVehicle : ContentPage
     {
-        public ListCameraVehicle()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the per-entry template in code: a framed snapshot, an address row, and a row with
         /// the capture time and channel name, all bound to the item's Url, CurrentAddress, Time and

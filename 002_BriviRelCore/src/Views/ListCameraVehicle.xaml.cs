@@ -4,7 +4,6 @@ using BriviRel.Core.Behaviors;
 using BriviRel.Core.Controls;
 using BriviRel.Core.Effects;
 using BriviRel.Core.Helpers;
-using BriviRel.Core.Models.Camera;
 using BriviRel.Core.ViewModels.Camera;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
