@@ -56,7 +56,7 @@ namespace BriviRel.Tests
         private static async Task<List<string>> ViewersAsync(string server, string plate)
         {
             using var client = new HttpClient();
-            return (await client.GetFromJsonAsync<List<Viewer>>($"{server}api/camera/stream/viewers?vehiclePlate={plate}")).Select(x => $"{x.User}:{x.Channel}").ToList();
+            return (await client.GetFromJsonAsync<List<Viewer>>($"{server}api/camera/stream/viewers?vehiclePlate={plate}")).Select(x => $"{x.User}:{x.Channel}").OrderBy(x => x).ToList();
         }
 
         private record Viewer(string User, string Session, int Channel);
