@@ -176,6 +176,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<UploadVideoPage, UploadVideoViewModel>();
             containerRegistry.RegisterForNavigation<UploadVideoProssessPage, UploadVideoProssessPageViewModel>();
             containerRegistry.RegisterForNavigation<VideoPlaybackMediaPage, VideoPlaybackMediaViewModel>();
+            containerRegistry.RegisterForNavigation<VideoPlaybackMediaMutipleChannelPage, VideoPlaybackMediaMutipleChannelViewModel>();
             containerRegistry.RegisterForNavigation<PlaybackUserMessagePopup, PlaybackUserMessagePopupViewModel>();
             containerRegistry.RegisterForNavigation<ImageManagingPage, ImageManagingViewModel>();
             containerRegistry.RegisterForNavigation<ListCameraVehicle, ListCameraVehicleViewModel>();
@@ -271,6 +272,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<PourFuelDetailReportPage, PourFuelDetailReportPageViewModel>();
             containerRegistry.RegisterForNavigation<ChartFuelReportPage, ChartFuelReportViewModel>();
             containerRegistry.RegisterForNavigation<TemperatureChartPage, TemperatureChartViewModel>();
+            containerRegistry.RegisterForNavigation<ReportDetailTemperaturePage, ReportDetailTemperaturePageViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorDetailReportPage, DriverBehaviorDetailReportViewModel>();
             containerRegistry.RegisterForNavigation<DriverBehaviorFilterPage, DriverBehaviorFilterViewModel>();
