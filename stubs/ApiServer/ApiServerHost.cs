@@ -40,10 +40,11 @@ namespace ApiServer
             PaperRoutes.Map(app, vehicles, PaperRoutes.Load());
             AgencyRoutes.Map(app);
             VehicleOnlineRoutes.Map(app, vehicles);
-            CameraRoutes.Map(app, vehicles, CameraStore.Load());
+            var cameras = CameraStore.Load();
+            CameraRoutes.Map(app, vehicles, cameras);
             CompanyRoutes.Map(app, store);
             RouteRoutes.Map(app, vehicles, RouteRoutes.Load());
-            PlaybackRoutes.Map(app, vehicles, PlaybackRoutes.Load());
+            PlaybackRoutes.Map(app, vehicles, PlaybackRoutes.Load(), cameras);
             DirectionRoutes.Map(app, store, vehicles, DirectionRoutes.Load());
             MenuRoutes.Map(app, store, MenuStore.Load());
             AlertRoutes.Map(app, store);

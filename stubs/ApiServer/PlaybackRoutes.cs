@@ -105,7 +105,7 @@ namespace ApiServer
             return seed.Cameras;
         }
 
-        public static void Map(WebApplication app, VehicleManagementStore store, List<Camera> cameras)
+        public static void Map(WebApplication app, VehicleManagementStore store, List<Camera> cameras, CameraStore live)
         {
             var nextId = cameras.SelectMany(x => x.Recordings.Concat(x.Uploads)).Select(x => x.Id).DefaultIfEmpty().Max();
 
@@ -258,12 +258,22 @@ namespace ApiServer
                 return Results.File(bitmap.ToArray(), "image/bmp");
             });
 
-            // The device replays the span of a channel's recording: the link of its clip; no data when no recording holds the span.
+            // The device replays the span of a channel's recording: the link of its clip; no data when no recording holds the span;
+            // status 107 with the users watching it live while the device streams.
             app.MapPost("/api/camera/playback/start", (PlaybackStartRequest request, HttpContext context) =>
             {
                 lock (store)
                 {
                     var (vehicle, camera) = Find(request.VehicleName);
+                    List<CameraStream> watching;
+                    lock (live)
+                    {
+                        watching = live.Streams.Where(x => x.VehiclePlate == vehicle?.VehiclePlate && x.Until > DateTime.Now).ToList();
+                    }
+                    if (watching.Count > 0)
+                    {
+                        return new { Data = new List<object> { new { StreamingRequests = watching.Select(x => new { x.User, x.Session, x.Channel }) } }, StatusCode = 107 };
+                    }
                     var recording = camera?.Recordings.FirstOrDefault(x => x.Channel == request.Channel && x.StartTime <= request.StartTime && x.EndTime >= request.EndTime);
                     if (recording == null)
                     {

@@ -8,6 +8,7 @@ using BriviRel.Core;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Camera;
+using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
 using Prism;
@@ -32,11 +33,7 @@ namespace BriviRel.Tests
             var (app, server) = await VehicleOnlineTests.SignInAsync();
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
-            var list = (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext;
-            list.PushMenuItemLookUpPageCommand.Execute(null);
-            MenuItemLookUpViewModel menu = null;
-            await Until(() => (menu = AppHost.Shown(app).BindingContext as MenuItemLookUpViewModel)?.ListMenuItems.Any() == true);
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == "CameraManagingPage")));
+            await AppHost.OpenMenuItemAsync(app, "CameraManagingPage");
             await Until(() => AppHost.Shown(app) is MonitorVideoListPage);
             return (app, server, (MonitorVideoListViewModel)AppHost.Shown(app).BindingContext);
         }
@@ -83,12 +80,14 @@ namespace BriviRel.Tests
         [Fact]
         public async Task TheVehiclePopupsVideoPlaysTheChannelsItsPackageCovers()
         {
-            var (app, server, live) = await OpenLiveViewAsync();
+            var (app, server, page, list) = await VehicleListTests.OpenListAsync();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
 
-            // The popup's "Video" of TAI-01 hands the page the vehicle; the lookup of a camera vehicle does the same.
-            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("MonitorVideoListPage",
-                new NavigationParameters { { "Vehicle", new CameraLookUpVehicleModel { VehicleId = 1001, VehiclePlate = "29C-123.45", PrivateCode = "TAI-01" } } });
-            live = (MonitorVideoListViewModel)AppHost.Shown(app).BindingContext;
+            await VehicleListTests.TapVehicleAsync(page, list, "TAI-01");
+            await VehicleListTests.CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.Video);
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage);
+            var live = (MonitorVideoListViewModel)AppHost.Shown(app).BindingContext;
 
             await Until(() => live.ItemsSource.Count == 3 && live.ItemsSource.All(x => x.IsPlaying));
             Assert.Equal(new[] { 1, 2, 3 }, live.ItemsSource.Select(x => x.Channel));
@@ -147,19 +146,17 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task TheViewersOfAStreamAreListedAndTheirStreamsStopped()
+        public async Task AReplayOfADeviceWatchedLiveNamesItsViewersWhoseStreamsAreStopped()
         {
-            var (app, server) = await VehicleOnlineTests.SignInAsync();
+            var (_, device) = await PlaybackTests.OpenDeviceRecordingsAsync();
+            var server = Environment.GetEnvironmentVariable("BRIVIREL_API_URL");
             using var client = new HttpClient();
             (await client.PostAsJsonAsync($"{server}api/camera/stream/start", new { Channel = 1, Duration = 600, VehicleName = "29C-123.45", User = "office", SessionID = "phone-2" })).EnsureSuccessStatusCode();
-            var viewers = await client.GetFromJsonAsync<List<Viewer>>($"{server}api/camera/stream/viewers?vehiclePlate=29C-123.45");
 
-            // As the replay pages open it when the camera server names the users watching live.
-            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("StreamUserMessagePopup", new NavigationParameters
-            {
-                { "StreamUser", new Tuple<Vehicle, List<StreamUserRequest>>(new Vehicle { VehicleId = 1001, VehiclePlate = "29C-123.45", PrivateCode = "TAI-01" }, viewers.Select(x => new StreamUserRequest { User = x.User, Session = x.Session, Channel = x.Channel }).ToList()) }
-            });
-            var popup = Assert.IsType<StreamUserMessagePopupViewModel>(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last().BindingContext);
+            // The device refuses the replay while it streams live: the replay page names who watches.
+            device.VideoItemTapCommand.Execute(new ItemTappedEventArgs(device.VideoItemsSource.Last()));
+            await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault()?.BindingContext is StreamUserMessagePopupViewModel);
+            var popup = (StreamUserMessagePopupViewModel)Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last().BindingContext;
             Assert.Contains("TAI-01", popup.Message);
             popup.ViewUserCommand.Execute();
             Assert.True(popup.IsShowUser);
@@ -171,21 +168,26 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task SeveralCameraVehiclesArePickedWithThoseAskedTicked()
+        public async Task TheReplayChartsCameraVehiclesArePickedAndComeTickedTheNextTime()
         {
-            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var page = await PlaybackTests.OpenPlaybackAsync();
+            var app = Application.Current;
+            var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
+            async Task<VehicleCameraMultiSelectViewModel> PickAsync()
+            {
+                chart.SelectVehicleCameraCommand.Execute(null);
+                await Until(() => AppHost.Shown(app).BindingContext is VehicleCameraMultiSelectViewModel);
+                return (VehicleCameraMultiSelectViewModel)AppHost.Shown(app).BindingContext;
+            }
 
-            // As the replay chart asks for its vehicles.
-            await PrismApplicationBase.Current.Container.Resolve<INavigationService>().NavigateAsync("BaseNavigationPage/VehicleCameraMultiSelect", new NavigationParameters { { "ListVehicleSelected", "29C-123.45" } }, true, true);
-            var pick = Assert.IsType<VehicleCameraMultiSelectViewModel>(AppHost.Shown(app) is NavigationPage n ? n.CurrentPage.BindingContext : AppHost.Shown(app).BindingContext);
+            var pick = await PickAsync();
             Assert.Equal(new[] { "KHACH-02", "TAI-01" }, pick.ListVehicle.Select(x => x.PrivateCode));
-            Assert.Equal(new[] { "TAI-01" }, pick.ListVehicle.Where(x => x.IsSelected).Select(x => x.PrivateCode));
-
             pick.TapListVehicleCommand.Execute(new ItemTappedEventArgs(pick.ListVehicle[0]));
-            pick.TapListVehicleCommand.Execute(new ItemTappedEventArgs(pick.ListVehicle[1]));
-            Assert.Equal(new[] { "KHACH-02" }, pick.ListVehicle.Where(x => x.IsSelected).Select(x => x.PrivateCode));
             pick.ConfirmCommand.Execute(null);
-            await Until(() => app.MainPage.Navigation.ModalStack.Count == 0);
+            await Until(() => AppHost.Shown(app) == page && chart.SelectedVehiclePlates == "29B-333.44");
+
+            pick = await PickAsync();
+            Assert.Equal(new[] { "KHACH-02" }, pick.ListVehicle.Where(x => x.IsSelected).Select(x => x.PrivateCode));
         }
 
         /// <summary>Opens the home menu's camera vehicles ("ListCameraVehicle") and picks the vehicle in the camera lookup, as the page's vehicle box does.</summary>

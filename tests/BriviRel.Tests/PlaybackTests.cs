@@ -25,15 +25,11 @@ namespace BriviRel.Tests
         internal static async Task<Application> OpenFromHomeMenuAsync(string menuKey)
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
-            var list = (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext;
-            list.PushMenuItemLookUpPageCommand.Execute(null);
-            await Until(() => AppHost.Shown(app) is MenuItemLookUpPage page && ((MenuItemLookUpViewModel)page.BindingContext).ListMenuItems.Any());
-            var menu = (MenuItemLookUpViewModel)AppHost.Shown(app).BindingContext;
-            menu.SelectMenuItemCommand.Execute(new ItemTappedEventArgs(menu.ListMenuItems.Single(x => x.MenuKey == menuKey)));
+            await AppHost.OpenMenuItemAsync(app, menuKey);
             return app;
         }
 
-        private static async Task<PlaybackVideoPage> OpenPlaybackAsync()
+        internal static async Task<PlaybackVideoPage> OpenPlaybackAsync()
         {
             var app = await OpenFromHomeMenuAsync("PlaybackVideoPage");
             await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
@@ -41,7 +37,7 @@ namespace BriviRel.Tests
         }
 
         /// <summary>Opens playback from the home menu and TAI-01's row of the chart: the device's tab lists its recordings of today.</summary>
-        private static async Task<(PlaybackVideoPage Page, DevicePlaybackVideoModel Device)> OpenDeviceRecordingsAsync()
+        internal static async Task<(PlaybackVideoPage Page, DevicePlaybackVideoModel Device)> OpenDeviceRecordingsAsync()
         {
             var page = await OpenPlaybackAsync();
             var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
