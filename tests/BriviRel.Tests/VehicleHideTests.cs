@@ -116,7 +116,10 @@ namespace BriviRel.Tests
             var filter = await ShownAsync<VehicleHideFilterViewModel>(app);
             filter.SelectHideStatusCommand.Execute();
             var modes = await ShownAsync<ComboboxSingleSelectViewModel>(app);
-            modes.SelectedValueCommand.Execute(new ItemTappedEventArgs(modes.DataSearch.Single(x => x.Value == "Ẩn giám sát")));
+            Assert.Equal("Chọn trạng thái ẩn", AppHost.Shown(app).Title);
+            // The picker's search ignores the accents.
+            modes.SearchValueCommmand.Execute(new TextChangedEventArgs("", "an giam sat"));
+            modes.SelectedValueCommand.Execute(new ItemTappedEventArgs(Assert.Single(modes.DataSearch)));
             await Until(() => filter.SelectedFilterTypeName == "Ẩn giám sát");
             filter.ConfirmFilterCommand.Execute();
 
