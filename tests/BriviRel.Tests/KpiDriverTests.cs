@@ -25,15 +25,7 @@ namespace BriviRel.Tests
         /// </summary>
         private static async Task<Application> OpenFromMenuAsync(string userName, string password, string menuKey)
         {
-            Environment.SetEnvironmentVariable("BRIVIREL_API_URL", await ApiServerHost.StartAsync());
-            AppHost.ClearSettings();
-            StaticSettings.ClearStaticSettings();
-            await PopupNavigation.Instance.PopAllAsync();
-            var app = AppHost.Start();
-            var login = (LoginPageViewModel)AppHost.Shown(app).BindingContext;
-            login.UserName.Value = userName;
-            login.Password.Value = password;
-            login.LoginCommand.Execute(null);
+            var signIn = VehicleOnlineTests.SignInAsync(userName, password);
             if (userName == "driver")
             {
                 await AppHost.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is NotificationPopupWhenLogin, 5000);
@@ -41,7 +33,8 @@ namespace BriviRel.Tests
                 await AppHost.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is NotificationPopupAfterLogin, 5000);
                 ((ViewModelBase)PopupNavigation.Instance.PopupStack.Last().BindingContext).ClosePageCommand.Execute(null);
             }
-            await AppHost.Until(() => app.MainPage is MainPage && PopupNavigation.Instance.PopupStack.Count == 0, 5000);
+            var (app, _) = await signIn;
+            await AppHost.Until(() => PopupNavigation.Instance.PopupStack.Count == 0, 5000);
             await AppHost.OpenMenuItemAsync(app, menuKey);
             return app;
         }
