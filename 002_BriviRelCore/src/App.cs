@@ -115,6 +115,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IContractService, ContractService>();
             containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<ISwipeCardService, SwipeCardService>();
+            containerRegistry.Register<IDeliveryPhotoService, DeliveryPhotoService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -212,6 +213,8 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BGTForwardPage, BGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<AddBGTForwardPage, AddBGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
+            containerRegistry.RegisterForNavigation<ListDeliveryPhotoPage, ListDeliveryPhotoViewModel>();
+            containerRegistry.RegisterForNavigation<ModifyDeliveryPhotoPage, ModifyDeliveryPhotoViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

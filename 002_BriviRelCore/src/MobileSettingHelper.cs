@@ -53,6 +53,12 @@ namespace BriviRel.Core
         /// <summary>How long a report's export message stays shown.</summary>
         public static int ConfigCountMinutesShowMessageReport { get; set; } = 5000;
 
+        /// <summary>The fewest photos a delivery is saved with.</summary>
+        public static int MinPhotoRequireForDelivery { get; set; } = 2;
+
+        /// <summary>The most photos a delivery holds.</summary>
+        public static int MaxPhotoRequireForDelivery { get; set; } = 3;
+
         /// <summary>The title an exported report's file takes until the report names it.</summary>
         public static string ConfigTitleDefaultReport { get; set; } = "Report";
     }

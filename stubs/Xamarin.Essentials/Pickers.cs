@@ -1,6 +1,10 @@
 // Stand-in for Xamarin.Essentials.MediaPicker / FilePicker / PickOptions / FilePickerFileType (the
-// served package throws off a phone): there is no camera and no user to choose a file on this
-// machine, so every pick ends as a cancelled one (null).
+// served package throws off a phone): there is no user to choose a file on this machine, so every
+// pick ends as a cancelled one (null). The camera sees the image file that BRIVIREL_CAMERA_PHOTO
+// names, as a phone's simulated camera does: each photo taken is a new file of it in the cache
+// directory; with none named, the capture is cancelled.
+using System;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -9,7 +13,14 @@ namespace Xamarin.Essentials
     {
         public static Task<FileResult> CapturePhotoAsync()
         {
-            return Task.FromResult<FileResult>(null);
+            var seen = Environment.GetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO");
+            if (string.IsNullOrEmpty(seen) || !File.Exists(seen))
+            {
+                return Task.FromResult<FileResult>(null);
+            }
+            var photo = Path.Combine(FileSystem.CacheDirectory, $"IMG_{DateTime.Now:yyyyMMdd_HHmmss}_{Guid.NewGuid():N}{Path.GetExtension(seen)}");
+            File.Copy(seen, photo);
+            return Task.FromResult(new FileResult(photo));
         }
 
         public static Task<FileResult> PickPhotoAsync()

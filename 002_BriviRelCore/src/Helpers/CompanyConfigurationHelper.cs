@@ -18,6 +18,9 @@ namespace BriviRel.Core.Helpers
         /// <summary>How maintenance norms are counted: 1 by km, 2 by engine hours, otherwise both.</summary>
         public static int TypeNormMaintain => int.TryParse(StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == nameof(TypeNormMaintain))?.Value, out var type) ? type : 0;
 
+        /// <summary>How many days back the deliveries are listed and searched (7 unless the company sets it).</summary>
+        public static int AllowedDayView_DeliveryHistories => int.TryParse(StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == nameof(AllowedDayView_DeliveryHistories))?.Value, out var days) ? days : 7;
+
         private static bool IsOn(string key)
         {
             var value = StaticSettings.User?.CompanyConfigurations?.FirstOrDefault(x => x.Key == key)?.Value;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using BriviRel.Core.Helpers;
 using Prism.Commands;
 using Prism.Navigation;
 using Xamarin.Forms;

@@ -1,3 +1,4 @@
+using BriviRel.Core.Helpers;
 using BriviRel.Entities;
 using BriviRel.Core.Models;
 using System;

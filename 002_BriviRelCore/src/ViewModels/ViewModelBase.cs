@@ -194,9 +194,9 @@ namespace BriviRel.Core.ViewModels
         /// Runs the call, then hands its result to result; a failure goes to onError, else to the
         /// debug log. A cancelled token drops the result. IsBusy is set while it runs when showLoading,
         /// isShowHud (or indicator), fullScreenLoading or showLoadingOverlay is set. runOnUI is kept for the
-        /// callers: the result is always handed on where the call was made, the UI thread.
+        /// callers, as jumpThread: the result is always handed on where the call was made, the UI thread.
         /// </summary>
-        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false, bool runOnUI = true, bool indicator = false, bool fullScreenLoading = false, bool showLoadingOverlay = false)
+        public async void RunOnBackground<T>(Func<Task<T>> execute, Action<T> result, Action<Exception> onError = null, Action onFinally = null, CancellationTokenSource cancellation = null, bool showLoading = false, bool isShowHud = false, bool runOnUI = true, bool indicator = false, bool fullScreenLoading = false, bool showLoadingOverlay = false, bool jumpThread = true)
         {
             showLoading |= isShowHud | indicator | fullScreenLoading | showLoadingOverlay;
             if (showLoading)

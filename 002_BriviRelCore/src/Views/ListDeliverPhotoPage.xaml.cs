@@ -15,14 +15,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListDeliveryPhotoPage : ContentPage
     {
-        public ListDeliveryPhotoPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Casts the app-wide resource straight to T, so a missing key or a resource of another
         /// type throws at page build time rather than falling back.

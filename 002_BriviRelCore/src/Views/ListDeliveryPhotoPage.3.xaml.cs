@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace BriviRel.Core.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ListDeliveryPhotoPage : ContentPage
 	{
 		/// <summary>

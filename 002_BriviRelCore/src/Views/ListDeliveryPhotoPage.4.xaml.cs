@@ -4,21 +4,14 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using Syncfusion.XForms.PopupLayout;
 using BriviRel.Utilities;
-using Syncfusion.SfComboBox.XForms;
 using BriviRel.Service;
-using Prism.AppModel;
 
 using ServiceModel = BriviRel.Entities;
-using BriviRel.Core.Services;
 
 using FFImageLoading;
-using FFImageLoading.Transformations;
-using BriviRel.Core.Resources.Strings;
-using BriviRel.Core.ControlTemplates;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListDeliveryPhotoPage : ContentPage
     {
         private DataTemplate CreatePhotoItemTemplate()

@@ -9,18 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ModifyDeliveryPhotoPage : ContentPage
     {
-        /// <summary>
-        /// Builds the whole view tree in code; nothing else runs here, so every binding resolves
-        /// against the view model Prism autowires during InitializeComponent.
-        /// </summary>
-        public ModifyDeliveryPhotoPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Page resources win over application resources; a key missing from both throws from the
         /// application dictionary, and a value of another type throws on the cast.

@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ModifyDeliveryPhotoPage : ContentPage
     {
-        public ModifyDeliveryPhotoPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreatePhotoItemTemplate()
         {
             return new DataTemplate(() =>

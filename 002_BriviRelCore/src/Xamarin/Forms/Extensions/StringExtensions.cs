@@ -21,6 +21,12 @@ namespace Xamarin.Forms.Extensions
             return new string(letters).Normalize(NormalizationForm.FormC).Replace('đ', 'd').Replace('Đ', 'D');
         }
 
+        /// <summary>Whether the text is a web address (http or https), such as a photo kept by the server.</summary>
+        public static bool IsValidURL(this string text)
+        {
+            return Uri.TryCreate(text, UriKind.Absolute, out var uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
+
         /// <summary>Whether the text holds the searched words, accents and case aside.</summary>
         public static bool UnSignContains(this string text, string search)
         {

@@ -1,0 +1,29 @@
+using Syncfusion.ListView.XForms;
+
+namespace BriviRel.Core.Views
+{
+    /// <summary>
+    /// What the code-built page (ListDeliverPhotoPage.xaml.cs) and its row builders (pieces .3, .4)
+    /// name but do not hold: the page's fields, the row loader, and the photo cell of a row.
+    /// </summary>
+    public partial class ListDeliveryPhotoPage
+    {
+        private object root;
+
+        private SfListView listview;
+
+        /// <summary>One photo of a row, as piece .3's template builds it.</summary>
+        private object CreateDeliveryImageItemView() => CreatePhotoItemTemplate().CreateContent();
+
+        /// <summary>Loads one delivery of the list.</summary>
+        private sealed class eg
+        {
+            /// <summary>The elements around the template, nearest first.</summary>
+            internal object[] parentValues;
+
+            internal object root;
+
+            internal object LoadDataTemplate() => ((ListDeliveryPhotoPage)root).CreateDeliveryItemView();
+        }
+    }
+}

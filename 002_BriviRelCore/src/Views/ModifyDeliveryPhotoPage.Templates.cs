@@ -1,0 +1,22 @@
+namespace BriviRel.Core.Views
+{
+    /// <summary>
+    /// What the code-built page (piece .2) names but does not hold: its root field and the loader
+    /// of the photo cells, which piece .3's template builds.
+    /// </summary>
+    public partial class ModifyDeliveryPhotoPage
+    {
+        private object root;
+
+        /// <summary>Loads one photo of the list.</summary>
+        private sealed class ei
+        {
+            /// <summary>The elements around the template, nearest first.</summary>
+            internal object[] parentValues;
+
+            internal object root;
+
+            internal object LoadDataTemplate() => ((ModifyDeliveryPhotoPage)root).CreatePhotoItemTemplate().CreateContent();
+        }
+    }
+}

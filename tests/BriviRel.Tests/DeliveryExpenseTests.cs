@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using BriviRel.Core.ViewModels;
+using BriviRel.Core.Views;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Headless;
+using Xunit;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+
+namespace BriviRel.Tests
+{
+    /// <summary>Area 10: the delivery photos and the expenses, opened from the home menu.</summary>
+    public class DeliveryExpenseTests : IDisposable
+    {
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO", null);
+            Environment.SetEnvironmentVariable("BRIVIREL_LOCATION", null);
+        }
+
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 20000);
+
+        private static T Shown<T>(Application app) => Assert.IsType<T>(AppHost.Shown(app).BindingContext);
+
+        /// <summary>Signs demo in standing at the "Kho Long Biên" landmark, with a camera that sees a photo, and opens the delivery photos' list and its add page.</summary>
+        private static async Task<(Application App, ListDeliveryPhotoViewModel List, ModifyDeliveryPhotoViewModel Modify)> OpenAddAsync()
+        {
+            var photo = Path.Combine(Path.GetTempPath(), "delivery-photo.jpg");
+            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 0xFF, 0xD9 });
+            Environment.SetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO", photo);
+            Environment.SetEnvironmentVariable("BRIVIREL_LOCATION", "21.0456,105.8722");
+            var (app, list) = await TransportTests.OpenAsync<ListDeliveryPhotoViewModel>("ListDeliveryPhotoPage");
+            await Permissions.RequestAsync<Permissions.Camera>();
+            await Permissions.RequestAsync<Permissions.Photos>();
+            await Permissions.RequestAsync<Permissions.LocationWhenInUse>();
+            await Until(() => list.ListDeliveryPhoto.Count == 1);
+            list.AddDeliveryPhotoCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ModifyDeliveryPhotoPage);
+            var modify = Shown<ModifyDeliveryPhotoViewModel>(app);
+            await Until(() => modify.SelectedLocation.Address != null);
+            return (app, list, modify);
+        }
+
+        private static async Task TakePhotoAsync(ModifyDeliveryPhotoViewModel modify)
+        {
+            var count = modify.ListPhotoPath.Count;
+            HeadlessPlatform.Answers.Enqueue("Chụp ảnh");
+            modify.SelectImageCommand.Execute();
+            await Until(() => modify.ListPhotoPath.Count == count + 1);
+        }
+
+        [Fact]
+        public async Task PhotosTakenAtACompanyPointOfAPickedVehicleAreSavedListedAndDeletedTheSameDay()
+        {
+            var (app, list, modify) = await OpenAddAsync();
+            Assert.False(list.ListDeliveryPhoto[0].IsShowDeleteBtn);
+            await TakePhotoAsync(modify);
+            await TakePhotoAsync(modify);
+            modify.SelectVehicleCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is VehicleLookUp);
+            var lookUp = Shown<VehicleLookUpViewModel>(app);
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "TAI-02")));
+            await Until(() => modify.SelectedVehicle.VehicleId == 1002);
+
+            modify.SelectDeliveryOnCompanyPointCommand.Execute();
+            await Until(() => AppHost.Shown(app) is SelectDeliveryOnCompanyPointPage);
+            var points = Shown<SelectDeliveryOnCompanyPointViewModel>(app);
+            await Until(() => points.ListDeliveryOnCompanyPoint.Count == 3);
+            points.SelectDeliveryOnCompanyPointCommand.Execute(new ItemTappedEventArgs(points.ListDeliveryOnCompanyPoint.Single(x => x.PK_LandmarkID == 501)));
+            await Until(() => modify.SelectedLocation.PK_LandmarkID == 501 && modify.IsAtDeliveryPoint && modify.SelectedLocation.Address != null);
+            modify.Note = "Giao 5 thùng";
+
+            modify.SaveDeliveryPhotoCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ListDeliveryPhotoPage && list.ListDeliveryPhoto.Count == 2);
+            var saved = list.ListDeliveryPhoto.Single(x => x.Note == "Giao 5 thùng");
+            Assert.Equal((1002L, 501, true), (saved.FK_VehicleID, saved.FK_LandmarkID.Value, saved.IsShowDeleteBtn));
+            Assert.Equal(2, saved.ListImageUrl.Count);
+
+            HeadlessPlatform.Answers.Enqueue(true);
+            list.DeleteDeliveryPhotoCommand.Execute(saved);
+            await Until(() => list.ListDeliveryPhoto.Count == 1);
+        }
+
+        [Fact]
+        public async Task ADeliveryIsNotSavedWithOnePhotoNorWithNoVehicleNorListedOverMoreDaysThanTheCompanyAllows()
+        {
+            var (app, list, modify) = await OpenAddAsync();
+            await TakePhotoAsync(modify);
+            modify.SaveDeliveryPhotoCommand.Execute();
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: Vui lòng chụp ít nhât 2 ảnh (tối đa 3 ảnh)");
+            await TakePhotoAsync(modify);
+            await TakePhotoAsync(modify);
+            Assert.False(modify.IsShowSelectImageBtn);
+            modify.SaveDeliveryPhotoCommand.Execute();
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: Vui lòng chọn phương tiện");
+
+            modify.ClosePageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is ListDeliveryPhotoPage);
+            list.SelectedStartDate = list.SelectedEndDate.AddDays(-8);
+            list.FilterDeliveryPhotoCommand.Execute();
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: Hệ thống chỉ hỗ trợ tìm kiếm trong tối đa 7 ngày");
+            Assert.Single(list.ListDeliveryPhoto);
+        }
+    }
+}
