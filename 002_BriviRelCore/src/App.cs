@@ -234,6 +234,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DirectionPage, DirectionViewModel>();
             containerRegistry.RegisterForNavigation<DirectionDetailForPointPage, BriviRel.Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
             containerRegistry.RegisterForNavigation<DirectionDetailForRoutePage, DirectionDetailForRouteViewModel>();
+            containerRegistry.RegisterForNavigation<SelectExpensesTypePage, SelectExpensesTypeViewModel>();
             containerRegistry.RegisterForNavigation<SelectLocationPage, SelectLocationViewModel>();
             containerRegistry.RegisterForNavigation<FindLocationPage, FindLocationViewModel>();
             containerRegistry.RegisterForNavigation<SelectOnMapLocationPage, SelectOnMapLocationViewModel>();

@@ -48,9 +48,9 @@ namespace BriviRel.Service
             return TryCallAsync(() => RequestProvider.GetAsync<List<VehicleTypeResponse>>("api/direction/vehicletypes"), new List<VehicleTypeResponse>());
         }
 
-        public Task<List<ExpensesTypeResponse>> GetListExpensesType(int companyId)
+        public Task<List<ExpensesTypeResponse>> GetListExpensesType(int companyId, int languageId)
         {
-            return TryCallAsync(() => RequestProvider.GetAsync<List<ExpensesTypeResponse>>($"api/direction/expensestypes?companyId={companyId}"), new List<ExpensesTypeResponse>());
+            return TryCallAsync(() => RequestProvider.GetAsync<List<ExpensesTypeResponse>>($"api/direction/expensestypes?companyId={companyId}&languageId={languageId}"), new List<ExpensesTypeResponse>());
         }
     }
 }

@@ -29,6 +29,6 @@ namespace BriviRel.Service
 
         Task<List<VehicleTypeResponse>> GetListVehicleType();
 
-        Task<List<ExpensesTypeResponse>> GetListExpensesType(int companyId);
+        Task<List<ExpensesTypeResponse>> GetListExpensesType(int companyId, int languageId);
     }
 }

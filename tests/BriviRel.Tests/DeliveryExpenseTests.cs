@@ -104,5 +104,40 @@ namespace BriviRel.Tests
             await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: Hệ thống chỉ hỗ trợ tìm kiếm trong tối đa 7 ngày");
             Assert.Single(list.ListDeliveryPhoto);
         }
+
+        [Fact]
+        public async Task ExpenseTypesOfARoutesCostAreFoundWithoutAccentsAndOnlyThoseTickedAndShownGoBack()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            await Permissions.RequestAsync<Permissions.LocationWhenInUse>();
+            ((OnlinePageViewModel)((MainPage)app.MainPage).Children.OfType<OnlinePageNoCluster>().Single().BindingContext).PushDirectionPageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is DirectionPage);
+            var directions = Shown<DirectionViewModel>(app);
+            var route = directions.FindByRouteViewModel;
+            route.SelectedStartDate = DateTime.Now.AddMinutes(-30);
+            route.SelectedEndDate = DateTime.Now.AddMinutes(1);
+            route.SelectVehicleCommand.Execute();
+            await Until(() => AppHost.Shown(app) is VehicleLookUp);
+            var lookUp = Shown<VehicleLookUpViewModel>(app);
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => route.SelectedVehicle.VehicleId == 1001);
+            route.GetDirectionRouteByRouteCommand.Execute();
+            await Until(() => route.DirectionDetail != null);
+            route.PushDirectionDetailCommand.Execute();
+            await Until(() => AppHost.Shown(app) is DirectionDetailForRoutePage);
+            var detail = Shown<DirectionDetailForRouteViewModel>(app);
+
+            detail.SelectExpensesTypeCommand.Execute();
+            await Until(() => AppHost.Shown(app) is SelectExpensesTypePage);
+            var types = Shown<SelectExpensesTypeViewModel>(app);
+            await Until(() => types.ListExpensesTypes.Count == 3);
+            types.CheckExpensesTypeCommand.Execute(new ItemTappedEventArgs(types.ListExpensesTypes.Single(x => x.ID == 1)));
+            types.SearchCommand.Execute(new TextChangedEventArgs("", "an uong"));
+            await Until(() => types.ListExpensesTypes.Count == 1);
+            types.CheckExpensesTypeCommand.Execute(new ItemTappedEventArgs(types.ListExpensesTypes[0]));
+            types.SelectExpensesTypeCommand.Execute();
+            await Until(() => AppHost.Shown(app) is DirectionDetailForRoutePage && detail.ListSelectedExpensesTypes.Count == 1);
+            Assert.Equal("Ăn uống", detail.ListSelectedExpensesTypes[0].Name);
+        }
     }
 }
