@@ -32,7 +32,10 @@ namespace BriviRel.Tests
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 0xFF, 0xD9 });
             Environment.SetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO", photo);
             Environment.SetEnvironmentVariable("BRIVIREL_LOCATION", "21.0456,105.8722");
-            var (app, list) = await TransportTests.OpenAsync<ListDeliveryPhotoViewModel>("ListDeliveryPhotoPage");
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            await AppHost.OpenMenuItemAsync(app, "ListDeliveryPhotoPage");
+            await Until(() => AppHost.Shown(app) is ListDeliveryPhotoPage);
+            var list = Shown<ListDeliveryPhotoViewModel>(app);
             await Permissions.RequestAsync<Permissions.Camera>();
             await Permissions.RequestAsync<Permissions.Photos>();
             await Permissions.RequestAsync<Permissions.LocationWhenInUse>();

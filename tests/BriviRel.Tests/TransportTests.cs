@@ -22,7 +22,7 @@ namespace BriviRel.Tests
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs "demo" in on the sign-in page, then opens the page as the user does: the list tab's title bar opens the home menu, whose item of the key is chosen.</summary>
-        internal static async Task<(Application App, T ViewModel)> OpenAsync<T>(string menuKey)
+        private static async Task<(Application App, T ViewModel)> OpenAsync<T>(string menuKey)
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
             var list = (GroupListVehicleViewModel)((MainPage)app.MainPage).CurrentPage.BindingContext;
