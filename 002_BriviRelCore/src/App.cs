@@ -116,6 +116,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<ISwipeCardService, SwipeCardService>();
             containerRegistry.Register<IDeliveryPhotoService, DeliveryPhotoService>();
+            containerRegistry.Register<IExpenseService, ExpenseService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -215,6 +216,9 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
             containerRegistry.RegisterForNavigation<ListDeliveryPhotoPage, ListDeliveryPhotoViewModel>();
             containerRegistry.RegisterForNavigation<ModifyDeliveryPhotoPage, ModifyDeliveryPhotoViewModel>();
+            containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenceManagementPage, BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel>();
+            containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenseDetailsPage, BriviRel.Core.ViewModels.Expense.ExpenseDetailsViewModel>();
+            containerRegistry.RegisterForNavigation<ImportExpensePage, BriviRel.Core.ViewModels.Expense.ImportExpenseViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

@@ -35,6 +35,7 @@ namespace ApiServer
             var transport = TransportStore.Load();
             TransportRoutes.Map(app, store, vehicles, transport);
             DeliveryRoutes.Map(app, store, vehicles, DeliveryRoutes.Load());
+            ExpenseRoutes.Map(app, vehicles, DirectionRoutes.Load(), ExpenseRoutes.Load());
             KpiRoutes.Map(app, store, KpiStore.Load());
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);

@@ -142,5 +142,69 @@ namespace BriviRel.Tests
             await Until(() => AppHost.Shown(app) is DirectionDetailForRoutePage && detail.ListSelectedExpensesTypes.Count == 1);
             Assert.Equal("Ăn uống", detail.ListSelectedExpensesTypes[0].Name);
         }
+
+        private static async Task<(Application App, BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel List)> OpenExpensesAsync()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            await AppHost.OpenMenuItemAsync(app, "ExpenceManagementPage");
+            await Until(() => AppHost.Shown(app) is BriviRel.Core.Views.Expense.ExpenceManagementPage);
+            var list = Shown<BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel>(app);
+            await Until(() => list.ListExpense.Count == 2);
+            return (app, list);
+        }
+
+        [Fact]
+        public async Task TheWeeksExpensesListTheirItemsAndAnItemDeletedLowersTheTotal()
+        {
+            var (app, list) = await OpenExpensesAsync();
+            Assert.Equal(new[] { "KHACH-01", "TAI-01" }, list.ListExpense.Select(x => x.PrivateCode));
+            Assert.Equal(230000m, list.ListExpense[1].Total);
+
+            list.SelectExpenseCommand.Execute(new ItemTappedEventArgs(list.ListExpense[1]));
+            await Until(() => AppHost.Shown(app) is BriviRel.Core.Views.Expense.ExpenseDetailsPage);
+            var details = Shown<BriviRel.Core.ViewModels.Expense.ExpenseDetailsViewModel>(app);
+            await Until(() => details.ListExpenseDetail.Count == 2);
+            Assert.Equal(new[] { "Phí cầu đường", "Ăn uống" }, details.ListExpenseDetail.Select(x => x.Name));
+            HeadlessPlatform.Answers.Enqueue(true);
+            details.DeleteItemCommand.Execute(details.ListExpenseDetail[1]);
+            await Until(() => details.ListExpenseDetail.Count == 1);
+
+            details.ClosePageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is BriviRel.Core.Views.Expense.ExpenceManagementPage && list.ListExpense[1].Total == 150000m);
+        }
+
+        [Fact]
+        public async Task AnExpenseIsNotSavedWithoutAVehicleATypeOrACostAndOnceSavedIsListed()
+        {
+            var (app, list) = await OpenExpensesAsync();
+            list.AddExpenseCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ImportExpensePage);
+            var import = Shown<BriviRel.Core.ViewModels.Expense.ImportExpenseViewModel>(app);
+            import.SaveCommand.Execute();
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: " + BriviRel.Core.Resources.MobileResource.Common_Message_RequiredVehicle);
+
+            import.SelectVehicleCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is VehicleLookUp);
+            var lookUp = Shown<VehicleLookUpViewModel>(app);
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "TAI-02")));
+            await Until(() => import.SelectedVehicle?.VehicleId == 1002);
+            import.SaveCommand.Execute();
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: Vui lòng chọn loại chi phí");
+
+            import.SelectExpensesTypeCommand.Execute();
+            await Until(() => AppHost.Shown(app) is SelectExpensesTypePage);
+            var types = Shown<SelectExpensesTypeViewModel>(app);
+            await Until(() => types.ListExpensesTypes.Count == 3);
+            types.CheckExpensesTypeCommand.Execute(new ItemTappedEventArgs(types.ListExpensesTypes.Single(x => x.ID == 2)));
+            types.SelectExpensesTypeCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ImportExpensePage && import.ListExpensesType.Count == 1);
+            import.SaveCommand.Execute();
+            await Until(() => HeadlessPlatform.Shown.LastOrDefault() == "Error: Vui lòng nhập số tiền của Phí bến bãi");
+
+            import.ListExpensesType[0].Fee = 30000;
+            import.SaveCommand.Execute();
+            await Until(() => AppHost.Shown(app) is BriviRel.Core.Views.Expense.ExpenceManagementPage && list.ListExpense.Count == 3);
+            Assert.Equal(("TAI-02", 30000m), (list.ListExpense[0].PrivateCode, list.ListExpense[0].Total));
+        }
     }
 }

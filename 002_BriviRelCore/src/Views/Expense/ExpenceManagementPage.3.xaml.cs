@@ -1,5 +1,4 @@
 using BriviRel.Service;
-using Prism.AppModel;
 using Prism.Navigation;
 using System;
 using System.Collections.Generic;

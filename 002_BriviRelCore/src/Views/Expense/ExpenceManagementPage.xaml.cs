@@ -1,10 +1,7 @@
 using BriviRel.Core.ViewModels.Expense;
 using BriviRel.Entities;
 using BriviRel.Utilities;
-using BriviRel.Entities.CustomEntity.Asset_Custom;
-using BriviRel.Entities.CustomEntity.FMS_Custom;
 using BriviRel.Service;
-using BriviRel.Core.Common;
 
 using Microsoft.AppCenter.Crashes;
 using Prism.Navigation;
@@ -22,6 +19,8 @@ namespace BriviRel.Core.Views.Expense
                 // Builds the controls declared in this page's XAML; named elements stay null until
                 // this call has run.
                 InitializeComponent();
+                listMenu.ItemTemplate = CreateExpenseItemTemplate();
+                listMenu.RightSwipeTemplate = CreateDeleteSwipeTemplate();
             }
         }
 }
