@@ -28,7 +28,7 @@ namespace BriviRel.Tests
         /// <summary>Signs demo in standing at the "Kho Long Biên" landmark, with a camera that sees a photo, and opens the delivery photos' list and its add page.</summary>
         private static async Task<(Application App, ListDeliveryPhotoViewModel List, ModifyDeliveryPhotoViewModel Modify)> OpenAddAsync()
         {
-            var photo = Path.Combine(Path.GetTempPath(), "delivery-photo.jpg");
+            var photo = Path.Combine(Path.GetTempPath(), $"delivery-photo-{Guid.NewGuid():N}.jpg");
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 0xFF, 0xD9 });
             Environment.SetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO", photo);
             Environment.SetEnvironmentVariable("BRIVIREL_LOCATION", "21.0456,105.8722");
