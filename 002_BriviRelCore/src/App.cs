@@ -116,6 +116,8 @@ namespace BriviRel.Core
             containerRegistry.Register<IContractService, ContractService>();
             containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<ISwipeCardService, SwipeCardService>();
+            containerRegistry.Register<IDeliveryPhotoService, DeliveryPhotoService>();
+            containerRegistry.Register<IExpenseService, ExpenseService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -216,6 +218,11 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BGTForwardPage, BGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<AddBGTForwardPage, AddBGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
+            containerRegistry.RegisterForNavigation<ListDeliveryPhotoPage, ListDeliveryPhotoViewModel>();
+            containerRegistry.RegisterForNavigation<ModifyDeliveryPhotoPage, ModifyDeliveryPhotoViewModel>();
+            containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenceManagementPage, BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel>();
+            containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenseDetailsPage, BriviRel.Core.ViewModels.Expense.ExpenseDetailsViewModel>();
+            containerRegistry.RegisterForNavigation<ImportExpensePage, BriviRel.Core.ViewModels.Expense.ImportExpenseViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();
@@ -235,6 +242,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DirectionPage, DirectionViewModel>();
             containerRegistry.RegisterForNavigation<DirectionDetailForPointPage, BriviRel.Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
             containerRegistry.RegisterForNavigation<DirectionDetailForRoutePage, DirectionDetailForRouteViewModel>();
+            containerRegistry.RegisterForNavigation<SelectExpensesTypePage, SelectExpensesTypeViewModel>();
             containerRegistry.RegisterForNavigation<SelectLocationPage, SelectLocationViewModel>();
             containerRegistry.RegisterForNavigation<FindLocationPage, FindLocationViewModel>();
             containerRegistry.RegisterForNavigation<SelectOnMapLocationPage, SelectOnMapLocationViewModel>();
