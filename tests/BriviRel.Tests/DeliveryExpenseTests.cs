@@ -26,7 +26,7 @@ namespace BriviRel.Tests
         private static T Shown<T>(Application app) => Assert.IsType<T>(AppHost.Shown(app).BindingContext);
 
         /// <summary>Signs demo in standing at the "Kho Long Biên" landmark, with a camera that sees a photo, and opens the delivery photos' list and its add page.</summary>
-        private static async Task<(Application App, ListDeliveryPhotoViewModel List, ModifyDeliveryPhotoViewModel Modify)> OpenAddAsync()
+        internal static async Task<(Application App, ListDeliveryPhotoViewModel List, ModifyDeliveryPhotoViewModel Modify)> OpenAddAsync()
         {
             var photo = Path.Combine(Path.GetTempPath(), $"delivery-photo-{Guid.NewGuid():N}.jpg");
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 0xFF, 0xD9 });

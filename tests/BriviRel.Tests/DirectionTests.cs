@@ -232,46 +232,34 @@ namespace BriviRel.Tests
             Assert.Equal(detail.DirectionDetail.TotalFuelFee + 75000, detail.DirectionDetail.TotalFee);
         }
 
-        /// <summary>A page asking for a delivery location as the delivery photo's form does, keeping the one given back.</summary>
-        private class DeliveryAsker : ContentPage { }
-
-        private class DeliveryAskerViewModel : ViewModelBase
-        {
-            public DeliveryAskerViewModel(Prism.Navigation.INavigationService navigationService) : base(navigationService) { }
-
-            public DeliveryLocationModel Location { get; private set; }
-
-            public override void OnNavigatedTo(Prism.Navigation.INavigationParameters parameters)
-            {
-                base.OnNavigatedTo(parameters);
-                Location = parameters.GetValue<DeliveryLocationModel>("Location") ?? Location;
-            }
-        }
-
         [Fact]
         public async Task ADeliveryLocationIsPickedOnTheMapOrAmongTheCompanysPoints()
         {
-            await VehicleOnlineTests.SignInAsync(register: r => r.RegisterForNavigation<DeliveryAsker, DeliveryAskerViewModel>(nameof(DeliveryAsker)));
-            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
-            await Prism.PrismApplicationBase.Current.Container.Resolve<Prism.Navigation.INavigationService>().NavigateAsync("NavigationPage/" + nameof(DeliveryAsker), null, true);
-            var asker = await ShownModel<DeliveryAskerViewModel>();
+            try
+            {
+                var (app, _, modify) = await DeliveryExpenseTests.OpenAddAsync();
 
-            await asker.NavigationService.NavigateAsync("NavigationPage/SelectDeliveryOnCompanyPointPage", null, useModalNavigation: true);
-            var points = await ShownModel<SelectDeliveryOnCompanyPointViewModel>();
-            await Until(() => points.ListDeliveryOnCompanyPoint.Count == 3);
-            points.SearchDeliveryOnCompanyPointCommand.Execute(new TextChangedEventArgs("", "long bien"));
-            await Until(() => points.ListDeliveryOnCompanyPoint.Count == 1);
-            points.SelectDeliveryOnCompanyPointCommand.Execute(new ItemTappedEventArgs(points.ListDeliveryOnCompanyPoint[0]));
-            await Until(() => asker.Location?.PK_LandmarkID == 501);
-            Assert.Equal(200, asker.Location.Radius);
+                modify.SelectDeliveryOnCompanyPointCommand.Execute();
+                var points = await ShownModel<SelectDeliveryOnCompanyPointViewModel>();
+                await Until(() => points.ListDeliveryOnCompanyPoint.Count == 3);
+                points.SearchDeliveryOnCompanyPointCommand.Execute(new TextChangedEventArgs("", "long bien"));
+                await Until(() => points.ListDeliveryOnCompanyPoint.Count == 1);
+                points.SelectDeliveryOnCompanyPointCommand.Execute(new ItemTappedEventArgs(points.ListDeliveryOnCompanyPoint[0]));
+                await Until(() => modify.SelectedLocation?.PK_LandmarkID == 501);
+                Assert.Equal(200, modify.SelectedLocation.Radius);
 
-            await asker.NavigationService.NavigateAsync("NavigationPage/SelectDeliveryOnMapPage", null, useModalNavigation: true);
-            var onMap = await ShownPage<SelectDeliveryOnMapViewModel>();
-            onMap.FindByName<Map>("map").MoveCamera(Xamarin.Forms.GoogleMaps.CameraUpdateFactory.NewPosition(new Xamarin.Forms.GoogleMaps.Position(21.01, 105.82)));
-            ((SelectDeliveryOnMapViewModel)onMap.BindingContext).SelectDeliveryOnMapCommand.Execute();
-            await Until(() => asker.Location?.PK_LandmarkID == null);
-            Assert.Equal(21.01, asker.Location.Lat, 0.0001);
-            Assert.Equal(100, asker.Location.Radius);
+                modify.SelectDeliveryOnMapCommand.Execute();
+                var onMap = await ShownPage<SelectDeliveryOnMapViewModel>();
+                onMap.FindByName<Map>("map").MoveCamera(Xamarin.Forms.GoogleMaps.CameraUpdateFactory.NewPosition(new Xamarin.Forms.GoogleMaps.Position(21.01, 105.82)));
+                ((SelectDeliveryOnMapViewModel)onMap.BindingContext).SelectDeliveryOnMapCommand.Execute();
+                await Until(() => modify.SelectedLocation?.PK_LandmarkID == null);
+                Assert.Equal(21.01, modify.SelectedLocation.Lat, 0.0001);
+                Assert.Equal(100, modify.SelectedLocation.Radius);
+            }
+            finally
+            {
+                new DeliveryExpenseTests().Dispose();
+            }
         }
     }
 }

@@ -23,7 +23,7 @@ namespace BriviRel.Tests
         /// Signs the user in as the login page does (reading the notices the driver gets at sign-in),
         /// opens the menu from the main page's vehicle tab and picks the item, which comes back to the tab.
         /// </summary>
-        private static async Task<Application> OpenFromMenuAsync(string userName, string password, string menuKey)
+        internal static async Task<Application> OpenFromMenuAsync(string userName, string password, string menuKey)
         {
             var signIn = VehicleOnlineTests.SignInAsync(userName, password);
             if (userName == "driver")

@@ -7,6 +7,8 @@ using BriviRel.Core;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
+using GPSMobile.Core.Features;
+using Rg.Plugins.Popup.Pages;
 using Prism;
 using Prism.Events;
 using Prism.Ioc;
@@ -18,70 +20,61 @@ using Xunit;
 
 namespace BriviRel.Tests
 {
-    /// <summary>The shared pickers, opened as their callers open them: by name, with "DataPicker" and "PickerType".</summary>
+    /// <summary>The shared date pickers, opened by their callers (the date-time popup: ReportHost.PickDateTimeAsync).</summary>
     public class PickerTests
     {
-        private static async Task<(Page Page, IEventAggregator Events)> OpenAsync(string name, INavigationParameters parameters)
+        private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
+
+        private static async Task<T> PopupAsync<T>() where T : PopupPage
         {
-            await PopupNavigation.Instance.PopAllAsync(false);
-            AppHost.ClearSettings();
-            AppHost.Start();
-            var container = PrismApplicationBase.Current.Container;
-            await container.Resolve<INavigationService>().NavigateAsync(name, parameters);
-            var page = PopupNavigation.Instance.PopupStack.LastOrDefault() ?? AppHost.Shown(Application.Current);
-            return (page, container.Resolve<IEventAggregator>());
+            await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is T);
+            return (T)PopupNavigation.Instance.PopupStack.Last();
         }
 
         [Fact]
-        public async Task DatePickerGivesTheDayTappedInTheCalendar()
+        public async Task ThePaperHistorysDatePickerGivesTheDayTappedInTheCalendar()
         {
-            var (page, events) = await OpenAsync("SelectDateCalendar", new NavigationParameters { { "DataPicker", new DateTime(2024, 5, 10) }, { "PickerType", 2 } });
-            PickerDateResponse picked = null;
-            events.GetEvent<SelectDateEvent>().Subscribe(x => picked = x);
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            await AppHost.OpenMenuItemAsync(app, "PaperHistoriesPage");
+            await Until(() => AppHost.Shown(app) is PaperHistoriesPage);
+            var history = (PaperHistoriesViewModel)AppHost.Shown(app).BindingContext;
 
-            var popup = Assert.IsType<SelectDateCalendar>(page);
-            popup.FindByName<SfCalendar>("calendar").SelectedDate = new DateTime(2024, 5, 14);
+            history.SelectFromDateCommand.Execute(null);
+            var popup = await PopupAsync<SelectDateCalendar>();
+            popup.FindByName<SfCalendar>("calendar").SelectedDate = DateTime.Today.AddDays(-3);
             ((SelectDateCalendarViewModel)popup.BindingContext).AggreeCommand.Execute();
-            await Task.Delay(50);
 
-            Assert.Equal(new DateTime(2024, 5, 14), picked.Value);
-            Assert.Equal(2, picked.PickerType);
-            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            await Until(() => history.FromDate == DateTime.Today.AddDays(-3) && !PopupNavigation.Instance.PopupStack.Any());
         }
 
         [Fact]
-        public async Task DateTimePopupGivesTheDayAndTimePicked()
+        public async Task TheKpiMonthPickerGivesTheFirstDayOfTheMonthAndRefusesALaterMonth()
         {
-            var (page, events) = await OpenAsync("SelectDateTimeCalendarPopup", new NavigationParameters { { "DataPicker", new DateTime(2024, 5, 10, 8, 0, 0) }, { "PickerType", (short)1 } });
-            PickerDateTimeResponse picked = null;
-            events.GetEvent<SelectDateTimeEvent>().Subscribe(x => picked = x);
+            var app = await KpiDriverTests.OpenFromMenuAsync("driver", "Driver@2024", "RankDriverPage");
+            await Until(() => AppHost.Shown(app) is RankDriverPage);
+            var rank = (RankDriverPageViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => rank.ListDay.Count > 0);
+            rank.NavigateCommand.Execute(rank.ListDay[0]);
+            await Until(() => AppHost.Shown(app) is KpiDriverMainPage);
+            var main = (KpiDriverMainPage)AppHost.Shown(app);
+            main.CurrentPage = main.Children.OfType<KpiDriverMonthPage>().Single();
+            var month = (KpiDriverMonthViewModel)main.CurrentPage.BindingContext;
+            var thisMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            async Task PickAsync(DateTime value)
+            {
+                month.SelectDateCommand.Execute();
+                var popup = await PopupAsync<SelectMonthCalendar>();
+                var picker = popup.FindByName<CustomMonthPicker>("date");
+                Assert.Equal(new object[] { month.SelectedDatePointMe.ToString("MM"), month.SelectedDatePointMe.ToString("yyyy") }, ((ObservableCollection<object>)picker.SelectedItem).ToArray());
+                picker.SelectedItem = new ObservableCollection<object> { value.ToString("MM"), value.ToString("yyyy") };
+                ((SelectMonthCalendarViewModel)popup.BindingContext).IgreeSelectedTimeCommand.Execute();
+                await Until(() => !PopupNavigation.Instance.PopupStack.Any());
+            }
 
-            var popup = Assert.IsType<SelectDateTimeCalendarPopup>(page);
-            popup.FindByName<SfCalendar>("calendar").SelectedDate = new DateTime(2024, 5, 11);
-            popup.Content.LogicalChildren().OfType<CustomTimePicker>().Single().SelectedItem = new ObservableCollection<object> { "17", "45" };
-            ((SelectDateTimeCalendarPopupViewModel)popup.BindingContext).AgreeCommand.Execute();
-            await Task.Delay(50);
-
-            Assert.Equal(new DateTime(2024, 5, 11, 17, 45, 0), picked.Value);
-            Assert.Equal(1, picked.PickerType);
-        }
-
-        [Fact]
-        public async Task MonthPickerGivesTheFirstDayOfTheMonth()
-        {
-            var (page, events) = await OpenAsync("SelectMonthCalendar", new NavigationParameters { { "DataPicker", new DateTime(2024, 5, 10) }, { "PickerType", 3 } });
-            PickerDateResponse picked = null;
-            events.GetEvent<SelectMonthEvent>().Subscribe(x => picked = x);
-
-            var popup = Assert.IsType<SelectMonthCalendar>(page);
-            var picker = popup.FindByName<CustomMonthPicker>("date");
-            Assert.Equal(new object[] { "05", "2024" }, ((ObservableCollection<object>)picker.SelectedItem).ToArray());
-            picker.SelectedItem = new ObservableCollection<object> { "02", "2023" };
-            ((SelectMonthCalendarViewModel)popup.BindingContext).IgreeSelectedTimeCommand.Execute();
-            await Task.Delay(50);
-
-            Assert.Equal(new DateTime(2023, 2, 1), picked.Value);
-            Assert.Equal(3, picked.PickerType);
+            await PickAsync(thisMonth.AddMonths(-2).AddDays(9));
+            Assert.Equal(thisMonth.AddMonths(-2), month.SelectedDatePointMe);
+            await PickAsync(thisMonth.AddMonths(1));
+            Assert.Equal(thisMonth.AddMonths(-2), month.SelectedDatePointMe);
         }
     }
 

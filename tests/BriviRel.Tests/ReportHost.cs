@@ -61,9 +61,8 @@ namespace BriviRel.Tests
             await Until(() => Shown is SelectDateTimeCalendarPopup);
             var popup = (SelectDateTimeCalendarPopup)Shown;
             popup.FindByName<SfCalendar>("calendar").SelectedDate = value.Date;
-            var viewModel = (BriviRel.Core.ViewModels.SelectDateTimeCalendarPopupViewModel)popup.BindingContext;
-            viewModel.SelectedTime = new System.Collections.ObjectModel.ObservableCollection<object> { value.Hour.ToString("00"), value.Minute.ToString("00") };
-            viewModel.AgreeCommand.Execute();
+            popup.Content.LogicalChildren().OfType<BriviRel.Controls.CustomTimePicker>().Single().SelectedItem = new System.Collections.ObjectModel.ObservableCollection<object> { value.Hour.ToString("00"), value.Minute.ToString("00") };
+            ((BriviRel.Core.ViewModels.SelectDateTimeCalendarPopupViewModel)popup.BindingContext).AgreeCommand.Execute();
             await Until(() => !(Shown is SelectDateTimeCalendarPopup));
         }
 
