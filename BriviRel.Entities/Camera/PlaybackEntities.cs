@@ -151,7 +151,7 @@ namespace BriviRel.Entities
     }
 
     /// <summary>An image a channel of a vehicle's camera took, with where and how fast the vehicle went.</summary>
-    public class CameraImage
+    public class CameraImage : BaseModel
     {
         public string Url { get; set; }
 
@@ -172,6 +172,10 @@ namespace BriviRel.Entities
         public int Speed { get; set; }
 
         public string CurrentAddress { get; set; }
+
+        private bool isFavorites;
+        /// <summary>Whether the user marked the vehicle's images as a favourite (FavoritesVehicleHelper).</summary>
+        public bool IsFavorites { get => isFavorites; set => SetProperty(ref isFavorites, value); }
     }
 
     /// <summary>Asks the device to replay a span of a channel's recording.</summary>

@@ -7,6 +7,7 @@ using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.ViewModels.Camera.PlaybackVideo;
 using BriviRel.Core.Views;
+using BriviRel.Core.Views.Camera.MonitoringImage;
 using BriviRel.Entities;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms.Platform.Headless;
@@ -205,7 +206,62 @@ namespace BriviRel.Tests
             export.SetHostspotCommand.Execute(null);
             await Until(() => export.IsHotspotOn);
         }
-    
+
+        /// <summary>Opens the home menu's images: the company's camera vehicles' images of today, the first page shown.</summary>
+        private static async Task<(Application App, ImageManagingViewModel Images)> OpenImagesAsync(bool keepSettings = false)
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync(keepSettings: keepSettings);
+            await AppHost.OpenMenuItemAsync(app, "ImageManagingPage");
+            await Until(() => AppHost.Shown(app) is ImageManagingPage page && ((ImageManagingViewModel)page.BindingContext).ListGroup.Count > 0);
+            var images = (ImageManagingViewModel)AppHost.Shown(app).BindingContext;
+            await Until(() => !images.IsBusy);
+            return (app, images);
+        }
+
+        [Fact]
+        public async Task TheHomeMenusImagesShowTheCameraVehiclesInOneOrFourImageCardsTenAtATime()
+        {
+            var (app, images) = await OpenImagesAsync();
+            var page = AppHost.Shown(app);
+            var one = page.Descendants().OfType<Template1Image>().Single();
+            var four = page.Descendants().OfType<Template4Image>().Single();
+
+            Assert.Equal(Enumerable.Repeat("KHACH-02", 10), images.ListGroup.Select(x => x.PrivateCode));
+            Assert.True(one.IsVisible && !four.IsVisible);
+            Assert.All(images.ListGroup, x => Assert.False(string.IsNullOrEmpty(x.CurrentAddress)));
+            images.LoadMoreItemsCommand.Execute(null);
+            await Until(() => images.ListGroup.Count == 16);
+            Assert.Equal(new[] { "KHACH-02", "TAI-01" }, images.ListGroup.Select(x => x.PrivateCode).Distinct());
+            Assert.False(images.LoadMoreItemsCommand.CanExecute(null));
+
+            page.ToolbarItems.Single().Command.Execute(null);
+            Assert.True(four.IsVisible && !one.IsVisible);
+            var icon = four.Descendants().OfType<StackLayout>()
+                .First(x => x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => (string)t.CommandParameter == "29C-123.45" && t.Command == images.TabCommandDetail));
+            icon.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(icon);
+            await Until(() => AppHost.Shown(app) is VehicleDetailCameraPage);
+            Assert.Equal("TAI-01", ((VehicleDetailViewModel)AppHost.Shown(app).BindingContext).Vehicle.PrivateCode);
+        }
+
+        [Fact]
+        public async Task AVehicleStarredInTheCardsStaysAFavouriteAndComesFirstWhenTheImagesOpenAgain()
+        {
+            var (app, images) = await OpenImagesAsync();
+            var star = AppHost.Shown(app).Descendants().OfType<Template1Image>().Single().Descendants().OfType<StackLayout>()
+                .First(x => x.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command != null && (string)t.CommandParameter == "29B-333.44" && t.Command == images.TabCommandFavorites));
+            star.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(star);
+            Assert.All(images.ListGroup, x => Assert.True(x.IsFavorites));
+            Assert.Equal(Color.FromHex("#FFC107"), star.Children.OfType<BriviRel.Core.Controls.IconView>().Single().Foreground);
+            star.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(star);
+            Assert.All(images.ListGroup, x => Assert.False(x.IsFavorites));
+
+            images.TabCommandFavorites.Execute("29C-123.45");
+            (_, images) = await OpenImagesAsync(keepSettings: true);
+
+            Assert.Equal(new[] { "TAI-01", "KHACH-02" }, images.ListGroup.Select(x => x.PrivateCode).Distinct());
+            Assert.Equal((4, 6), (images.ListGroup.Count(x => x.IsFavorites), images.ListGroup.Count(x => !x.IsFavorites)));
+        }
+
         [Fact]
         public async Task TheVehiclesImagesOpenOneOnTheMapAndTheEditorSavesAnEditedCopy()
         {
@@ -214,11 +270,11 @@ namespace BriviRel.Tests
             await VehicleListTests.CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.Images);
             await Until(() => AppHost.Shown(app) is ImageManagingPage);
             var images = (ImageManagingViewModel)AppHost.Shown(app).BindingContext;
-            await Until(() => images.ListImage.Count == 4);
+            await Until(() => images.ListGroup.Count == 4);
 
-            Assert.Equal(new[] { 1, 2, 1, 2 }, images.ListImage.Select(x => x.Channel));
-            Assert.Equal(DateTime.Today.AddMinutes(20), images.ListImage[0].Time);
-            images.TapImageCommand.Execute(new ItemTappedEventArgs(images.ListImage[1]));
+            Assert.Equal(new[] { 1, 2, 1, 2 }, images.ListGroup.Select(x => x.Channel));
+            Assert.Equal(DateTime.Today.AddMinutes(20), images.ListGroup[0].Time);
+            images.TapCommandListGroup.Execute(new ItemTappedEventArgs(images.ListGroup[1]));
             await Until(() => AppHost.Shown(app) is ImageDetailPage);
             var detail = (CameraDetailViewModel)AppHost.Shown(app).BindingContext;
             await Until(() => detail.ImageCamera.CurrentAddress != null);

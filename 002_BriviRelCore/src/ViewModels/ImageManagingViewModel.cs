@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
+using BriviRel.Core.Extensions;
 using BriviRel.Entities;
 using BriviRel.Service;
 using BriviRel.Utilities;
@@ -13,28 +16,52 @@ using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 namespace BriviRel.Core.ViewModels
 {
     /// <summary>
-    /// The images a vehicle's camera took on the chosen day (today at first), newest first; a tapped
-    /// image opens its detail with the images of the same moment on the other channels.
+    /// ImageManagingPage's view model: the images the cameras took on the chosen day (today at first),
+    /// of the vehicle handed in as "Vehicle" or else of the company's vehicles whose camera takes
+    /// images, in the cards of Template1Image or Template4Image (ListGroup, grouped by plate there):
+    /// the favourite vehicles' images first, then by private code, newest first, ten at a time with
+    /// their addresses. A vehicle's star marks it as a favourite (kept by FavoritesVehicleHelper), its
+    /// image icon opens its camera detail, and a tapped image opens its detail with the images of the
+    /// same moment on the other channels.
     /// </summary>
     public class ImageManagingViewModel : ViewModelBase
     {
-        private readonly IStreamCameraService streamCameraService;
+        /// <summary>The images added to the list at a time.</summary>
+        private const int PageSize = 10;
 
-        public ImageManagingViewModel(INavigationService navigationService, IStreamCameraService streamCameraService) : base(navigationService)
+        private readonly IStreamCameraService streamCameraService;
+        private readonly IGeocodeService geocodeService;
+
+        private List<CameraImage> listImageOrigin = new List<CameraImage>();
+
+        public ImageManagingViewModel(INavigationService navigationService, IStreamCameraService streamCameraService, IGeocodeService geocodeService) : base(navigationService)
         {
             this.streamCameraService = streamCameraService;
+            this.geocodeService = geocodeService;
             SelectDateCommand = new DelegateCommand(() => SafeExecute(async () => await NavigationService.NavigateAsync("SelectDateCalendar", new NavigationParameters
             {
                 { "DataPicker", SelectedDate },
                 { "PickerType", (int)ComboboxType.SelectedDate }
             })));
-            TapImageCommand = new DelegateCommand<ItemTappedEventArgs>(TapImage);
+            TapCommandListGroup = new DelegateCommand<ItemTappedEventArgs>(TapImage);
+            LoadMoreItemsCommand = new DelegateCommand<object>(_ => TryExecute(ShowNextPage), _ => ListGroup.Count < listImageOrigin.Count && !IsBusy);
+            TabCommandFavorites = new DelegateCommand<object>(ChangeFavorites);
+            TabCommandDetail = new DelegateCommand<object>(ViewVehicleDetail);
+            ChangeTemplateCommand = new DelegateCommand(() => IsTemplate4Image = !IsTemplate4Image);
             EventAggregator.GetEvent<SelectDateEvent>().Subscribe(OnDateSelected);
         }
 
         public ICommand SelectDateCommand { get; }
 
-        public ICommand TapImageCommand { get; }
+        public ICommand TapCommandListGroup { get; }
+
+        public DelegateCommand<object> LoadMoreItemsCommand { get; }
+
+        public ICommand TabCommandFavorites { get; }
+
+        public ICommand TabCommandDetail { get; }
+
+        public ICommand ChangeTemplateCommand { get; }
 
         private CameraLookUpVehicleModel vehicle;
         public CameraLookUpVehicleModel Vehicle { get => vehicle; set => SetProperty(ref vehicle, value); }
@@ -42,11 +69,13 @@ namespace BriviRel.Core.ViewModels
         private DateTime selectedDate = DateTime.Today;
         public DateTime SelectedDate { get => selectedDate; set => SetProperty(ref selectedDate, value); }
 
-        private ObservableCollection<CameraImage> listImage = new ObservableCollection<CameraImage>();
-        public ObservableCollection<CameraImage> ListImage { get => listImage; set => SetProperty(ref listImage, value); }
+        private ObservableCollection<CameraImage> listGroup = new ObservableCollection<CameraImage>();
+        /// <summary>The images shown; the cards group them by VehiclePlate.</summary>
+        public ObservableCollection<CameraImage> ListGroup { get => listGroup; set => SetProperty(ref listGroup, value); }
 
-        private bool hasImage = true;
-        public bool HasImage { get => hasImage; set => SetProperty(ref hasImage, value); }
+        private bool isTemplate4Image;
+        /// <summary>The cards of two columns (Template4Image) instead of one image a row (Template1Image).</summary>
+        public bool IsTemplate4Image { get => isTemplate4Image; set => SetProperty(ref isTemplate4Image, value); }
 
         public override void Initialize(INavigationParameters parameters)
         {
@@ -55,8 +84,8 @@ namespace BriviRel.Core.ViewModels
             {
                 Vehicle = picked;
                 Title = picked.PrivateCode;
-                GetImages();
             }
+            GetImages();
         }
 
         public override void OnDestroy()
@@ -77,22 +106,74 @@ namespace BriviRel.Core.ViewModels
 
         private void GetImages()
         {
-            if (Vehicle == null)
+            var vehicles = Vehicle != null
+                ? new List<(string VehiclePlate, string PrivateCode)> { (Vehicle.VehiclePlate, Vehicle.PrivateCode) }
+                : (StaticSettings.ListVehicleOnline ?? new List<VehicleOnline>())
+                    .Where(x => !x.Flags.IsHiddenAllFeature() && CheckVehcleHasImage(x.VehiclePlate))
+                    .Select(x => (x.VehiclePlate, x.PrivateCode)).ToList();
+            TryExecute(async () =>
+            {
+                var images = new List<CameraImage>();
+                foreach (var item in vehicles.OrderByDescending(x => FavoritesVehicleHelper.IsFavoritesVehicleImage(x.VehiclePlate)).ThenBy(x => x.PrivateCode))
+                {
+                    var list = await streamCameraService.GetListImage(new CameraImageRequest
+                    {
+                        CompanyID = CurrentComanyID,
+                        VehiclePlate = item.VehiclePlate,
+                        FromDate = SelectedDate.Date,
+                        ToDate = SelectedDate.Date.AddDays(1).AddSeconds(-1),
+                        LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                    }) ?? new List<CameraImage>();
+                    list.ForEach(x => x.IsFavorites = FavoritesVehicleHelper.IsFavoritesVehicleImage(x.VehiclePlate));
+                    images.AddRange(list);
+                }
+                listImageOrigin = images;
+                ListGroup = new ObservableCollection<CameraImage>();
+                await ShowNextPage();
+            });
+        }
+
+        /// <summary>Adds the next page of the images found, with the addresses where they were taken.</summary>
+        private async Task ShowNextPage()
+        {
+            var addresses = new Dictionary<(double, double), string>();
+            foreach (var image in listImageOrigin.Skip(ListGroup.Count).Take(PageSize).ToList())
+            {
+                if (image.CurrentAddress == null)
+                {
+                    if (!addresses.TryGetValue((image.Lat, image.Lng), out var address))
+                    {
+                        address = await geocodeService.GetAddressByLatLng(CurrentComanyID, image.Lat.ToString(CultureInfo.InvariantCulture), image.Lng.ToString(CultureInfo.InvariantCulture));
+                        addresses[(image.Lat, image.Lng)] = address;
+                    }
+                    image.CurrentAddress = address;
+                }
+                ListGroup.Add(image);
+            }
+            LoadMoreItemsCommand.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>The star of a vehicle (its plate): marks its images as a favourite, or takes the mark off.</summary>
+        private void ChangeFavorites(object key)
+        {
+            if (!(key is string plate) || string.IsNullOrEmpty(plate))
             {
                 return;
             }
-            RunOnBackground(async () => await streamCameraService.GetListImage(new CameraImageRequest
+            FavoritesVehicleHelper.UpdateFavoritesVehicleImage(plate);
+            var isFavorites = FavoritesVehicleHelper.IsFavoritesVehicleImage(plate);
+            listImageOrigin.Where(x => x.VehiclePlate == plate).ToList().ForEach(x => x.IsFavorites = isFavorites);
+        }
+
+        /// <summary>The image icon of a vehicle with a camera package (its plate): its camera detail.</summary>
+        private void ViewVehicleDetail(object key)
+        {
+            var car = StaticSettings.ListVehicleOnline?.FirstOrDefault(x => x.VehiclePlate == key as string);
+            if (car == null)
             {
-                CompanyID = CurrentComanyID,
-                VehiclePlate = Vehicle.VehiclePlate,
-                FromDate = SelectedDate.Date,
-                ToDate = SelectedDate.Date.AddDays(1).AddSeconds(-1),
-                LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
-            }), result =>
-            {
-                ListImage = new ObservableCollection<CameraImage>(result ?? new List<CameraImage>());
-                HasImage = ListImage.Count > 0;
-            }, null, null, null, true);
+                return;
+            }
+            SafeExecute(async () => await NavigationService.NavigateAsync("VehicleDetailCameraPage", new NavigationParameters { { "CarDetail", car } }));
         }
 
         private void TapImage(ItemTappedEventArgs args)
@@ -104,7 +185,7 @@ namespace BriviRel.Core.ViewModels
             SafeExecute(async () => await NavigationService.NavigateAsync("ImageDetailPage", new NavigationParameters
             {
                 { "ImageCamera", image },
-                { "ListCameraImage", ListImage.Where(x => x.Time == image.Time).ToList() }
+                { "ListCameraImage", listImageOrigin.Where(x => x.VehiclePlate == image.VehiclePlate && x.Time == image.Time).ToList() }
             }));
         }
     }

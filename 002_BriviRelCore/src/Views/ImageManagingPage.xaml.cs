@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace BriviRel.Core.Views
 {
-    /// <summary>The images a vehicle's camera took on a day; a tapped one opens its detail.</summary>
+    /// <summary>The images the cameras took on a day, in the cards of one image a row (Template1Image) or two columns (Template4Image), switched from the toolbar.</summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ImageManagingPage : ContentPage
     {
