@@ -303,7 +303,7 @@ namespace BriviRel.Core
         {
             if (value is TimeSpan time)
             {
-                return string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
+                return BriviRel.Utilities.DateTimeHelper.FormatTimeSpan24h(time);
             }
             return value as string ?? string.Empty;
         }

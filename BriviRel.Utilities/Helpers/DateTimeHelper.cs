@@ -16,6 +16,9 @@ namespace BriviRel.Utilities
         /// <summary>A date alone, as "dd/MM/yyyy".</summary>
         public static string FormatOnlyDate(DateTime value) => value.ToString("dd/MM/yyyy");
 
+        /// <summary>A span as total hours "HH:mm:ss": hours past 24 are not folded into days.</summary>
+        public static string FormatTimeSpan24h(TimeSpan time) => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
+
         /// <summary>Seconds since 1970-01-01 UTC of a local time.</summary>
         public static double DateTimeToUnixTimestamp(DateTime dateTime) => (dateTime.ToUniversalTime() - UnixEpoch).TotalSeconds;
     }

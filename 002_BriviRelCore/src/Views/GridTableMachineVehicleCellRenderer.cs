@@ -7,6 +7,7 @@ using System.Linq;
 using BriviRel.Entities;
 using Syncfusion.Data;
 using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.SfDataGrid.XForms.Renderers;
 using Xamarin.Forms;
 namespace BriviRel.Core.Views
 {

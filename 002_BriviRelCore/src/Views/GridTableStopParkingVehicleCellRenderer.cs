@@ -1,6 +1,7 @@
 #region
 
 using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.SfDataGrid.XForms.Renderers;
 using Xamarin.Forms;
 
 #endregion
