@@ -113,6 +113,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IAgencyService, AgencyService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IContractService, ContractService>();
+            containerRegistry.Register<ITransportOrderService, TransportOrderService>();
             containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<ISwipeCardService, SwipeCardService>();
             containerRegistry.Register<IUserService, UserService>();
@@ -212,6 +213,13 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BGTForwardPage, BGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<AddBGTForwardPage, AddBGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
+            containerRegistry.RegisterForNavigation<TransportOrderListingPage, TransportOrderListingViewModel>();
+            containerRegistry.RegisterForNavigation<CreateNewTransportOrderPage, CreateNewTransportOrderViewModel>();
+            containerRegistry.RegisterForNavigation<LeaveStationPage, LeaveStationViewModel>();
+            containerRegistry.RegisterForNavigation<CountPassengerPage, CountPassengerViewModel>();
+            containerRegistry.RegisterForNavigation<ReplaceOrderPage, ReplaceOrderViewModel>();
+            containerRegistry.RegisterForNavigation<ReplaceOrderHistoryPage, ReplaceOrderHistoryViewModel>();
+            containerRegistry.RegisterForNavigation<ReturnToStationPage, ReturnToStationViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();

@@ -15,6 +15,12 @@ namespace BriviRel.Core
         /// <summary>The web version of the app.</summary>
         public static string WebGps { get; set; } = "https://gps.brivirel.example";
 
+        /// <summary>The picture that shows where a transport order's ticket number is printed.</summary>
+        public static string UrlTicketCodeHelpDefault { get; set; } = "https://gps.brivirel.example/images/ticketcode-help.png";
+
+        /// <summary>The picture shown for a photo not yet on the server.</summary>
+        public static string UrlAvatarDefault { get; set; } = "https://gps.brivirel.example/images/avatar-default.png";
+
         /// <summary>The characters that text boxes refuse, as shown to the user.</summary>
         public static string ConfigDangerousCharTextBox { get; set; } = "' \" < > / &";
 

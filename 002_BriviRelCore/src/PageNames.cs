@@ -9,6 +9,8 @@ namespace BriviRel.Core
 
         public const string SelectDateCalendar = "SelectDateCalendar";
 
+        public const string SelectDateTimeCalendar = "SelectDateTimeCalendar";
+
         public const string MaintenanceSelectPage = "MaintenanceSelectPage";
 
         public const string MaintenanceUpdatePage = "MaintenanceUpdatePage";

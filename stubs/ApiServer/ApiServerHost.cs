@@ -34,6 +34,7 @@ namespace ApiServer
             VehicleGroupRoutes.Map(app, store, vehicles);
             var transport = TransportStore.Load();
             TransportRoutes.Map(app, store, vehicles, transport);
+            TransportOrderRoutes.Map(app, vehicles, transport, TransportOrderStore.Load());
             KpiRoutes.Map(app, store, KpiStore.Load());
             MaintenanceRoutes.Map(app, vehicles, MaintenanceStore.Load(vehicles));
             EngineControlRoutes.Map(app, store, vehicles);

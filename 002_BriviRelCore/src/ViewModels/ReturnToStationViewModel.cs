@@ -1,7 +1,6 @@
 using BriviRel.Entities;
 using BriviRel.Service;
 using BriviRel.Utilities;
-using Plugin.Media.Abstractions;
 using Prism.Commands;
 using Prism.Navigation;
 using System;
@@ -98,7 +97,7 @@ namespace BriviRel.Core.ViewModels
                     { ParameterKey.PickerType, ComboboxType.Date }
                 };
 
-                await NavigationService.NavigateAsync(PageNameKey.SelectDateTimeCalendar, navigationParams);
+                await NavigationService.NavigateAsync(PageNames.SelectDateTimeCalendar, navigationParams);
             });
         }
 

@@ -188,7 +188,7 @@ namespace BriviRel.Core.ViewModels
             IsBusy = false;
         }
 
-        public void RunOnBackground(Func<Task> action) => SafeExecute(action);
+        public Task RunOnBackground(Func<Task> action) => SafeExecute(action);
 
         /// <summary>
         /// Runs the call, then hands its result to result; a failure goes to onError, else to the
