@@ -137,7 +137,7 @@ namespace ApiServer
         }
 
         /// <summary>Creates (order null) or changes an order waiting at its station; the ticket number is the company's own.</summary>
-        private static object Save(TransportOrderStore store, VehicleManagementStore vehicles, OrderRequest request, TransportOrder order)
+        private static object Save(TransportOrderStore store, VehicleManagementStore vehicles, OrderRequest request, TicketOrder order)
         {
             lock (store)
             {
@@ -154,7 +154,7 @@ namespace ApiServer
                 }
                 if (order == null)
                 {
-                    order = new TransportOrder { TicketCodeId = Guid.NewGuid(), CompanyId = request.Fk_CompanyID, Status = Selling };
+                    order = new TicketOrder { TicketCodeId = Guid.NewGuid(), CompanyId = request.Fk_CompanyID, Status = Selling };
                     store.Orders.Add(order);
                 }
                 order.TicketCodeNumber = number;
@@ -173,7 +173,7 @@ namespace ApiServer
         }
 
         /// <summary>Moves the company's order from one of the statuses to the next one and keeps the step in its history; the error, or null when done.</summary>
-        private static string Step(TransportOrderStore store, StepCommand command, int[] from, int to, Action<TransportOrder> change)
+        private static string Step(TransportOrderStore store, StepCommand command, int[] from, int to, Action<TicketOrder> change)
         {
             lock (store)
             {
@@ -203,7 +203,7 @@ namespace ApiServer
             }
         }
 
-        private static object Response(TransportOrderStore store, VehicleManagementStore vehicles, TransportStore transport, TransportOrder x)
+        private static object Response(TransportOrderStore store, VehicleManagementStore vehicles, TransportStore transport, TicketOrder x)
         {
             var route = store.Routes.FirstOrDefault(r => r.RouteId == x.RouteId);
             var vehicle = Vehicle(vehicles, transport, VehicleGuid(x.VehicleId));
@@ -254,13 +254,13 @@ namespace ApiServer
     /// <summary>The transport orders' data: kinds, routes, employees, orders and the steps done.</summary>
     public class TransportOrderStore
     {
-        public List<TicketType> TicketTypes { get; set; } = new List<TicketType>();
+        public List<OrderTicketType> TicketTypes { get; set; } = new List<OrderTicketType>();
 
         public List<OrderRoute> Routes { get; set; } = new List<OrderRoute>();
 
-        public List<Employee> Employees { get; set; } = new List<Employee>();
+        public List<OrderEmployee> Employees { get; set; } = new List<OrderEmployee>();
 
-        public List<TransportOrder> Orders { get; set; } = new List<TransportOrder>();
+        public List<TicketOrder> Orders { get; set; } = new List<TicketOrder>();
 
         public List<TicketStep> History { get; set; } = new List<TicketStep>();
 
@@ -278,7 +278,7 @@ namespace ApiServer
         }
     }
 
-    public class TicketType
+    public class OrderTicketType
     {
         public Guid Id { get; set; }
 
@@ -307,7 +307,7 @@ namespace ApiServer
         public int OrderInRoute { get; set; }
     }
 
-    public class Employee
+    public class OrderEmployee
     {
         public Guid EmployeeId { get; set; }
 
@@ -321,7 +321,7 @@ namespace ApiServer
         public Guid UserIdClient { get; set; }
     }
 
-    public class TransportOrder
+    public class TicketOrder
     {
         public Guid TicketCodeId { get; set; }
 

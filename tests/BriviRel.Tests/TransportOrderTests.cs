@@ -143,6 +143,26 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task AWaitingOrdersInformationOpensFilledInAndItsChangeIsListed()
+        {
+            var (app, listing) = await OpenAsync();
+            listing.UpdateInfoCommand.Execute(Order(listing, "LVC0002"));
+            await Until(() => AppHost.Shown(app) is CreateNewTransportOrderPage);
+            var form = Shown<CreateNewTransportOrderViewModel>(app);
+            Assert.Equal(MobileResource.CreateNewTransportOrder_Title_Edit, form.Title);
+            Assert.Equal(("Hợp đồng", "KHACH-02", "Lê Văn Cường", "Bến xe Nam Định"),
+                (form.TransportOrder.OrderType.Name, form.TransportOrder.Vehicle.Value.PrivateCode, form.TransportOrder.DriverName.Value, form.TransportOrder.ToAddress.LandmarkName));
+
+            await PickManyAsync(app, form.SelectStaffCommand, "Vũ Thị Mai");
+            await Until(() => AppHost.Shown(app) is CreateNewTransportOrderPage && form.TransportOrder.StaffName == "Vũ Thị Mai");
+            form.TransportOrder.TicketCodeNumber.Value = "LVC0012";
+            form.SaveCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is TransportOrderListingPage && Order(listing, "LVC0012") != null);
+            Assert.Equal(("Vũ Thị Mai", "Bến xe Nam Định"), (Order(listing, "LVC0012").DriverAssistantName, Order(listing, "LVC0012").EndLandmarkName));
+            Assert.Null(Order(listing, "LVC0002"));
+        }
+
+        [Fact]
         public async Task AnOrderLeavesItsStationOnlyWithAPhotoAndThenRuns()
         {
             var (app, listing) = await OpenAsync();
