@@ -117,6 +117,8 @@ namespace BriviRel.Core
             containerRegistry.Register<ITransportOrderService, TransportOrderService>();
             containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<ISwipeCardService, SwipeCardService>();
+            containerRegistry.Register<IDeliveryPhotoService, DeliveryPhotoService>();
+            containerRegistry.Register<IExpenseService, ExpenseService>();
             containerRegistry.Register<IUserService, UserService>();
             containerRegistry.Register<IShowHideColumnService, ShowHideColumnService>();
             containerRegistry.Register<IActivityDetailsService, ActivityDetailsService>();
@@ -224,6 +226,11 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<ReplaceOrderPage, ReplaceOrderViewModel>();
             containerRegistry.RegisterForNavigation<ReplaceOrderHistoryPage, ReplaceOrderHistoryViewModel>();
             containerRegistry.RegisterForNavigation<ReturnToStationPage, ReturnToStationViewModel>();
+            containerRegistry.RegisterForNavigation<ListDeliveryPhotoPage, ListDeliveryPhotoViewModel>();
+            containerRegistry.RegisterForNavigation<ModifyDeliveryPhotoPage, ModifyDeliveryPhotoViewModel>();
+            containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenceManagementPage, BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel>();
+            containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenseDetailsPage, BriviRel.Core.ViewModels.Expense.ExpenseDetailsViewModel>();
+            containerRegistry.RegisterForNavigation<ImportExpensePage, BriviRel.Core.ViewModels.Expense.ImportExpenseViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehiceGroupSelectVehiclePage, ChangeVehicleGroupViewModel>();
             containerRegistry.RegisterForNavigation<ChangeVehicleGroupSelectGroupPage, ChangeVehicleGroupSelectGroupViewModel>();
             containerRegistry.RegisterForNavigation<CreateEditVehicleGroupPopupPage, CreateEditVehicleGroupPopupViewModel>();
@@ -243,6 +250,7 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<DirectionPage, DirectionViewModel>();
             containerRegistry.RegisterForNavigation<DirectionDetailForPointPage, BriviRel.Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
             containerRegistry.RegisterForNavigation<DirectionDetailForRoutePage, DirectionDetailForRouteViewModel>();
+            containerRegistry.RegisterForNavigation<SelectExpensesTypePage, SelectExpensesTypeViewModel>();
             containerRegistry.RegisterForNavigation<SelectLocationPage, SelectLocationViewModel>();
             containerRegistry.RegisterForNavigation<FindLocationPage, FindLocationViewModel>();
             containerRegistry.RegisterForNavigation<SelectOnMapLocationPage, SelectOnMapLocationViewModel>();

@@ -1,8 +1,9 @@
 // Stand-in for Xamarin.Essentials.MediaPicker / FilePicker / PickOptions / FilePickerFileType (the
-// served package throws off a phone): there is no camera and no gallery on this machine, so a photo
-// taken or picked is an image the stand-in makes itself (a small grey bitmap in a DCIM folder of the
-// machine's temp folder); there is no user to choose a file, so a file pick ends as a cancelled one
-// (null).
+// served package throws off a phone): there is no user to choose a file on this machine, so every
+// pick ends as a cancelled one (null). The camera sees the image file that BRIVIREL_CAMERA_PHOTO
+// names, as a phone's simulated camera does: each photo taken is a new file of it in the cache
+// directory's Camera folder (the app copies a photo into the cache directory itself); with none
+// named, the capture is cancelled.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -13,42 +14,19 @@ namespace Xamarin.Essentials
     {
         public static Task<FileResult> CapturePhotoAsync()
         {
-            return Task.FromResult(Photo());
+            var seen = Environment.GetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO");
+            if (string.IsNullOrEmpty(seen) || !File.Exists(seen))
+            {
+                return Task.FromResult<FileResult>(null);
+            }
+            var photo = Path.Combine(Directory.CreateDirectory(Path.Combine(FileSystem.CacheDirectory, "Camera")).FullName, $"IMG_{DateTime.Now:yyyyMMdd_HHmmss}_{Guid.NewGuid():N}{Path.GetExtension(seen)}");
+            File.Copy(seen, photo);
+            return Task.FromResult(new FileResult(photo));
         }
 
         public static Task<FileResult> PickPhotoAsync()
         {
-            return Task.FromResult(Photo());
-        }
-
-        /// <summary>A new 4x4 grey 24-bit bitmap, named as a phone names its photos.</summary>
-        private static FileResult Photo()
-        {
-            const int side = 4, rowBytes = side * 3, size = 54 + rowBytes * side;
-            var bitmap = new byte[size];
-            using (var writer = new BinaryWriter(new MemoryStream(bitmap)))
-            {
-                writer.Write((byte)'B');
-                writer.Write((byte)'M');
-                writer.Write(size);
-                writer.Write(0);
-                writer.Write(54);
-                writer.Write(40);
-                writer.Write(side);
-                writer.Write(side);
-                writer.Write((short)1);
-                writer.Write((short)24);
-                writer.Write(0);
-                writer.Write(rowBytes * side);
-            }
-            for (var i = 54; i < size; i++)
-            {
-                bitmap[i] = 0x80;
-            }
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "BriviRel", "DCIM")).FullName;
-            var path = Path.Combine(folder, $"IMG_{DateTime.Now:yyyyMMdd_HHmmss_fff}.bmp");
-            File.WriteAllBytes(path, bitmap);
-            return new FileResult(path);
+            return Task.FromResult<FileResult>(null);
         }
     }
 

@@ -14,8 +14,23 @@ using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 namespace BriviRel.Tests
 {
     /// <summary>Area 10: the transport orders, opened from the home menu, and their steps, each kept by the stand-in server.</summary>
-    public class TransportOrderTests
+    public class TransportOrderTests : IDisposable
     {
+        /// <summary>What the phone's camera sees.</summary>
+        private readonly string photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"transport-order-{Guid.NewGuid():N}.jpg");
+
+        public TransportOrderTests()
+        {
+            System.IO.File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 7, 8, 9, 0xFF, 0xD9 });
+            Environment.SetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO", photo);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_CAMERA_PHOTO", null);
+            System.IO.File.Delete(photo);
+        }
+
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         private static T Shown<T>(Application app) => Assert.IsType<T>(AppHost.Shown(app).BindingContext);
@@ -234,8 +249,7 @@ namespace BriviRel.Tests
             await Until(() => history.ListData?.Count == 1);
             Assert.Equal(("LVC0104", "KHACH-01"), (history.ListData[0].TicketCodeNumber, history.ListData[0].PrivateCode));
             using var client = new HttpClient();
-            var photo = await client.GetByteArrayAsync(history.ListData[0].ImageUrl);
-            Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(photo, 0, 2));
+            Assert.Equal(System.IO.File.ReadAllBytes(photo), await client.GetByteArrayAsync(history.ListData[0].ImageUrl));
         }
 
         [Fact]
