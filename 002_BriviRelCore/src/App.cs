@@ -114,6 +114,7 @@ namespace BriviRel.Core
             containerRegistry.Register<IAgencyService, AgencyService>();
             containerRegistry.Register<IVehicleTransportTypeService, VehicleTransportTypeService>();
             containerRegistry.Register<IContractService, ContractService>();
+            containerRegistry.Register<ITransportOrderService, TransportOrderService>();
             containerRegistry.Register<IDriverInforService, DriverInforService>();
             containerRegistry.Register<ISwipeCardService, SwipeCardService>();
             containerRegistry.Register<IDeliveryPhotoService, DeliveryPhotoService>();
@@ -218,6 +219,13 @@ namespace BriviRel.Core
             containerRegistry.RegisterForNavigation<BGTForwardPage, BGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<AddBGTForwardPage, AddBGTForwardViewModel>();
             containerRegistry.RegisterForNavigation<ListDriverPage, ListDriverViewModel>();
+            containerRegistry.RegisterForNavigation<TransportOrderListingPage, TransportOrderListingViewModel>();
+            containerRegistry.RegisterForNavigation<CreateNewTransportOrderPage, CreateNewTransportOrderViewModel>();
+            containerRegistry.RegisterForNavigation<LeaveStationPage, LeaveStationViewModel>();
+            containerRegistry.RegisterForNavigation<CountPassengerPage, CountPassengerViewModel>();
+            containerRegistry.RegisterForNavigation<ReplaceOrderPage, ReplaceOrderViewModel>();
+            containerRegistry.RegisterForNavigation<ReplaceOrderHistoryPage, ReplaceOrderHistoryViewModel>();
+            containerRegistry.RegisterForNavigation<ReturnToStationPage, ReturnToStationViewModel>();
             containerRegistry.RegisterForNavigation<ListDeliveryPhotoPage, ListDeliveryPhotoViewModel>();
             containerRegistry.RegisterForNavigation<ModifyDeliveryPhotoPage, ModifyDeliveryPhotoViewModel>();
             containerRegistry.RegisterForNavigation<BriviRel.Core.Views.Expense.ExpenceManagementPage, BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel>();

@@ -34,6 +34,7 @@ namespace ApiServer
             VehicleGroupRoutes.Map(app, store, vehicles);
             var transport = TransportStore.Load();
             TransportRoutes.Map(app, store, vehicles, transport);
+            TransportOrderRoutes.Map(app, vehicles, transport, TransportOrderStore.Load());
             DeliveryRoutes.Map(app, store, vehicles, DeliveryRoutes.Load());
             ExpenseRoutes.Map(app, vehicles, DirectionRoutes.Load(), ExpenseRoutes.Load());
             KpiRoutes.Map(app, store, KpiStore.Load());

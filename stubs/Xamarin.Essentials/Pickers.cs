@@ -2,7 +2,8 @@
 // served package throws off a phone): there is no user to choose a file on this machine, so every
 // pick ends as a cancelled one (null). The camera sees the image file that BRIVIREL_CAMERA_PHOTO
 // names, as a phone's simulated camera does: each photo taken is a new file of it in the cache
-// directory; with none named, the capture is cancelled.
+// directory's Camera folder (the app copies a photo into the cache directory itself); with none
+// named, the capture is cancelled.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -18,7 +19,7 @@ namespace Xamarin.Essentials
             {
                 return Task.FromResult<FileResult>(null);
             }
-            var photo = Path.Combine(FileSystem.CacheDirectory, $"IMG_{DateTime.Now:yyyyMMdd_HHmmss}_{Guid.NewGuid():N}{Path.GetExtension(seen)}");
+            var photo = Path.Combine(Directory.CreateDirectory(Path.Combine(FileSystem.CacheDirectory, "Camera")).FullName, $"IMG_{DateTime.Now:yyyyMMdd_HHmmss}_{Guid.NewGuid():N}{Path.GetExtension(seen)}");
             File.Copy(seen, photo);
             return Task.FromResult(new FileResult(photo));
         }
