@@ -25,15 +25,8 @@ namespace BriviRel.Tests
         [Fact]
         public async Task ThePlateChangeOfTheVehicleIsSentAsASupportRequestAndAnEmptyPlateIsRefused()
         {
-            var (app, _) = await VehicleOnlineTests.SignInAsync();
-            var page = Assert.IsType<ListVehiclePage>(((MainPage)app.MainPage).CurrentPage);
-            var list = Assert.IsType<GroupListVehicleViewModel>(page.BindingContext);
-            await Until(() => list.ListVehicle.Count == 5 && !list.IsBusy);
-            var vehicle = list.ListVehicle.Single(x => x.PrivateCode == "TAI-02");
-            var view = page.Descendants().OfType<SfListView>().Single(x => x.GroupHeaderTemplate != null);
-            var row = view.Descendants().OfType<ContentView>().First(x => x.Content?.BindingContext == vehicle && x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
-            row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
-            await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is DetailVehiclePopup);
+            var (app, _, page, list) = await VehicleListTests.OpenListAsync();
+            await VehicleListTests.TapVehicleAsync(page, list, "TAI-02");
             var sheet = (VehicleInfoViewModel)PopupNavigation.Instance.PopupStack.Last().BindingContext;
             await Until(() => sheet.AllListfeatures.Any());
             sheet.MoreMenuCommand.Execute(null);

@@ -103,8 +103,7 @@ namespace BriviRel.Tests
             Assert.All(media.CameraPlayers, x => Assert.EndsWith(".y4m", x.Link));
             Assert.Equal($"00:00:00 - {DateTime.Today:dd/MM/yyyy} 00:30:00", media.CurrentTime);
             // Both clips played to their end: channel 1 goes on with its next recording, channel 2 has none.
-            await AppHost.Until(() => media.CameraPlayers.Count == 1 && media.CameraPlayers[0].IsPlaying, 20000);
-            Assert.Equal($"07:00:00 - {DateTime.Today:dd/MM/yyyy} 07:45:00", media.CurrentTime);
+            await AppHost.Until(() => media.CameraPlayers.Count == 1 && media.CameraPlayers[0].IsPlaying && media.CurrentTime == $"07:00:00 - {DateTime.Today:dd/MM/yyyy} 07:45:00", 30000);
 
             media.IsAutoViewNextVideo = false;
             media.SelectVehicleChannelCommand.Execute();

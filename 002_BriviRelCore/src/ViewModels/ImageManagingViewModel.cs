@@ -27,7 +27,6 @@ namespace BriviRel.Core.ViewModels
     public class ImageManagingViewModel : ViewModelBase
     {
         /// <summary>The images added to the list at a time.</summary>
-        private const int PageSize = 10;
 
         private readonly IStreamCameraService streamCameraService;
         private readonly IGeocodeService geocodeService;
@@ -136,20 +135,7 @@ namespace BriviRel.Core.ViewModels
         /// <summary>Adds the next page of the images found, with the addresses where they were taken.</summary>
         private async Task ShowNextPage()
         {
-            var addresses = new Dictionary<(double, double), string>();
-            foreach (var image in listImageOrigin.Skip(ListGroup.Count).Take(PageSize).ToList())
-            {
-                if (image.CurrentAddress == null)
-                {
-                    if (!addresses.TryGetValue((image.Lat, image.Lng), out var address))
-                    {
-                        address = await geocodeService.GetAddressByLatLng(CurrentComanyID, image.Lat.ToString(CultureInfo.InvariantCulture), image.Lng.ToString(CultureInfo.InvariantCulture));
-                        addresses[(image.Lat, image.Lng)] = address;
-                    }
-                    image.CurrentAddress = address;
-                }
-                ListGroup.Add(image);
-            }
+            await Camera.ListCameraVehicleViewModel.AddNextPageAsync(geocodeService, CurrentComanyID, listImageOrigin, ListGroup);
             LoadMoreItemsCommand.RaiseCanExecuteChanged();
         }
 

@@ -123,24 +123,29 @@ namespace BriviRel.Core.ViewModels.Camera
             });
         }
 
-        /// <summary>Adds the next page of the images found, with the addresses where they were taken.</summary>
         private async Task ShowNextPage()
         {
+            await AddNextPageAsync(geocodeService, CurrentComanyID, listImageOrigin, ListCameraImage);
+            LoadMoreItemsCommand.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>Adds to the images shown the next page of those found, with the addresses where they were taken.</summary>
+        internal static async Task AddNextPageAsync(IGeocodeService geocodeService, int companyId, List<CameraImage> found, ObservableCollection<CameraImage> shown)
+        {
             var addresses = new Dictionary<(double, double), string>();
-            foreach (var image in listImageOrigin.Skip(ListCameraImage.Count).Take(PageSize).ToList())
+            foreach (var image in found.Skip(shown.Count).Take(PageSize).ToList())
             {
                 if (image.CurrentAddress == null)
                 {
                     if (!addresses.TryGetValue((image.Lat, image.Lng), out var address))
                     {
-                        address = await geocodeService.GetAddressByLatLng(CurrentComanyID, image.Lat.ToString(CultureInfo.InvariantCulture), image.Lng.ToString(CultureInfo.InvariantCulture));
+                        address = await geocodeService.GetAddressByLatLng(companyId, image.Lat.ToString(CultureInfo.InvariantCulture), image.Lng.ToString(CultureInfo.InvariantCulture));
                         addresses[(image.Lat, image.Lng)] = address;
                     }
                     image.CurrentAddress = address;
                 }
-                ListCameraImage.Add(image);
+                shown.Add(image);
             }
-            LoadMoreItemsCommand.RaiseCanExecuteChanged();
         }
 
         private void ViewCameraDetail(object item)
