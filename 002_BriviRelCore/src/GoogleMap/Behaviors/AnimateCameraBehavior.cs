@@ -17,36 +17,17 @@ namespace BriviRel.Core.GoogleMap.Behaviors
         }
     }
 
-    public class AnimateCameraBehavior : Behavior<Xamarin.Forms.GoogleMaps.Map>
+    public class AnimateCameraBehavior : MapBehavior
     {
         public static readonly BindableProperty RequestProperty =
             BindableProperty.Create(nameof(Request), typeof(AnimateCameraRequest), typeof(AnimateCameraBehavior), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((AnimateCameraBehavior)bindable).OnRequestChanged((AnimateCameraRequest)oldValue, (AnimateCameraRequest)newValue));
-
-        private Xamarin.Forms.GoogleMaps.Map map;
 
         public AnimateCameraRequest Request
         {
             get => (AnimateCameraRequest)GetValue(RequestProperty);
             set => SetValue(RequestProperty, value);
         }
-
-        protected override void OnAttachedTo(Xamarin.Forms.GoogleMaps.Map bindable)
-        {
-            base.OnAttachedTo(bindable);
-            map = bindable;
-            BindingContext = bindable.BindingContext;
-            bindable.BindingContextChanged += OnMapBindingContextChanged;
-        }
-
-        protected override void OnDetachingFrom(Xamarin.Forms.GoogleMaps.Map bindable)
-        {
-            bindable.BindingContextChanged -= OnMapBindingContextChanged;
-            map = null;
-            base.OnDetachingFrom(bindable);
-        }
-
-        private void OnMapBindingContextChanged(object sender, EventArgs e) => BindingContext = map.BindingContext;
 
         private void OnRequestChanged(AnimateCameraRequest oldValue, AnimateCameraRequest newValue)
         {
@@ -56,7 +37,7 @@ namespace BriviRel.Core.GoogleMap.Behaviors
             }
             if (newValue != null)
             {
-                newValue.Animate = (update, duration) => map?.AnimateCamera(update, duration) ?? Task.CompletedTask;
+                newValue.Animate = (update, duration) => Map?.AnimateCamera(update, duration) ?? Task.CompletedTask;
             }
         }
     }

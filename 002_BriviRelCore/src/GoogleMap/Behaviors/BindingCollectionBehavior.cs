@@ -8,13 +8,11 @@ using Xamarin.Forms.GoogleMaps;
 namespace BriviRel.Core.GoogleMap.Behaviors
 {
     /// <summary>Keeps one of the map's collections (chosen by the subclass) the same as a view model's collection.</summary>
-    public abstract class BindingCollectionBehavior<T> : Behavior<Xamarin.Forms.GoogleMaps.Map>
+    public abstract class BindingCollectionBehavior<T> : MapBehavior
     {
         public static readonly BindableProperty ValueProperty =
             BindableProperty.Create(nameof(Value), typeof(ObservableCollection<T>), typeof(BindingCollectionBehavior<T>), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((BindingCollectionBehavior<T>)bindable).OnValueChanged((ObservableCollection<T>)oldValue, (ObservableCollection<T>)newValue));
-
-        private Xamarin.Forms.GoogleMaps.Map map;
 
         public ObservableCollection<T> Value
         {
@@ -28,20 +26,8 @@ namespace BriviRel.Core.GoogleMap.Behaviors
         protected override void OnAttachedTo(Xamarin.Forms.GoogleMaps.Map bindable)
         {
             base.OnAttachedTo(bindable);
-            map = bindable;
-            BindingContext = bindable.BindingContext;
-            bindable.BindingContextChanged += OnMapBindingContextChanged;
             Copy();
         }
-
-        protected override void OnDetachingFrom(Xamarin.Forms.GoogleMaps.Map bindable)
-        {
-            bindable.BindingContextChanged -= OnMapBindingContextChanged;
-            map = null;
-            base.OnDetachingFrom(bindable);
-        }
-
-        private void OnMapBindingContextChanged(object sender, EventArgs e) => BindingContext = map.BindingContext;
 
         private void OnValueChanged(ObservableCollection<T> oldValue, ObservableCollection<T> newValue)
         {
@@ -60,11 +46,11 @@ namespace BriviRel.Core.GoogleMap.Behaviors
 
         private void Copy()
         {
-            if (map == null)
+            if (Map == null)
             {
                 return;
             }
-            var target = Target(map);
+            var target = Target(Map);
             target.Clear();
             foreach (var item in Value ?? (IEnumerable<T>)new T[0])
             {

@@ -6,12 +6,10 @@ using Xamarin.Forms.GoogleMaps;
 namespace BriviRel.Core.GoogleMap.Behaviors
 {
     /// <summary>Runs a view model's command with the event args when the map raises its event (chosen by the subclass).</summary>
-    public abstract class EventToCommandBehaviorBase : Behavior<Xamarin.Forms.GoogleMaps.Map>
+    public abstract class EventToCommandBehaviorBase : MapBehavior
     {
         public static readonly BindableProperty CommandProperty =
             BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(EventToCommandBehaviorBase));
-
-        private Xamarin.Forms.GoogleMaps.Map map;
 
         public ICommand Command
         {
@@ -22,17 +20,12 @@ namespace BriviRel.Core.GoogleMap.Behaviors
         protected override void OnAttachedTo(Xamarin.Forms.GoogleMaps.Map bindable)
         {
             base.OnAttachedTo(bindable);
-            map = bindable;
-            BindingContext = bindable.BindingContext;
-            bindable.BindingContextChanged += OnMapBindingContextChanged;
             Subscribe(bindable);
         }
 
         protected override void OnDetachingFrom(Xamarin.Forms.GoogleMaps.Map bindable)
         {
             Unsubscribe(bindable);
-            bindable.BindingContextChanged -= OnMapBindingContextChanged;
-            map = null;
             base.OnDetachingFrom(bindable);
         }
 
@@ -47,8 +40,6 @@ namespace BriviRel.Core.GoogleMap.Behaviors
                 Command.Execute(args);
             }
         }
-
-        private void OnMapBindingContextChanged(object sender, EventArgs e) => BindingContext = map.BindingContext;
     }
 
     /// <summary>Runs the command with the CameraIdledEventArgs each time the map's camera comes to rest.</summary>

@@ -13,36 +13,17 @@ namespace BriviRel.Core.GoogleMap.Behaviors
         public void MoveCamera(CameraUpdate cameraUpdate) => Move?.Invoke(cameraUpdate);
     }
 
-    public class MoveCameraBehavior : Behavior<Xamarin.Forms.GoogleMaps.Map>
+    public class MoveCameraBehavior : MapBehavior
     {
         public static readonly BindableProperty RequestProperty =
             BindableProperty.Create(nameof(Request), typeof(MoveCameraRequest), typeof(MoveCameraBehavior), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((MoveCameraBehavior)bindable).OnRequestChanged((MoveCameraRequest)oldValue, (MoveCameraRequest)newValue));
-
-        private Xamarin.Forms.GoogleMaps.Map map;
 
         public MoveCameraRequest Request
         {
             get => (MoveCameraRequest)GetValue(RequestProperty);
             set => SetValue(RequestProperty, value);
         }
-
-        protected override void OnAttachedTo(Xamarin.Forms.GoogleMaps.Map bindable)
-        {
-            base.OnAttachedTo(bindable);
-            map = bindable;
-            BindingContext = bindable.BindingContext;
-            bindable.BindingContextChanged += OnMapBindingContextChanged;
-        }
-
-        protected override void OnDetachingFrom(Xamarin.Forms.GoogleMaps.Map bindable)
-        {
-            bindable.BindingContextChanged -= OnMapBindingContextChanged;
-            map = null;
-            base.OnDetachingFrom(bindable);
-        }
-
-        private void OnMapBindingContextChanged(object sender, EventArgs e) => BindingContext = map.BindingContext;
 
         private void OnRequestChanged(MoveCameraRequest oldValue, MoveCameraRequest newValue)
         {
@@ -52,7 +33,7 @@ namespace BriviRel.Core.GoogleMap.Behaviors
             }
             if (newValue != null)
             {
-                newValue.Move = update => map?.MoveCamera(update);
+                newValue.Move = update => Map?.MoveCamera(update);
             }
         }
     }
