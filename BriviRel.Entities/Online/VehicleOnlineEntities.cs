@@ -13,24 +13,12 @@ namespace BriviRel.Entities
     }
 
     /// <summary>A vehicle as the pages that pick several receive it; a row of their lists, ticked or not.</summary>
-    public class CameraLookUpVehicleModel : INotifyPropertyChanged
+    public class CameraLookUpVehicleModel : Vehicle, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public long VehicleId { get; set; }
-
-        public string VehiclePlate { get; set; }
-
-        public string PrivateCode { get; set; }
-
-        public string Imei { get; set; }
-
         /// <summary>The channels of the vehicle's camera.</summary>
         public List<int> Channels { get; set; }
-
-        public string IconImage { get; set; }
-
-        public int SortOrder { get; set; }
 
         private bool isSelected;
         public bool IsSelected

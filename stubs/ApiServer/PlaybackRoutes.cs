@@ -109,7 +109,7 @@ namespace ApiServer
         {
             var nextId = cameras.SelectMany(x => x.Recordings.Concat(x.Uploads)).Select(x => x.Id).DefaultIfEmpty().Max();
 
-            // The camera's vehicle, by its plate with or without the camera's "_C".
+            // The camera's vehicle, by its plate with or without the camera's "_C", or by its private code.
             (TrackedVehicle Vehicle, Camera Camera) Find(string plate)
             {
                 plate = plate?.Trim() ?? string.Empty;
@@ -117,7 +117,7 @@ namespace ApiServer
                 {
                     plate = plate.Substring(0, plate.Length - 2);
                 }
-                var vehicle = store.Vehicles.FirstOrDefault(x => x.VehiclePlate == plate && x.IsVideoCam);
+                var vehicle = store.Vehicles.FirstOrDefault(x => (x.VehiclePlate == plate || x.PrivateCode == plate) && x.IsVideoCam);
                 return (vehicle, vehicle == null ? null : cameras.FirstOrDefault(x => x.VehicleId == vehicle.VehicleId));
             }
 
@@ -125,7 +125,7 @@ namespace ApiServer
 
             object Times(IEnumerable<Span> spans, int languageId) => spans.Select(x => new { x.Channel, ChannelName = ChannelName(x.Channel, languageId), x.StartTime, x.EndTime }).ToList();
 
-            // A row per asked plate with a camera: its recordings of the day on the device and on the cloud.
+            // A row per asked plate or private code with a camera (named by its plate): its recordings of the day on the device and on the cloud.
             app.MapPost("/api/camera/chart", (ChartRequest request) =>
             {
                 lock (store)
@@ -135,7 +135,7 @@ namespace ApiServer
                         .Where(x => x.found.Camera != null)
                         .Select(x => new
                         {
-                            VehiclePlate = x.plate,
+                            VehiclePlate = x.plate == x.found.Vehicle.PrivateCode ? x.found.Vehicle.VehiclePlate : x.plate,
                             DeviceTimes = Times(x.found.Camera.Recordings.Where(r => r.StartTime.Date == request.Date.Date), request.LanguageID),
                             CloudTimes = Times(x.found.Camera.Uploads.Where(r => r.StartTime.Date == request.Date.Date && r.Status == 2), request.LanguageID)
                         }).ToList();

@@ -95,6 +95,29 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ClosingTheLiveViewStopsItsStreamsSoTheDeviceReplaysARecording()
+        {
+            var (app, server, live) = await OpenLiveViewAsync();
+            var add = await OpenPickerAsync(app, live);
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "TAI-01", 1) });
+            add.SaveVehicleChannelCommand.Execute();
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage && live.ItemsSource.Count == 1 && live.ItemsSource[0].IsPlaying);
+            Assert.Equal(new[] { "demo:1" }, await ViewersAsync(server, "29C-123.45"));
+
+            live.ClosePageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is not MonitorVideoListPage);
+            for (var tries = 0; tries < 50 && (await ViewersAsync(server, "29C-123.45")).Any(); tries++)
+            {
+                await Task.Delay(100);
+            }
+            Assert.Empty(await ViewersAsync(server, "29C-123.45"));
+
+            var (_, device) = await PlaybackTests.OpenDeviceRecordingsAsync(app);
+            device.VideoItemTapCommand.Execute(new ItemTappedEventArgs(device.VideoItemsSource.Last()));
+            await Until(() => AppHost.Shown(app) is VideoPlaybackMediaPage page && ((VideoPlaybackMediaViewModel)page.BindingContext).CameraPlayer?.IsPlaying == true);
+        }
+
+        [Fact]
         public async Task MoreThanEightChannelsADisconnectedOneOrOneOutOfThePackageAreRefused()
         {
             var (app, _, live) = await OpenLiveViewAsync();

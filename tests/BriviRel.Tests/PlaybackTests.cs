@@ -23,24 +23,24 @@ namespace BriviRel.Tests
         private static Task Until(Func<bool> condition) => AppHost.Until(condition, 10000);
 
         /// <summary>Signs in and picks the entry of the home menu from the vehicle list's title bar, as the user does.</summary>
-        internal static async Task<Application> OpenFromHomeMenuAsync(string menuKey)
+        internal static async Task<Application> OpenFromHomeMenuAsync(string menuKey, Application app = null)
         {
-            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            app ??= (await VehicleOnlineTests.SignInAsync()).App;
             await AppHost.OpenMenuItemAsync(app, menuKey);
             return app;
         }
 
-        internal static async Task<PlaybackVideoPage> OpenPlaybackAsync()
+        internal static async Task<PlaybackVideoPage> OpenPlaybackAsync(Application app = null)
         {
-            var app = await OpenFromHomeMenuAsync("PlaybackVideoPage");
+            app = await OpenFromHomeMenuAsync("PlaybackVideoPage", app);
             await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
             return (PlaybackVideoPage)AppHost.Shown(app);
         }
 
         /// <summary>Opens playback from the home menu and TAI-01's row of the chart: the device's tab lists its recordings of today.</summary>
-        internal static async Task<(PlaybackVideoPage Page, DevicePlaybackVideoModel Device)> OpenDeviceRecordingsAsync()
+        internal static async Task<(PlaybackVideoPage Page, DevicePlaybackVideoModel Device)> OpenDeviceRecordingsAsync(Application app = null)
         {
-            var page = await OpenPlaybackAsync();
+            var page = await OpenPlaybackAsync(app);
             var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
             await Until(() => !chart.IsBusy && chart.ChartItemsSource.Count == 2);
 
@@ -66,6 +66,23 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { MobileResource.Camera_Lable_AllChannel, "Kênh 1", "Kênh 2", "Kênh 3", "Kênh 4" }, device.ChannelCamera.VehicleChannels.Select(x => x.ChannelName));
             Assert.Equal(DateTime.Today, device.DateStart);
             Assert.Equal(new[] { 1, 2, 1 }, device.VideoItemsSource.Select(x => x.Channel));
+        }
+
+        [Fact]
+        public async Task TheVehicleSheetsVideoPlaybackChartsThatVehicleAlone()
+        {
+            var (app, _, page, list) = await VehicleListTests.OpenListAsync();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Photos>();
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+            await VehicleListTests.TapVehicleAsync(page, list, "TAI-01");
+            await VehicleListTests.CloseVehiclePopupAsync("MenuPageItem", MenuKeyType.VideoPlayback);
+            await Until(() => AppHost.Shown(app) is PlaybackVideoPage);
+            var chart = (CameraChartTimeViewModel)((PlaybackVideoPage)AppHost.Shown(app)).CurrentPage.BindingContext;
+            await Until(() => !chart.IsBusy && chart.ChartItemsSource.Count == 1);
+
+            Assert.Equal("TAI-01", chart.LstVehicleView);
+            Assert.Equal("29C-123.45", chart.ChartItemsSource[0].VehiclePlate);
+            Assert.Equal(new[] { 2, 1, 1 }, chart.ChartItemsSource[0].DeviceTimes.Select(x => x.Channel));
         }
 
         [Fact]

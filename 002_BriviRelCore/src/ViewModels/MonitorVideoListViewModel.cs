@@ -166,9 +166,9 @@ namespace BriviRel.Core.ViewModels
             // reaches a player that is being torn down.
             EventAggregator.GetEvent<ReceiveSendCarEvent>().Unsubscribe(OnReceiveSendCarSignalR);
             EventAggregator.GetEvent<UserMessageCameraEvent>().Unsubscribe(UserMessageCamera);
+            StopSession();
             ClearAllMediaPlayer();
             DisposeTimer();
-            StopSession();
         }
 
         #region --- Properties ---

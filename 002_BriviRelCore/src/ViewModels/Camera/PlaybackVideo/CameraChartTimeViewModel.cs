@@ -26,6 +26,8 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
     public class CameraChartTimeViewModel : TabbedPageChildVMBase
     {
         protected int pageIndex { get; set; }
+        // The last chart asked: an earlier answer that comes after it is dropped.
+        private System.Threading.CancellationTokenSource chartCancellation;
         protected int pageCount { get; } = 5;
 
         private readonly IStreamCameraService cameraService;
@@ -266,6 +268,8 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 Date = selectedDate,
                 LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
             };
+            chartCancellation?.Cancel();
+            chartCancellation = new System.Threading.CancellationTokenSource();
             RunOnBackground(async () =>
             {
                 return await cameraService.GetVehiclesChartDataByDate(request);
@@ -313,7 +317,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                  }
                  // The busy flag is cleared whether or not any data came back.
                  IsBusy = false;
-             });
+             }, cancellation: chartCancellation);
         }
 
         private List<AppVideoTimeInfor> FixEmptyData()
