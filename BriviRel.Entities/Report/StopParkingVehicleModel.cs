@@ -26,7 +26,7 @@ namespace BriviRel.Entities
         public double MinutesOfAirConditioningOn { get; set; }
 
         /// <summary>The load's temperature, °C.</summary>
-        public double Temperature { get; set; }
+        public double? Temperature { get; set; }
 
         public string DriverName { get; set; }
 

@@ -126,6 +126,12 @@ namespace BriviRel.Tests
             taps[1].Command.Execute(taps[1].Parameter);
             await ReportHost.Until(() => host.Shown is StopParkingVehicleDetailReportPage);
             Assert.Same(vm.ListDataSearch[1], ((StopParkingVehicleDetailReportViewModel)host.Shown.BindingContext).SelectedStopParking);
+
+            // TAI-02 has no load-temperature sensor: its stops come with no temperature.
+            await ((StopParkingVehicleDetailReportViewModel)host.Shown.BindingContext).NavigationService.GoBackAsync();
+            await host.PickVehicleAsync(vm.SelectVehicleCommand, new BriviRel.Entities.Vehicle { VehicleId = 1002 });
+            vm.SearchDataCommand.Execute();
+            await ReportHost.Until(() => vm.ListDataSearch.Count == 3 && vm.ListDataSearch.All(x => x.Temperature == null));
         }
 
         [Fact]
