@@ -66,6 +66,10 @@ namespace BriviRel
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             base.RegisterTypes(containerRegistry);
+            // The head's palettes stand under the theme names that IThemeServices.ChangeTheme resolves.
+            containerRegistry.Register<ResourceDictionary, Styles.LightColor>(Core.Themes.Theme.Light.ToString());
+            containerRegistry.Register<ResourceDictionary, Styles.DarkColor>(Core.Themes.Theme.Dark.ToString());
+            containerRegistry.Register<ResourceDictionary, Styles.Custom>(Core.Themes.Theme.Custom.ToString());
             AppType = AppType.VALNEFEN;
             StaticSettings.SystemName = AppType.VALNEFEN.ToDescription();
         }

@@ -68,15 +68,19 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public void AThemeIsResolvedFromTheContainerByItsNameAndKept()
+        public async System.Threading.Tasks.Task AThemeChangeKeepsTheHeadsPaletteAndThePagesStillOpen()
         {
-            AppHost.ClearSettings();
-            AppHost.Start();
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            var themes = PrismApplicationBase.Current.Container.Resolve<IThemeServices>();
 
-            Assert.True(PrismApplicationBase.Current.Container.Resolve<IThemeServices>().ChangeTheme(Theme.Dark));
-
-            Assert.Contains(Application.Current.Resources.MergedDictionaries, x => x is Dark);
+            Assert.True(themes.ChangeTheme(Theme.Dark));
+            Assert.Contains(Application.Current.Resources.MergedDictionaries, x => x is BriviRel.Styles.DarkColor);
             Assert.Equal(Theme.Dark, Settings.CurrentTheme);
+            Assert.True(themes.ChangeTheme(Theme.Light));
+
+            Assert.Equal(new BriviRel.Styles.LightColor()["PrimaryColor"], Application.Current.Resources["PrimaryColor"]);
+            await AppHost.OpenMenuItemAsync(app, "SOSPage");
+            await AppHost.Until(() => AppHost.Shown(app) is SOSPage, 10000);
         }
     }
 }
