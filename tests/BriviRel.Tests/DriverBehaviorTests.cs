@@ -25,12 +25,12 @@ namespace BriviRel.Tests
             vm.DateEnd = DateTime.Today.AddDays(1).AddSeconds(-1);
 
             vm.SearchDataCommand.Execute();
-            await ReportHost.Until(() => vm.ListDataSearch.Count == 4);
+            await ReportHost.Until(() => vm.ListDataSearch.Count == 5);
 
-            Assert.Equal(new[] { ("29C12345", AICAMEventType.TiredDriving, 2), ("29C12345", AICAMEventType.UsingMobilePhone, 1), ("29H67890", AICAMEventType.Distraction, 1), ("29C12345", AICAMEventType.Smoking, 1) },
+            Assert.Equal(new[] { ("29B-111.22", AICAMEventType.UsingMobilePhone, 1), ("29C-123.45", AICAMEventType.TiredDriving, 2), ("29C-123.45", AICAMEventType.UsingMobilePhone, 1), ("29C-678.90", AICAMEventType.Distraction, 1), ("29C-123.45", AICAMEventType.Smoking, 1) },
                 vm.ListDataSearch.Select(x => (x.VehicleName, x.BehaviorType, x.CountViolation)));
-            Assert.Equal(DateTime.Today.AddDays(-2), vm.ListDataSearch[3].Date);
-            Assert.Equal((5, 2), (vm.TotalViolate, vm.TotalDoze));
+            Assert.Equal(DateTime.Today.AddDays(-2), vm.ListDataSearch[4].Date);
+            Assert.Equal((6, 2), (vm.TotalViolate, vm.TotalDoze));
         }
 
         [Fact]
@@ -41,11 +41,12 @@ namespace BriviRel.Tests
             vm.DateStart = DateTime.Today.AddDays(-2);
             vm.DateEnd = DateTime.Today.AddDays(1).AddSeconds(-1);
             vm.SearchDataCommand.Execute();
-            await ReportHost.Until(() => vm.ListDataSearch.Count == 4 && StaticSettings.ListVehicleOnline != null);
-            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 4);
+            await ReportHost.Until(() => vm.ListDataSearch.Count == 5 && StaticSettings.ListVehicleOnline != null);
+            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 5);
             Assert.False(vm.IsHideBehaviorDetail);
 
-            taps[0].Command.Execute(taps[0].Parameter);
+            // Row 1: TAI-01's drowsiness of yesterday (row 0 is KHACH-01's phone call).
+            taps[1].Command.Execute(taps[1].Parameter);
             await AppHost.Until(() => host.Shown is DriverBehaviorDetailReportPage, 20000);
             var detail = (DriverBehaviorDetailReportViewModel)host.Shown.BindingContext;
             await ReportHost.Until(() => detail.ListVehiceBehaviorImage.Count == 2);
@@ -65,7 +66,7 @@ namespace BriviRel.Tests
             list.TapCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(detail.ListVehiceBehaviorImage[0]));
             await ReportHost.Until(() => host.Shown is DriverBehaviorImagePage);
             var image = (DriverBehaviorImageViewModel)host.Shown.BindingContext;
-            Assert.Equal(("29C12345", 92, "Ngủ gật", "Phạm Văn Đức"), (image.VehicleName, image.Speed, image.BehaviorName, image.DriverName));
+            Assert.Equal(("29C-123.45", 92, "Ngủ gật", "Phạm Văn Đức"), (image.VehicleName, image.Speed, image.BehaviorName, image.DriverName));
             image.NextImageCommand.Execute();
             Assert.Equal(0, image.Index);
         }

@@ -40,7 +40,7 @@ namespace BriviRel.Tests
             Assert.Same(vm.ListDataSearch[1], ((FuelsSummariesDetailViewModel)host.Shown.BindingContext).SelectedFuelsSummaries);
 
             var sheet = await ReportHost.ExportAsync(vm.ExportExcelCommand);
-            Assert.Equal("29C-123.45", sheet.Cell(5, 2).GetString());
+            Assert.Equal("TAI-01", sheet.Cell(5, 2).GetString());
             Assert.Equal("80", sheet.Cell(6, 4).GetString());
         }
 
@@ -52,12 +52,12 @@ namespace BriviRel.Tests
             await host.PickDateTimeAsync(vm.SelectToDateCommand, TwoDaysAgo.AddDays(1).AddHours(23).AddMinutes(59));
 
             vm.SearchDataCommand.Execute();
-            await ReportHost.Until(() => vm.ListDataSearch.Count == 2);
+            await ReportHost.Until(() => vm.ListDataSearch.Count == 3);
 
-            Assert.Equal(new[] { "29C-123.45", "29H-678.90" }, vm.ListDataSearch.Select(x => x.PrivateCode));
+            Assert.Equal(new[] { "TAI-01", "TAI-02", "KHACH-01" }, vm.ListDataSearch.Select(x => x.PrivateCode));
             // Two mornings of the truck: 62 - 56.13 and 80 - 74.13 litres; the pour between them is not burnt.
             Assert.Equal(11.74, vm.ListDataSearch[0].SumLiterConsumable, 2);
-            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 2);
+            var taps = await ReportHost.CellTapsAsync(page.FindByName<SfDataGrid>("dataGrid"), 3);
 
             taps[0].Command.Execute(taps[0].Parameter);
             await ReportHost.Until(() => host.Shown is FuelsSummariesTotalDetailReportPage);

@@ -23,7 +23,7 @@ namespace BriviRel.Tests
     /// </summary>
     public class ReportHost
     {
-        public static readonly Vehicle Truck = new Vehicle { VehicleId = 1001, PrivateCode = "29C-123.45", VehiclePlate = "29C12345" };
+        public static readonly Vehicle Truck = new Vehicle { VehicleId = 1001, PrivateCode = "TAI-01", VehiclePlate = "29C-123.45" };
 
         public Application App { get; private set; }
 

@@ -49,7 +49,7 @@ namespace BriviRel.Tests
 
             var sheet = await ReportHost.ExportAsync(vm.ExportExcelCommand);
             Assert.Equal("Activity details report", sheet.Cell(1, 1).GetString());
-            Assert.Equal("29C-123.45", sheet.Cell(5, 2).GetString());
+            Assert.Equal("TAI-01", sheet.Cell(5, 2).GetString());
             Assert.Equal("06:40 - 07:40", sheet.Cell(5, 4).GetString());
             Assert.Equal(3, sheet.RangeUsed().RowsUsed().Count() - 3);
         }
@@ -156,10 +156,10 @@ namespace BriviRel.Tests
         {
             var (host, page, vm) = await SearchAllYesterdayAsync<StationDetailsPage, StationDetailsViewModel>("StationDetailsPage");
 
-            Assert.Equal(7, vm.ListDataSearch.Count);
+            Assert.Equal(9, vm.ListDataSearch.Count);
             Assert.Equal(("Bến xe Mỹ Đình", "07:40", "08:40"), (vm.ListDataSearch[1].Name, vm.ListDataSearch[1].TimeInStation.ToString("HH:mm"), vm.ListDataSearch[1].TimeOutStation.ToString("HH:mm")));
-            Assert.Equal(new[] { "29H-678.90" }, vm.ListDataSearch.Where(x => !x.IsVideoCam).Select(x => x.PrivateCode).Distinct());
-            var taps = await ReportHost.CellTapsAsync(page, 14);
+            Assert.Equal(new[] { "TAI-02", "KHACH-01" }, vm.ListDataSearch.Where(x => !x.IsVideoCam).Select(x => x.PrivateCode).Distinct());
+            var taps = await ReportHost.CellTapsAsync(page, 18);
 
             var route = taps.First(t => t.Command == vm.PushToViewRouteCommand && Equals(t.Parameter, 2));
             route.Command.Execute(route.Parameter);
@@ -171,7 +171,7 @@ namespace BriviRel.Tests
         public async Task TransportBusinessListTheTripsNarrowedByTheDetailedFilterAndExportThem()
         {
             var (host, _, vm) = await SearchAllYesterdayAsync<TransportBusinessPage, TransportBusinessViewModel>("TransportBusinessPage");
-            Assert.Equal(5, vm.ListDataSearch.Count);
+            Assert.Equal(6, vm.ListDataSearch.Count);
 
             vm.PushDetailedFilterCommand.Execute();
             await ReportHost.Until(() => host.Shown is DetailedFilterPage);
@@ -183,13 +183,13 @@ namespace BriviRel.Tests
             await ReportHost.Until(() => filter.SelectedLocationStart != null && host.Shown is DetailedFilterPage);
             filter.ISCheckAddress = true;
             filter.ExcuteFilterCommand.Execute();
-            await ReportHost.Until(() => host.Shown is TransportBusinessPage && vm.ListDataSearch.Count == 1);
+            await ReportHost.Until(() => host.Shown is TransportBusinessPage && vm.ListDataSearch.Count == 2);
 
             Assert.Equal("Bến xe Mỹ Đình - KCN Thăng Long", vm.ListDataSearch[0].Router);
             var sheet = await ReportHost.ExportAsync(vm.ExportExcelCommand);
             Assert.Equal(vm.Title, sheet.Cell(1, 1).GetString());
             Assert.Equal("Bến xe Mỹ Đình - KCN Thăng Long", sheet.Cell(5, 3).GetString());
-            Assert.Equal(1, sheet.RangeUsed().RowsUsed().Count() - 3);
+            Assert.Equal(2, sheet.RangeUsed().RowsUsed().Count() - 3);
         }
 
         [Fact]
