@@ -24,9 +24,9 @@ namespace BriviRel.Core.Views
         public static readonly BindableProperty IconColorProperty =
             BindableProperty.Create(nameof(IconColor), typeof(Color), typeof(DatePickerView), Color.Default);
 
-        private readonly Frame frame;
-        private readonly DatePicker datePicker = new DatePicker { Format = "dd/MM/yyyy" };
-        private bool showing;
+        protected readonly Frame frame;
+        protected readonly DatePicker datePicker = new DatePicker { Format = "dd/MM/yyyy" };
+        protected bool showing;
 
         public DatePickerView()
         {
@@ -60,14 +60,14 @@ namespace BriviRel.Core.Views
             set => SetValue(IconColorProperty, value);
         }
 
-        private void ShowValue()
+        protected virtual void ShowValue()
         {
             showing = true;
             datePicker.Date = DateTime.Date;
             showing = false;
         }
 
-        private void Pick(DateTime value)
+        protected void Pick(DateTime value)
         {
             if (showing || value == DateTime)
             {

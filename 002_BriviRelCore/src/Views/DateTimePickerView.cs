@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Input;
 using BriviRel.Core.Controls;
 using Xamarin.Forms;
 
@@ -9,22 +8,8 @@ namespace BriviRel.Core.Views
     /// A rounded box showing a date and a time; the user picks either through the phone's
     /// pickers. Each pick sets DateTime and runs DateSelectedCommand with the new value.
     /// </summary>
-    public class DateTimePickerView : ContentView
+    public class DateTimePickerView : DatePickerView
     {
-        public static readonly BindableProperty DateTimeProperty =
-            BindableProperty.Create(nameof(DateTime), typeof(DateTime), typeof(DateTimePickerView), DateTime.Now, BindingMode.TwoWay,
-                propertyChanged: (bindable, oldValue, newValue) => ((DateTimePickerView)bindable).ShowValue());
-
-        public static readonly BindableProperty DateSelectedCommandProperty =
-            BindableProperty.Create(nameof(DateSelectedCommand), typeof(ICommand), typeof(DateTimePickerView));
-
-        public static readonly BindableProperty CornerRadiusProperty =
-            BindableProperty.Create(nameof(CornerRadius), typeof(float), typeof(DateTimePickerView), 0f,
-                propertyChanged: (bindable, oldValue, newValue) => ((DateTimePickerView)bindable).frame.CornerRadius = (float)newValue);
-
-        public static readonly BindableProperty IconColorProperty =
-            BindableProperty.Create(nameof(IconColor), typeof(Color), typeof(DateTimePickerView), Color.Default);
-
         public static readonly BindableProperty BorderColorProperty =
             BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(DateTimePickerView), Color.Default,
                 propertyChanged: (bindable, oldValue, newValue) => ((DateTimePickerView)bindable).frame.BorderColor = (Color)newValue);
@@ -43,14 +28,10 @@ namespace BriviRel.Core.Views
         public static readonly BindableProperty IconSizeProperty =
             BindableProperty.Create("IconSize", typeof(double), typeof(DateTimePickerView), -1d);
 
-        private readonly Frame frame;
-        private readonly DatePicker datePicker = new DatePicker { Format = "dd/MM/yyyy" };
         private readonly TimePicker timePicker = new TimePicker { Format = "HH:mm" };
-        private bool showing;
 
         public DateTimePickerView()
         {
-            datePicker.DateSelected += (sender, e) => Pick(e.NewDate.Date + DateTime.TimeOfDay);
             timePicker.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == TimePicker.TimeProperty.PropertyName)
@@ -58,39 +39,7 @@ namespace BriviRel.Core.Views
                     Pick(DateTime.Date + timePicker.Time);
                 }
             };
-            frame = new Frame
-            {
-                Padding = new Thickness(10, 0),
-                HasShadow = false,
-                BackgroundColor = Color.White,
-                Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { datePicker, timePicker } }
-            };
-            Content = frame;
-            ShowValue();
-        }
-
-        public DateTime DateTime
-        {
-            get => (DateTime)GetValue(DateTimeProperty);
-            set => SetValue(DateTimeProperty, value);
-        }
-
-        public ICommand DateSelectedCommand
-        {
-            get => (ICommand)GetValue(DateSelectedCommandProperty);
-            set => SetValue(DateSelectedCommandProperty, value);
-        }
-
-        public float CornerRadius
-        {
-            get => (float)GetValue(CornerRadiusProperty);
-            set => SetValue(CornerRadiusProperty, value);
-        }
-
-        public Color IconColor
-        {
-            get => (Color)GetValue(IconColorProperty);
-            set => SetValue(IconColorProperty, value);
+            frame.Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { datePicker, timePicker } };
         }
 
         public Color BorderColor
@@ -111,25 +60,12 @@ namespace BriviRel.Core.Views
             set => SetValue(PickerModeProperty, value);
         }
 
-        private void ShowValue()
+        protected override void ShowValue()
         {
+            base.ShowValue();
             showing = true;
-            datePicker.Date = DateTime.Date;
             timePicker.Time = DateTime.TimeOfDay;
             showing = false;
-        }
-
-        private void Pick(DateTime value)
-        {
-            if (showing || value == DateTime)
-            {
-                return;
-            }
-            DateTime = value;
-            if (DateSelectedCommand?.CanExecute(value) == true)
-            {
-                DateSelectedCommand.Execute(value);
-            }
         }
     }
 }
