@@ -229,7 +229,7 @@ namespace GPSMobile.Core.Features
                 {
                     // Each bar is scaled against the largest one: with a maximum width of 300, a
                     // value of 5 against a maximum of 20 gets a width of 75.
-                    item.Width = maxWidth * item.ValueDisplay / VioletInfoMaxValue.ValueDisplay;
+                    item.Width = VioletInfoMaxValue.ValueDisplay == 0 ? 0 : maxWidth * item.ValueDisplay / VioletInfoMaxValue.ValueDisplay;
                 }
 
                 // Returning false makes the timer run only once.
