@@ -220,7 +220,7 @@ namespace GPSMobile.Core.Features
                     PointMe = response;
                     // Preselects the point for the current date. This stays null when the returned
                     // month has no entry for today.
-                    CurrentChartInfo = PointMe.Datas.Where(x => x.Date.Date == DateTime.Now.Date).FirstOrDefault();
+                    CurrentChartInfo = PointMe.Datas?.Where(x => x.Date.Date == DateTime.Now.Date).FirstOrDefault();
                     GenDataChart(response.Datas);
                 }
                 else
@@ -390,9 +390,12 @@ namespace GPSMobile.Core.Features
                 }
                 else
                 {
-                    // On an empty result only ListRankOrigin is reset. ListRank and the podium
-                    // keep their earlier values.
+                    // On an empty result ListRankOrigin, ListRank and the podium are all reset.
                     ListRankOrigin = new List<KpiDriverRankDataByMonthResponse>();
+                    ListRank = new ObservableCollection<KpiDriverRankDataByMonthResponse>();
+                    UserRank1 = new KpiDriverRankDataByMonthResponse();
+                    UserRank2 = new KpiDriverRankDataByMonthResponse();
+                    UserRank3 = new KpiDriverRankDataByMonthResponse();
                 }
             });
         }
