@@ -150,7 +150,8 @@ namespace BriviRel.Core.Models
         public string TitleLoading { get => _titleLoading; set => SetProperty(ref _titleLoading, value); }
 
         /// <summary>
-        /// Once this is true, both polling timers stop and SetUrlMedia no longer opens media.
+        /// Once this is true, both polling timers stop and SetUrlMedia no longer opens media, until
+        /// ReloadCameraError clears it with a new player.
         /// </summary>
         public bool IsDispose;
 
@@ -218,6 +219,8 @@ namespace BriviRel.Core.Models
         {
             Clear();
             Dispose();
+            IsDispose = false;
+            InitMediaPlayer();
             StartCamera();
         }
 
@@ -631,7 +634,8 @@ namespace BriviRel.Core.Models
 
         /// <summary>
         /// Checks every second. When VLC reports Playing, the model is marked as playing. Until
-        /// then, each tick reopens the link through SetUrlMedia.
+        /// then, a tick that finds VLC neither opening nor buffering reopens the link through
+        /// SetUrlMedia.
         /// </summary>
         private void StartTrackStatusPlayer()
         {
@@ -658,7 +662,7 @@ namespace BriviRel.Core.Models
                         IsLoading = false;
                     }
                 }
-                else
+                else if (Player != null && Player.State != VLCState.Opening && Player.State != VLCState.Buffering && Player.State != VLCState.Playing)
                 {
                     SetUrlMedia();
                 }
