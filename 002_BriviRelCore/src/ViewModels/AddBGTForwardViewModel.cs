@@ -252,9 +252,9 @@ namespace BriviRel.Core.ViewModels
                     
                     foreach (var row in ListVehicle)
                     {
-                        // Rows are matched by PrivateCode, and only the first match is toggled.
+                        // The tapped row itself is matched, and only that row is toggled.
                         // The new state is the inverse of the tapped item's state.
-                        if (row.PrivateCode == item.PrivateCode)
+                        if (ReferenceEquals(row, item))
                         {
                             row.IsVisible = !item.IsVisible;
                             break;
