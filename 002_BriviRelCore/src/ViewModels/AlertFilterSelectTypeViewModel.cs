@@ -174,7 +174,8 @@ namespace BriviRel.Core.ViewModels
                 var dataSearch = _alertListOrigin.Where(obj => obj.AlertName.ToLower().Contains(SeachValue)).OrderBy(obj => obj.Id);
                 // The whole collection is replaced rather than edited, so the binding is notified
                 // through the property setter.
-                AlertList = dataSearch.ToObservableCollection();
+                var searchResult = dataSearch.ToObservableCollection();
+                Device.BeginInvokeOnMainThread(() => AlertList = searchResult);
             }, cts.Token);
         }
 
