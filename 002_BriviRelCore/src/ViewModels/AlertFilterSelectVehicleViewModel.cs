@@ -175,6 +175,7 @@ namespace BriviRel.Core.ViewModels
                         // the bound list.
                         ListVehicleOrigin = Result.ToObservableCollection();
                         ListVehicle = Result.ToObservableCollection();
+                        GetCheckedVehicle();
                     }
                     else
                     {
@@ -280,7 +281,7 @@ namespace BriviRel.Core.ViewModels
             {
                 // GroupIDs is a comma-separated string. For example, "3,7" matches when
                 // VehicleGroups contains 3 or 7. Convert.ToInt32 throws on a non-numeric part.
-                itemsList = lst.FindAll(v => v.VehicleGroups.Split(',').ToList().Exists(g => VehicleGroups.Contains(Convert.ToInt32(g))));
+                itemsList = lst.FindAll(v => v.VehicleGroups != null && v.VehicleGroups.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().Exists(g => VehicleGroups.Contains(Convert.ToInt32(g))));
             }
 
             if (IsAllVehicleNotConfigured && _selectedVehicle != null)
