@@ -211,8 +211,14 @@ namespace BriviRel.Core.ViewModels
                         AlertConfigRequest.ReceiveTimes = string.Join(",", SelectedTimeList.OrderBy(item => (item as AlertTimeConfigRespone).TimeId).Select(time => (time as AlertTimeConfigRespone).TimeId.ToString("00")).ToList());
                     }
                     Xamarin.Forms.DependencyService.Get<IHUDProvider>().DisplayProgress("");
-                    await CheckDuplicateAlert(AlertConfigRequest.Id, AlertConfigRequest.VehicleIDs, AlertConfigRequest.AlertTypeIDs, AlertConfigRequest.ReceiveTimes);
-                    Xamarin.Forms.DependencyService.Get<IHUDProvider>().Dismiss();
+                    try
+                    {
+                        await CheckDuplicateAlert(AlertConfigRequest.Id, AlertConfigRequest.VehicleIDs, AlertConfigRequest.AlertTypeIDs, AlertConfigRequest.ReceiveTimes);
+                    }
+                    finally
+                    {
+                        Xamarin.Forms.DependencyService.Get<IHUDProvider>().Dismiss();
+                    }
                     // Any conflict row blocks the save, and the rows stay in DuplicatedList for
                     // display.
                     if (DuplicatedList.Count == 0)
