@@ -50,8 +50,11 @@ namespace BriviRel.Core.ViewModels.Authentication
             StartAutoLogoutCountDown();
         }
 
+        private bool isLoggingOut;
+
         private void LoginAgain()
         {
+            isLoggingOut = true;
             SafeExecute(async () => 
             {
                 await Logout();
@@ -87,6 +90,10 @@ namespace BriviRel.Core.ViewModels.Authentication
 
         private bool CheckTimeGoBack()
         {
+            if (isLoggingOut)
+            {
+                return false;
+            }
             ButtonText = $"{MobileResource.ChangePassword_Message_LoginAgain} ({AutoLogoutCountDown.ToString()})";
 
             // Logout happens only once the count is below zero. Starting from 5, ticks show 5 down
