@@ -236,6 +236,10 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                     var vehicle_plate = string.Join(",", StaticSettings.ListMelleVioPackage.Select(v => v.VehiclePlate));
                     GetChartData(vehicle_plate);
                 }
+                else
+                {
+                    IsBusy = false;
+                }
             });
         }
 
@@ -391,7 +395,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
 
                     // A vehicle that has a package is sent even if it is missing from the online
                     // list, with VehicleId 0 and an empty private code.
-                    var vehiclecam = StaticSettings.ListMelleVioPackage.FirstOrDefault(x => x.VehiclePlate == item.VehiclePlate);
+                    var vehiclecam = StaticSettings.ListMelleVioPackage?.FirstOrDefault(x => x.VehiclePlate == item.VehiclePlate);
                     if (vehiclecam != null)
                     {
                         var vehicle = StaticSettings.ListVehicleOnline.FirstOrDefault(v => v.VehiclePlate == vehiclecam.VehiclePlate);
