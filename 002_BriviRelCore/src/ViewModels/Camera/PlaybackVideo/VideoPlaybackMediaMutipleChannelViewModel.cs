@@ -400,6 +400,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                             dateTimes.Add((item.Channel, item.DayStart));
                         }
 
+                        ClearAllMediaPlayer();
                         this.CameraPlayers = new ObservableCollection<CameraPlaybackPlayerModel>();
                         this.selectedChannel.Clear();
 
@@ -469,7 +470,9 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 countEndVideo = this.CameraPlayers.Count(s => !s.IsPlaying && !s.IsError && !s.IsLoading);
                 if (IsAutoViewNextVideo && countEndVideo == this.CameraPlayers.Count)
                 {
-                    GoNextVideo();
+                    // Raised on the ended player's LibVLC thread, where disposing that player
+                    // would deadlock, so the players are replaced on the UI thread.
+                    Device.BeginInvokeOnMainThread(GoNextVideo);
                     // Reset so the next round of end events starts counting from zero.
                     countEndVideo = 0;
                 }
@@ -528,6 +531,9 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                             });
                             cameraVehicle.PlayerStreamEvent -= Cam_PlayerStreamEvent;
                             cameraVehicle.PlayerStreamEvent += Cam_PlayerStreamEvent;
+
+                            cameraVehicle.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
+                            cameraVehicle.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                             this.CameraPlayers.Add(cameraVehicle);
                         }
                     }
