@@ -123,6 +123,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
         {
             using (var hud = new HUDService())
             {
+                ClearAllMediaPlayer();
                 var player = new CameraPlaybackPlayerModel(_streamCameraService);
                 player.ChannelName = VideoTimeInfo.ChannelName;
                 player.StartCamera(new PlaybackStartRequest
