@@ -249,9 +249,20 @@ namespace BriviRel.Core.ViewModels
             var t = Task.Run(async () =>
             {
                 await Task.Delay(500, cts.Token);
-                // An edit to the confirmation does not recompute strength. It replays the last
-                // score so StrongPasswordLevelCase re-runs the confirmation comparison.
-                return PasswordStrongCalculate.StrongPasswordLevel;
+                // An edit to the confirmation cancels any pending new-password check, so it
+                // recomputes strength the same way before StrongPasswordLevelCase re-runs the
+                // confirmation comparison.
+                if (!PasswordHelper.CheckNewPasswordIsNotInBlaclist(PasswordChangeValidation.NewPassword.Value))
+                {
+                    PasswordChangeValidation.NewPassword.ErrorFirst = MobileResource.ChangePassword_Validate_NewPasswordInBlackList;
+                    PasswordChangeValidation.NewPassword.IsNotValid = true;
+                    return PasswordScore.CannotUse;
+                }
+
+                if (!PasswordChangeValidation.NewPassword.Validate())
+                    return PasswordScore.CannotUse;
+
+                return PasswordHelper.CalculateStrongPasswordLevel(PasswordChangeValidation.NewPassword.Value);
             }, cts.Token).ContinueWith((task) =>
             {
                 Device.BeginInvokeOnMainThread(() =>
