@@ -324,8 +324,8 @@ namespace BriviRel.Core.ViewModels
         }
 
         /// <summary>
-        /// Does not recompute the score. It re-applies the last score after the delay so the
-        /// confirm-match check runs again against the current confirm text.
+        /// Recomputes the new-password score after the delay, since this edit cancels any pending
+        /// new-password check, so the confirm-match check runs against the current texts.
         /// </summary>
         public void ValidateConfirmPassword(TextChangedEventArgs args)
         {
@@ -339,7 +339,20 @@ namespace BriviRel.Core.ViewModels
             _ = Task.Run(async () =>
             {
                 await Task.Delay(500, cts.Token);
-                return PasswordStrongCalculate.StrongPasswordLevel;
+
+                if (!PasswordHelper.CheckNewPasswordIsNotInBlaclist(PasswordChangeValidation.NewPassword.Value))
+                {
+                    PasswordChangeValidation.NewPassword.ErrorFirst = MobileResource.ChangePassword_Validate_NewPasswordInBlackList;
+                    PasswordChangeValidation.NewPassword.IsNotValid = true;
+                    return PasswordScore.CannotUse;
+                }
+
+                if (!PasswordChangeValidation.NewPassword.Validate())
+                {
+                    return PasswordScore.CannotUse;
+                }
+
+                return PasswordHelper.CalculateStrongPasswordLevel(PasswordChangeValidation.NewPassword.Value);
             }, cts.Token).ContinueWith(task =>
             {
                 Device.BeginInvokeOnMainThread(() =>
