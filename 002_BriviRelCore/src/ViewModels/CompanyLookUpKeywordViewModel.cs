@@ -72,6 +72,8 @@ namespace BriviRel.Core.ViewModels
 
         List<Company> ListCompanyOrigin = new List<Company>();
 
+        private readonly Dictionary<Company, int> prefixLevels = new Dictionary<Company, int>();
+
         public CompanyLookUpKeywordViewModel(INavigationService navigationService,
                                             IVehicleOnlineService vehicleOnlineService,
                                             IStreamCameraService streamCameraService)
@@ -273,6 +275,7 @@ namespace BriviRel.Core.ViewModels
                     // leaves the screen empty.
                     ListCompanyOrigin?.Clear();
                     ListCompany?.Clear();
+                    prefixLevels.Clear();
 
                     if (listCompanyResponse != null && listCompanyResponse.Count > 0)
                     {
@@ -280,7 +283,7 @@ namespace BriviRel.Core.ViewModels
                         IsCanLoadMore = (listCompanyResponse.Count == 20) ? true : false;
 
                         StaticSettings.ListCompany = listCompanyResponse;
-                        ListCompanyOrigin = listCompanyResponse;
+                        ListCompanyOrigin = listCompanyResponse.ToList();
 
                         InitData();
 
@@ -330,6 +333,13 @@ namespace BriviRel.Core.ViewModels
                 {
                     foreach (var company in companies)
                     {
+                        if (prefixLevels.TryGetValue(company, out int applied) && applied > 0)
+                        {
+                            var appliedPrefix = string.Concat(Enumerable.Repeat("- ", applied));
+                            if (company.CompanyName != null && company.CompanyName.StartsWith(appliedPrefix))
+                                company.CompanyName = company.CompanyName.Substring(appliedPrefix.Length);
+                        }
+                        prefixLevels[company] = level;
                         for (int i = 0; i < level; i++)
                         {
                             company.CompanyName = "- " + company.CompanyName;
