@@ -111,7 +111,7 @@ namespace BriviRel.Core.ViewModels
                 {
                     return ListContractOrigin;
                 }
-                return ListContractOrigin.FindAll(v => (v.PrivateCode.ToUpper()).Contains(args.NewTextValue));
+                return ListContractOrigin.FindAll(v => (v.PrivateCode.ToUpper()).Contains(args.NewTextValue.ToUpper()));
             }, cts.Token).ContinueWith((task) =>
             {
                 Device.BeginInvokeOnMainThread(() =>
@@ -179,15 +179,15 @@ namespace BriviRel.Core.ViewModels
                         });
                     }, (result) =>
                     {
-                        // An empty result keeps the previous list and origin in place.
-                        if (result != null && result.Count > 0)
+                        // An empty result clears the list and origin; a null result keeps them in place.
+                        if (result != null)
                         {
                             ListContractOrigin = result;
                             // Reapplies the current search text so a date change does not drop the
                             // filter.
                             if (!string.IsNullOrEmpty(SearchedText))
                             {
-                                ListContract = result.FindAll(v => (v.PrivateCode.ToUpper()).Contains(SearchedText)).ToObservableCollection();
+                                ListContract = result.FindAll(v => (v.PrivateCode.ToUpper()).Contains(SearchedText.ToUpper())).ToObservableCollection();
                             }
                             else
                             {
