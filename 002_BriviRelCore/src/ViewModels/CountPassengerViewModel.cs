@@ -128,10 +128,10 @@ namespace BriviRel.Core.ViewModels
                     // The photo is resized before the position check, so this runs even when the
                     // update is abandoned. 2097152 is 2 × 1024 × 1024.
                     var image = ImageHelper.ResizeImageToBase64(PhotoPath.Value, 2097152);
-                    // Stops only when neither coordinate has a value. The progress overlay is
+                    // Stops when either coordinate has no value. The progress overlay is
                     // dismissed before the alert so it does not cover the dialog; the position is
                     // then requested again, and the driver must confirm once more.
-                    if (!CurrentLatVehicle.HasValue && !CurrentLngVehicle.HasValue)
+                    if (!CurrentLatVehicle.HasValue || !CurrentLngVehicle.HasValue)
                     {
                         DependencyService.Get<IHUDProvider>().Dismiss();
                         await PageDialog.DisplayAlertAsync(MobileResource.TransportOrder_CommonMessageTitle_EnableGeolocation, MobileResource.TransportOrder_CommonMessage_EnableGeolocation, MobileResource.Common_Button_OK);
