@@ -291,6 +291,10 @@ namespace BriviRel.Core.ViewModels
                 nodesVisited.Add(current.PK_VehicleGroupID);
                 var parentId = current.ParentVehicleGroupID;
                 current = ListVehicleGroupOrigin.FirstOrDefault(node => node.PK_VehicleGroupID == parentId);
+                if (current != null && current.PK_VehicleGroupID == head.PK_VehicleGroupID)
+                {
+                    return true;
+                }
             }
             return false;
         }
