@@ -347,8 +347,8 @@ namespace BriviRel.Core.ViewModels
                     if (TransportOrder.FromAddress.LandmarkID != Guid.Empty)
                     {
                         // The end is taken from the start's Direction. The maximum OrderInRoute is
-                        // taken across every direction of the route, not only the chosen one.
-                        TransportOrder.ToAddress = route.LandMarkRoutes.FirstOrDefault(x => x.Direction == TransportOrder.FromAddress.Direction && x.OrderInRoute == route.LandMarkRoutes.Max(z => z.OrderInRoute));
+                        // taken within that Direction only.
+                        TransportOrder.ToAddress = route.LandMarkRoutes.FirstOrDefault(x => x.Direction == TransportOrder.FromAddress.Direction && x.OrderInRoute == route.LandMarkRoutes.Where(y => y.Direction == TransportOrder.FromAddress.Direction).Max(z => z.OrderInRoute));
                     }
                 }
             }
@@ -482,7 +482,7 @@ namespace BriviRel.Core.ViewModels
                 // Stop pickers open only after a route with a name is chosen; otherwise the tap
                 // does nothing. Start stops offered are those with OrderInRoute 1, from every
                 // direction.
-                if (TransportOrder.Route != null && !string.IsNullOrEmpty(TransportOrder.Route.Value.RouteName))
+                if (TransportOrder.Route != null && TransportOrder.Route.Value != null && !string.IsNullOrEmpty(TransportOrder.Route.Value.RouteName))
                 {
                     List<ComboboxRequest> comboboxRequest = new List<ComboboxRequest>();
                     foreach (var item in TransportOrder.Route.Value.LandMarkRoutes.Where(x => x.OrderInRoute == 1))
@@ -506,7 +506,7 @@ namespace BriviRel.Core.ViewModels
         {
             SafeExecute(async () =>
             {
-                if (TransportOrder.Route != null && !string.IsNullOrEmpty(TransportOrder.Route.Value.RouteName))
+                if (TransportOrder.Route != null && TransportOrder.Route.Value != null && !string.IsNullOrEmpty(TransportOrder.Route.Value.RouteName))
                 {
                     List<ComboboxRequest> comboboxRequest = new List<ComboboxRequest>();
                     // Only stops carrying the route-wide highest OrderInRoute are offered as end
@@ -681,7 +681,7 @@ namespace BriviRel.Core.ViewModels
             }
             else
             {
-                DisplayMessage.ShowMessageError(MobileResource.Get(ticketCode.Error), 5000);
+                DisplayMessage.ShowMessageError(ticketCode != null ? MobileResource.Get(ticketCode.Error) : MobileResource.Common_Message_ErrorTryLater, 5000);
                 return Guid.Empty;
             }
         }
@@ -717,7 +717,7 @@ namespace BriviRel.Core.ViewModels
             }
             else
             {
-                DisplayMessage.ShowMessageError(MobileResource.Get(ticketCode.Error), 5000);
+                DisplayMessage.ShowMessageError(ticketCode != null ? MobileResource.Get(ticketCode.Error) : MobileResource.Common_Message_ErrorTryLater, 5000);
                 return Guid.Empty;
             }
         }
@@ -734,7 +734,8 @@ namespace BriviRel.Core.ViewModels
                 if (ValidatorField())
                 {
                     DependencyService.Get<IHUDProvider>().DisplayProgress("");
-
+                    try
+                    {
                     // Add and Update project Staff into a list of ids, so a null Staff is replaced
                     // by an empty list first.
                     if (TransportOrder.Staff == null)
@@ -796,7 +797,11 @@ namespace BriviRel.Core.ViewModels
                         }
                     }
 
-                    DependencyService.Get<IHUDProvider>().Dismiss();
+                    }
+                    finally
+                    {
+                        DependencyService.Get<IHUDProvider>().Dismiss();
+                    }
                 }
             });
         }
