@@ -115,6 +115,7 @@ namespace BriviRel.Core.ViewModels.Direction.FindByPoint
                 if (response != null)
                 {
                     ListSelectedExpensesTypes = response.ToObservableCollection();
+                    CalculateDirectionExpensesOnChanged();
                     return;
                 }
             }
@@ -435,6 +436,7 @@ namespace BriviRel.Core.ViewModels.Direction.FindByPoint
                     if(response != null)
                     {
                         ListSelectedExpensesTypes.Remove(response);
+                        CalculateDirectionExpensesOnChanged();
                     }
                 }
             });
