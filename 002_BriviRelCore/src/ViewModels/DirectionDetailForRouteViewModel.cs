@@ -520,6 +520,7 @@ namespace BriviRel.Core.ViewModels
                 if (expensesType != null)
                 {
                     ListSelectedExpensesTypes.Remove(expensesType);
+                    CalculateDirectionExpensesOnChanged();
                 }
             });
         }
