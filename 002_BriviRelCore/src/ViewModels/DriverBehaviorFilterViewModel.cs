@@ -80,18 +80,16 @@ namespace BriviRel.Core.ViewModels
                 // untouched.
                 if (Filter != null && Filter.VehicleGroup != null && Filter.VehicleGroup.Any() && Filter.VehiclePlates != null && !Filter.VehiclePlates.Any())
                 {
-                    // Operator precedence makes the MessageId checks and the group check one
-                    // condition of the ternary: a vehicle with an excluded MessageId, or any
-                    // vehicle when no group is chosen, falls to the hidden-feature test instead of
-                    // being dropped.
+                    // Vehicles with an excluded MessageId are dropped; the rest are matched by
+                    // the chosen groups, or by the hidden-feature test when no group is chosen.
                     StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 &&
                                                x.MessageId != 254 &&
                                                x.MessageId != 128 &&
                                                x.MessageId != 3 &&
                                                x.MessageId != 2 &&
-                                               Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
+                                               (Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
                                                ? x.GroupIDs.Split(',').ToList().Exists(g => Filter.VehicleGroup.Contains(Convert.ToInt32(g)))
-                                               : !x.Flags.IsHiddenAllFeature())
+                                               : !x.Flags.IsHiddenAllFeature()))
                                        .ToList().ForEach(s => { Filter.VehiclePlates.Add(s.VehiclePlate); });
                 }
             }
@@ -264,9 +262,9 @@ namespace BriviRel.Core.ViewModels
                                                x.MessageId != 128 &&
                                                x.MessageId != 3 &&
                                                x.MessageId != 2 &&
-                                               Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
+                                               (Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
                                                ? x.GroupIDs.Split(',').ToList().Exists(g => Filter.VehicleGroup.Contains(Convert.ToInt32(g)))
-                                               : !x.Flags.IsHiddenAllFeature())
+                                               : !x.Flags.IsHiddenAllFeature()))
                                        .ToList().ForEach(s =>
                                        {
                                            // The plate is the key, so the keys that come back are
