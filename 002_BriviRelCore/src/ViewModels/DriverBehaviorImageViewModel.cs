@@ -208,7 +208,7 @@ namespace BriviRel.Core.ViewModels
                     LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
                     AppID = (int)App.AppType,
                 };
-                vehicleListChannelResponses = await _streamCameraService.GetListVehicleChannel(vhRequest);
+                vehicleListChannelResponses = await _streamCameraService.GetListVehicleChannel(vhRequest) ?? new List<VehicleListChannelResponse>();
                 // A null or empty response leaves every row's ChannelName unchanged.
                 if (vehicleListChannelResponses != null && vehicleListChannelResponses.Any())
                 {
