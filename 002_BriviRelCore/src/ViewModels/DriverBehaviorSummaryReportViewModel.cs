@@ -149,10 +149,9 @@ namespace BriviRel.Core.ViewModels
 				if (listDriver == null || !listDriver.Any())
 				{
 					var listdrivers = await driverInforService.GetListDriverByCompanyId(UserInfo.CompanyId, 0, 0, DriverOrderByEnum.ID, DriverSortOderEnum.DESC);
-					// Drivers without an employee code are left out of the picker. Trim is called
-					// on EmployeeCode before the empty check, so a null code throws here instead
-					// of being skipped.
-					listDriver = listdrivers.Where(s => !string.IsNullOrEmpty(s.EmployeeCode.Trim())).ToList();
+					// Drivers without an employee code are left out of the picker. A null code is
+					// treated as empty and skipped.
+					listDriver = listdrivers.Where(s => !string.IsNullOrEmpty(s.EmployeeCode?.Trim())).ToList();
 				}
 
 				foreach (var dr in listDriver)
@@ -233,9 +232,9 @@ namespace BriviRel.Core.ViewModels
 							break;
 						case 30:
 							DateStart = DateStart = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-							// The end is the last day of the month at midnight, so events later on
-							// that day fall outside the range.
-							DateEnd = DateStart.AddMonths(1).AddDays(-1);
+							// The end is the last second of the last day of the month, so events on
+							// that day fall inside the range.
+							DateEnd = DateStart.AddMonths(1).AddSeconds(-1);
 							GetData();
 							break;
 					}
