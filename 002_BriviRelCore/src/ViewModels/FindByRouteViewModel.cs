@@ -567,7 +567,7 @@ namespace BriviRel.Core.ViewModels
             }
             // The toll markers are requested before the line is added. Their pins appear later, as
             // each address lookup completes.
-            for (int i = 0; i < DirectionDetail.TollList.Count; i++)
+            for (int i = 0; DirectionDetail.TollList != null && i < DirectionDetail.TollList.Count; i++)
             {
                 DrawBOT(DirectionDetail.TollList[i]);
             }
