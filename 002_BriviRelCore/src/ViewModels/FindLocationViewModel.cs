@@ -86,10 +86,11 @@ namespace BriviRel.Core.ViewModels
                 cts.Cancel(true);
             }
             cts = new CancellationTokenSource();
+            var token = cts.Token;
 
             RunOnBackground(async () =>
             {
-                await Task.Delay(500, cts.Token);
+                await Task.Delay(500, token);
                 var request = new LocationSearchRequest
                 {
                     Keyword = args.NewTextValue
@@ -97,6 +98,10 @@ namespace BriviRel.Core.ViewModels
                 return await _directionService.FindAddress(request);
             }, response =>
             {
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 // Replaces the whole collection rather than editing it, so the change is raised
                 // through SetProperty.
                 ListLocations = (response).ToObservableCollection();
