@@ -164,6 +164,13 @@ namespace BriviRel.Core.ViewModels
             EventAggregator.GetEvent<ReceiveSendCarEvent>().Unsubscribe(OnReceiveSendCarSignalR);
             EventAggregator.GetEvent<OnReloadVehicleOnline>().Unsubscribe(OnReLoadVehicleOnlineCarSignalR);
             EventAggregator.GetEvent<SelectedCompanyEvent>().Unsubscribe(OnCompanyChanged);
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Elapsed -= UpdateTimeAddress;
+                timer.Dispose();
+                timer = null;
+            }
         }
 
         #endregion Override
@@ -1088,7 +1095,7 @@ namespace BriviRel.Core.ViewModels
                 {
                     GroupVehicle(ListVehicleOrigin);
                 }
-                ListVehicleByStatus = ListVehicleOrigin;
+                ListVehicleByStatus = ListVehicleByGroup;
                 InitVehicleStatus();
                 InitDicAddress();
             }
