@@ -172,7 +172,7 @@ namespace BriviRel.Core.ViewModels
             {
                 var photos = new List<Photo> {
                     new Photo{
-                        URL = MobileSettingHelper.UrlAvatarDefault
+                        URL = string.IsNullOrEmpty(PhotoPath.Value) ? MobileSettingHelper.UrlAvatarDefault : PhotoPath.Value
                     }
                 };
                 // Android gets an action button that closes the browser. Other platforms use the
