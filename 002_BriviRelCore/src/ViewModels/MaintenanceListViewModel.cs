@@ -436,6 +436,9 @@ namespace BriviRel.Core.ViewModels
                 // all-status chart in InitChart listing bars as Overdue (0), AlmostMaturity (1),
                 // NotDueYet (2), while the status list holds them at indexes 1, 2 and 3.
                 // Reordering either list breaks the mapping.
+                if (ChartDataSource.Count == 1)
+                    SelectedMaintenanceStatus = ListMaintenanceStatus.FirstOrDefault(x => x.StatusName == ChartDataSource[0].MaintenanceStatus) ?? ListMaintenanceStatus[1];
+                else
                 switch (obj.SelectedDataPointIndex)
                 {
                     case 1:
