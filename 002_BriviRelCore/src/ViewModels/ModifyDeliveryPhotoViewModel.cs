@@ -10,6 +10,7 @@ using Xamarin.Forms.Extensions;
 using BriviRel.Service;
 using BriviRel.Service.Utilities;
 using System.Linq;
+using System.Globalization;
 using Xamarin.Essentials;
 
 namespace BriviRel.Core.ViewModels
@@ -106,16 +107,20 @@ namespace BriviRel.Core.ViewModels
                         // The vehicle is looked up by its stored id among the online vehicles.
                         // Only its id, code and plate are copied.
                         var vehicle = StaticSettings.ListVehicleOnline.FirstOrDefault(x => x.VehicleId == SelectedDeliveryPhoto.FK_VehicleID);
-                        SelectedVehicle = new Vehicle
+                        if (vehicle != null)
                         {
-                            VehicleId = vehicle.VehicleId,
-                            PrivateCode = vehicle.PrivateCode,
-                            VehiclePlate = vehicle.VehiclePlate
-                        };
+                            SelectedVehicle = new Vehicle
+                            {
+                                VehicleId = vehicle.VehicleId,
+                                PrivateCode = vehicle.PrivateCode,
+                                VehiclePlate = vehicle.VehiclePlate
+                            };
+                        }
                         SelectedLocation = new DeliveryLocationModel
                         {
                             Lat = param.Latitude,
                             Lng = param.Longtitude,
+                            PK_LandmarkID = param.FK_LandmarkID,
                             Address = param.Address
                         };
                         Note = param.Note;
@@ -201,9 +206,8 @@ namespace BriviRel.Core.ViewModels
         {
             RunOnBackground(async () =>
             {
-                // Coordinates are sent as text made by ToString, so their format follows the
-                // current culture.
-                return await _geocodeService.GetAddressByLatLng(CurrentComanyID, SelectedLocation.Lat.ToString(), SelectedLocation.Lng.ToString());
+                // Coordinates are sent as text made by ToString, using the invariant culture.
+                return await _geocodeService.GetAddressByLatLng(CurrentComanyID, SelectedLocation.Lat.ToString(CultureInfo.InvariantCulture), SelectedLocation.Lng.ToString(CultureInfo.InvariantCulture));
             }, response =>
             {
                 // Sets the address on the current SelectedLocation object instead of replacing the
