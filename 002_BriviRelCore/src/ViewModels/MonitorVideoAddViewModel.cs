@@ -294,7 +294,7 @@ namespace BriviRel.Core.ViewModels
             {
                 // Only vehicles with at least one Online channel are returned.
                 var selectedVehicleChannel =
-                    ListVehicleChannel.Where(x =>
+                    ListVehicleChannelOrigin.Where(x =>
                             x.VehicleChannels.Any(y => y.ChannelStatus == CameraChannelStatus.Online)).ToList();
                 // Removes non-Online channels in place from the same objects shown on screen.
                 // ToList copies the channels first so Remove does not alter the collection being
@@ -321,7 +321,10 @@ namespace BriviRel.Core.ViewModels
                 foreach (var item in ListVehicleChannel)
                 foreach (var channel in item.VehicleChannels
                     .Where(channel => channel.ChannelStatus == CameraChannelStatus.Online))
+                {
                     channel.ChannelStatus = CameraChannelStatus.Offline;
+                    CountVehicleChannel--;
+                }
             });
         }
 
