@@ -383,7 +383,7 @@ namespace BriviRel.Core.ViewModels
                         });
                         DisplayMessage.ShowMessageInfo(MobileResource.TransportOrder_Message_Updated, 5000);
                     }
-                    else
+                    else if (response != null)
                     {
                         DisplayMessage.ShowMessageError(MobileResource.Get(response.Error), 5000);
                     }
