@@ -130,9 +130,9 @@ namespace BriviRel.Core.ViewModels
         {
             SafeExecute(async () =>
             {
-                // Only items in the current, possibly filtered, list are returned, so ticked types
-                // hidden by a search are left out.
-                var listSelectedExpensesType = ListExpensesTypes.Where(x => x.IsSelected).ToList();
+                // Items from the full list are returned, so ticked types hidden by a search are
+                // kept.
+                var listSelectedExpensesType = ListExpensesTypesOrigin.Where(x => x.IsSelected).ToList();
                 var param = new NavigationParameters();
                 param.Add("ExpensesType", listSelectedExpensesType);
                 await NavigationService.GoBackAsync(param);
