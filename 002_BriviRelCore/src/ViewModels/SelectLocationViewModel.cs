@@ -242,9 +242,9 @@ namespace BriviRel.Core.ViewModels
                             Lng = (float)location.Longtitude,
                             Address = location.AddressName
                         };
-                        // Recent places are flagged by comparing the float-converted coordinates
+                        // Recent places are flagged by comparing their stored coordinates
                         // with the bookmark list. The match must be exact.
-                        var check =ListBookmarkLocations.Any(x => x.Latitude == SelectedLocation.Lat && x.Longtitude == SelectedLocation.Lng);
+                        var check =ListBookmarkLocations.Any(x => x.Latitude == location.Latitude && x.Longtitude == location.Longtitude);
                         NavigationParameters param = new NavigationParameters
                         {
                             { "Location", SelectedLocation },
