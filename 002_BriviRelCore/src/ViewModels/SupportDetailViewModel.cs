@@ -239,9 +239,9 @@ namespace BriviRel.Core.ViewModels
                         }
                         else
                         {
-                            // A selected question without options replaces the whole text with its
-                            // own Answer, which may be empty.
-                            businessLogic = item.Answer;
+                            // A selected question without options rebuilds the text from every
+                            // non-empty Answer, its own included.
+                            businessLogic = string.Join("; ", ListSupportDetail.Where(x => x.Answer != null && x.Answer != string.Empty).Select(x => x.Answer).ToList());
                         }
                     }
 
