@@ -397,6 +397,9 @@ namespace BriviRel.Core.ViewModels
 
                 // After every fetch the list is reset to the waiting-process tab, whatever tab was
                 // shown before.
+                BackColorWaitingProcessIssueTab = Color.FromHex("#67DBFF");
+                BackColorProcessingIssueTab = Color.FromHex("#D2D2D2");
+                BackColorCompleteIssueTab = Color.FromHex("#D2D2D2");
                 ListIssue = ListIssueOrigin
                                 .Where(x => x.TicketStatus == IssueStatusType.WaitingProcess)
                                 .OrderByDescending(x => x.IsFavorites)
