@@ -206,6 +206,7 @@ namespace BriviRel.Core.ViewModels
         private void SelectVehicleStopService()
         {
             IsSelectedVehicleStopService = !IsSelectedVehicleStopService;
+            ListSelectedVehicle = ListSelectedVehicle.Where(x => !ListVehicleOrigin.Any(v => v.VehicleId == x.VehicleId)).Concat(ListVehicleOrigin).ToList();
             // The list is rebuilt because the ConditionalRequest filter reads
             // IsSelectedVehicleStopService.
             GetListVehicle();
