@@ -323,7 +323,7 @@ namespace BriviRel.Core.ViewModels
                                 Id = i + 1,
                                 Title = Resources.MobileResource.ChartFuelReport_Tank + " " + (i + 1),
                                 Time = c.Time,
-                                Temperature = (float)Math.Round((double)c.Temperatures[i].GetValueOrDefault(), 2),
+                                Temperature = (float)Math.Round(i < c.Temperatures.Count ? (double)c.Temperatures[i].GetValueOrDefault() : 0d, 2),
                                 VelocityGPS = c.VelocityGPS,
                                 Km = c.Km,
                                 MachineStatus = c.MachineStatus.EngineStateConverter(),
