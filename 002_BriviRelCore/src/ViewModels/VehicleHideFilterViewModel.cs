@@ -46,15 +46,24 @@ namespace BriviRel.Core.ViewModels
             EventAggregator.GetEvent<SelectComboboxEvent>().Unsubscribe(UpdateCombobox);
         }
         /// <summary>
-        /// async void: the group list load is not awaited by Prism, and an exception here is not
-        /// caught by SafeExecute.
+        /// async void: the group list load is not awaited by Prism, so a failed load is caught
+        /// here.
         /// </summary>
         public override async void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
             // Group names are resolved against this list, so it must load before either parameter
             // branch builds SelectedVehicleGroupName.
-            VehicleGroupModels = await _vehicleOnlineService.GetListVehicleGroupAsync(UserInfo.UserId, CurrentComanyID);
+            try
+            {
+                VehicleGroupModels = await _vehicleOnlineService.GetListVehicleGroupAsync(UserInfo.UserId, CurrentComanyID);
+            }
+            catch (Exception ex)
+            {
+                // If the list cannot be loaded, group names stay empty and the screen still opens.
+                System.Diagnostics.Debug.WriteLine(ex);
+                VehicleGroupModels = new List<VehicleGroupModel>();
+            }
             // The tuple type must match exactly what ConfirmFilter sends, element types and order,
             // or TryGetValue fails and the default branch runs.
             if (parameters.TryGetValue("FilterParams", out (List<int> vehicleGroups, VehicleHideStatus vehicleHideStatus, VehicleTransferStatus vehicleTransferStatus) res))
