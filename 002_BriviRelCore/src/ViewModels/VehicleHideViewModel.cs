@@ -238,7 +238,7 @@ namespace BriviRel.Core.ViewModels
                     VehicleIDs = StaticSettings.ListVehicleOnline.Select(s => s.VehicleId).ToList()
                 };
                 var response = await _vehicleTransportTypeService.GetListBGTForwardStatus(request);
-                listBgtStatus = response;
+                listBgtStatus = response ?? new List<VehicleBGTForwardStatusResponse>();
                 if (listBgtStatus != null && listBgtStatus.Any())
                 {
                     foreach (var item in listData)
