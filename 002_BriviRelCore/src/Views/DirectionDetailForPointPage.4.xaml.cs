@@ -72,9 +72,9 @@ namespace BriviRel.Core.Views
                 };
                 // Fee is limited to whole numbers from 0 to 100000000, since zero decimal digits
                 // are allowed.
-                costEntry.SetValue(SfNumericTextBox.MaximumProperty, "100000000");
+                costEntry.SetValue(SfNumericTextBox.MaximumProperty, 100000000d);
                 costEntry.SetValue(SfNumericTextBox.MaximumNumberDecimalDigitsProperty, 0);
-                costEntry.SetValue(SfNumericTextBox.MinimumProperty, "0");
+                costEntry.SetValue(SfNumericTextBox.MinimumProperty, 0d);
                 costEntry.SetValue(SfNumericTextBox.TextAlignmentProperty, TextAlignment.End);
                 costEntry.TextColor = (Color)GetResource("TextPrimaryColor");
                 costEntry.VerticalOptions = LayoutOptions.Center;
