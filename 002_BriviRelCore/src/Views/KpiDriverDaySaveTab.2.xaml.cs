@@ -457,7 +457,7 @@ namespace BriviRel.Core.Views
                 RowSpacing = 15
             };
             mainGrid.Children.Add(dateNavigationGrid, 0, 0);
-            mainGrid.Children.Add(noDataLayout, 0, 0);
+            mainGrid.Children.Add(noDataLayout, 0, 1);
             mainGrid.Children.Add(contentLayout, 0, 1);
 
             var scrollView = new ScrollView
