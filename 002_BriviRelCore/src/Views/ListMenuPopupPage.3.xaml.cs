@@ -3,6 +3,7 @@ using Rg.Plugins.Popup.Pages;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
 
@@ -55,7 +56,7 @@ namespace BriviRel.Core.Views
                 };
                 // Dynamic resources let theme changes restyle existing tiles without rebuilding
                 // them.
-                shadow.SetDynamicResource(DropShadow.ColorProperty, "ShadowColor");
+                ((IDynamicResourceHandler)shadow).SetDynamicResource(DropShadow.ColorProperty, "ShadowColor");
 
                 var icon = new CachedImage
                 {
