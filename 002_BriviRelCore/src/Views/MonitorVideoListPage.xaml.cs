@@ -253,7 +253,7 @@ namespace BriviRel.Core.Views
                 else
                 {
                     vm.IsMediaFullScreen = false;
-                    AdjustSquareDimensions();
+                    AdjustSquareDimensionsRotate();
                 }
 
                 // The selected item receives the new full-screen state after the tile sizes are
