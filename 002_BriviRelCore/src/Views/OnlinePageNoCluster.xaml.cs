@@ -483,8 +483,9 @@ namespace BriviRel.Core.Views
                     InitPinVehicle(listmarker);
                     InitVehicleStatus(mVehicleList);
                     // Zoom 5 centred on the first marker.
-                    await googleMap.AnimateCamera(CameraUpdateFactory.NewPositionZoom(new Position(listmarker[0].Lat, listmarker[0].Lng),
-                        (double)5));
+                    if (listmarker.Count > 0)
+                        await googleMap.AnimateCamera(CameraUpdateFactory.NewPositionZoom(new Position(listmarker[0].Lat, listmarker[0].Lng),
+                            (double)5));
                 }
                 else
                 {
@@ -502,14 +503,14 @@ namespace BriviRel.Core.Views
         {
             List<VehicleOnline> listResult;
             // GroupIDs is a comma-separated id list. A vehicle is kept if any of its ids is in the
-            // filter. For example, "3,7" with filter [7] is kept. Every entry must parse as an
+            // filter. For example, "3,7" with filter [7] is kept. Every non-empty entry must parse as an
             // integer, or Convert.ToInt32 throws. An empty filter keeps all vehicles.
             if (vehiclegroup.Length > 0)
             {
                 listResult =
             mVehicleList.FindAll(
                 v =>
-                    v.GroupIDs.Split(',').ToList().Exists(
+                    v.GroupIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().Exists(
                         g =>
                             vehiclegroup.Contains(
                                 Convert.ToInt32(g))));
