@@ -37,10 +37,10 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
 					else if(param.Count==8)
 					 excelStr = param[0] + "," + param[1] + "," + param[2] + "," + param[3] + "," + param[4] + "," + param[5] + "," + param[6] + "," + param[7];
 
-                    // Items are comma-joined and appended without URL encoding, so a value
-                    // containing '&', '#' or ',' changes the query string the server receives.
+                    // Items are comma-joined and the result is URL encoded before it is appended,
+                    // so a value containing ',' is still read by the server as a separator.
                     Device.OpenUri(new Uri("https://services.tracker.example/Mobile/Export/BusinessReports?userguid=" + 
-                                           BriviRel.Service.GlobalMobile.Instance.UserGuid + "&excelStr=" + excelStr));
+                                           BriviRel.Service.GlobalMobile.Instance.UserGuid + "&excelStr=" + Uri.EscapeDataString(excelStr)));
                 }
                 catch (Exception ex)
                 {
