@@ -476,21 +476,21 @@ namespace BriviRel.Core.Views
             var differenceKmTrackball = new TrackballInfo()
             {
                 Label = "ReportTemperature_Label_Chart_Km".Translate(),
-                LineColor = new Color(119, 130, 143), // "#77828F",
+                LineColor = Color.FromRgb(119, 130, 143), // "#77828F",
                 Valuey = $"{TemperatureChartViewModel.Instance.CurrentChartDisplay?.Km:0.#} km",
             };
 
             var userStatusOnTipTrackball = new TrackballInfo()
             {
                 Label = "ReportTemperature_Label_Chart_DriveTemperature".Translate(),
-                LineColor = new Color(0, 135, 237), // "#0087ED",
+                LineColor = Color.FromRgb(0, 135, 237), // "#0087ED",
                 Valuey = $"{TemperatureChartViewModel.Instance.CurrentChartDisplay?.VelocityGPS:0.#} km/h",
             };
 
             var machineStatusOnTipTrackball = new TrackballInfo()
             {
                 Label = "ReportTemperature_Label_Chart_EngineSpeed".Translate(),
-                LineColor = new Color(76, 76, 76), // "#4C4C4C",
+                LineColor = Color.FromRgb(76, 76, 76), // "#4C4C4C",
                 Valuey = TemperatureChartViewModel.Instance.CurrentChartDisplay?.MachineStatus,
             };
 
