@@ -292,5 +292,22 @@ namespace BriviRel.Tests
             list.OnNavigatedTo(new NavigationParameters { { "VehicleGroups", new int[0] } });
             await Until(() => list.ListVehicle.Count == 5);
         }
+
+        [Fact]
+        public async Task AfterAReloadTheSearchKeepsTheChosenGroups()
+        {
+            var (_, _, _, list) = await OpenListAsync();
+
+            list.OnNavigatedTo(new NavigationParameters { { "VehicleGroups", new[] { 11 } } });
+            await Until(() => list.ListVehicle.Count == 2);
+            PrismApplicationBase.Current.Container.Resolve<IEventAggregator>().GetEvent<OnReloadVehicleOnline>().Publish(true);
+            await Until(() => list.ListVehicle.Count == 2);
+
+            // "29" is in every plate of the company; only the trucks of group 11 may show.
+            var shown = list.ListVehicle;
+            list.SearchVehicleCommand.Execute(new TextChangedEventArgs(null, "29"));
+            await Until(() => list.ListVehicle != shown);
+            Assert.Equal(new[] { "TAI-01", "TAI-02" }, Codes(list).OrderBy(x => x));
+        }
     }
 }
