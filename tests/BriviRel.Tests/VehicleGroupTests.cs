@@ -142,5 +142,40 @@ namespace BriviRel.Tests
             await AppHost.Until(() => HeadlessPlatform.Shown.Any(x => x.Contains(MobileResource.SupportClient_Message_VehicleGroupNameDuplicate)), 5000);
             Assert.Same(form, AppHost.Shown(app).BindingContext);
         }
+
+        /// <summary>Opens the parent picker of the form and picks the group whose name ends so.</summary>
+        private static async Task PickParentAsync(Application app, CreateEditVehicleGroupPopupViewModel form, string name)
+        {
+            form.GotoGroupParentCommand.Execute(null);
+            await AppHost.Until(() => AppHost.Shown(app) is ComboboxPage, 5000);
+            var parents = Shown<ComboboxSingleSelectViewModel>(app);
+            parents.SelectedValueCommand.Execute(new ItemTappedEventArgs(parents.DataSearch.Single(x => x.Value.ToString().EndsWith(name))));
+            await AppHost.Until(() => form.SelectedGroupText?.EndsWith(name) == true && AppHost.Shown(app) is CreateEditVehicleGroupPopupPage, 5000);
+        }
+
+        [Fact]
+        public async Task ATopGroupMayNotTakeItsOwnSubgroupAsParent()
+        {
+            var (app, vehicles) = await OpenVehiclesAsync("TAI-01");
+            var groups = await OpenGroupsAsync(app, vehicles);
+            groups.ShowAddGroupCommand.Execute(null);
+            await AppHost.Until(() => AppHost.Shown(app) is CreateEditVehicleGroupPopupPage, 5000);
+            var form = Shown<CreateEditVehicleGroupPopupViewModel>(app);
+            form.GroupAddName = "Xe tải nhỏ";
+            form.SelectedUserText = "demo";
+            await PickParentAsync(app, form, "Xe tải");
+            form.SaveNewGroupCommand.Execute(null);
+            await AppHost.Until(() => groups.ListVehicleGroup.Any(x => x.Name.EndsWith("Xe tải nhỏ")), 5000);
+
+            groups.EditRowCommand.Execute(groups.ListVehicleGroup.Single(x => x.Name == "Xe tải"));
+            await AppHost.Until(() => AppHost.Shown(app) is CreateEditVehicleGroupPopupPage, 5000);
+            var edit = Shown<CreateEditVehicleGroupPopupViewModel>(app);
+            edit.SelectedUserText = "demo";
+            await PickParentAsync(app, edit, "Xe tải nhỏ");
+            edit.SaveNewGroupCommand.Execute(null);
+            await AppHost.Until(() => HeadlessPlatform.Shown.Any(x => x.Contains(MobileResource.SupportClient_Message_ParentGroupIDLoopError)), 5000);
+            Assert.Same(edit, AppHost.Shown(app).BindingContext);
+            Assert.Equal(0, (await GroupsOfAsync(1001)).Single(x => x.PK_VehicleGroupID == 11).ParentVehicleGroupID);
+        }
     }
 }
