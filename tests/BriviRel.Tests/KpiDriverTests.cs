@@ -106,6 +106,46 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ADayWithoutTripsShowsNoDataBelowTheDateNavigationAndNoRanking()
+        {
+            var app = await OpenFromMenuAsync("driver", "Driver@2024", "RankDriverPage");
+            await AppHost.Until(() => AppHost.Shown(app) is RankDriverPage, 5000);
+            var rank = Shown<RankDriverPageViewModel>(app);
+            await AppHost.Until(() => rank.ListMonth.Count > 0, 5000);
+            rank.NavigateCommand.Execute(rank.ListDay.Single(x => x.Date == DateTime.Today));
+            await AppHost.Until(() => AppHost.Shown(app) is KpiDriverMainPage, 5000);
+            var main = (KpiDriverMainPage)AppHost.Shown(app);
+
+            // Two days ago the driver has no trips: both tabs of the day say so under the date's arrows, which stay free to tap.
+            main.CurrentPage = main.Children.OfType<KpiDriverDayPage>().Single();
+            var day = Assert.IsType<KpiDriverDayViewModel>(main.CurrentPage.BindingContext);
+            await AppHost.Until(() => day.KpiDriverDataByDay != null, 5000);
+            day.SelectPreviousDateCommand.Execute();
+            await AppHost.Until(() => day.KpiDriverDataByDay?.TotalScore == "92", 5000);
+            day.SelectPreviousDateCommand.Execute();
+            await AppHost.Until(() => day.KpiDriverDataByDay == null, 5000);
+            foreach (var tab in main.CurrentPage.Descendants().OfType<ContentView>().Where(x => x is KpiDriverDaySafeTab || x is KpiDriverDaySaveTab))
+            {
+                var rows = (Grid)((ScrollView)tab.Content).Content;
+                var navigation = rows.Children.Single(x => x.Descendants().OfType<Frame>().Any(f => f.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == day.SelectPreviousDateCommand)));
+                var noData = rows.Children.Single(x => x.IsVisible && x.Descendants().OfType<FFImageLoading.Svg.Forms.SvgCachedImage>().Any());
+                Assert.True(Grid.GetRow(noData) > Grid.GetRow(navigation), tab.GetType().Name);
+            }
+
+            // The ranking of yesterday, then of the day before, when no driver had trips: no one is listed or on the podium.
+            main.CurrentPage = main.Children.OfType<KpiDriverMonthPage>().Single();
+            var monthTab = Assert.IsType<KpiDriverMonthViewModel>(main.CurrentPage.BindingContext);
+            await AppHost.Until(() => monthTab.ListRank.Count == 3, 5000);
+            monthTab.SelectedTabIndex = 1;
+            monthTab.SelectPreviousDateCommand.Execute();
+            await AppHost.Until(() => monthTab.ListRankOrigin?.Count == 2, 5000);
+            monthTab.SelectPreviousDateCommand.Execute();
+            await AppHost.Until(() => monthTab.ListRankOrigin?.Count == 0, 5000);
+            Assert.Empty(monthTab.ListRank);
+            Assert.Null(monthTab.UserRank1.DriverName);
+        }
+
+        [Fact]
         public async Task AManagerSeesTheCompanysDriversRankedAndOpensOnesScores()
         {
             var app = await OpenFromMenuAsync("demo", "Fleet@2024", "RankDriverPage");
