@@ -95,6 +95,25 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task TheOnlyBarOfTheStatusChosenKeepsThatStatusWhenTapped()
+        {
+            var (app, list) = await OpenAsync();
+            list.SelectMaintenanceStatusCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ComboboxPage);
+            var statuses = Shown<ComboboxSingleSelectViewModel>(app);
+            statuses.SelectedValueCommand.Execute(new ItemTappedEventArgs(statuses.DataSearch.Single(x => x.Value == "Chưa đến hạn")));
+            await Until(() => AppHost.Shown(app) is MaintenanceListPage);
+            list.SearchDataCommand.Execute();
+            await Until(() => list.ListMaintenanceVehicle.Count == 1 && list.ChartDataSource.Count == 1);
+
+            var loaded = list.ListMaintenanceVehicle;
+            AppHost.Shown(app).FindByName<Syncfusion.SfChart.XForms.SfChart>("chart").Series.Single().SelectedDataPointIndex = 0;
+            await Until(() => list.ListMaintenanceVehicle != loaded);
+            Assert.Equal(MaintenanceStatusTypes.NotDueYet, list.ListMaintenanceVehicle.Single().MaintenanceStatus);
+            Assert.Equal("Chưa đến hạn", list.ChartDataSource.Single().MaintenanceStatus);
+        }
+
+        [Fact]
         public async Task AnItemIsEditedThenDeleted()
         {
             var (app, list) = await OpenAsync();
