@@ -34,6 +34,23 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task TheFiltersVehiclePickerLeavesOutTheVehiclesOutOfService()
+        {
+            var (host, page, vm) = await ReportHost.OpenAsync<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>("DriverBehaviorSummaryReportPage");
+            await ReportHost.Until(() => vm.ChartData.Count == 4 && StaticSettings.ListVehicleOnline != null);
+            vm.OpenFilterPageCommand.Execute();
+            await ReportHost.Until(() => host.Shown is DriverBehaviorFilterPage);
+            var filter = (DriverBehaviorFilterViewModel)host.Shown.BindingContext;
+            await ReportHost.Until(() => filter.Filter != null);
+
+            // CON-01 has stopped its service (message 3) and AN-01 is hidden everywhere.
+            filter.SelectListVehicleCommand.Execute();
+            await ReportHost.Until(() => host.Shown.BindingContext is ComboboxPageMultiSelectViewModel picker && picker.DataSearch?.Count > 0);
+            var vehicles = (ComboboxPageMultiSelectViewModel)host.Shown.BindingContext;
+            Assert.Equal(new[] { "KHACH-01", "KHACH-02", "TAI-01", "TAI-02" }, vehicles.DataSearch.Select(x => x.Value).OrderBy(x => x));
+        }
+
+        [Fact]
         public async Task ARowOpensTheImagesOfItsDayVehicleAndBehaviourWhichTheFilterNarrowsBySpeedAndAnImageOpensItsPage()
         {
             var (host, page, vm) = await ReportHost.OpenAsync<DriverBehaviorSummaryReportPage, DriverBehaviorSummaryReportViewModel>("DriverBehaviorSummaryReportPage");
