@@ -344,9 +344,11 @@ namespace BriviRel.Core.Models
         public void ReloadCameraError()
         {
             // Clear resets the error state before Dispose stops and releases the player and marks
-            // the model disposed.
+            // the model disposed; a new player then takes its place for the restart.
             Clear();
             Dispose();
+            IsDispose = false;
+            InitMediaPlayer();
             StopAndStartCamera();
         }
 
@@ -474,8 +476,8 @@ namespace BriviRel.Core.Models
         {
             try
             {
-                // IsDispose is set first so both trackers stop on their next tick. Nothing shown
-                // here resets it, so SetUrlMedia never loads media again on this instance.
+                // IsDispose is set first so both trackers stop on their next tick. Until
+                // ReloadCameraError resets it, SetUrlMedia loads no media on this instance.
                 IsDispose = true;
                 if (Player is not null)
                 {
@@ -875,7 +877,7 @@ namespace BriviRel.Core.Models
                         IsLoading = false;
                     }
                 }
-                else if (!IsPlaying)
+                else if (!IsPlaying && Player != null && Player.State != VLCState.Opening && Player.State != VLCState.Buffering && Player.State != VLCState.Playing)
                 {
                     SetUrlMedia();
                     IsLoading = true;
