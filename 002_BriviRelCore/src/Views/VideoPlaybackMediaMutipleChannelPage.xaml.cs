@@ -251,8 +251,7 @@ namespace BriviRel.Core.Views
             }
         }
         /// <summary>
-        /// Acts only while IsRotate is set. Leaving full screen always restores the portrait-style
-        /// grid.
+        /// Acts only while IsRotate is set. Leaving full screen restores the rotated grid.
         /// </summary>
         void FullScreen(object sender, EventArgs e)
         {
@@ -266,7 +265,7 @@ namespace BriviRel.Core.Views
                 else
                 {
                     vm.IsMediaFullScreen = false;
-                    AdjustSquareDimensions();
+                    AdjustSquareDimensionsRotate();
                 }
                 vm.SelectedItem.ToggleFullScreen(vm.IsMediaFullScreen);
             }
