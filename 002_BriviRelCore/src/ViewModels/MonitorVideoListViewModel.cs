@@ -153,6 +153,7 @@ namespace BriviRel.Core.ViewModels
             {
                 if (lstVehicle != null && lstVehicle.Count > 0)
                 {
+                    ClearAllMediaPlayer();
                     ListSelectedVehicleChannel = lstVehicle;
                     GetListCamera();
                 }
