@@ -153,6 +153,27 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ChannelsTurnedOnStayPickedWhenASearchHidesThemAndAResetLeavesRoomForOthers()
+        {
+            var (app, _, live) = await OpenLiveViewAsync();
+            var add = await OpenPickerAsync(app, live);
+            foreach (var (code, channel) in new[] { ("TAI-01", 1), ("TAI-01", 2), ("TAI-01", 3), ("KHACH-02", 1), ("KHACH-02", 2), ("KHACH-02", 3), ("KHACH-02", 4), ("KHACH-02", 5) })
+            {
+                add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, code, channel) });
+            }
+            add.ResetCommand.Execute();
+
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "TAI-01", 1) });
+            add.SearchCommand.Execute(new TextChangedEventArgs(null, "khach"));
+            await Until(() => add.ListVehicleChannel.Count == 1);
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "KHACH-02", 2) });
+            add.SaveVehicleChannelCommand.Execute();
+
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage && live.ItemsSource.Count == 2 && live.ItemsSource.All(x => x.IsPlaying));
+            Assert.Equal(new[] { "29B-333.44:2", "29C-123.45:1" }, live.ItemsSource.Select(x => $"{x.VehiclePlate}:{x.Channel}"));
+        }
+
+        [Fact]
         public async Task AVehicleLookedUpFromTheLiveViewPlaysItsChannels()
         {
             var (app, _, live) = await OpenLiveViewAsync();
@@ -188,6 +209,24 @@ namespace BriviRel.Tests
             popup.StopPlaybackCommand.Execute();
             await Until(() => !Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any());
             Assert.Empty(await ViewersAsync(server, "29C-123.45"));
+        }
+
+        [Fact]
+        public async Task AReplayRefusedWhileTheDeviceStreamedLivePlaysWhenReloadedOnceTheStreamsAreStopped()
+        {
+            var (_, device) = await PlaybackTests.OpenDeviceRecordingsAsync();
+            var app = Application.Current;
+            using var client = new HttpClient();
+            (await client.PostAsJsonAsync($"{Environment.GetEnvironmentVariable("BRIVIREL_API_URL")}api/camera/stream/start", new { Channel = 1, Duration = 600, VehicleName = "29C-123.45", User = "office", SessionID = "phone-2" })).EnsureSuccessStatusCode();
+            device.VideoItemTapCommand.Execute(new ItemTappedEventArgs(device.VideoItemsSource.Last()));
+            await Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault()?.BindingContext is StreamUserMessagePopupViewModel);
+            ((StreamUserMessagePopupViewModel)Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last().BindingContext).StopPlaybackCommand.Execute();
+            await Until(() => !Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any());
+
+            var media = (VideoPlaybackMediaViewModel)AppHost.Shown(app).BindingContext;
+            Assert.True(media.CameraPlayer.IsError);
+            media.ReLoadCameraCommand.Execute(media.CameraPlayer);
+            await Until(() => media.CameraPlayer.IsPlaying);
         }
 
         [Fact]
