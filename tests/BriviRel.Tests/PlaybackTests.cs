@@ -69,6 +69,15 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task TheChartOfACompanyWithNoCameraVehiclesStopsLoading()
+        {
+            var page = await OpenPlaybackAsync((await VehicleOnlineTests.SignInAsync("partner", "Partner@2024")).App);
+            var chart = (CameraChartTimeViewModel)page.CurrentPage.BindingContext;
+            await Until(() => !chart.IsBusy);
+            Assert.Empty(chart.ChartItemsSource);
+        }
+
+        [Fact]
         public async Task TheVehicleSheetsVideoPlaybackChartsThatVehicleAlone()
         {
             var (app, _, page, list) = await VehicleListTests.OpenListAsync();
@@ -132,6 +141,28 @@ namespace BriviRel.Tests
             await Until(() => media.CameraPlayers.Count == 2 && media.CameraPlayers.All(x => x.IsPlaying));
 
             Assert.Equal(new[] { (1, DateTime.Today.AddHours(7)), (2, DateTime.Today) }, media.CameraPlayers.Select(x => (x.Channel, x.DayStart)));
+        }
+
+        [Fact]
+        public async Task ChannelsPickedAgainGoOnWithTheirNextRecordingsWhenTheirClipsEnd()
+        {
+            var (_, device) = await OpenDeviceRecordingsAsync();
+            var app = Application.Current;
+            var media = await WatchChannelsAsync(device);
+            await Until(() => media.CameraPlayers?.Count == 2 && media.CameraPlayers.All(x => x.IsPlaying));
+
+            // Auto-next is off while the channels are picked, then on again for the picked ones.
+            media.IsAutoViewNextVideo = false;
+            media.SelectVehicleChannelCommand.Execute();
+            await Until(() => AppHost.Shown(app) is ComboboxMultiSelectPage page && ((ComboboxPageMultiSelectViewModel)page.BindingContext).DataSearch?.Count == 4);
+            var picker = (ComboboxPageMultiSelectViewModel)AppHost.Shown(app).BindingContext;
+            picker.SelectedValueCommand.Execute(new ItemTappedEventArgs(picker.DataSearch[1]));
+            picker.ConfirmCommand.Execute(null);
+            await Until(() => media.CameraPlayers.Count == 1 && media.CameraPlayers[0].IsPlaying);
+            media.IsAutoViewNextVideo = true;
+
+            // Its clip played to its end: channel 1 goes on with its next recording.
+            await AppHost.Until(() => media.SelectedItem.IsPlaying && media.CurrentTime == $"07:00:00 - {DateTime.Today:dd/MM/yyyy} 07:45:00", 30000);
         }
 
         [Fact]
