@@ -144,6 +144,7 @@ namespace BriviRel.Core.ViewModels
                 if (listExpensesType != null)
                 {
                     ListSelectedExpensesTypes = listExpensesType.ToObservableCollection();
+                    CalculateDirectionExpensesOnChanged();
                 }
             }
         }
