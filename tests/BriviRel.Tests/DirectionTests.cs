@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,6 +7,7 @@ using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
+using Prism.Commands;
 using Prism.Ioc;
 using Xamarin.Forms;
 using Xunit;
@@ -230,6 +232,74 @@ namespace BriviRel.Tests
             types.SelectVehicleTypeCommand.Execute(new ItemTappedEventArgs(types.ListVehicleTypes.Single(x => x.Name == "Xe tải từ 4 đến 10 tấn")));
             await Until(() => detail.DirectionDetail.TotalTollFee == 75000);
             Assert.Equal(detail.DirectionDetail.TotalFuelFee + 75000, detail.DirectionDetail.TotalFee);
+        }
+
+        /// <summary>Ticks "Ăn uống" in a detail's expense picker and types its cost, then deletes it, ticks it again and unticks it: the total is the route's alone again each time.</summary>
+        private static async Task AnExpenseLeavesTheTotalAsync(DelegateCommand select, Func<IList<ExpensesTypeResponse>> listed, DelegateCommand<object> calculate, DelegateCommand<object> delete, DirectionRouteResponse detail)
+        {
+            var total = detail.TotalFee;
+            async Task ToggleMealsAsync(int count)
+            {
+                select.Execute();
+                var types = await ShownModel<SelectExpensesTypeViewModel>();
+                await Until(() => types.ListExpensesTypes.Count == 3);
+                types.CheckExpensesTypeCommand.Execute(new ItemTappedEventArgs(types.ListExpensesTypes.Single(x => x.Name == "Ăn uống")));
+                types.SelectExpensesTypeCommand.Execute();
+                await Until(() => listed().Count == count);
+                if (count == 1)
+                {
+                    listed()[0].Fee = 50000;
+                    calculate.Execute(listed()[0]);
+                    Assert.Equal(total + 50000, detail.TotalFee);
+                }
+            }
+
+            await ToggleMealsAsync(1);
+            delete.Execute(listed()[0]);
+            Assert.Equal((0d, total), (detail.TotalExpensesFee, detail.TotalFee));
+            await ToggleMealsAsync(1);
+            await ToggleMealsAsync(0);
+            Assert.Equal((0d, total), (detail.TotalExpensesFee, detail.TotalFee));
+        }
+
+        [Fact]
+        public async Task AnExpenseDeletedOrUntickedInTheDetailOfPointsOrOfAVehiclesRouteLeavesItsTotal()
+        {
+            Environment.SetEnvironmentVariable("BRIVIREL_REALM", Path.Combine(Path.GetTempPath(), $"brivirel-realm-{Guid.NewGuid()}.json"));
+            var (_, vm, _) = await OpenDirectionsAsync();
+            var points = vm.FindByPointViewModel;
+            async Task PickLandmarkAsync(DelegateCommand open, string name)
+            {
+                open.Execute();
+                (await ShownModel<SelectLocationViewModel>()).SelectLandmarkLocationCommand.Execute();
+                var landmarks = await ShownModel<SelectLandmarkLocationViewModel>();
+                await Until(() => landmarks.ListLandmarkLocations.Count == 3);
+                landmarks.SelectLandmarkLocationCommand.Execute(new ItemTappedEventArgs(landmarks.ListLandmarkLocations.Single(x => x.Name == name)));
+            }
+            await PickLandmarkAsync(points.SelectStartLocationCommand, "Bãi xe Cầu Giấy");
+            await Until(() => points.SelectedStartLocation.Address == "Bãi xe Cầu Giấy");
+            await PickLandmarkAsync(points.SelectEndLocationCommand, "Kho Long Biên");
+            await Until(() => points.SelectedEndLocation.Address == "Kho Long Biên");
+            points.GetDirectionRouteByPointCommand.Execute();
+            await Until(() => points.DirectionDetail != null);
+            points.PushDirectionDetailCommand.Execute();
+            var byPoints = await ShownModel<Core.ViewModels.Direction.FindByPoint.DirectionDetailForPointViewModel>();
+            await AnExpenseLeavesTheTotalAsync(byPoints.SelectExpensesTypeCommand, () => byPoints.ListSelectedExpensesTypes, byPoints.CalculateDirectionExpensesCommand, byPoints.DeleteExpensesTypeCommand, byPoints.DirectionDetail);
+            byPoints.GoBackCommand.Execute();
+            await Shown<DirectionPage>();
+
+            var route = vm.FindByRouteViewModel;
+            route.SelectedStartDate = DateTime.Now.AddMinutes(-30);
+            route.SelectedEndDate = DateTime.Now.AddMinutes(1);
+            route.SelectVehicleCommand.Execute();
+            var lookUp = await ShownModel<VehicleLookUpViewModel>();
+            lookUp.TapListVehicleCommand.Execute(new ItemTappedEventArgs(lookUp.ListVehicle.Single(x => x.PrivateCode == "TAI-01")));
+            await Until(() => route.SelectedVehicle.VehicleId == 1001);
+            route.GetDirectionRouteByRouteCommand.Execute();
+            await Until(() => route.DirectionDetail != null);
+            route.PushDirectionDetailCommand.Execute();
+            var byRoute = await ShownModel<DirectionDetailForRouteViewModel>();
+            await AnExpenseLeavesTheTotalAsync(byRoute.SelectExpensesTypeCommand, () => byRoute.ListSelectedExpensesTypes, byRoute.CalculateDirectionExpensesCommand, byRoute.DeleteExpensesTypeCommand, byRoute.DirectionDetail);
         }
 
         [Fact]
