@@ -109,7 +109,7 @@ namespace BriviRel.Tests
         }
 
         [Fact]
-        public async Task ExpenseTypesOfARoutesCostAreFoundWithoutAccentsAndOnlyThoseTickedAndShownGoBack()
+        public async Task ExpenseTypesOfARoutesCostAreFoundWithoutAccentsAndThoseTickedGoBackEvenWhenASearchHidesThem()
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
             await Permissions.RequestAsync<Permissions.LocationWhenInUse>();
@@ -139,8 +139,8 @@ namespace BriviRel.Tests
             await Until(() => types.ListExpensesTypes.Count == 1);
             types.CheckExpensesTypeCommand.Execute(new ItemTappedEventArgs(types.ListExpensesTypes[0]));
             types.SelectExpensesTypeCommand.Execute();
-            await Until(() => AppHost.Shown(app) is DirectionDetailForRoutePage && detail.ListSelectedExpensesTypes.Count == 1);
-            Assert.Equal("Ăn uống", detail.ListSelectedExpensesTypes[0].Name);
+            await Until(() => AppHost.Shown(app) is DirectionDetailForRoutePage && detail.ListSelectedExpensesTypes.Count == 2);
+            Assert.Equal(new[] { "Phí cầu đường", "Ăn uống" }, detail.ListSelectedExpensesTypes.Select(x => x.Name));
         }
 
         private static async Task<(Application App, BriviRel.Core.ViewModels.Expense.ExpenceManagementViewModel List)> OpenExpensesAsync()
