@@ -109,6 +109,23 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ADeliveryOfAVehicleNoLongerOnlineOpensForEditingAtItsCompanyPoint()
+        {
+            var (app, _) = await VehicleOnlineTests.SignInAsync();
+            await AppHost.OpenMenuItemAsync(app, "ListDeliveryPhotoPage");
+            await Until(() => AppHost.Shown(app) is ListDeliveryPhotoPage);
+            var list = Shown<ListDeliveryPhotoViewModel>(app);
+            list.SelectedStartDate = DateTime.Today.AddDays(-21);
+            list.SelectedEndDate = DateTime.Today.AddDays(-15);
+            list.FilterDeliveryPhotoCommand.Execute();
+            await Until(() => list.ListDeliveryPhoto.Count == 1 && list.ListDeliveryPhoto[0].FK_VehicleID == 1006);
+            list.EditDeliveryPhotoCommand.Execute(list.ListDeliveryPhoto[0]);
+            await Until(() => AppHost.Shown(app) is ModifyDeliveryPhotoPage);
+            var modify = Shown<ModifyDeliveryPhotoViewModel>(app);
+            Assert.Equal(("Sửa ảnh giao hàng", 501), (modify.Title, modify.SelectedLocation.PK_LandmarkID));
+        }
+
+        [Fact]
         public async Task ExpenseTypesOfARoutesCostAreFoundWithoutAccentsAndThoseTickedGoBackEvenWhenASearchHidesThem()
         {
             var (app, _) = await VehicleOnlineTests.SignInAsync();
