@@ -198,6 +198,19 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ThePhotoTakenOnLeavingTheStationIsTheOneShownWhenTapped()
+        {
+            var (app, listing) = await OpenAsync();
+            listing.LeaveStationCommand.Execute(Order(listing, "LVC0002"));
+            await Until(() => AppHost.Shown(app) is LeaveStationPage);
+            var form = Shown<LeaveStationViewModel>(app);
+            await TakePhotoAsync(form, form.SelectUploadImageCommand);
+            form.ViewCurrentImageCommand.Execute(null);
+            await Until(() => AppHost.Shown(app).Descendants().OfType<CarouselView>().Any());
+            Assert.Equal(new[] { form.PhotoPath.Value }, AppHost.Shown(app).Descendants().OfType<CarouselView>().Single().ItemsSource);
+        }
+
+        [Fact]
         public async Task PassengersAreCountedFromZeroToAHundred()
         {
             var (app, listing) = await OpenAsync();
