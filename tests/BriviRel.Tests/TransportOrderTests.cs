@@ -158,6 +158,20 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task AStartOnTheWayBackWithFewerStopsEndsAtThatWaysLastStop()
+        {
+            var (app, listing) = await OpenAsync();
+            listing.AddTransportOrderCommand.Execute(null);
+            await Until(() => AppHost.Shown(app) is CreateNewTransportOrderPage);
+            var form = Shown<CreateNewTransportOrderViewModel>(app);
+            await PickAsync(app, form.SelectRouteCommand, "Hà Nội - Thái Bình");
+            await Until(() => AppHost.Shown(app) is CreateNewTransportOrderPage && form.TransportOrder.ToAddress?.LandmarkName == "Bến xe Thái Bình");
+            await PickAsync(app, form.SelectFromAddressCommand, "Bến xe Thái Bình");
+            await Until(() => AppHost.Shown(app) is CreateNewTransportOrderPage && form.TransportOrder.FromAddress.LandmarkName == "Bến xe Thái Bình");
+            Assert.Equal("Bến xe Giáp Bát", form.TransportOrder.ToAddress?.LandmarkName);
+        }
+
+        [Fact]
         public async Task AWaitingOrdersInformationOpensFilledInAndItsChangeIsListed()
         {
             var (app, listing) = await OpenAsync();
