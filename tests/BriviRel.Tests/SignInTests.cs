@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using ApiServer;
 using BriviRel.Core;
+using BriviRel.Core.Helpers;
 using BriviRel.Core.Models;
 using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels;
@@ -169,8 +170,8 @@ namespace BriviRel.Tests
             await Until(() => change.ElementStatusCalculate.IsEnabledChangePassButton);
             change.ChangePasswordCommand.Execute();
             await Until(() => Shown is ChangePassSuccessPopup);
-            // The popup counts down and signs out by itself (its countdown keeps running even
-            // after a tap on its button, so the test waits for the end: six seconds and more on a loaded machine).
+            // The popup counts down and signs out by itself; the test waits for the end: six
+            // seconds and more on a loaded machine.
             var success = ViewModel<ChangePassSuccessPopupViewModel>();
             await AppHost.Until(() => success.AutoLogoutCountDown < 0, 20000);
             await Until(() => Shown is LoginPage);
@@ -178,6 +179,54 @@ namespace BriviRel.Tests
             await PopupNavigation.Instance.PopAllAsync();
             await SignIn("demo", "NewFleet@2025");
             await Until(() => MainPageShown);
+        }
+
+        [Fact]
+        public async Task ANewPasswordTypedInBothBoxesIsChangedAndTheButtonSignsOutOnce()
+        {
+            await StartAsync();
+            await SignIn("weak", "123456", remember: true);
+            await Until(() => Shown is ChangePasswordPage);
+
+            var change = ViewModel<ChangePasswordPageViewModel>();
+            change.PasswordChangeValidation.OldPassword.Value = "123456";
+            change.PasswordChangeValidation.NewPassword.Value = "NewWeak@2025";
+            change.PasswordChangeValidation.ConfirmNewPassword.Value = "NewWeak@2025";
+            await Until(() => change.ElementStatusCalculate.IsEnabledChangePassButton);
+            change.ChangePasswordCommand.Execute();
+            await Until(() => Shown is ChangePassSuccessPopup);
+            ViewModel<ChangePassSuccessPopupViewModel>().LoginAgainCommand.Execute(null);
+            await Until(() => Shown is LoginPage);
+
+            await PopupNavigation.Instance.PopAllAsync();
+            await SignIn("weak", "NewWeak@2025");
+            await Until(() => MainPageShown);
+            // Past the end of the popup's countdown, the user stays signed in.
+            await Task.Delay(TimeSpan.FromSeconds(HostConfigurationHelper.AutoLogoutCountDown + 3));
+            Assert.True(MainPageShown);
+        }
+
+        [Fact]
+        public async Task AForgottenPasswordTypedInBothBoxesEnablesTheChange()
+        {
+            await StartAsync();
+
+            ViewModel<LoginPageViewModel>().ForgotPasswordCommand.Execute(null);
+            await Until(() => Shown is ForgotPasswordPage);
+            var forgot = ViewModel<ForgotPasswordPageViewModel>();
+            forgot.AccountName.Value = "demo";
+            forgot.PhoneNumber.Value = "0901000001";
+            forgot.SendInfoCommand.Execute(null);
+            await Until(() => Shown is VerifyCodeSMSPage);
+            var verify = ViewModel<VerifyCodeSMSPageViewModel>();
+            verify.Code.Value = await SmsTo("0901000001");
+            verify.VerifyCodeCommand.Execute(null);
+            await Until(() => Shown is ChangePasswordForgotPage);
+
+            var change = ViewModel<ChangePasswordForgotPageViewModel>();
+            change.PasswordChangeValidation.NewPassword.Value = "NewFleet@2025";
+            change.PasswordChangeValidation.ConfirmNewPassword.Value = "NewFleet@2025";
+            await Until(() => change.ElementStatusCalculate.IsEnabledChangePassButton);
         }
 
         [Fact]
