@@ -77,6 +77,31 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ContractsAreSearchedByCodeInLowercaseAndARangeWithoutContractsListsNone()
+        {
+            var (_, contracts) = await OpenAsync<ContractViewModel>("ContractPage");
+            await Until(() => contracts.ListContract != null);
+            contracts.DateStart = DateTime.Today.AddDays(-45);
+            contracts.DateSelectedCommand.Execute(null);
+            await Until(() => contracts.ListContract.Count == 3);
+
+            contracts.SearchedText = "tai";
+            await Until(() => contracts.ListContract.Count == 1);
+            Assert.Equal("TAI-01", contracts.ListContract.Single().PrivateCode);
+
+            contracts.DateStart = DateTime.Today.AddDays(-30);
+            contracts.DateEnd = DateTime.Today.AddDays(-20);
+            contracts.DateSelectedCommand.Execute(null);
+            await Until(() => contracts.ListContract.Count == 0);
+
+            contracts.DateStart = DateTime.Today.AddDays(-45);
+            contracts.DateEnd = DateTime.Now;
+            contracts.DateSelectedCommand.Execute(null);
+            await Until(() => contracts.ListContract.Count == 1);
+            Assert.Equal("TAI-01", contracts.ListContract.Single().PrivateCode);
+        }
+
+        [Fact]
         public async Task ADriversCardSwipedInAPickedVehicleIsKeptAndListedInTheHistory()
         {
             var (app, swipe) = await OpenAsync<SwipeCardViewModel>("SwipeCardPage");
