@@ -228,6 +228,38 @@ namespace BriviRel.Tests
         }
 
         [Fact]
+        public async Task ALockRequestKeepsItsReasonAndTheVehiclesTickedAndIsListedAsWaiting()
+        {
+            var app = await SignInAsync();
+            var issues = await OpenIssuesAsync(app);
+            issues.SelectedIndexTab = 1;
+            issues.PushIssueTypeTabCommand.Execute("3");
+
+            issues.PushSupportDetailPageCommand.Execute(issues.ListSupportCategory.Single(x => x.Code == "CODIEUKIEN"));
+            var detail = await ShownAsync<SupportDetailViewModel>(app);
+            await Until(() => detail.ListSupportDetail?.Count == 2);
+            detail.SelectAnswerCommand.Execute(detail.ListSupportDetail[0].OptionsDes.Single(x => x.ReasonName == "Vehicle stolen"));
+            detail.PushSupportRequestPageCommand.Execute();
+            var request = await ShownAsync<SupportRequestViewModel>(app);
+
+            request.SelectSupportVehicleCommand.Execute();
+            var vehicles = await ShownAsync<SupportSelectMultiVehicleViewModel>(app);
+            vehicles.CheckListVehicleCommand.Execute(new ItemTappedEventArgs(vehicles.ListVehicle.Single(x => x.PrivateCode == "CON-01")));
+            vehicles.SelectVehicleStopServiceCommand.Execute();
+            Assert.True(vehicles.ListVehicle.Single(x => x.PrivateCode == "CON-01").IsSelected);
+            vehicles.SelectListVehicleCommand.Execute();
+            await Until(() => AppHost.Shown(app).BindingContext == request);
+            request.Description = "Khóa xe";
+            request.SendSupportRequestCommand.Execute();
+
+            // Back on the follow-up tab, the list shows the waiting issues and marks their tab.
+            await Until(() => AppHost.Shown(app).BindingContext == issues && issues.ListIssue.All(x => x.TicketStatus == IssueStatusType.WaitingProcess));
+            Assert.Equal("Khóa xe (Why lock the vehicle: Vehicle stolen )", (await IssuesAsync("CODIEUKIEN")).Single(x => x.VehiclePlate == "30A-555.66").ContentRequest);
+            Assert.Equal(1, issues.SelectedIndexTab);
+            Assert.Equal((Color.FromHex("#67DBFF"), Color.FromHex("#D2D2D2")), (issues.BackColorWaitingProcessIssueTab, issues.BackColorCompleteIssueTab));
+        }
+
+        [Fact]
         public async Task AFavouriteIssueStaysAFavouriteWhenTheListOpensAgain()
         {
             var app = await SignInAsync();
