@@ -11,7 +11,8 @@ namespace BriviRel.Core.Views
         {
             // Builds the compiled XAML layout; named elements stay null until then.
             InitializeComponent();
-            // The row's swipe actions (handle, read) and the load-more mark are built in code (pieces .3 and .4).
+            // The row's swipe actions (handle, read) and the load-more mark are built in code
+            // (AlertOnlinePage.SwipeActions.xaml.cs and .LoadMoreTemplate.xaml.cs).
             listView.RightSwipeTemplate = new DataTemplate(LoadAlertActionTemplate);
             listView.LoadMoreTemplate = LoadDataTemplate();
         }

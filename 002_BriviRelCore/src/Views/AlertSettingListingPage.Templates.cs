@@ -6,7 +6,8 @@ using Xamarin.Forms.PancakeView;
 namespace BriviRel.Core.Views
 {
     /// <summary>
-    /// What the code-built page (piece .2) and its row loader (piece .4) name but do not hold:
+    /// What the code-built page (AlertSettingListingPage.Layout.xaml.cs) and its row loader (.RowLoader.xaml.cs)
+    /// name but do not hold:
     /// the row template that the list uses, the loader's fields, and the loader of the hour badges.
     /// </summary>
     public partial class AlertSettingListingPage

@@ -3,8 +3,8 @@ using Xamarin.Forms;
 namespace BriviRel.Core.Views
 {
     /// <summary>
-    /// What the code-built page (piece .2) and its row loader (piece .3) name but do not hold: the
-    /// row template that the list uses and the loader's field.
+    /// What the code-built page (BGTForwardPage.Layout.xaml.cs) and its row loader (.RowLoader.xaml.cs) name but
+    /// do not hold: the row template that the list uses and the loader's field.
     /// </summary>
     public partial class BGTForwardPage
     {

@@ -6,7 +6,7 @@ namespace BriviRel.Core.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ChangeLicensePlate : Xamarin.Forms.ContentPage
 	{
-		/// <summary>The new plate's entry, built by InitializeComponent (piece .2).</summary>
+		/// <summary>The new plate's entry, built by InitializeComponent (ChangeLicensePlate.Layout.xaml.cs).</summary>
 		private Entry LicensePlateEntry;
 
 		public ChangeLicensePlate()

@@ -24,7 +24,8 @@ namespace BriviRel.Core.Views
             // Builds the controls declared in this page's XAML. Named elements stay null until it
             // runs, so it must come before any code that uses them.
             this.InitializeComponent();
-            // The password popup (piece .3) with its buttons (piece .5), and the columns of the commands sent (pieces .6-.8).
+            // The password popup (SendEngineControlPage.PasswordPopup.xaml.cs) with its buttons (.PopupButtons.xaml.cs), and the
+            // columns of the commands sent (.SerialAndPlateLoaders, .TimeColumn and .ActionStatusColumns.xaml.cs).
             popupLayout.PopupView.ContentTemplate = new DataTemplate(LoadPasswordPopupTemplate);
             popupLayout.PopupView.FooterTemplate = CreateButtonsTemplate();
             dataGrid.Columns.Add(new DataGridTemplateColumn { MappingName = "OrderNumber", HeaderTemplate = new DataTemplate(() => new SerialHeaderTemplate { root = this }.LoadDataTemplate()), CellTemplate = new DataTemplate(() => new SerialCellTemplate { root = this }.LoadDataTemplate()) });

@@ -5,9 +5,9 @@ using Xamarin.Forms.Internals;
 namespace BriviRel.Core.Views
 {
     /// <summary>
-    /// What the code-built page (piece .2) names but no piece declares: its named views and the
-    /// loaders of its six columns, in the order the Excel export has them: vehicle, hide status,
-    /// fee expiry, forwarding, history, unhide.
+    /// What the code-built page (VehicleHideListPage.Layout.xaml.cs) names but no piece declares: its
+    /// named views and the loaders of its six columns, in the order the Excel export has them: vehicle,
+    /// hide status, fee expiry, forwarding, history, unhide.
     /// </summary>
     public partial class VehicleHideListPage : ContentPage
     {
