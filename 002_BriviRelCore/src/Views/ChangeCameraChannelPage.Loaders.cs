@@ -1,6 +1,6 @@
 namespace BriviRel.Core.Views
 {
-    /// <summary>The channel rows' loader (piece .4) gets the page whose names and resources it looks up.</summary>
+    /// <summary>The channel rows' loader (ChangeCameraChannelPage.ChannelItemTemplate.xaml.cs) gets the page whose names and resources it looks up.</summary>
     public partial class ChangeCameraChannelPage
     {
         private sealed partial class ChannelItemTemplate

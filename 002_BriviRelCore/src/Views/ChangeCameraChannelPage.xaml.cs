@@ -10,7 +10,8 @@ namespace BriviRel.Core.Views
         {
             // Builds the XAML-defined UI; named elements stay null until this runs.
             InitializeComponent ();
-            // The rows of the channels are those piece .4 builds, bound to the setup's CameraConfig.
+            // The rows of the channels are those ChangeCameraChannelPage.ChannelItemTemplate.xaml.cs builds,
+            // bound to the setup's CameraConfig.
             listview.ItemTemplate = new DataTemplate(new ChannelItemTemplate(this).LoadDataTemplate);
         }
     }
