@@ -3,8 +3,9 @@ using Syncfusion.ListView.XForms;
 namespace BriviRel.Core.Views
 {
     /// <summary>
-    /// What the code-built page (ListDeliverPhotoPage.xaml.cs) and its row builders (pieces .3, .4)
-    /// name but do not hold: the page's fields, the row loader, and the photo cell of a row.
+    /// What the code-built page (ListDeliveryPhotoPage.Layout.xaml.cs) and its row builders
+    /// (ListDeliveryPhotoPage.DeliveryItem.xaml.cs, .PhotoItemTemplate.xaml.cs) name but do not hold:
+    /// the page's fields, the row loader, and the photo cell of a row.
     /// </summary>
     public partial class ListDeliveryPhotoPage
     {
@@ -12,7 +13,7 @@ namespace BriviRel.Core.Views
 
         private SfListView listview;
 
-        /// <summary>One photo of a row, as piece .3's template builds it.</summary>
+        /// <summary>One photo of a row, as ListDeliveryPhotoPage.DeliveryItem.xaml.cs's template builds it.</summary>
         private object CreateDeliveryImageItemView() => CreatePhotoItemTemplate().CreateContent();
 
         /// <summary>Loads one delivery of the list.</summary>

@@ -2,7 +2,7 @@ namespace BriviRel.Core.Views
 {
     public partial class MaintenanceDetailPage
     {
-        /// <summary>The loader of the items' template that InitializeComponent (piece .g) hands to the list: one item's view, built by piece .3.</summary>
+        /// <summary>The loader of the items' template that InitializeComponent (MaintenanceDetailPage.Layout.xaml.cs) hands to the list: one item's view, built by MaintenanceDetailPage.ItemView.xaml.cs.</summary>
         private sealed class ListItemTemplate
         {
             public object[] parentValues;

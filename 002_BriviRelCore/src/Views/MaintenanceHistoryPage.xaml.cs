@@ -13,7 +13,7 @@ namespace BriviRel.Core.Views
         {
             // Loads the compiled XAML layout; named elements stay null until this runs.
             InitializeComponent();
-            // Each visit's row is built by piece .3.
+            // Each visit's row is built by MaintenanceHistoryPage.HistoryRowLoader.xaml.cs.
             listHistory.ItemTemplate = new DataTemplate(() => new HistoryRowTemplate { parentValues = new object[] { listHistory, this } }.LoadDataTemplate());
         }
     }

@@ -13,7 +13,8 @@ namespace BriviRel.Core.Views
         {
             // Builds the layout from compiled XAML; named controls are null before this.
             InitializeComponent();
-            // The rows of the ticked items (piece .3) and of the others (piece .4).
+            // The rows of the ticked items (MaintenanceSelectPage.SelectedItem.xaml.cs) and of the others
+            // (MaintenanceSelectPage.ServiceTypeItemTemplate.xaml.cs).
             BindableLayout.SetItemTemplate(checkedList, new DataTemplate(CreateServiceTypeItem));
             BindableLayout.SetItemTemplate(uncheckedList, CreateServiceTypeItemTemplate());
         }

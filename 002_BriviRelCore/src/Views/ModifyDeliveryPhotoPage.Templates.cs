@@ -1,8 +1,9 @@
 namespace BriviRel.Core.Views
 {
     /// <summary>
-    /// What the code-built page (piece .2) names but does not hold: its root field and the loader
-    /// of the photo cells, which piece .3's template builds.
+    /// What the code-built page (ModifyDeliveryPhotoPage.Layout.xaml.cs) names but does not hold: its root
+    /// field and the loader of the photo cells, which ModifyDeliveryPhotoPage.PhotoItemTemplate.xaml.cs's
+    /// template builds.
     /// </summary>
     public partial class ModifyDeliveryPhotoPage
     {
