@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace BriviRel.Core.Views
-{
-    public partial class ChangeCameraChannelPage : ContentPage
-    {
-    }
-}

@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-namespace BriviRel.Core.Views
-{
-    public partial class DirectionDetailForRoutePage : ContentPage
-    {
-    }
-}

@@ -1,9 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace BriviRel.Core.Views
-{
-    public partial class FuelsSummariesDetailReportPage : ContentPage
-    {
-    }
-}
