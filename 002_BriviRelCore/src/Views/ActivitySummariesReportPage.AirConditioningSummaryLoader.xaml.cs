@@ -5,7 +5,7 @@ namespace BriviRel.Core.Views
 {
     public partial class ActivitySummariesReportPage
     {
-        private sealed partial class nt
+        private sealed partial class AirConditioningSummaryTemplate
         {
             /// <summary>
             /// Builds one grid cell: a horizontal stack holding a single centred, non-wrapping

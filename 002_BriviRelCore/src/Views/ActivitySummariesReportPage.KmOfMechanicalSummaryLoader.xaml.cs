@@ -5,7 +5,7 @@ namespace BriviRel.Core.Views
 {
     public partial class ActivitySummariesReportPage : ContentPage
     {
-        private sealed partial class nr
+        private sealed partial class KmOfMechanicalSummaryTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -17,7 +17,7 @@ namespace BriviRel.Core.Views
             internal ActivitySummariesReportPage root;
         }
 
-        private sealed partial class nr
+        private sealed partial class KmOfMechanicalSummaryTemplate
         {
             internal object[] parentValues;
             internal ActivitySummariesReportPage root;
@@ -29,7 +29,7 @@ namespace BriviRel.Core.Views
             internal ActivitySummariesReportPage root;
         }
 
-        private sealed partial class nt
+        private sealed partial class AirConditioningSummaryTemplate
         {
             internal object[] parentValues;
             internal ActivitySummariesReportPage root;

@@ -8,7 +8,7 @@ namespace BriviRel.Core.Views
 {
 	public partial class FuelsSummariesReportPage : ContentPage
 	{
-		private sealed class rf
+		private sealed class DrainTotalSummaryTemplate
 		{
 			internal object[] parentValues;
 

@@ -5,7 +5,7 @@ namespace BriviRel.Core.Views
 
     public partial class FuelsSummariesTotalReportPage
     {
-        private sealed partial class oo
+        private sealed partial class DetailTimeCellTemplate
         {
             internal object[] parentValues;
 

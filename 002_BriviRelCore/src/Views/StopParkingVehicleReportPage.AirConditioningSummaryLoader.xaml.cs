@@ -18,7 +18,7 @@ namespace BriviRel.Core.Views
 
     public partial class StopParkingVehicleReportPage : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class va
+        private sealed partial class AirConditioningSummaryTemplate
         {
             /// <summary>
             /// Builds the summary cell: a horizontal stack holding one centred, non-wrapping label

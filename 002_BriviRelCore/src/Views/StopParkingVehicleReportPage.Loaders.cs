@@ -5,7 +5,7 @@ namespace BriviRel.Core.Views
         // The fields of the compiled-XAML template loaders whose methods the other pieces hold:
         // the elements above the template (searched for resources and names) and the page.
 
-        private sealed partial class _Views_Report_StopParking_StopParkingVehicleReportPage_xaml
+        private sealed partial class StartTimeCellTemplate
         {
             internal object[] parentValues;
             internal StopParkingVehicleReportPage root;
@@ -17,7 +17,7 @@ namespace BriviRel.Core.Views
             internal StopParkingVehicleReportPage root;
         }
 
-        private sealed partial class va
+        private sealed partial class AirConditioningSummaryTemplate
         {
             internal object[] parentValues;
             internal StopParkingVehicleReportPage root;

@@ -2,7 +2,7 @@ using System.Reflection;
 
 namespace BriviRel.Core.Views {
     public partial class StopParkingVehicleReportPage : global::Xamarin.Forms.ContentPage {
-        private sealed partial class _Views_Report_StopParking_StopParkingVehicleReportPage_xaml {
+        private sealed partial class StartTimeCellTemplate {
             /// <summary>
             /// Builds one report row: a StackLayout holding a time label above a date label, with a
             /// tap handler on the whole stack. Each call returns a new, independent tree, so every
@@ -96,7 +96,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_24.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
                 // Types with no assembly in their namespace string are resolved against the
                 // assembly that contains this class.
-                _XamlServiceProvider_22.Add(_IXamlTypeResolver_23, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_24, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_22.Add(_IXamlTypeResolver_23, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_24, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 // The recorded position is used when reporting a failed lookup, so an error points
                 // at the element that caused it.
                 _XamlServiceProvider_16.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(468, 49)));
@@ -153,7 +153,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_33.Add("locals", "clr-namespace:BriviRel.Controls");
                 _XmlNamespaceResolver_33.Add("sharpnado", "clr-namespace:Sharpnado.MaterialFrame;assembly=Sharpnado.MaterialFrame");
                 _XmlNamespaceResolver_33.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
-                _XamlServiceProvider_31.Add(_IXamlTypeResolver_32, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_33, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_31.Add(_IXamlTypeResolver_32, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_33, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 // The position here belongs to the time label's font size, so a missing or
                 // mistyped resource is reported against that attribute.
                 _XamlServiceProvider_25.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(473, 45)));
@@ -200,7 +200,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_42.Add("locals", "clr-namespace:BriviRel.Controls");
                 _XmlNamespaceResolver_42.Add("sharpnado", "clr-namespace:Sharpnado.MaterialFrame;assembly=Sharpnado.MaterialFrame");
                 _XmlNamespaceResolver_42.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
-                _XamlServiceProvider_40.Add(_IXamlTypeResolver_41, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_42, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_40.Add(_IXamlTypeResolver_41, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_42, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 _XamlServiceProvider_34.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(475, 45)));
                 // The converter is resolved once, from the resources visible along the parent
                 // chain, and stored in the binding. It is not looked up again later.
@@ -248,7 +248,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_51.Add("locals", "clr-namespace:BriviRel.Controls");
                 _XmlNamespaceResolver_51.Add("sharpnado", "clr-namespace:Sharpnado.MaterialFrame;assembly=Sharpnado.MaterialFrame");
                 _XmlNamespaceResolver_51.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
-                _XamlServiceProvider_49.Add(_IXamlTypeResolver_50, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_51, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_49.Add(_IXamlTypeResolver_50, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_51, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 _XamlServiceProvider_43.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(476, 45)));
                 // Only the key is taken from the result. SetDynamicResource then subscribes the
                 // label to that key rather than copying a colour.
@@ -300,7 +300,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_60.Add("locals", "clr-namespace:BriviRel.Controls");
                 _XmlNamespaceResolver_60.Add("sharpnado", "clr-namespace:Sharpnado.MaterialFrame;assembly=Sharpnado.MaterialFrame");
                 _XmlNamespaceResolver_60.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
-                _XamlServiceProvider_58.Add(_IXamlTypeResolver_59, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_60, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_58.Add(_IXamlTypeResolver_59, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_60, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 // The position here belongs to the date label's font size.
                 _XamlServiceProvider_52.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(481, 45)));
                 object _Label_14_FontSize_value = _StaticResourceExtension_10.ProvideValue(_XamlServiceProvider_52);
@@ -341,7 +341,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_69.Add("locals", "clr-namespace:BriviRel.Controls");
                 _XmlNamespaceResolver_69.Add("sharpnado", "clr-namespace:Sharpnado.MaterialFrame;assembly=Sharpnado.MaterialFrame");
                 _XmlNamespaceResolver_69.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
-                _XamlServiceProvider_67.Add(_IXamlTypeResolver_68, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_69, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_67.Add(_IXamlTypeResolver_68, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_69, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 // The position here belongs to the date converter lookup.
                 _XamlServiceProvider_61.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(483, 45)));
                 object _BindingExtension_12_Converter_value = _StaticResourceExtension_11.ProvideValue(_XamlServiceProvider_61);
@@ -383,7 +383,7 @@ namespace BriviRel.Core.Views {
                 _XmlNamespaceResolver_78.Add("locals", "clr-namespace:BriviRel.Controls");
                 _XmlNamespaceResolver_78.Add("sharpnado", "clr-namespace:Sharpnado.MaterialFrame;assembly=Sharpnado.MaterialFrame");
                 _XmlNamespaceResolver_78.Add("syncDataGrid", "clr-namespace:Syncfusion.SfDataGrid.XForms;assembly=Syncfusion.SfDataGrid.XForms");
-                _XamlServiceProvider_76.Add(_IXamlTypeResolver_77, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_78, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage._Views_Report_StopParking_StopParkingVehicleReportPage_xaml).GetTypeInfo().Assembly));
+                _XamlServiceProvider_76.Add(_IXamlTypeResolver_77, new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(_XmlNamespaceResolver_78, typeof(global::BriviRel.Core.Views.StopParkingVehicleReportPage.StartTimeCellTemplate).GetTypeInfo().Assembly));
                 // The position here belongs to the date label's colour lookup.
                 _XamlServiceProvider_70.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(484, 45)));
                 // Only the key is kept, so the label tracks later changes to the resource.
