@@ -7,7 +7,7 @@ namespace BriviRel.Core.Views
 {
     public partial class AlertSettingListingPage : ContentPage
     {
-        private sealed partial class wr
+        private sealed partial class AlertSettingRowTemplate
         {
             /// <summary>
             /// Builds one alert row: a grid with the bell, receive times or a no-time warning, the
@@ -98,7 +98,7 @@ namespace BriviRel.Core.Views
                 templateParents[4] = grid;
                 templateParents[5] = layout;
                 Array.Copy(parentValues, 0, templateParents, 6, parentValues.Length);
-                var timeTemplateLoader = new ws { parentValues = templateParents, root = root };
+                var timeTemplateLoader = new HourBadgeTemplate { parentValues = templateParents, root = root };
                 ((Xamarin.Forms.Internals.IDataTemplate)timeTemplate).LoadTemplate = timeTemplateLoader.LoadDataTemplate;
                 timeListView.ItemTemplate = timeTemplate;
                 grid.Children.Add(timeListContainer);

@@ -21,10 +21,10 @@ namespace BriviRel.Core.Views
                 NameScope.SetNameScope(this, scope);
                 ((INameScope)scope).RegisterName(nameof(AlertSettingListing), this);
             }
-            return new wr { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+            return new AlertSettingRowTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
         }
 
-        private sealed partial class wr
+        private sealed partial class AlertSettingRowTemplate
         {
             /// <summary>The elements around the template, nearest first, searched for resources.</summary>
             internal object[] parentValues;
@@ -33,7 +33,7 @@ namespace BriviRel.Core.Views
         }
 
         /// <summary>Loads one badge of the row's hours, such as "07H-09H".</summary>
-        private sealed class ws
+        private sealed class HourBadgeTemplate
         {
             internal object[] parentValues;
 

@@ -14,7 +14,7 @@ namespace BriviRel.Core.Views
 {
     public partial class BGTForwardPage : ContentPage
     {
-        private sealed partial class cw
+        private sealed partial class VehicleRowTemplate
         {
             /// <summary>
             /// Builds one list row in code: a white rounded card whose grid holds the vehicle

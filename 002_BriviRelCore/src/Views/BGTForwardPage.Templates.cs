@@ -11,10 +11,10 @@ namespace BriviRel.Core.Views
         /// <summary>One vehicle's row; its converters are found in the page's resources.</summary>
         private object LoadDataTemplate()
         {
-            return new cw { parentValues = new object[] { this } }.LoadDataTemplate();
+            return new VehicleRowTemplate { parentValues = new object[] { this } }.LoadDataTemplate();
         }
 
-        private sealed partial class cw
+        private sealed partial class VehicleRowTemplate
         {
             /// <summary>The elements around the template, nearest first, searched for resources.</summary>
             internal object[] parentValues;
