@@ -11,7 +11,7 @@ namespace BriviRel.Core.Views
 {
     public partial class DirectionDetailForPointPage : ContentPage
     {
-        private sealed partial class el
+        private sealed partial class ExpenseRowTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -9,7 +9,7 @@ namespace BriviRel.Core.Views
 {
 	public partial class DirectionDetailForRoutePage : ContentPage
 	{
-		private sealed partial class eq
+		private sealed partial class ExpenseRowTemplate
 		{
 			internal object LoadDataTemplate()
 			{

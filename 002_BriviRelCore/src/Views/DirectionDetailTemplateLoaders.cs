@@ -2,7 +2,7 @@ namespace BriviRel.Core.Views
 {
     public partial class DirectionDetailForPointPage
     {
-        private sealed partial class el
+        private sealed partial class ExpenseRowTemplate
         {
             /// <summary>The row's ancestors, nearest first, whose resources and names the row finds.</summary>
             internal object[] parentValues = new object[0];
@@ -11,7 +11,7 @@ namespace BriviRel.Core.Views
 
     public partial class DirectionDetailForRoutePage
     {
-        private sealed partial class eq
+        private sealed partial class ExpenseRowTemplate
         {
             /// <summary>The page, whose resources and names the row finds.</summary>
             internal object root;
