@@ -294,7 +294,7 @@ namespace BriviRel.Core.Views
             listview.SetBinding(SfListView.ItemsSourceProperty, "ListDeliveryPhoto");
 
             var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new eg
+            var itemTemplateLoader = new DeliveryItemTemplate
             {
                 parentValues = new object[] { itemTemplate, listview, contentGrid, pageGrid, this },
                 root = this

@@ -17,7 +17,7 @@ namespace BriviRel.Core.Views
         private object CreateDeliveryImageItemView() => CreatePhotoItemTemplate().CreateContent();
 
         /// <summary>Loads one delivery of the list.</summary>
-        private sealed class eg
+        private sealed class DeliveryItemTemplate
         {
             /// <summary>The elements around the template, nearest first.</summary>
             internal object[] parentValues;

@@ -143,7 +143,7 @@ namespace BriviRel.Core.Views
             };
             Grid.SetColumn(photoList, 1);
             photoList.SetBinding(SfListView.ItemsSourceProperty, "ListPhotoPath");
-            var photoTemplateLoader = new ei { root = this };
+            var photoTemplateLoader = new PhotoCellTemplate { root = this };
             var photoTemplate = new DataTemplate(photoTemplateLoader.LoadDataTemplate);
             photoTemplateLoader.parentValues = new object[] { photoTemplate, photoList, photoGrid, photoSection, contentStack, scrollView, rootGrid, this };
             photoList.ItemTemplate = photoTemplate;

@@ -10,7 +10,7 @@ namespace BriviRel.Core.Views
         private object root;
 
         /// <summary>Loads one photo of the list.</summary>
-        private sealed class ei
+        private sealed class PhotoCellTemplate
         {
             /// <summary>The elements around the template, nearest first.</summary>
             internal object[] parentValues;

@@ -22,7 +22,7 @@ namespace BriviRel.Core.Views
         private StackLayout boxcontrol;
 
         /// <summary>Loads a channel's player tile.</summary>
-        private sealed class dh
+        private sealed class PlayerItemTemplate
         {
             public object[] parentValues;
 

@@ -228,7 +228,7 @@ namespace BriviRel.Core.Views
             };
             listFlex.SetBinding(BindableLayout.ItemsSourceProperty, "ItemsSource");
 
-            var itemTemplateLoader = new dh();
+            var itemTemplateLoader = new PlayerItemTemplate();
             var itemTemplate = new DataTemplate(itemTemplateLoader.LoadDataTemplate);
             itemTemplateLoader.parentValues = new object[] { itemTemplate, listFlex, mediaStack, mainGrid, contentGrid, this };
             itemTemplateLoader.root = this;
