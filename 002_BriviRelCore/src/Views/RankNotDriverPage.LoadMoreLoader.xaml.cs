@@ -7,7 +7,7 @@ namespace BriviRel.Core.Views
     [XamlFilePath("Views\\KPI\\RankNotDriverPage.xaml")]
     public partial class RankNotDriverPage : ContentPage
     {
-        private sealed partial class fs
+        private sealed partial class LoadMoreTemplate
         {
             internal object LoadDataTemplate()
             {
