@@ -29,9 +29,9 @@ namespace BriviRel.Core.Views
         /// <summary>
         /// Create Number violations header template
         /// </summary>
-        internal object LoadDataTemplate()
+        internal object LoadCountViolationHeaderTemplate()
         {
-            var behaviorHeader = new Label
+            var countViolationHeader = new Label
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter()
@@ -45,20 +45,20 @@ namespace BriviRel.Core.Views
             // A dynamic resource reference, so the header picks up the font if the
             // "myFontLatoBold" resource is replaced at runtime; with no such resource the label
             // keeps its default family.
-            behaviorHeader.SetDynamicResource(Label.FontFamilyProperty, "myFontLatoBold");
+            countViolationHeader.SetDynamicResource(Label.FontFamilyProperty, "myFontLatoBold");
             // Fixed header text, not bound or taken from a resource, so it never changes with the
             // row data or the device language.
-            behaviorHeader.Text = "Số lần";
+            countViolationHeader.Text = "Số lần";
 
-            return behaviorHeader;
+            return countViolationHeader;
         }
 
         /// <summary>
-        /// Builds the count cell, not a header, despite the variable name.
+        /// Builds the count cell.
         /// </summary>
-        internal object LoadDataTemplate2()
+        internal object LoadCountViolationCellTemplate()
         {
-            var countViolationHeader = new Label
+            var countViolationLabel = new Label
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HorizontalTextAlignment = (TextAlignment)new TextAlignmentConverter()
@@ -69,15 +69,15 @@ namespace BriviRel.Core.Views
             };
             // A dynamic resource reference rather than a fixed size, so a change to "FontSize10"
             // reaches cells already built.
-            countViolationHeader.SetDynamicResource(Label.FontSizeProperty, "FontSize10");
+            countViolationLabel.SetDynamicResource(Label.FontSizeProperty, "FontSize10");
             // Binds to the row object's CountViolation member; a row without that member leaves
             // the cell empty rather than throwing.
-            countViolationHeader.SetBinding(Label.TextProperty, "CountViolation");
+            countViolationLabel.SetBinding(Label.TextProperty, "CountViolation");
 
-            return countViolationHeader;
+            return countViolationLabel;
         }
 
-        internal object LoadDataTemplate3()
+        internal object LoadViewHeaderTemplate()
         {
             var btnViewMapHeader = new Label
             {
