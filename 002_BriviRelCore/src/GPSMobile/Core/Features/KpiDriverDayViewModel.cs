@@ -260,10 +260,10 @@ namespace GPSMobile.Core.Features
             // The old collection is emptied before a new one replaces it, so the chart drops its
             // old series even if it still holds that instance.
             ChartSeriesSafe.Clear();
-            var chartSerise1 = new ChartSeriesCollection();
+            var seriesCollection = new ChartSeriesCollection();
             // Standard ratings come first and actual ratings second, and both series share the
             // Name/Value binding of ChartDataModel.
-            var chartcoreSerise = new RadarSeries
+            var standardSeries = new RadarSeries
             {
                 Label = MobileResource.Chart_Title_ScoreDisplay,
                 Opacity = 0.6,
@@ -275,7 +275,7 @@ namespace GPSMobile.Core.Features
                 ItemsSource = ChartDataSourceStandardSafe
             };
 
-            var chartActuallySerise = new RadarSeries
+            var actualSeries = new RadarSeries
             {
                 Label = MobileResource.Chart_Title_ScoreActual,
                 Opacity = 0.6,
@@ -286,19 +286,19 @@ namespace GPSMobile.Core.Features
                 YBindingPath = "Value",
                 ItemsSource = ChartDataSourceActuallySafe
             };
-            chartSerise1.Add(chartcoreSerise);
-            chartSerise1.Add(chartActuallySerise);
+            seriesCollection.Add(standardSeries);
+            seriesCollection.Add(actualSeries);
 
             // A new collection instance is assigned so that SetProperty sees a change and notifies
             // the bound chart.
-            ChartSeriesSafe = chartSerise1;
+            ChartSeriesSafe = seriesCollection;
         }
 
         private void DrawChartSeriesSave()
         {
             ChartSeriesSave.Clear();
-            var chartSerise1 = new ChartSeriesCollection();
-            var chartcoreSerise = new RadarSeries
+            var seriesCollection = new ChartSeriesCollection();
+            var standardSeries = new RadarSeries
             {
                 Label = MobileResource.Chart_Title_ScoreDisplay,
                 Opacity = 0.6,
@@ -310,7 +310,7 @@ namespace GPSMobile.Core.Features
                 ItemsSource = ChartDataSourceStandardSave
             };
 
-            var chartActuallySerise = new RadarSeries
+            var actualSeries = new RadarSeries
             {
                 Label = MobileResource.Chart_Title_ScoreActual,
                 Opacity = 0.6,
@@ -321,12 +321,12 @@ namespace GPSMobile.Core.Features
                 YBindingPath = "Value",
                 ItemsSource = ChartDataSourceActuallySave
             };
-            chartSerise1.Add(chartcoreSerise);
-            chartSerise1.Add(chartActuallySerise);
+            seriesCollection.Add(standardSeries);
+            seriesCollection.Add(actualSeries);
 
             // A new instance is assigned so that the change notification fires and the chart
             // rebinds.
-            ChartSeriesSave = chartSerise1;
+            ChartSeriesSave = seriesCollection;
         }
 
         private KpiRankModel GetTilteRank(int orderDisPlay)

@@ -254,8 +254,8 @@ namespace GPSMobile.Core.Features
         void DrawChartSeries()
         {
             ChartSeries.Clear();
-            ChartSeriesCollection temp = new ChartSeriesCollection();
-            SplineAreaSeries seriesCasi50 = new SplineAreaSeries()
+            ChartSeriesCollection seriesCollection = new ChartSeriesCollection();
+            SplineAreaSeries rankScoreSeries = new SplineAreaSeries()
             {
                 Opacity = 0.6,
                 Color = Color.FromHex("#4541FF"),
@@ -265,7 +265,7 @@ namespace GPSMobile.Core.Features
                 ItemsSource = ChartDataSourceSummary,
                 SplineType = SplineType.Monotonic
             };
-            SplineAreaSeries seriesCasi100 = new SplineAreaSeries()
+            SplineAreaSeries safeScoreSeries = new SplineAreaSeries()
             {
                 Opacity = 0.6,
                 StrokeWidth = 2,
@@ -275,7 +275,7 @@ namespace GPSMobile.Core.Features
                 ItemsSource = ChartDataSourceSafe,
                 SplineType = SplineType.Monotonic
             };
-            SplineAreaSeries seriesCasi150 = new SplineAreaSeries()
+            SplineAreaSeries ecoScoreSeries = new SplineAreaSeries()
             {
                 Opacity = 0.6,
                 Color = Color.FromHex("#1AACAC"),
@@ -287,13 +287,13 @@ namespace GPSMobile.Core.Features
             };
 
             // Add series to collection
-            temp.Add(seriesCasi50);
+            seriesCollection.Add(rankScoreSeries);
             // The order here sets the draw order, so the last series added paints on top.
-            temp.Add(seriesCasi100);
-            temp.Add(seriesCasi150);
+            seriesCollection.Add(safeScoreSeries);
+            seriesCollection.Add(ecoScoreSeries);
 
             // Draw
-            ChartSeries = temp;
+            ChartSeries = seriesCollection;
         }
 
         /// <summary>
