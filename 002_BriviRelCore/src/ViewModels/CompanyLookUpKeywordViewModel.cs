@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Utilities;
 using BriviRel.Service;
 using Xamarin.Forms;
@@ -379,7 +380,7 @@ namespace BriviRel.Core.ViewModels
                 var usertype = UserInfo.UserType;
                 var companytype = UserInfo.CompanyType;
 
-                if (CheckPermision(1346) || CheckPermision(1345))
+                if (CheckPermision((int)PermissionKeyNew.CAMERA_UPDATE_CONFIG) || CheckPermision((int)PermissionKeyNew.CAMERA_VIEW))
                 {
                     _isEnableVehicleCamera = true;
                 }

@@ -1,6 +1,7 @@
 using BriviRel.Core.Events;
 using BriviRel.Core.Extensions;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -55,7 +56,7 @@ namespace BriviRel.Core.ViewModels
             {
                 // Both hide actions check the same permission, 533, and a denied check stops
                 // before any server call or HUD.
-                if (!CheckPermision(533))
+                if (!CheckPermision((int)EN_Permission.VehicleHide))
                 {
                     DisplayMessage.ShowMessageError(Resources.MobileResource.Common_Message_NotPermission, 5000);
                     return;
@@ -119,7 +120,7 @@ namespace BriviRel.Core.ViewModels
         {
             try
             {
-                if (!CheckPermision(533))
+                if (!CheckPermision((int)EN_Permission.VehicleHide))
                 {
                     DisplayMessage.ShowMessageError(Resources.MobileResource.Common_Message_NotPermission, 5000);
                     return;

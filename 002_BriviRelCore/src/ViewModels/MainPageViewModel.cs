@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using BriviRel.Core.Extensions;
 using BriviRel.Core.Helpers;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using Prism.Navigation;
 
@@ -79,7 +80,7 @@ namespace BriviRel.Core.ViewModels
 
                 // The camera packages are asked only for the vehicles with a camera, and only by a user allowed to see cameras.
                 var withCamera = listVehicleGPS.Where(v => v.IsVideoCam).ToList();
-                if (withCamera.Count > 0 && (CheckPermision(1346) || CheckPermision(1345)))
+                if (withCamera.Count > 0 && (CheckPermision((int)PermissionKeyNew.CAMERA_UPDATE_CONFIG) || CheckPermision((int)PermissionKeyNew.CAMERA_VIEW)))
                 {
                     var packages = await streamCameraService.GetPackageByXnPlate(new PackageBACameraRequest
                     {
