@@ -190,7 +190,7 @@ namespace BriviRel.Core.ViewModels
                     VehicleId = SelectedVehicle.VehicleId,
                     CompanyID = CurrentComanyID,
                     XNCode = CurrentXNCode,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     AppID = (int)App.AppType
                 };
 

@@ -1,4 +1,5 @@
 using BriviRel.Core.Extensions;
+using BriviRel.Entities.Enums;
 using BriviRel.Entities.RequestEntity;
 using BriviRel.Entities.ResponeEntity;
 using BriviRel.Service;
@@ -52,7 +53,7 @@ namespace BriviRel.Core.ViewModels
         {
             RunOnBackground(async () =>
             {
-                return await _contractService.GetContractDetail(new ContractDetailRequest {PK_ContractDetailID = id, LanguageId = 1 });
+                return await _contractService.GetContractDetail(new ContractDetailRequest {PK_ContractDetailID = id, LanguageId = (int)EnumCultureInfo.Vietnamese });
             }, (result) =>
             {
                 if (result != null && result != null)

@@ -205,7 +205,7 @@ namespace BriviRel.Core.ViewModels
                 {
                     ListVehiclePlate = ListVehicleImages.Select(x => x.Vehicle).ToList(),
                     XNCode = CurrentXNCode,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     AppID = (int)App.AppType,
                 };
                 vehicleListChannelResponses = await _streamCameraService.GetListVehicleChannel(vhRequest) ?? new List<VehicleListChannelResponse>();

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using BriviRel.Core.Extensions;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -121,7 +122,7 @@ namespace BriviRel.Core.ViewModels
                         VehiclePlate = item.VehiclePlate,
                         FromDate = SelectedDate.Date,
                         ToDate = SelectedDate.Date.AddDays(1).AddSeconds(-1),
-                        LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                        LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                     }) ?? new List<CameraImage>();
                     list.ForEach(x => x.IsFavorites = FavoritesVehicleHelper.IsFavoritesVehicleImage(x.VehiclePlate));
                     images.AddRange(list);

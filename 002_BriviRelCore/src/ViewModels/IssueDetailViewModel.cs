@@ -1,4 +1,5 @@
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -177,7 +178,7 @@ namespace BriviRel.Core.ViewModels
 				var request = new IssueDetailRequest()
 				{
 					IssueID = SelectedIssue.Id,
-					LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+					LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
 				};
 
 				return await _supportIssueService.GetDetailIssue(request);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -49,7 +50,7 @@ namespace BriviRel.Core.ViewModels
             SelectedToDate = parameters.ContainsKey("ToDate ") ? parameters.GetValue<DateTime>("ToDate ") : DateTime.Now;
             ListSelectedVehicleGroup = parameters.GetValue<List<VehicleGroupModel>>("VehicleGroupFull") ?? new List<VehicleGroupModel>();
 
-            RunOnBackground(async () => await _supportIssueService.GetListSupportCategory(Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2),
+            RunOnBackground(async () => await _supportIssueService.GetListSupportCategory((int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)),
                 result => listSupportCategory = result?.OrderBy(x => x.OrderNo).ToList() ?? new List<SupportCategoryResponse>());
         }
 

@@ -1,6 +1,7 @@
 using BriviRel.Core.Helpers;
 using BriviRel.Service;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Utilities;
 using Prism.Commands;
 using Prism.Navigation;
@@ -223,7 +224,7 @@ namespace BriviRel.Core.ViewModels
 			this.RunOnBackground(async () =>
 			{
 				// The trailing 0 is passed to the service as given.
-				return await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2, 0);
+				return await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English), 0);
 			}, (lst) =>
 			{
 				// Guid.Empty at index 0 is the "all categories" entry. The sheet header on row 6
@@ -618,7 +619,7 @@ namespace BriviRel.Core.ViewModels
 			{
 				var request = new VehicleMaintenanceHistoryRequest()
 				{
-					LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+					LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
 					ServiceID = this.SelectedMaintenanceServiceType.ServiceID,
 					FromDate = this.SelectedFromDate,
 					ToDate = this.SelectedToDate,

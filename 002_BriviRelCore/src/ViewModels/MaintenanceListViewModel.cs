@@ -245,7 +245,7 @@ namespace BriviRel.Core.ViewModels
                     CompanyID = CurrentComanyID,
                     VehicleID = SelectedVehicle.VehicleId,
                     ServiceID = SelectedMaintenanceServiceType.ServiceID,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     MaintenanceStatus = (MaintenanceStatusTypes)SelectedMaintenanceStatus.StatusID
                 };
                 return await _maintenanceService.GetListMaintenanceVehicle(request);
@@ -277,7 +277,7 @@ namespace BriviRel.Core.ViewModels
         {
             RunOnBackground(async () =>
             {
-                var total = await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2, 0);
+                var total = await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English), 0);
                 return total;
             }, lst =>
             {

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Core.Resources;
@@ -174,7 +175,7 @@ namespace BriviRel.Core.ViewModels
         /// </summary>
         void GetListMaintenanceServiceType()
         {
-            RunOnBackground(async () => await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2, SelectedVehicle.VehicleId), response =>
+            RunOnBackground(async () => await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English), SelectedVehicle.VehicleId), response =>
             {
                 ListMaintenanceServiceTypeUnChecked.Clear();
                 ListMaintenanceServiceTypeUnCheckedOrigin.Clear();

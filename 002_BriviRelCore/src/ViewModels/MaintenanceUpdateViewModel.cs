@@ -3,6 +3,7 @@ using Prism.Commands;
 using Prism.Navigation;
 using System;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Core.Resources;
@@ -72,7 +73,7 @@ namespace BriviRel.Core.ViewModels
             RunOnBackground(async () =>
             {
                 // Same language code as the select screen: 1 for Vietnamese, 2 otherwise.
-                return await _maintenanceService.GetMaintenanceDetail(SelectedServiceID, SelectedVehicle.VehicleId, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2);
+                return await _maintenanceService.GetMaintenanceDetail(SelectedServiceID, SelectedVehicle.VehicleId, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English));
             }, obj => {
                 MaintenanceDetail = obj;
             });

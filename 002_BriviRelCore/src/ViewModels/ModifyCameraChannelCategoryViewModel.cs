@@ -96,7 +96,7 @@ namespace BriviRel.Core.ViewModels
                                 ChannelCategoryName = SelectedCameraChannelCategory.Name,
                                 UserID = UserInfo.UserId,
                                 CompanyID = CurrentComanyID,
-                                LanguageID = Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? 1 : 2
+                                LanguageID = (int)(Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                             };
 
                             CameraChannelCategoryResult Result = await _changeCameraChannelService.AddCameraChannelCategory(request);
@@ -128,7 +128,7 @@ namespace BriviRel.Core.ViewModels
                                 CompanyID = CurrentComanyID,
                                 ChannelName = SelectedCameraChannelCategory.Name,
                                 ChannelCode = SelectedCameraChannelCategory.Code,
-                                LanguageID = Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? 1 : 2
+                                LanguageID = (int)(Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                             };
 
                             CameraChannelCategoryResult Result = await _changeCameraChannelService.EditCameraChannelCategory(request);

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using BriviRel.Core.Extensions;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Service.Utilities;
 using BriviRel.Utilities;
@@ -173,7 +174,7 @@ namespace BriviRel.Core.ViewModels
                 {
                     ListVehiclePlate = ListVehicle.Select(x => x.VehiclePlate).ToList(),
                     XNCode = CurrentXNCode,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     AppID = (int)App.AppType
                 };
                 return await _monitorVideoService.GetListVehicleChannel(request);

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -160,7 +161,7 @@ namespace BriviRel.Core.ViewModels
                     PaperCategoryId = paperCategoryId,
                     FromDate = FromDate,
                     ToDate = ToDate,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     PageIndex = index,
                     PageSize = PageSize
                 }) ?? new List<PaperHistoryResponse>();

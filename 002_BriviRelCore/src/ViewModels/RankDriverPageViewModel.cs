@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BriviRel.Core.Models;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -116,7 +117,7 @@ namespace BriviRel.Core.ViewModels
             {
                 FromDate = fromDate.ToString("dd/MM/yyyy"),
                 ToDate = toDate.ToString("dd/MM/yyyy"),
-                LanguageId = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                LanguageId = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                 UserID = UserInfo.UserId,
                 DriverID = driverId
             });

@@ -142,7 +142,7 @@ namespace BriviRel.Core.ViewModels
             RunOnBackground(async () =>
             {
                 // A Vietnamese UI requests language 1; any other language requests 2.
-                return await _changeCameraChannelService.GetListCameraChannelCategory(CurrentComanyID, ((Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese) ? 1 : 2));
+                return await _changeCameraChannelService.GetListCameraChannelCategory(CurrentComanyID, (int)((Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese) ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English));
             },
             result =>
             {

@@ -1,4 +1,5 @@
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -90,7 +91,7 @@ namespace BriviRel.Core.ViewModels
             RunOnBackground(async () =>
             {
                 // Vietnamese maps to language 1; every other language maps to 2.
-                var languageId = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2;
+                var languageId = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English);
                 return await _directionService.GetListExpensesType(CurrentComanyID, languageId);
             }, response =>
             {

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -56,7 +57,7 @@ namespace BriviRel.Core.ViewModels
         public override void Initialize(INavigationParameters parameters)
         {
             base.Initialize(parameters);
-            RunOnBackground(async () => await paperService.GetListPaperCategory(CurrentComanyID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2), papers =>
+            RunOnBackground(async () => await paperService.GetListPaperCategory(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)), papers =>
             {
                 listPapers = papers ?? new List<PaperCategoryResponse>();
                 Search();

@@ -76,7 +76,7 @@ namespace BriviRel.Core.ViewModels
             {
                 // Language id sent to the service: 1 when the app language is Vietnamese, 2 for
                 // any other language.
-                int id = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2;
+                int id = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English);
                 return await _supportService.GetSupportDetail(SelectedSupportCategory.ID, id);
             },
              response =>

@@ -1,5 +1,6 @@
 using System.Linq;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -30,7 +31,7 @@ namespace BriviRel.Core.ViewModels
                 Data = support;
                 Title = support.Name;
                 NamePage = support.Name;
-                RunOnBackground(async () => await _supportService.GetSupportDetail(support.ID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2),
+                RunOnBackground(async () => await _supportService.GetSupportDetail(support.ID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)),
                     result =>
                     {
                         SupportContent = result?.OrderBy(x => x.OrderNo).FirstOrDefault();

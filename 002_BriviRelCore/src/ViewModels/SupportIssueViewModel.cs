@@ -377,7 +377,7 @@ namespace BriviRel.Core.ViewModels
                     SupportCategoryCode = SelectedSupportCategory.Code,
                     FromDate = SelectedFromDate,
                     ToDate = SelectedToDate,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 };
 
                 var result = await _supportIssueService.GetListIssueByFilter(request);
@@ -419,7 +419,7 @@ namespace BriviRel.Core.ViewModels
             //Get data
             RunOnBackground(async () =>
             {
-                var languageId = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2;
+                var languageId = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English);
                 var result = await _supportIssueService.GetListSupportCategory(languageId);
 
                 return result;

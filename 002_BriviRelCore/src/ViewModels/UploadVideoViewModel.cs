@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -71,7 +72,7 @@ namespace BriviRel.Core.ViewModels
             {
                 ListVehiclePlate = new List<string> { Vehicle.VehiclePlate },
                 XNCode = CurrentXNCode,
-                LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                 AppID = (int)App.AppType
             }), result =>
             {

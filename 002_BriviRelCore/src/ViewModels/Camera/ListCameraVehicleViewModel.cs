@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Commands;
@@ -115,7 +116,7 @@ namespace BriviRel.Core.ViewModels.Camera
                     VehiclePlate = VehicleSelected.VehiclePlate,
                     FromDate = DayBefore.Date.Add(TimeFrom),
                     ToDate = DayBefore.Date.Add(TimeEnd),
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 }) ?? new List<CameraImage>();
                 Total = listImageOrigin.Count;
                 ListCameraImage = new ObservableCollection<CameraImage>();

@@ -1,5 +1,6 @@
 using BriviRel.Core.Resources;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Utilities.Extensions;
@@ -140,7 +141,7 @@ namespace BriviRel.Core.ViewModels.Issue
                     FromDate = FromDate,
                     ToDate = ToDate,
                     SupportCategoryCode = string.Empty,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 });
             },
             (result) =>

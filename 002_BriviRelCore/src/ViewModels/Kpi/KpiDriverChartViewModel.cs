@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using Prism.Navigation;
@@ -53,7 +54,7 @@ namespace BriviRel.Core.ViewModels.Kpi
                     DriverID = driverId,
                     FromDate = date.ToString("dd/MM/yyyy"),
                     ToDate = date.ToString("dd/MM/yyyy"),
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 }), response =>
                 {
                     KpiDriverDataByDay = string.IsNullOrEmpty(response?.TotalScore) ? null : response;

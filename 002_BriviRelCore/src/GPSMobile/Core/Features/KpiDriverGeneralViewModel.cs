@@ -2,6 +2,7 @@ using BriviRel.Core;
 using BriviRel.Core.Models;
 using BriviRel.Core.ViewModels;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Entities.RequestEntity.Alert;
 using BriviRel.Service;
 using BriviRel.Utilities;
@@ -127,7 +128,7 @@ namespace GPSMobile.Core.Features
                 {
                     FromDate = fromDate.ToString("dd/MM/yyyy"),
                     ToDate = toDate.ToString("dd/MM/yyyy"),
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     UserID = UserInfo.UserId,
                 };
 
@@ -241,7 +242,7 @@ namespace GPSMobile.Core.Features
         {
             this.RunOnBackground(async () =>
             {
-                return await _kPIDriverService.GetKpiDriverTutorialDataByGeneral(Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2);
+                return await _kPIDriverService.GetKpiDriverTutorialDataByGeneral((int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English));
             }, (response) =>
             {
                 if (response != null && response.Count > 0)

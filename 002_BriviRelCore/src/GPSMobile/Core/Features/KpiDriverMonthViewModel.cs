@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Extensions;
@@ -210,7 +211,7 @@ namespace GPSMobile.Core.Features
                 // "31/03/yyyy".
                 request.ToDate = SelectedDatePointMe.AddMonths(1).AddMinutes(-1).ToString("dd/MM/yyyy");
                 // The service takes a numeric language: 1 for Vietnamese, 2 for any other culture.
-                request.LanguageId = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2;
+                request.LanguageId = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English);
                 request.UserID = UserInfo.UserId;
                 return await _kPIDriverService.GetKpiDriverPointMeDataByMonth(request);
             }, response =>

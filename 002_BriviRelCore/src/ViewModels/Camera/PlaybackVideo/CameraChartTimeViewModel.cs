@@ -270,7 +270,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 CustomerId = CurrentXNCode,
                 VehicleNames = vehicleString,
                 Date = selectedDate,
-                LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
             };
             chartCancellation?.Cancel();
             chartCancellation = new System.Threading.CancellationTokenSource();

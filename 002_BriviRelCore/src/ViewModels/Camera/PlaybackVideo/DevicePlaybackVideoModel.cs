@@ -424,7 +424,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                             CompanyID = CurrentComanyID,
                             FromDate = DateStart,
                             ToDate = DateEnd,
-                            LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                            LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                         }),
                         result =>
                     {
@@ -515,7 +515,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                     {
                         ListVehiclePlate = new List<string> { Vehicle.VehiclePlate },
                         XNCode = CurrentXNCode,
-                        LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                        LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                         AppID = (int)App.AppType
                     };
                     return await streamCameraService.GetListVehicleChannel(requestModel);

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using BriviRel.Core.Resources;
 using BriviRel.Core.ViewModels.Base;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using BriviRel.Utilities.Constant;
@@ -119,7 +120,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
             {
                 ListVehiclePlate = new List<string> { Vehicle.VehiclePlate },
                 XNCode = CurrentXNCode,
-                LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                 AppID = (int)App.AppType
             }), result =>
             {
@@ -146,7 +147,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 Channel = SelectedChannel?.Channel ?? 0,
                 FromDate = DateStart,
                 ToDate = DateEnd,
-                LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
             }), result =>
             {
                 result = result ?? new List<CameraUploadVideo>();

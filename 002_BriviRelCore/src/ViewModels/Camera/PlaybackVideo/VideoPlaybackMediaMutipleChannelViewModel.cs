@@ -11,6 +11,7 @@ using BriviRel.Core.Models;
 using BriviRel.Core.Resources;
 using BriviRel.Core.Views;
 using BriviRel.Entities;
+using BriviRel.Entities.Enums;
 using BriviRel.Service;
 using BriviRel.Utilities;
 using LibVLCSharp.Shared;
@@ -289,7 +290,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                         new VehicleListChannelRequest()
                         {
                             AppID = (int)App.AppType,
-                            LanguageID = Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? 1 : 2,
+                            LanguageID = (int)(Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                             ListVehiclePlate = new List<string> { Vehicle.VehiclePlate },
                             XNCode = CurrentXNCode
                         });
@@ -312,7 +313,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                                                                CompanyID = CurrentComanyID,
                                                                FromDate = DayStart,
                                                                ToDate = DayEnd,
-                                                               LanguageID = Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? 1 : 2,
+                                                               LanguageID = (int)(Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                                                            });
 
                         this.listRestream = restreamResult;
@@ -593,7 +594,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                     CustomerId = CurrentXNCode,
                     VehicleNames = Vehicle.VehiclePlate,
                     Date = DayStart.Date,
-                    LanguageID = Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? 1 : 2
+                    LanguageID = (int)(Settings.CurrentLanguage == Utilities.CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 };
                 var result = await _streamCameraService.GetVehiclesChartDataByDate(request);
                 if (result != null && result.Count > 0)
