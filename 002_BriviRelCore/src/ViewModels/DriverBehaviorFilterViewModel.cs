@@ -82,9 +82,9 @@ namespace BriviRel.Core.ViewModels
                 {
                     // Vehicles with an excluded MessageId are dropped; the rest are matched by
                     // the chosen groups, or by the hidden-feature test when no group is chosen.
-                    StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 &&
-                                               x.MessageId != 254 &&
-                                               x.MessageId != 128 &&
+                    StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive &&
+                                               x.MessageId != (int)MessageType.AlarmListener &&
+                                               x.MessageId != (int)MessageType.LogInOut &&
                                                x.MessageId != 3 &&
                                                x.MessageId != 2 &&
                                                (Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
@@ -257,9 +257,9 @@ namespace BriviRel.Core.ViewModels
                 List<ComboboxRequest> vehicleState = new List<ComboboxRequest>();
                 // Same filter as when groups are picked, so the list offered here matches the
                 // plates added automatically there; change both together.
-                StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 &&
-                                               x.MessageId != 254 &&
-                                               x.MessageId != 128 &&
+                StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive &&
+                                               x.MessageId != (int)MessageType.AlarmListener &&
+                                               x.MessageId != (int)MessageType.LogInOut &&
                                                x.MessageId != 3 &&
                                                x.MessageId != 2 &&
                                                (Filter.VehicleGroup != null && Filter.VehicleGroup.Any()

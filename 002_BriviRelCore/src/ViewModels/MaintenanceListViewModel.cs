@@ -471,7 +471,7 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if (StaticSettings.ListVehicleOnline != null && StaticSettings.ListVehicleOnline.Count > 0)
                 {
-                    listVehicleStatus = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128).ToList();
+                    listVehicleStatus = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut).ToList();
                 }
                 var navigationParams = new NavigationParameters
                 {

@@ -66,7 +66,7 @@ namespace BriviRel.Core.ViewModels
                 var data1 = _mapper.MapListProperties<VehicleOnline>(StaticSettings.ListVehicleOnline.Where(s => !s.Flags.IsHiddenAllFeature()).ToList());
 
                 //Exclude không cho hiển thị thiết bị TPI
-                var result = data1.Where(x => !(x.MessageId == 65 || x.MessageId == 254 || x.MessageId == 128)).ToList();
+                var result = data1.Where(x => !(x.MessageId == (int)MessageType.Comprehensive || x.MessageId == (int)MessageType.AlarmListener || x.MessageId == (int)MessageType.LogInOut)).ToList();
                 // Sorted once here. FindAll keeps this order, so search results stay sorted by
                 // PrivateCode.
                 ListVehicleOrigin = result.OrderBy(x => x.PrivateCode).ToList();

@@ -90,7 +90,7 @@ namespace BriviRel.Core.ViewModels
                 List<VehicleOnline> listVehicleFiltter = new List<VehicleOnline>();
                 if (SelectedSupportCategory.Code == SupportCategoryEnum.GPSLost.ToDescription())
                 {
-                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128
+                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut
                                                       && x.MessageId != 3 && x.MessageId != 2).ToList();
                     // OrderByDescending on a bool puts vehicles with lost GPS or GSM first, then
                     // sorts each group by PrivateCode.
@@ -98,8 +98,8 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if(SelectedSupportCategory.Code == SupportCategoryEnum.OverSpeed.ToDescription())
                 {
-                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != 65 && x.MessageId != 254
-                                                      && x.MessageId != 128).ToList();                                                     
+                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener
+                                                      && x.MessageId != (int)MessageType.LogInOut).ToList();                                                     
                     ListVehicleOrigin = listVehicleFiltter.OrderBy(x => x.PrivateCode).ToList();
                 }
                 else if (SelectedSupportCategory.Code == SupportCategoryEnum.ConditionalRequest.ToDescription())
@@ -117,8 +117,8 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if (SelectedSupportCategory.Code == SupportCategoryEnum.Sleep.ToDescription())
                 {
-                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != 65 && x.MessageId != 254 
-                                                      && x.MessageId != 128 && x.MessageId != 3 && x.MessageId != 2).ToList();                                                 
+                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener 
+                                                      && x.MessageId != (int)MessageType.LogInOut && x.MessageId != 3 && x.MessageId != 2).ToList();                                                 
                     ListVehicleOrigin = listVehicleFiltter.OrderBy(x => x.PrivateCode).ToList();
                 }
                 else if (SelectedSupportCategory.Code == SupportCategoryEnum.NotConditionalRequest.ToDescription())
@@ -134,8 +134,8 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if (SelectedSupportCategory.Code == SupportCategoryEnum.Electricity.ToDescription())
                 {
-                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != 65 && x.MessageId != 254 
-                                                       && x.MessageId != 128).ToList();      
+                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener 
+                                                       && x.MessageId != (int)MessageType.LogInOut).ToList();      
                
                     // Bool keys sort false before true. These ThenBy keys only order vehicles that
                     // share the same PrivateCode.
@@ -148,8 +148,8 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if (SelectedSupportCategory.Code == SupportCategoryEnum.VehicleNoEnvironment.ToDescription())
                 {
-                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != 65 && x.MessageId != 254 
-                                                     && x.MessageId != 128 && x.DeviceNetworkType == 2).ToList();                                                     
+                    listVehicleFiltter = listVehicle.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener 
+                                                     && x.MessageId != (int)MessageType.LogInOut && x.DeviceNetworkType == 2).ToList();                                                     
                     ListVehicleOrigin = listVehicleFiltter.OrderBy(x => x.PrivateCode).ToList();  
                 }
                 // If the category code matches no branch, ListVehicleOrigin keeps its previous

@@ -66,7 +66,7 @@ namespace BriviRel.Core.ViewModels
                 var listFilter = new List<VehicleOnline>();
                 foreach (var item in listVehicle)
                 {
-                    if (!item.GPSTime.IsLostGPS(item.VehicleTime) && !item.VehicleTime.IsLostGSM() && !item.MessageId.IsVehicleDebtMoney(item.DataExt) && item.MessageId != 128)
+                    if (!item.GPSTime.IsLostGPS(item.VehicleTime) && !item.VehicleTime.IsLostGSM() && !item.MessageId.IsVehicleDebtMoney(item.DataExt) && item.MessageId != (int)MessageType.LogInOut)
                     {
                         listFilter.Add(item);
                     }

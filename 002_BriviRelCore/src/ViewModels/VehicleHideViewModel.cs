@@ -295,7 +295,7 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if (StaticSettings.ListVehicleOnline is { Count: > 0 })
                 {
-                    vehicleStatus = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128).ToList();
+                    vehicleStatus = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut).ToList();
                 }
                 await NavigationService.NavigateAsync($"{nameof(BaseNavigationPage)}/{nameof(VehicleLookUp)}", new NavigationParameters
                 {

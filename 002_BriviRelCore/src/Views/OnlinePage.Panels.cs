@@ -64,7 +64,7 @@ namespace BriviRel.Core.Views
 
         /// <summary>The vehicles the map shows: not hidden from it, nor stopped for debt (65, 254, 128).</summary>
         private static List<VehicleOnline> Shown => (StaticSettings.ListVehicleOnline ?? new List<VehicleOnline>())
-            .Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128 && !x.Flags.IsHiddenOnlinePage() && !x.Flags.IsHiddenAllFeature()).ToList();
+            .Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut && !x.Flags.IsHiddenOnlinePage() && !x.Flags.IsHiddenAllFeature()).ToList();
 
         /// <summary>The first time the tab is shown it follows the vehicles; it draws them each time they are loaded.</summary>
         protected override void OnAppearing()

@@ -205,7 +205,7 @@ namespace BriviRel.Core.Views
                 if (StaticSettings.ListVehicleOnline != null)
                 {
                     if (MobileSettingHelper.IsUseVehicleDebtMoney)
-                        return StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128).ToList();
+                        return StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut).ToList();
                     return StaticSettings.ListVehicleOnline;
                 }
                 return new List<VehicleOnline>();
@@ -694,9 +694,9 @@ namespace BriviRel.Core.Views
                     // SyriLio also excludes message id 3, on top of the ids every app type
                     // excludes.
                     if (App.AppType == AppType.SyriLio)
-                        listResult = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128 && x.MessageId != 3 && !x.Flags.IsHiddenOnlinePage() && !x.Flags.IsHiddenAllFeature()).ToList();
+                        listResult = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut && x.MessageId != 3 && !x.Flags.IsHiddenOnlinePage() && !x.Flags.IsHiddenAllFeature()).ToList();
                     else
-                        listResult = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128 && !x.Flags.IsHiddenOnlinePage() && !x.Flags.IsHiddenAllFeature()).ToList();
+                        listResult = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut && !x.Flags.IsHiddenOnlinePage() && !x.Flags.IsHiddenAllFeature()).ToList();
 
                     if (listResult != null && listResult.Count > 0)
                     {
