@@ -277,8 +277,7 @@ namespace BriviRel.Core.ViewModels
         {
             RunOnBackground(async () =>
             {
-                var total = await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English), 0);
-                return total;
+                return await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English), 0);
             }, lst =>
             {
                 // The "all" entry goes at index 0 with Guid.Empty so the first combobox option

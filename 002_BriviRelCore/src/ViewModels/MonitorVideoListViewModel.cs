@@ -306,8 +306,7 @@ namespace BriviRel.Core.ViewModels
                     XNCode = CurrentXNCode
                 };
 
-                var result = await _streamCameraService.GetListVehicleChannel(request);
-                return result;
+                return await _streamCameraService.GetListVehicleChannel(request);
             }, (List<VehicleListChannelResponse> lst) =>
             {
                 if (lst != null && lst.Count > 0)
@@ -557,8 +556,7 @@ namespace BriviRel.Core.ViewModels
 
                         this.RunOnBackground(async () =>
                         {
-                            var result = await _streamCameraService.DevicesPing(request);
-                            return result;
+                            return await _streamCameraService.DevicesPing(request);
                         }, (bool response) =>
                         {
                         });
@@ -577,8 +575,7 @@ namespace BriviRel.Core.ViewModels
                 SelectedItem.CurrentTime = vehicleOnline.VehicleTime;
                 this.RunOnBackground(async () =>
                 {
-                    string addr = await _geocodeService.GetAddressByLatLng(CurrentComanyID, vehicleOnline.Lat.ToString(), vehicleOnline.Lng.ToString());
-                    return addr;
+                    return await _geocodeService.GetAddressByLatLng(CurrentComanyID, vehicleOnline.Lat.ToString(), vehicleOnline.Lng.ToString());
                 }, (string result) =>
                 {
                     if (result != null && !string.IsNullOrEmpty(result))

@@ -380,9 +380,7 @@ namespace BriviRel.Core.ViewModels
                     LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 };
 
-                var result = await _supportIssueService.GetListIssueByFilter(request);
-
-                return result;
+                return await _supportIssueService.GetListIssueByFilter(request);
             },
             (result) =>
             {
@@ -420,9 +418,7 @@ namespace BriviRel.Core.ViewModels
             RunOnBackground(async () =>
             {
                 var languageId = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English);
-                var result = await _supportIssueService.GetListSupportCategory(languageId);
-
-                return result;
+                return await _supportIssueService.GetListSupportCategory(languageId);
             },
             (result) =>
             {

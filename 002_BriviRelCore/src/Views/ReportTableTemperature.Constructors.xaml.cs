@@ -26,16 +26,15 @@ namespace BriviRel.Core.Views
         {
             try
             {
-                // If vm is not a ReportTableViewModel the cast yields null, the next line throws,
+                // If vm is null, the next line throws,
                 // and the catch below only records the failure, leaving the page without data.
-                var viewModel = vm as ReportTableViewModel;
-                viewModel.Title = AppResources.ReportTemperature_Title_Table;
-                viewModel.DataTemplate = TxtDataTemplate;
-                viewModel.IsTemperature = true;
-                viewModel.Navigation = navigation;
+                vm.Title = AppResources.ReportTemperature_Title_Table;
+                vm.DataTemplate = TxtDataTemplate;
+                vm.IsTemperature = true;
+                vm.Navigation = navigation;
                 // ListReports is assigned last, after Title, DataTemplate, IsTemperature and
                 // Navigation are already set.
-                viewModel.ListReports = data;
+                vm.ListReports = data;
             }
             catch (Exception ex)
             {
