@@ -61,7 +61,7 @@ namespace BriviRel.Tests
         {
             var (page, vm, map, _) = await OpenMapAsync();
             var list = page.FindByName<SfListView>("lvStatusCar");
-            var statuses = ((System.Collections.IEnumerable)list.ItemsSource).Cast<VehicleStatusViewModel>().ToList();
+            var statuses = list.ItemsSource.Cast<VehicleStatusViewModel>().ToList();
             Assert.Equal(5, statuses.Single(x => x.ID == (int)VehicleStatusGroup.All).CountCar);
 
             var stopped = statuses.Single(x => x.ID == (int)VehicleStatusGroup.Stopped);

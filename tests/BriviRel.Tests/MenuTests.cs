@@ -255,7 +255,7 @@ namespace BriviRel.Tests
         {
             var swipe = SwipeOf(list, item);
             var actions = (Grid)((SwipeItemView)swipe.RightItems[0]).Content;
-            var button = (View)actions.Children[action];
+            var button = actions.Children[action];
             button.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(button);
         }
     }

@@ -37,7 +37,7 @@ namespace BriviRel.Tests
             var chart = page.Descendants().OfType<SfChart>().Single();
             await ReportHost.Until(() => chart.Series.Count == 1);
             var series = Assert.IsType<SplineAreaSeries>(chart.Series[0]);
-            var points = ((IEnumerable)series.ItemsSource).Cast<TemperatureChartChartDisplay>().ToList();
+            var points = series.ItemsSource.Cast<TemperatureChartChartDisplay>().ToList();
             Assert.Equal(34, points.Count);
             Assert.Equal((DateTime.Today.AddDays(-1).AddHours(6), 4.5f), (points[0].Time, points[0].Temperature));
         }
@@ -80,7 +80,7 @@ namespace BriviRel.Tests
             await ReportHost.Until(() => AppHost.Shown(app) is TemperatureChartPage && AppHost.Shown(app) != chartPage);
             var chart = (TemperatureChartViewModel)AppHost.Shown(app).BindingContext;
             await ReportHost.Until(() => chart.ChartSeries.Count == 1);
-            Assert.Equal((ReportHost.Truck.VehicleId, 34), (chart.Vehicle.VehicleId, ((IEnumerable)chart.ChartSeries[0].ItemsSource).Cast<object>().Count()));
+            Assert.Equal((ReportHost.Truck.VehicleId, 34), (chart.Vehicle.VehicleId, chart.ChartSeries[0].ItemsSource.Cast<object>().Count()));
         }
     }
 }

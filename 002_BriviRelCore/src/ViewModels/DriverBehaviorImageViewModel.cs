@@ -273,7 +273,7 @@ namespace BriviRel.Core.ViewModels
                 }
 
                 Address = VehicleImage.Address;
-                FdStatus = (int)VehicleImage.FdResult;
+                FdStatus = VehicleImage.FdResult;
                 HeartRate = VehicleImage.HeartRate;
                 Speed = VehicleImage.Speed;
             }

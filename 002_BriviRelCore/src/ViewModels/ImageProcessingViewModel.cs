@@ -81,8 +81,8 @@ namespace BriviRel.Core.ViewModels
                     var vehicleOnline = StaticSettings.ListVehicleOnline?.FirstOrDefault(vehicle => vehicle.VehiclePlate == LVC.VehiclePlate);
                     if (vehicleOnline != null)
                     {
-                        CurrentLatVehicle = (double)vehicleOnline.Lat;
-                        CurrentLngVehicle = (double)vehicleOnline.Lng;
+                        CurrentLatVehicle = vehicleOnline.Lat;
+                        CurrentLngVehicle = vehicleOnline.Lng;
                         IsHaveGeoLocation = true;
                     }
                 }
@@ -116,8 +116,8 @@ namespace BriviRel.Core.ViewModels
                     var vehicleOnline = StaticSettings.ListVehicleOnline?.FirstOrDefault(vehicle => vehicle.VehiclePlate == vehiclePlate);
                     if (vehicleOnline != null)
                     {
-                        CurrentLatVehicle = (double)vehicleOnline.Lat;
-                        CurrentLngVehicle = (double)vehicleOnline.Lng;
+                        CurrentLatVehicle = vehicleOnline.Lat;
+                        CurrentLngVehicle = vehicleOnline.Lng;
                         IsHaveGeoLocation = true;
                     }
                 }

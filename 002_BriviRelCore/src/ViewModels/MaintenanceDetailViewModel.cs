@@ -34,17 +34,17 @@ namespace BriviRel.Core.ViewModels
             new MaintenanceStatusResponse
             {
                 StatusID = (int)MaintenanceStatusTypes.New,
-                StatusName =  ((MaintenanceStatusTypes)MaintenanceStatusTypes.New).ToDescription()
+                StatusName =  MaintenanceStatusTypes.New.ToDescription()
             },
             new MaintenanceStatusResponse
             {
                 StatusID = (int)MaintenanceStatusTypes.Plannend,
-                StatusName = ((MaintenanceStatusTypes)MaintenanceStatusTypes.Plannend).ToDescription()
+                StatusName = MaintenanceStatusTypes.Plannend.ToDescription()
             },
             new MaintenanceStatusResponse
             {
                 StatusID = (int)MaintenanceStatusTypes.Overdue,
-                StatusName = ((MaintenanceStatusTypes)MaintenanceStatusTypes.Overdue).ToDescription()
+                StatusName = MaintenanceStatusTypes.Overdue.ToDescription()
             }
         };
 

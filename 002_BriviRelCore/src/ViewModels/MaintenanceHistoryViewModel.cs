@@ -606,7 +606,7 @@ namespace BriviRel.Core.ViewModels
 				this.SelectedMaintenanceServiceType = new MaintenanceServiceTypeResponse
 				{
 					ServiceID = (Guid)parameters.Key,
-					ServiceName = (string)parameters.Value
+					ServiceName = parameters.Value
 				};
 			}
 		}

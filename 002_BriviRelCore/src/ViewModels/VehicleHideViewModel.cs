@@ -214,7 +214,7 @@ namespace BriviRel.Core.ViewModels
                 var listHide = StaticSettings.ListVehicleOnline
                     .Where(x => x.Flags.IsHiddenAllFeature() || x.Flags.IsHiddenOnlinePage()).ToList();
 
-                IsShowWarningDebt = listHide.Any(v => listMessageIDRed.Contains((int)v.MessageId));
+                IsShowWarningDebt = listHide.Any(v => listMessageIDRed.Contains(v.MessageId));
 
                 foreach (var item in listHide)
                 {
@@ -227,7 +227,7 @@ namespace BriviRel.Core.ViewModels
                         GroupIDs = item.GroupIDs.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(s => Convert.ToInt32(s)).ToList(),
                         HiddenFlagsName = item.Flags.GetHiddenFlagsName(),
                         IsBGTForward = true,
-                        Color = listMessageIDRed.Contains((int)item.MessageId) ? (Color)Application.Current.Resources["DangerousColor"] : (Color)Application.Current.Resources["TextPrimaryColor"],
+                        Color = listMessageIDRed.Contains(item.MessageId) ? (Color)Application.Current.Resources["DangerousColor"] : (Color)Application.Current.Resources["TextPrimaryColor"],
                     });
                 }
 

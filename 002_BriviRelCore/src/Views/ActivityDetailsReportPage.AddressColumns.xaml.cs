@@ -22,7 +22,7 @@ namespace BriviRel.Core.Views
             };
             // The text is translated once, at creation, so the header will not follow a later
             // culture change.
-            label.Text = (string)new TranslateResourceExtension { Text = "DetailsReport_Table_EndAddress" }.ProvideValue(null);
+            label.Text = new TranslateResourceExtension { Text = "DetailsReport_Table_EndAddress" }.ProvideValue(null);
             // A dynamic resource, so the colour follows later changes to WhiteColor.
             label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
             return label;

@@ -31,7 +31,7 @@ namespace BriviRel.Core.Views
                 {
                     FontAttributes = FontAttributes.Bold,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Text = (string)new TranslateResourceExtension { Text = "DetailsReport_Table_QuotaFuel" }.ProvideValue(null),
+                    Text = new TranslateResourceExtension { Text = "DetailsReport_Table_QuotaFuel" }.ProvideValue(null),
                     VerticalOptions = LayoutOptions.FillAndExpand
                 };
                 // A dynamic resource, so the colour follows later changes to "WhiteColor".

@@ -116,7 +116,7 @@ namespace BriviRel.Core.Views
                 provinceNameLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
                 var provinceFormattedString = new FormattedString();
                 var provinceTitleSpan = new Span();
-                provinceTitleSpan.Text = (string)new TranslateResourceExtension { Text = "BGTForward_Span_Dep_Mangament_Dot" }.ProvideValue(null);
+                provinceTitleSpan.Text = new TranslateResourceExtension { Text = "BGTForward_Span_Dep_Mangament_Dot" }.ProvideValue(null);
                 provinceFormattedString.Spans.Add(provinceTitleSpan);
                 var provinceValueSpan = new Span();
                 provinceValueSpan.SetBinding(Span.TextProperty, new Binding("ProvinceName", converter: (IValueConverter)FindResource("BGTProvinceConverter")));
@@ -135,7 +135,7 @@ namespace BriviRel.Core.Views
                 transportTypeNameLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
                 var transportTypeFormattedString = new FormattedString();
                 var transportTypeTitleSpan = new Span();
-                transportTypeTitleSpan.Text = (string)new TranslateResourceExtension { Text = "BGTForward_Span_Type" }.ProvideValue(null);
+                transportTypeTitleSpan.Text = new TranslateResourceExtension { Text = "BGTForward_Span_Type" }.ProvideValue(null);
                 transportTypeFormattedString.Spans.Add(transportTypeTitleSpan);
                 var transportTypeValueSpan = new Span();
                 transportTypeValueSpan.SetBinding(Span.TextProperty, new Binding("TranportTypeName", converter: (IValueConverter)FindResource("BGTTranportTypeConverter")));
@@ -153,7 +153,7 @@ namespace BriviRel.Core.Views
                 seatWeightLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
                 var seatWeightFormattedString = new FormattedString();
                 var seatWeightTitleSpan = new Span();
-                seatWeightTitleSpan.Text = (string)new TranslateResourceExtension { Text = "BGTForward_Span_Weight_Seat" }.ProvideValue(null);
+                seatWeightTitleSpan.Text = new TranslateResourceExtension { Text = "BGTForward_Span_Weight_Seat" }.ProvideValue(null);
                 seatWeightFormattedString.Spans.Add(seatWeightTitleSpan);
                 var payloadSpan = new Span();
                 payloadSpan.SetBinding(Span.TextProperty, new Binding("Payload", converter: (IValueConverter)FindResource("BGTIsNullPayloadConverter")));
@@ -177,7 +177,7 @@ namespace BriviRel.Core.Views
 
                 var isBGTForwardLabel = new Label();
                 isBGTForwardLabel.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-                isBGTForwardLabel.Text = (string)new TranslateResourceExtension { Text = "BGTForward_Label_Is_BGTForward_Dot" }.ProvideValue(null);
+                isBGTForwardLabel.Text = new TranslateResourceExtension { Text = "BGTForward_Label_Is_BGTForward_Dot" }.ProvideValue(null);
                 isBGTForwardLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
                 AdditionalInfoStackLayout.Children.Add(isBGTForwardLabel);
 

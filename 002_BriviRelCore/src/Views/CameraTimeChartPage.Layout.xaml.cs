@@ -162,7 +162,7 @@ namespace BriviRel.Core.Views
                 FontSize = 14,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 InputTransparent = true,
-                Placeholder = (string)new TranslateResourceExtension { Text = "Online_Label_SeachVehicle2" }.ProvideValue(null),
+                Placeholder = new TranslateResourceExtension { Text = "Online_Label_SeachVehicle2" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center
             };
             entrySearch.SetDynamicResource(Entry.PlaceholderColorProperty, "TextPlaceHolderColor");
@@ -217,7 +217,7 @@ namespace BriviRel.Core.Views
                 FontSize = (double)Application.Current.Resources["FontSize12"],
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 InputTransparent = true,
-                Placeholder = (string)new TranslateResourceExtension { Text = "Common_Label_DatePicker" }.ProvideValue(null),
+                Placeholder = new TranslateResourceExtension { Text = "Common_Label_DatePicker" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center
             };
             dateEntry.SetBinding(Entry.TextProperty,

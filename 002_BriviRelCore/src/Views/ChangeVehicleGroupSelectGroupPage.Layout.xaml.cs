@@ -76,7 +76,7 @@ namespace BriviRel.Core.Views
             {
                 FontSize = (double)Application.Current.Resources["FontSize13"],
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                Placeholder = (string)new TranslateResourceExtension { Text = "Common_Button_Search" }.ProvideValue(null),
+                Placeholder = new TranslateResourceExtension { Text = "Common_Button_Search" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center
             };
             searchEntry.Behaviors.Add(searchBehavior);
@@ -187,7 +187,7 @@ namespace BriviRel.Core.Views
             {
                 FontSize = 15d,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
-                Text = (string)new TranslateResourceExtension { Text = "Common_Label_All" }.ProvideValue(null),
+                Text = new TranslateResourceExtension { Text = "Common_Label_All" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.Center,
                 VerticalTextAlignment = TextAlignment.Center
             };
@@ -272,7 +272,7 @@ namespace BriviRel.Core.Views
 
             var noDataLabel = new Label
             {
-                Text = (string)new TranslateResourceExtension { Text = "Common_Message_NoData" }.ProvideValue(null),
+                Text = new TranslateResourceExtension { Text = "Common_Message_NoData" }.ProvideValue(null),
                 VerticalTextAlignment = TextAlignment.Center
             };
 
@@ -304,7 +304,7 @@ namespace BriviRel.Core.Views
 
             var backButton = new SfButton
             {
-                Text = (string)new TranslateResourceExtension { Text = "Common_Button_Back" }.ProvideValue(null),
+                Text = new TranslateResourceExtension { Text = "Common_Button_Back" }.ProvideValue(null),
                 TextColor = (Color)Application.Current.Resources["PrimaryColor"]
             };
             backButton.SetValue(SfButton.PaddingProperty, new Thickness(0));
@@ -317,7 +317,7 @@ namespace BriviRel.Core.Views
 
             var saveButton = new SfButton
             {
-                Text = (string)new TranslateResourceExtension { Text = "Common_Button_Save" }.ProvideValue(null),
+                Text = new TranslateResourceExtension { Text = "Common_Button_Save" }.ProvideValue(null),
                 TextColor = (Color)Application.Current.Resources["WhiteColor"]
             };
             Grid.SetColumn(saveButton, 1);

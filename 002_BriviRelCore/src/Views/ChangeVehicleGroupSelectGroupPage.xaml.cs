@@ -18,7 +18,7 @@ namespace BriviRel.Core.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            ((Xamarin.Forms.Application)Prism.PrismApplicationBase.Current).On<Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Pan);
+            Prism.PrismApplicationBase.Current.On<Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Pan);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace BriviRel.Core.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            ((Xamarin.Forms.Application)Prism.PrismApplicationBase.Current).On<Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Resize);
+            Prism.PrismApplicationBase.Current.On<Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Resize);
         }
     }
 }

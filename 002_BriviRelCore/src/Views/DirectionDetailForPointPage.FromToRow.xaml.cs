@@ -25,7 +25,7 @@ namespace BriviRel.Core.Views
             Span endSpan = new Span
             {
                 FontAttributes = Xamarin.Forms.FontAttributes.Bold,
-                FontSize = ((System.Double)((Xamarin.Forms.Application)Xamarin.Forms.Application.Current).Resources["FontSize14"])
+                FontSize = ((System.Double)Xamarin.Forms.Application.Current.Resources["FontSize14"])
             };
             endSpan.SetBinding(Span.TextProperty, "End");
             StackLayout stackLayout = new StackLayout

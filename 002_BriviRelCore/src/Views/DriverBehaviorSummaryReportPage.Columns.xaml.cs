@@ -14,7 +14,7 @@ namespace BriviRel.Core.Views
             // The XAML must load before any lookup, since the names only exist in the name scope
             // after LoadFromXaml.
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(DriverBehaviorSummaryReportPage));
-            this.@this = ((global::Xamarin.Forms.ContentPage)(global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "this")));
+            this.@this = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "this");
             TimeSelectorContainer = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Grid>(this, "TimeSelectorContainer");
             TimeOtherSelector = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Grid>(this, "TimeOtherSelector");
             dtStart = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::BriviRel.Core.Views.DateTimePickerView>(this, "dtStart");

@@ -39,7 +39,7 @@ namespace BriviRel.Core.Views
                     VerticalTextAlignment = TextAlignment.Center
                 };
                 // The header text is resolved once, when the template creates the label.
-                label.Text = (string)new TranslateResourceExtension { Text = "FuelsSummariesReport_Table_QuotaReality" }.ProvideValue(null);
+                label.Text = new TranslateResourceExtension { Text = "FuelsSummariesReport_Table_QuotaReality" }.ProvideValue(null);
                 // A dynamic resource lets the header color follow later changes to "WhiteColor".
                 label.SetDynamicResource(Label.TextColorProperty, "WhiteColor");
                 return label;

@@ -14,7 +14,7 @@ namespace BriviRel.Core.Views
             // Only the primary axis labels shrink, and only on iOS.
             if (Xamarin.Forms.Device.RuntimePlatform=="iOS")
 			{
-				((ChartLabelStyle)chart.PrimaryAxis.LabelStyle).FontSize = 5;
+				chart.PrimaryAxis.LabelStyle.FontSize = 5;
             }
 		}
 

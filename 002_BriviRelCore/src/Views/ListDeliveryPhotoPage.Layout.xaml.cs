@@ -329,7 +329,7 @@ namespace BriviRel.Core.Views
                 FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 HorizontalTextAlignment = TextAlignment.Center,
-                Text = (string)new TranslateResourceExtension { Text = "Common_Message_NoDataJoinDay" }.ProvideValue(null)
+                Text = new TranslateResourceExtension { Text = "Common_Message_NoDataJoinDay" }.ProvideValue(null)
             };
             emptyStack.Children.Add(emptyLabel);
             contentGrid.Children.Add(emptyStack);

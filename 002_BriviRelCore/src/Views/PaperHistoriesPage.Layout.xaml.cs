@@ -347,7 +347,7 @@ namespace BriviRel.Core.Views
         /// </summary>
         private static string Translate(string key)
         {
-            return (string)new TranslateResourceExtension { Text = key }.ProvideValue(null);
+            return new TranslateResourceExtension { Text = key }.ProvideValue(null);
         }
     }
 }

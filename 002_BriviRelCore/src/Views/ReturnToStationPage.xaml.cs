@@ -19,7 +19,7 @@ namespace BriviRel.Core.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            ((Xamarin.Forms.Application)PrismApplicationBase.Current).On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Pan);
+            PrismApplicationBase.Current.On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Pan);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace BriviRel.Core.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            ((Xamarin.Forms.Application)PrismApplicationBase.Current).On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Resize);
+            PrismApplicationBase.Current.On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Resize);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace BriviRel.Core.Views
                 {
                     FontAttributes = FontAttributes.Bold,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Text = (string)new TranslateResourceExtension { Text = "StopParkingReport_Table_DriverName" }.ProvideValue(null),
+                    Text = new TranslateResourceExtension { Text = "StopParkingReport_Table_DriverName" }.ProvideValue(null),
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center

@@ -36,7 +36,7 @@ namespace BriviRel.Core.Views
             {
                 FontAttributes = FontAttributes.Bold,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)new TranslateResourceExtension
+                Text = new TranslateResourceExtension
                 {
                     // The translation is resolved once into a plain string, so this header keeps
                     // its text until the cell is rebuilt.

@@ -56,7 +56,7 @@ namespace BriviRel.Core.Views
             {
                 // Matches on the button caption, so this string must stay identical to the XAML
                 // Text; any other caption falls into the hide-everything branch.
-                if (((ToggleButton)e.CurrentItem).Text == "Ẩn giám sát")
+                if (e.CurrentItem.Text == "Ẩn giám sát")
                 {
                     viewModel.IsHideOnline = true;
                     viewModel.IsHideAllFeature = false;
@@ -75,7 +75,7 @@ namespace BriviRel.Core.Views
             {
                 // Caption must match the XAML exactly; any other text turns special-route sending
                 // off.
-                if (((ToggleButton)e.CurrentItem).Text == "Truyền TCĐB")
+                if (e.CurrentItem.Text == "Truyền TCĐB")
                 {
                     viewModel.IsTCDB = true;
                 }

@@ -20,7 +20,7 @@ namespace BriviRel.Core.Views
             base.OnAppearing();
             // Pan keeps the page from resizing when the keyboard opens, so the bottom Next button
             // stays in place while typing in the search box.
-            AndroidSpecific.UseWindowSoftInputModeAdjust(((Application)PrismApplicationBase.Current).On<PlatformAndroid>(), WindowSoftInputModeAdjust.Pan);
+            AndroidSpecific.UseWindowSoftInputModeAdjust(PrismApplicationBase.Current.On<PlatformAndroid>(), WindowSoftInputModeAdjust.Pan);
         }
 
         protected override void OnDisappearing()
@@ -28,7 +28,7 @@ namespace BriviRel.Core.Views
             base.OnDisappearing();
             // Resize is restored on leave because the setting is app-wide and would otherwise
             // carry over to other pages.
-            AndroidSpecific.UseWindowSoftInputModeAdjust(((Application)PrismApplicationBase.Current).On<PlatformAndroid>(), WindowSoftInputModeAdjust.Resize);
+            AndroidSpecific.UseWindowSoftInputModeAdjust(PrismApplicationBase.Current.On<PlatformAndroid>(), WindowSoftInputModeAdjust.Resize);
         }
     }
 }

@@ -108,7 +108,7 @@ namespace BriviRel.Core.ViewModels.Expense
             RunOnBackground(async () => await _expenseService.GetListExpense(new ExpenseRequest
             {
                 CompanyID = CurrentComanyID,
-                VehicleID = SelectedVehicle?.VehicleId > 0 ? SelectedVehicle.VehicleId : (long?)null,
+                VehicleID = SelectedVehicle?.VehicleId > 0 ? SelectedVehicle.VehicleId : null,
                 FromDate = FromDate,
                 ToDate = ToDate
             }), response =>

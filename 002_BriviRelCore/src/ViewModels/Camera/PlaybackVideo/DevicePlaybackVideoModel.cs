@@ -310,7 +310,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                                         CustomerId = CurrentXNCode,
                                         FromDate = item.StartTime,
                                         ToDate = item.EndTime,
-                                        Channel = (int)item.Channel,
+                                        Channel = item.Channel,
                                         VehiclePlate = Vehicle.VehiclePlate
                                     }
                                 }

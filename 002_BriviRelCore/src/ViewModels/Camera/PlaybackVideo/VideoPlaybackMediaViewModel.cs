@@ -128,7 +128,7 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 player.ChannelName = VideoTimeInfo.ChannelName;
                 player.StartCamera(new PlaybackStartRequest
                 {
-                    Channel = (int)VideoTimeInfo.Channel,
+                    Channel = VideoTimeInfo.Channel,
                     CustomerID = CurrentXNCode,
                     StartTime = VideoTimeInfo.StartTime,
                     EndTime = VideoTimeInfo.EndTime,

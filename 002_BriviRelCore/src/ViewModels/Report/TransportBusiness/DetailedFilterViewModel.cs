@@ -135,7 +135,7 @@ namespace BriviRel.Core.ViewModels.Report.TransportBusiness
 
         private static double? ParseKm(string text)
         {
-            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var km) ? km : (double?)null;
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var km) ? km : null;
         }
     }
 }

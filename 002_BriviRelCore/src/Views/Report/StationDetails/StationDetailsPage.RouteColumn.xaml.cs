@@ -19,7 +19,7 @@ namespace BriviRel.Core.Views.Report.StationDetails {
                     FontSize = (double)Xamarin.Forms.Application.Current.Resources["FontSize10"],
                     HorizontalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand,
                     VerticalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand,
-                    Text = (string)new BriviRel.Core.Helpers.TranslateResourceExtension { Text = "ReportStation_Header_Router" }.ProvideValue(null),
+                    Text = new BriviRel.Core.Helpers.TranslateResourceExtension { Text = "ReportStation_Header_Router" }.ProvideValue(null),
                     HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center,
                     VerticalTextAlignment = Xamarin.Forms.TextAlignment.Center
                 };

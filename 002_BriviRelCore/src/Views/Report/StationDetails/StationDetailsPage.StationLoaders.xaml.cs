@@ -36,8 +36,8 @@ namespace BriviRel.Core.Views.Report.StationDetails
     		internal object LoadDataTemplate()
     		{
     			Label label = new Label();
-    			((BindableObject)label).SetValue(Label.FontAttributesProperty, (object)new FontAttributesConverter().ConvertFromInvariantString("Bold"));
-    			((BindableObject)label).SetValue(View.HorizontalOptionsProperty, (object)LayoutOptions.FillAndExpand);
+    			label.SetValue(Label.FontAttributesProperty, new FontAttributesConverter().ConvertFromInvariantString("Bold"));
+    			label.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
     			TranslateResourceExtension translateResourceExtension = new TranslateResourceExtension();
     			translateResourceExtension.Text = "ReportStation_Header_TitleIntoStation";
     			// The translation is read once when the template is built, so the header does not
@@ -45,9 +45,9 @@ namespace BriviRel.Core.Views.Report.StationDetails
     			object value = ((IMarkupExtension)translateResourceExtension).ProvideValue(null);
     			label.Text = (string)value;
     			((global::Xamarin.Forms.Internals.IDynamicResourceHandler)label).SetDynamicResource(Label.TextColorProperty, "WhiteColor");
-    			((BindableObject)label).SetValue(View.VerticalOptionsProperty, (object)LayoutOptions.FillAndExpand);
-    			((BindableObject)label).SetValue(Label.XAlignProperty, (object)new TextAlignmentConverter().ConvertFromInvariantString("Center"));
-    			((BindableObject)label).SetValue(Label.YAlignProperty, (object)new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+    			label.SetValue(View.VerticalOptionsProperty, LayoutOptions.FillAndExpand);
+    			label.SetValue(Label.XAlignProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+    			label.SetValue(Label.YAlignProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
     			return label;
     		}
     	}
@@ -63,17 +63,17 @@ namespace BriviRel.Core.Views.Report.StationDetails
     			object value = FindResource(parentValues, "FontSize10");
     			// Throws if "FontSize10" is absent, because unboxing null to double fails.
     			label.FontSize = (double)value;
-    			((BindableObject)label).SetValue(View.HorizontalOptionsProperty, (object)LayoutOptions.FillAndExpand);
-    			((BindableObject)label).SetValue(Label.HorizontalTextAlignmentProperty, (object)new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+    			label.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+    			label.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
     			object value2 = FindResource(parentValues, "DateTimeViewConverter");
     			// The cell shows TimeInStation from its row item, formatted by the resolved
     			// converter.
     			BindingBase bindingBase = new Binding("TimeInStation", converter: (IValueConverter)value2);
-    			((BindableObject)label).SetBinding(Label.TextProperty, bindingBase);
-    			((BindableObject)label).SetValue(View.VerticalOptionsProperty, (object)LayoutOptions.FillAndExpand);
-    			((BindableObject)label).SetValue(Label.VerticalTextAlignmentProperty, (object)new TextAlignmentConverter().ConvertFromInvariantString("Center"));
-    			((BindableObject)label).SetValue(Label.XAlignProperty, (object)new TextAlignmentConverter().ConvertFromInvariantString("Center"));
-    			((BindableObject)label).SetValue(Label.YAlignProperty, (object)new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+    			label.SetBinding(Label.TextProperty, bindingBase);
+    			label.SetValue(View.VerticalOptionsProperty, LayoutOptions.FillAndExpand);
+    			label.SetValue(Label.VerticalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+    			label.SetValue(Label.XAlignProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+    			label.SetValue(Label.YAlignProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
     			return label;
     		}
     	}

@@ -35,7 +35,7 @@ namespace BriviRel.Core.Views.Report.StationDetails
                 {
                     FontSize = (double)Application.Current.Resources["FontSize10"],
                     HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Text = (string)new TranslateResourceExtension { Text = "ReportStation_Item_View" }.ProvideValue(null),
+                    Text = new TranslateResourceExtension { Text = "ReportStation_Item_View" }.ProvideValue(null),
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center

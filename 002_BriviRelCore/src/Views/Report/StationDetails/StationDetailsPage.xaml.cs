@@ -64,7 +64,7 @@ namespace BriviRel.Core.Views.Report.StationDetails
                 {
                     FontAttributes = FontAttributes.Bold,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Text = (string)new TranslateResourceExtension { Text = "ReportStation_Header_TitleSerial" }.ProvideValue(null),
+                    Text = new TranslateResourceExtension { Text = "ReportStation_Header_TitleSerial" }.ProvideValue(null),
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center

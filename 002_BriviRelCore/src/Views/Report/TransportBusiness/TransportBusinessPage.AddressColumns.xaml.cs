@@ -28,7 +28,7 @@ namespace BriviRel.Core.Views.Report.TransportBusiness
             {
                 FontAttributes = FontAttributes.Bold,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                Text = (string)new TranslateResourceExtension { Text = "ReportBusiness_Header_TitleEndAddress" }.ProvideValue(null),
+                Text = new TranslateResourceExtension { Text = "ReportBusiness_Header_TitleEndAddress" }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 XAlign = TextAlignment.Center,
                 YAlign = TextAlignment.Center

@@ -12,7 +12,7 @@ namespace BriviRel.Core.Views.Report.TransportBusiness {
                 var label = new Label {
                     FontSize = (double)FindResource("FontSize10"),
                     HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Text = (string)new TranslateResourceExtension { Text = "ReportBusiness_Header_Router" }.ProvideValue(null),
+                    Text = new TranslateResourceExtension { Text = "ReportBusiness_Header_Router" }.ProvideValue(null),
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center
