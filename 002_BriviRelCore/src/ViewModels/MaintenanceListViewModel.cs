@@ -245,7 +245,7 @@ namespace BriviRel.Core.ViewModels
                     CompanyID = CurrentComanyID,
                     VehicleID = SelectedVehicle.VehicleId,
                     ServiceID = SelectedMaintenanceServiceType.ServiceID,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2,
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English),
                     MaintenanceStatus = (MaintenanceStatusTypes)SelectedMaintenanceStatus.StatusID
                 };
                 return await _maintenanceService.GetListMaintenanceVehicle(request);
@@ -277,8 +277,7 @@ namespace BriviRel.Core.ViewModels
         {
             RunOnBackground(async () =>
             {
-                var total = await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2, 0);
-                return total;
+                return await _maintenanceService.GetListMaintenanceServiceType(CurrentComanyID, (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English), 0);
             }, lst =>
             {
                 // The "all" entry goes at index 0 with Guid.Empty so the first combobox option
@@ -471,7 +470,7 @@ namespace BriviRel.Core.ViewModels
                 }
                 else if (StaticSettings.ListVehicleOnline != null && StaticSettings.ListVehicleOnline.Count > 0)
                 {
-                    listVehicleStatus = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != 65 && x.MessageId != 254 && x.MessageId != 128).ToList();
+                    listVehicleStatus = StaticSettings.ListVehicleOnline.Where(x => x.MessageId != (int)MessageType.Comprehensive && x.MessageId != (int)MessageType.AlarmListener && x.MessageId != (int)MessageType.LogInOut).ToList();
                 }
                 var navigationParams = new NavigationParameters
                 {

@@ -377,12 +377,10 @@ namespace BriviRel.Core.ViewModels
                     SupportCategoryCode = SelectedSupportCategory.Code,
                     FromDate = SelectedFromDate,
                     ToDate = SelectedToDate,
-                    LanguageID = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2
+                    LanguageID = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English)
                 };
 
-                var result = await _supportIssueService.GetListIssueByFilter(request);
-
-                return result;
+                return await _supportIssueService.GetListIssueByFilter(request);
             },
             (result) =>
             {
@@ -419,10 +417,8 @@ namespace BriviRel.Core.ViewModels
             //Get data
             RunOnBackground(async () =>
             {
-                var languageId = Settings.CurrentLanguage == CultureCountry.Vietnamese ? 1 : 2;
-                var result = await _supportIssueService.GetListSupportCategory(languageId);
-
-                return result;
+                var languageId = (int)(Settings.CurrentLanguage == CultureCountry.Vietnamese ? EnumCultureInfo.Vietnamese : EnumCultureInfo.English);
+                return await _supportIssueService.GetListSupportCategory(languageId);
             },
             (result) =>
             {
