@@ -88,7 +88,7 @@ namespace BriviRel.Core.ViewModels
                                                x.MessageId != 3 &&
                                                x.MessageId != 2 &&
                                                (Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
-                                               ? x.GroupIDs.Split(',').ToList().Exists(g => Filter.VehicleGroup.Contains(Convert.ToInt32(g)))
+                                               ? x.GroupIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().Exists(g => Filter.VehicleGroup.Contains(Convert.ToInt32(g)))
                                                : !x.Flags.IsHiddenAllFeature()))
                                        .ToList().ForEach(s => { Filter.VehiclePlates.Add(s.VehiclePlate); });
                 }
@@ -263,7 +263,7 @@ namespace BriviRel.Core.ViewModels
                                                x.MessageId != 3 &&
                                                x.MessageId != 2 &&
                                                (Filter.VehicleGroup != null && Filter.VehicleGroup.Any()
-                                               ? x.GroupIDs.Split(',').ToList().Exists(g => Filter.VehicleGroup.Contains(Convert.ToInt32(g)))
+                                               ? x.GroupIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().Exists(g => Filter.VehicleGroup.Contains(Convert.ToInt32(g)))
                                                : !x.Flags.IsHiddenAllFeature()))
                                        .ToList().ForEach(s =>
                                        {
