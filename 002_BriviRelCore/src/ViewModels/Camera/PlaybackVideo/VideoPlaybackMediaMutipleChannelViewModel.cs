@@ -465,23 +465,32 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
         /// </summary>
         private void Cam_PlayerStreamEndEvent(object sender, EventArgs e)
         {
-            try
+            // Raised on the ended player's LibVLC thread, where disposing that player would
+            // deadlock, so the ends are counted and the players replaced on the UI thread, one end
+            // at a time. Two channels ending together then switch once: the later end comes from a
+            // player already replaced and is ignored.
+            Device.BeginInvokeOnMainThread(() =>
             {
-                // Go to next video
-                countEndVideo = this.CameraPlayers.Count(s => !s.IsPlaying && !s.IsError && !s.IsLoading);
-                if (IsAutoViewNextVideo && countEndVideo == this.CameraPlayers.Count)
+                try
                 {
-                    // Raised on the ended player's LibVLC thread, where disposing that player
-                    // would deadlock, so the players are replaced on the UI thread.
-                    Device.BeginInvokeOnMainThread(GoNextVideo);
-                    // Reset so the next round of end events starts counting from zero.
-                    countEndVideo = 0;
+                    if (!this.CameraPlayers.Contains(sender as CameraPlaybackPlayerModel))
+                    {
+                        return;
+                    }
+                    // Go to next video
+                    countEndVideo = this.CameraPlayers.Count(s => !s.IsPlaying && !s.IsError && !s.IsLoading);
+                    if (IsAutoViewNextVideo && countEndVideo == this.CameraPlayers.Count)
+                    {
+                        GoNextVideo();
+                        // Reset so the next round of end events starts counting from zero.
+                        countEndVideo = 0;
+                    }
                 }
-            }
-            catch (Exception ex)
-            {
-                Logger.WriteError(ex);
-            }
+                catch (Exception ex)
+                {
+                    Logger.WriteError(ex);
+                }
+            });
         }
 
         /// <summary>
