@@ -332,6 +332,14 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                                 {
                                     var cameraVehicle = new CameraPlaybackPlayerModel(_streamCameraService);
                                     cameraVehicle.ChannelName = channel.ChannelName;
+                                    // Removing before adding keeps exactly one subscription per
+                                    // handler, attached before the start, whose refusal may come
+                                    // back first.
+                                    cameraVehicle.PlayerStreamEvent -= Cam_PlayerStreamEvent;
+                                    cameraVehicle.PlayerStreamEvent += Cam_PlayerStreamEvent;
+
+                                    cameraVehicle.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
+                                    cameraVehicle.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                                     cameraVehicle.StartCamera(new PlaybackStartRequest
                                     {
                                         Channel = channel.Channel,
@@ -343,13 +351,6 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                                         User = UserInfo.UserName,
                                         SessionID = StaticSettings.SessionID
                                     });
-                                    // Removing before adding keeps exactly one subscription per
-                                    // handler.
-                                    cameraVehicle.PlayerStreamEvent -= Cam_PlayerStreamEvent;
-                                    cameraVehicle.PlayerStreamEvent += Cam_PlayerStreamEvent;
-
-                                    cameraVehicle.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
-                                    cameraVehicle.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                                     this.CameraPlayers.Add(cameraVehicle);
                                     this.selectedChannel.Add(channel.Channel);
                                 }
@@ -419,6 +420,11 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                             {
                                 var cameraVideo = new CameraPlaybackPlayerModel(_streamCameraService);
                                 cameraVideo.ChannelName = channel.ChannelName;
+                                cameraVideo.PlayerStreamEvent -= Cam_PlayerStreamEvent;
+                                cameraVideo.PlayerStreamEvent += Cam_PlayerStreamEvent;
+
+                                cameraVideo.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
+                                cameraVideo.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                                 cameraVideo.StartCamera(new PlaybackStartRequest
                                 {
                                     Channel = channel.Channel,
@@ -430,11 +436,6 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                                     User = UserInfo.UserName,
                                     SessionID = StaticSettings.SessionID
                                 });
-                                cameraVideo.PlayerStreamEvent -= Cam_PlayerStreamEvent;
-                                cameraVideo.PlayerStreamEvent += Cam_PlayerStreamEvent;
-
-                                cameraVideo.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
-                                cameraVideo.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                                 this.CameraPlayers.Add(cameraVideo);
                                 this.selectedChannel.Add(channel.Channel);
                             }
@@ -528,6 +529,11 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                             // Channel ids come from the picker built from VehicleChannels, so this
                             // lookup is expected to find a match.
                             cameraVehicle.ChannelName = this.VehicleChannelInfo.VehicleChannels.Find(v => v.Channel == channel).ChannelName;
+                            cameraVehicle.PlayerStreamEvent -= Cam_PlayerStreamEvent;
+                            cameraVehicle.PlayerStreamEvent += Cam_PlayerStreamEvent;
+
+                            cameraVehicle.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
+                            cameraVehicle.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                             cameraVehicle.StartCamera(new PlaybackStartRequest
                             {
                                 Channel = channel,
@@ -539,11 +545,6 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                                 User = UserInfo.UserName,
                                 SessionID = StaticSettings.SessionID
                             });
-                            cameraVehicle.PlayerStreamEvent -= Cam_PlayerStreamEvent;
-                            cameraVehicle.PlayerStreamEvent += Cam_PlayerStreamEvent;
-
-                            cameraVehicle.PlayerStreamEndEvent -= Cam_PlayerStreamEndEvent;
-                            cameraVehicle.PlayerStreamEndEvent += Cam_PlayerStreamEndEvent;
                             this.CameraPlayers.Add(cameraVehicle);
                         }
                     }

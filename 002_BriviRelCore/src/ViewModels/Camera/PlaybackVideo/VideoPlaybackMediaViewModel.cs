@@ -126,6 +126,11 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                 ClearAllMediaPlayer();
                 var player = new CameraPlaybackPlayerModel(_streamCameraService);
                 player.ChannelName = VideoTimeInfo.ChannelName;
+                // Removing before adding keeps the handler attached exactly once, even if this
+                // runs again for the same player. It is attached before the start, whose refusal
+                // may come back first.
+                player.PlayerStreamEvent -= Cam_PlayerStreamEvent;
+                player.PlayerStreamEvent += Cam_PlayerStreamEvent;
                 player.StartCamera(new PlaybackStartRequest
                 {
                     Channel = VideoTimeInfo.Channel,
@@ -137,10 +142,6 @@ namespace BriviRel.Core.ViewModels.Camera.PlaybackVideo
                     User = UserInfo.UserName,
                     SessionID = StaticSettings.SessionID
                 });
-                // Removing before adding keeps the handler attached exactly once, even if this
-                // runs again for the same player.
-                player.PlayerStreamEvent -= Cam_PlayerStreamEvent;
-                player.PlayerStreamEvent += Cam_PlayerStreamEvent;
                 CameraPlayer = player;
 
                 // If the plate is not in the cached list, time and address stay empty until the
