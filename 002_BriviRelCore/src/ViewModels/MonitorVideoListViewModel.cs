@@ -243,6 +243,10 @@ namespace BriviRel.Core.ViewModels
                         {
                             ChannelName = channel.ChannelName
                         };
+                        // The handler is removed before it is added, so a player never holds it
+                        // twice. It is attached before the start, whose refusal may come back first.
+                        itemCam.PlayerPlaybackEvent -= Cam_PlayerPlaybackEvent;
+                        itemCam.PlayerPlaybackEvent += Cam_PlayerPlaybackEvent;
                         itemCam.StartCamera(new CameraStartRequest()
                         {
                             Channel = channel.Channel,
@@ -255,10 +259,6 @@ namespace BriviRel.Core.ViewModels
                             User = UserInfo.UserName,
                             SessionID = StaticSettings.SessionID
                         });
-                        // The handler is removed before it is added, so a player never holds it
-                        // twice.
-                        itemCam.PlayerPlaybackEvent -= Cam_PlayerPlaybackEvent;
-                        itemCam.PlayerPlaybackEvent += Cam_PlayerPlaybackEvent;
                         lstCamera.Add(itemCam);
                     }
                 }
@@ -326,6 +326,8 @@ namespace BriviRel.Core.ViewModels
                                 {
                                     ChannelName = channel.ChannelName
                                 };
+                                itemCam.PlayerPlaybackEvent -= Cam_PlayerPlaybackEvent;
+                                itemCam.PlayerPlaybackEvent += Cam_PlayerPlaybackEvent;
                                 itemCam.StartCamera(new CameraStartRequest()
                                 {
                                     Channel = channel.Channel,
@@ -338,8 +340,6 @@ namespace BriviRel.Core.ViewModels
                                     User = UserInfo.UserName,
                                     SessionID = StaticSettings.SessionID
                                 });
-                                itemCam.PlayerPlaybackEvent -= Cam_PlayerPlaybackEvent;
-                                itemCam.PlayerPlaybackEvent += Cam_PlayerPlaybackEvent;
                                 lstCamera.Add(itemCam);
                                 channel.ChannelStatus = CameraChannelStatus.STARTED;
                             }
