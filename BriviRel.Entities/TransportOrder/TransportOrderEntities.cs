@@ -68,6 +68,9 @@ namespace BriviRel.Entities
 
         public string EndLandmarkName { get; set; }
 
+        /// <summary>The direction of the route that the order runs.</summary>
+        public int Direction { get; set; }
+
         public DateTime StartTimeSchedule { get; set; }
 
         public DateTime EndTimeSchedule { get; set; }

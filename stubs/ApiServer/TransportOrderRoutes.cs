@@ -232,6 +232,7 @@ namespace ApiServer
                 StartLandmarkName = route?.LandMarkRoutes.FirstOrDefault(l => l.LandmarkId == x.StartLandmarkId)?.LandmarkName,
                 EndLandmarkID = x.EndLandmarkId,
                 EndLandmarkName = route?.LandMarkRoutes.FirstOrDefault(l => l.LandmarkId == x.EndLandmarkId)?.LandmarkName,
+                x.Direction,
                 x.StartTimeSchedule,
                 x.EndTimeSchedule
             };

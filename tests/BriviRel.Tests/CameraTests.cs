@@ -75,6 +75,32 @@ namespace BriviRel.Tests
             Assert.Equal(new[] { "29B-333.44:2", "29C-123.45:1" }, live.ItemsSource.Select(x => $"{x.VehiclePlate}:{x.Channel}"));
             Assert.Equal(new[] { "demo:1" }, await ViewersAsync(server, "29C-123.45"));
             Assert.True(live.SelectedItem.IsSelected);
+
+            // KHACH-02 (1004), the selected channel's vehicle, reports a position: the hub brings it to the live view.
+            var before = live.SelectedItem.CurrentTime;
+            using var client = new HttpClient();
+            (await client.PostAsJsonAsync($"{server}api/vehicleonline/position", new { VehicleId = 1004, Lat = 21.04, Lng = 105.84, Velocity = 30, State = 1 })).EnsureSuccessStatusCode();
+            await Until(() => live.SelectedItem.CurrentTime > before);
+        }
+
+        [Fact]
+        public async Task AClosedChannelIsDroppedFromItsVehicleAloneSoThePickerShowsTheOtherVehiclesSameChannelTicked()
+        {
+            var (app, _, live) = await OpenLiveViewAsync();
+            var add = await OpenPickerAsync(app, live);
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "TAI-01", 1) });
+            add.SelectVehicleChannelCommand.Execute(new ChipArgs { AddedItem = Channel(add, "KHACH-02", 1) });
+            add.SaveVehicleChannelCommand.Execute();
+            await Until(() => AppHost.Shown(app) is MonitorVideoListPage && live.ItemsSource.Count == 2 && live.ItemsSource.All(x => x.IsPlaying));
+
+            HeadlessPlatform.Answers.Enqueue(true);
+            live.CloseCameraCommand.Execute();
+            await Until(() => live.ItemsSource.Count == 1);
+            Assert.Equal("29C-123.45:1", $"{live.ItemsSource[0].VehiclePlate}:{live.ItemsSource[0].Channel}");
+
+            add = await OpenPickerAsync(app, live);
+            Assert.Equal(CameraChannelStatus.Online, Channel(add, "TAI-01", 1).ChannelStatus);
+            Assert.NotEqual(CameraChannelStatus.Online, Channel(add, "KHACH-02", 1).ChannelStatus);
         }
 
         [Fact]

@@ -187,7 +187,7 @@ namespace BriviRel.Tests
             form.TransportOrder.TicketCodeNumber.Value = "LVC0012";
             form.SaveCommand.Execute(null);
             await Until(() => AppHost.Shown(app) is TransportOrderListingPage && Order(listing, "LVC0012") != null);
-            Assert.Equal(("Vũ Thị Mai", "Bến xe Nam Định"), (Order(listing, "LVC0012").DriverAssistantName, Order(listing, "LVC0012").EndLandmarkName));
+            Assert.Equal(("Vũ Thị Mai", "Bến xe Nam Định", 1), (Order(listing, "LVC0012").DriverAssistantName, Order(listing, "LVC0012").EndLandmarkName, Order(listing, "LVC0012").Direction));
             Assert.Null(Order(listing, "LVC0002"));
         }
 

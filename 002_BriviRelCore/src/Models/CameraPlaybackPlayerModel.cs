@@ -548,7 +548,7 @@ namespace BriviRel.Core.Models
             Task.Run(async () =>
             {
                 var response = await _cameraService.StartPlayback(StartRequest);
-                if (response != null && response.Data != null)
+                if (response != null && response.Data != null && response.Data.Count > 0)
                 {
                     var data = response.Data.FirstOrDefault();
                     // Status 106 sets the error and then schedules a stop and restart, so this
@@ -732,10 +732,10 @@ namespace BriviRel.Core.Models
                 {
                     // Stop is queued to the thread pool, so SetError returns without waiting for
                     // it, and the media below is usually released and cleared before that Stop
-                    // runs.
+                    // runs. A player that Dispose has released by then is not stopped again.
                     ThreadPool.QueueUserWorkItem(r =>
                     {
-                        Player.Stop();
+                        Player?.Stop();
                     }, null);
                     Player?.Media?.Dispose();
                     Player.Media = null;

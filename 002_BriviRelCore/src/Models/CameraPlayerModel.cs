@@ -394,7 +394,7 @@ namespace BriviRel.Core.Models
             Task.Run(async () =>
             {
                 var data = await _cameraService.DevicesStart(StartRequest);
-                if (data != null && data.Data != null)
+                if (data != null && data.Data != null && data.Data.Count > 0)
                 {
                     var datastart = data.Data.FirstOrDefault();
                     // Status 105 with playback requests means the device is in replay mode. The

@@ -103,7 +103,8 @@ namespace BriviRel.Core.ViewModels
                 TransportOrder.FromAddress = new LandMarkRouteResponse()
                 {
                     LandmarkID = transportOrder.StartLandmarkID,
-                    LandmarkName = transportOrder.StartLandmarkName
+                    LandmarkName = transportOrder.StartLandmarkName,
+                    Direction = transportOrder.Direction
                 };
                 TransportOrder.ToAddress = new LandMarkRouteResponse()
                 {

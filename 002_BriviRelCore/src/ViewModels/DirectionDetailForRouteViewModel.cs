@@ -326,7 +326,8 @@ namespace BriviRel.Core.ViewModels
                     StartDate = SelectedStartDate,
                     EndDate = SelectedEndDate,
                     CompanyID = CurrentComanyID,
-                    UserID = UserInfo.UserId
+                    UserID = UserInfo.UserId,
+                    GranularityType = (GranularityEnums)SelectedGranularity.GranularityID
                 };
 
                 RunOnBackground(async () => await _directionService.GetListDirectionRouteByRoute(request),

@@ -110,7 +110,7 @@ namespace BriviRel.Core.ViewModels
             _streamCameraService = streamCameraService;
             _geocodeService = geocodeService;
             _screenOrientServices = screenOrientServices;
-            EventAggregator.GetEvent<ReceiveSendCarEvent>().Unsubscribe(OnReceiveSendCarSignalR);
+            EventAggregator.GetEvent<ReceiveSendCarEvent>().Subscribe(OnReceiveSendCarSignalR);
             EventAggregator.GetEvent<UserMessageCameraEvent>().Subscribe(UserMessageCamera);
             this.PushMonitorVideoAddPageCommand = new DelegateCommand(PushMonitorVideoAddPage);
             this.SelectVehicleChannelCommand = new DelegateCommand<object>(SelectVehicleChannel);
@@ -318,10 +318,11 @@ namespace BriviRel.Core.ViewModels
                         foreach (var channel in item.VehicleChannels)
                         {
                             // Only channels listed in item.Channels are opened and marked STARTED.
-                            // The vehicle entry is appended once for every matching channel.
+                            // The vehicle entry is appended once, with its first matching channel.
                             if (item.Channels.IndexOf(channel.Channel) != -1)
                             {
-                                ListSelectedVehicleChannel.Add(item);
+                                if (!ListSelectedVehicleChannel.Contains(item))
+                                    ListSelectedVehicleChannel.Add(item);
                                 var itemCam = new CameraPlayerModel(_streamCameraService)
                                 {
                                     ChannelName = channel.ChannelName
@@ -620,7 +621,7 @@ namespace BriviRel.Core.ViewModels
                                List<VehicleChannelResponse> channels = new List<VehicleChannelResponse>();
                                foreach(var channel in item.VehicleChannels)
                                {
-                                   if(channel!=null && channel.Channel != SelectedItem.Channel)
+                                   if(channel!=null && (channel.Channel != SelectedItem.Channel || item.VehiclePlate != SelectedItem.VehiclePlate))
                                    {
                                        channels.Add(channel);
                                    }
