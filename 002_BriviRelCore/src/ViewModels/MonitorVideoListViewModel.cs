@@ -318,7 +318,7 @@ namespace BriviRel.Core.ViewModels
                         foreach (var channel in item.VehicleChannels)
                         {
                             // Only channels listed in item.Channels are opened and marked STARTED.
-                            // The vehicle entry is appended once, with its first matching channel.
+                            // The vehicle entry is appended once, however many of its channels match.
                             if (item.Channels.IndexOf(channel.Channel) != -1)
                             {
                                 if (!ListSelectedVehicleChannel.Contains(item))
